@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DebugSceneLogin : MonoBehaviour {
+
+	public DebugSceneLogin() {
+	}
+
+	private void Awake() {
+		gameObject.SetActive(Debug.isDebugBuild);
+	}
+}

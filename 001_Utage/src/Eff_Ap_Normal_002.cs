@@ -1,0 +1,60 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Eff_Ap_Normal_002 : EffectBase {
+
+	/// <summary>
+	/// A single 0.5s phase; the event fires when it ends.
+	/// </summary>
+	[SerializeField] private float[] limitTimes = { 0.5f };
+
+	void Awake()
+	{
+		action = StartCor;
+	}
+
+	void StartCor()
+	{
+		btg = StartCoroutine (EffectMove ());
+	}
+
+	private IEnumerator EffectMove()
+	{
+		float baseTime_ = 0;
+		float limitTime_ = 0;
+		float rate_ = 0;
+
+		ConnectControl.self.StartSe (SoundConfig.SE_Type.ENTER_EFFECT_2, false);
+
+		for (int i = 0; i < limitTimes.Length; i++, baseTime_ += limitTime_) {
+			limitTime_ = limitTimes [i];
+			rate_ = 0;
+
+			// The rate is clamped to 1, so this exits on the first frame the elapsed time reaches
+			// the limit.
+			while (rate_ < 1) {
+				rate_ = Mathf.Min (1, GetNowTime (baseTime_) / limitTime_);
+				yield return null;
+			}
+
+			switch (i) {
+			case 0:
+				SetIsEvent (true);
+				break;
+			}
+		}
+
+		// Stays visible after the event until GetEndTimer returns true.
+		while (true) {
+			if (GetEndTimer ()) {
+				break;
+			}
+			yield return null;
+		}
+
+		gameObject.SetActive (false);
+		btg = null;
+		yield break;
+	}
+}

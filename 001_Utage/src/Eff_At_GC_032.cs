@@ -1,0 +1,82 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// エフェクト
+/// </summary>
+public class Eff_At_GC_032 : EffectBase
+{
+
+    /// <summary>
+    /// 移動速度制限
+    /// </summary>
+    [SerializeField]
+    float[] limitTimes = { 0.5f, 2.5f };
+
+    /// <summary>
+    /// Registers the coroutine starter as this effect's action.
+    /// </summary>
+    void Awake()
+    {
+
+        action = new EffectAction(StartCor);
+
+    }
+
+    /// <summary>
+    /// エフェクトの開始
+    /// </summary>
+    private void StartCor()
+    {
+        btg = StartCoroutine(EffectMove());
+    }
+
+
+    /// <summary>
+    /// エフェクトの動き
+    /// </summary>
+    IEnumerator EffectMove()
+    {
+        ConnectControl.self.StartSe(SoundConfig.SE_Type.GCATK_32);
+
+        // The two phases run one after the other, and the effect hides only after both finish.
+        yield return StartCoroutine(Move_One());
+
+        yield return StartCoroutine(Move_Two());
+
+        gameObject.SetActive(false);
+
+        btg = null;
+    }
+
+    /// <summary>
+    /// エフェクトの動き
+    /// </summary>
+    IEnumerator Move_One()
+    {
+        float limitTime_ = limitTimes[0];
+
+        yield return StartCoroutine(UpdateLimitPosCor(limitTime_, 0f));
+
+
+    }
+
+    /// <summary>
+    /// エフェクトの動き
+    /// </summary>
+    IEnumerator Move_Two()
+    {
+        float limitTime_ = limitTimes[1];
+
+        // The hit is signalled at the start of the second phase, after 0.5 seconds by default.
+        SetIsEvent(true);
+
+        // Unlike the first phase, this passes limitTimes[1], not the phase's start time, as the
+        // second argument.
+        yield return StartCoroutine(UpdateLimitPosCor(limitTime_, limitTimes[1]));
+
+
+    }
+
+}

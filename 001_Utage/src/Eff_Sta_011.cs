@@ -1,0 +1,53 @@
+using UnityEngine;
+using System.Collections;
+
+public class Eff_Sta_011 : EffectBase {
+	[SerializeField]
+	private float[] limitTimes = new float[1];
+
+	// Awake
+	private void Awake() {
+		action = new EffectAction(StartCor);
+	}
+
+	// Start
+	private void StartCor() {
+		btg = StartCoroutine(EffectMove());
+	}
+
+	// エフェクト移動
+	private IEnumerator EffectMove() {
+		float baseTime_	= 0;
+		float limitTime_= 0;
+		float rate_		= 0;
+		// The event fires at half the overall time; e.g. 1.0 s total gives 0.5 s.
+		limitTimes[0] = GetAllTime() / 2;
+		ConnectControl.self.StartSe(SoundConfig.SE_Type.CARD_RETURN_HAND);
+		// エフェクトタイマー処理
+		for (int i = 0; i < limitTimes.Length; baseTime_ += limitTime_, ++i) {
+			limitTime_ = limitTimes[i];
+			rate_ = 0;
+			while (true) {
+				rate_ = Mathf.Min (1.0f, GetNowTime (baseTime_) / limitTime_);
+				// Position is never updated, so the effect stays where it started.
+				if (rate_ >= 1.0f) break;
+				yield return null;
+			}
+			switch (i) {
+			case 0:
+				// イベント処理
+				SetIsEvent (true);
+				break;
+			default:
+				break;
+			}
+		}
+		while (true) {
+			// The object stays active after the event until the overall timer ends.
+			if (GetEndTimer ()) break;
+			yield return null;
+		}
+		gameObject.SetActive (false);
+		btg = null;
+	}
+}

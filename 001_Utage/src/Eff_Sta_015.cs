@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class Eff_Sta_015 : EffectBase {
+
+	[SerializeField]
+	private float[] limitTimes = new float[3]{0.2f, 0f, 0.2f};
+
+	// Awake
+	private void Awake() {
+		SetEffectLbl (EFFECTLBL.TRUE);
+		action = new EffectAction(StartCor);
+	}
+
+	// Start
+	private void StartCor() {
+		// The middle slot takes whatever time is left; e.g. 1.0 s total gives 0.2, 0.6, 0.2.
+		limitTimes[1] = GetAllTime() - limitTimes[0] - limitTimes[2];
+		btg = StartCoroutine(DamageEffectMove(limitTimes));
+	}
+}
