@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
-using SoundConfig;
-using TCGCommon;
+using static SoundConfig;
+using static TCGCommon;
 using BattleData;
 
 /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
-using TCGCommon;
+using static TCGCommon;
 using BattleData;
 using InitData;
 using HandTakeCard;

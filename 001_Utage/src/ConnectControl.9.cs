@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using TCGCommon;
+using static TCGCommon;
 
 public partial class ConnectControl : AppBaseControl
 {

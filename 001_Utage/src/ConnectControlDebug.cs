@@ -1,5 +1,5 @@
 using BattleData;
-using TCGCommon;
+using static TCGCommon;
 using UnityEngine;
 using static ConnectControl;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using TCGCommon;
+using static TCGCommon;
 
 /// <summary>
 /// Base for card effects. A subclass sets action in Awake, and Init must run before StartEffect.

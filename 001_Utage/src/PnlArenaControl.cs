@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
 using ConnectConfig;
-using Connect;
+using static Connect;
 using com.adjust.sdk;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TCGCommon;
+using static TCGCommon;
 
 public class PnlBattleNaviWindow : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Connect;
+using static Connect;
 using LitJson;
 //========================================================================
 /*! @brief カード編集画面処理

@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using ConnectConfig;
-using Connect;
+using static Connect;
 using Photon;
 using LitJson;
  public class PnlRoomMathing : AppBaseControl {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using TCGCommon;
+using static TCGCommon;
 using TCGCommon.Campaign;
 
 public class PnlSoulBurst_UI : MonoBehaviour {

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-using TCGCommon;
+using static TCGCommon;
 
 /// <summary>
 /// ストーリーのアドベンチャーに関するコントローラー

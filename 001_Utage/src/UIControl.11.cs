@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using TCGCommon;
+using static TCGCommon;
 using BattleData;
 
 public partial class UIControl : MonoBehaviour

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using BattleData;
 
 
-using TCGCommon;
+using static TCGCommon;
 /// <summary>
 /// UI制御
 /// </summary>

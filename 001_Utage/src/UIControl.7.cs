@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using TCGCommon;
+using static TCGCommon;
 
 public partial class UIControl : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using BattleData;
-using SoundConfig;
+using static SoundConfig;
 using ConnectConfig;
 
 /// <summary>

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using TCGCommon;
+using static TCGCommon;
 using Utage;
 
 /// <summary>
