@@ -1,0 +1,34 @@
+// Stands in for NGUI's UIButtonColor: a button's state and the colour for each state, kept as values and
+// given to the widget on its object.
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+	public enum State { Normal, Hover, Pressed, Disabled }
+
+	public Color defaultColor = Color.white;
+	public Color hover = Color.white;
+	public Color pressed = Color.white;
+	public Color disabledColor = Color.gray;
+
+	protected State mState = State.Normal;
+
+	public State state { get { return mState; } set { SetState(value, false); } }
+
+	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
+
+	/// <summary>Sets the state at once (nothing is drawn, so there is no fade).</summary>
+	public virtual void SetState(State state, bool instant)
+	{
+		mState = state;
+		UIWidget w = GetComponent<UIWidget>();
+		if (w == null) return;
+		switch (state)
+		{
+			case State.Hover: w.color = hover; break;
+			case State.Pressed: w.color = pressed; break;
+			case State.Disabled: w.color = disabledColor; break;
+			default: w.color = defaultColor; break;
+		}
+	}
+}

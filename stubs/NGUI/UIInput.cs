@@ -1,0 +1,22 @@
+// Stands in for NGUI's UIInput: a text input whose value is kept and shown on its label.
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+	public UILabel label;
+	/// <summary>A text that the game keeps with the input (set and read by its callers).</summary>
+	public string savedAs;
+
+	string mValue = "";
+
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			mValue = value ?? "";
+			if (label == null) label = GetComponentInChildren<UILabel>();
+			if (label != null) label.text = mValue;
+		}
+	}
+}
