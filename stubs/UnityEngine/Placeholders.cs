@@ -1,0 +1,82 @@
+// Stand-in for the Unity engine: blank placeholders for the scenes', prefabs' and other assets' missing content.
+// A placeholder GameObject answers GetComponent<T>() with a T it adds when it has none. When a placeholder's component,
+// or a component on a scene's root object, is created, each of its serialized reference fields that is empty gets a
+// placeholder named after the field (a child object for a GameObject or component), one per field, no endless chain.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	static class Placeholders
+	{
+		static HashSet<(Type, string)> s_InProgress;
+
+		// A blank object of the type named name; GameObjects and components are assets (outside the scene) when asset is true.
+		internal static Object Create(Type type, string name, bool asset, Transform parent)
+		{
+			if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+			{
+				if (type != typeof(GameObject) && type != typeof(Object) && type != typeof(Transform) && !PlayerLoopRunner.CanAdd(type)) return null;
+				var go = new GameObject(name, asset, true);
+				if (!asset) PlayerLoopRunner.Register(go);
+				if (parent != null) go.transform.AttachRaw(parent);
+				if (type == typeof(GameObject) || type == typeof(Object)) return go;
+				return go.GetComponent(type);
+			}
+			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+			if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
+			Object o = (Object)Activator.CreateInstance(type, true);
+			o.name = name;
+			return o;
+		}
+
+		internal static void Fill(Component owner)
+		{
+			bool outer = s_InProgress == null;
+			if (outer) s_InProgress = new HashSet<(Type, string)>();
+			try
+			{
+				for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) FillField(owner, f);
+			}
+			finally { if (outer) s_InProgress = null; }
+		}
+
+		static void FillField(Component owner, FieldInfo f)
+		{
+			Type ft = f.FieldType;
+			object value = f.GetValue(owner);
+			if (typeof(Object).IsAssignableFrom(ft))
+			{
+				if (value == null) f.SetValue(owner, Make(owner, ft, f.Name));
+			}
+			else if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+			{
+				Type et = ft.GetElementType();
+				var array = (Array)value ?? Array.CreateInstance(et, 1);
+				for (int i = 0; i < array.Length; i++)
+					if (array.GetValue(i) == null) array.SetValue(Make(owner, et, array.Length == 1 ? f.Name : f.Name + i), i);
+				f.SetValue(owner, array);
+			}
+			else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(ft.GetGenericArguments()[0]))
+			{
+				Type et = ft.GetGenericArguments()[0];
+				var list = (IList)value;
+				if (list == null) { list = (IList)Activator.CreateInstance(ft); list.Add(null); }
+				for (int i = 0; i < list.Count; i++)
+					if (list[i] == null) list[i] = Make(owner, et, list.Count == 1 ? f.Name : f.Name + i);
+				f.SetValue(owner, list);
+			}
+		}
+
+		static Object Make(Component owner, Type type, string name)
+		{
+			if (!s_InProgress.Add((type, name))) return null;
+			try { return Create(type, name, owner.gameObject.m_IsAsset, owner.transform); }
+			finally { s_InProgress.Remove((type, name)); }
+		}
+	}
+}
