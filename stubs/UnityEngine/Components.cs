@@ -19,7 +19,7 @@ namespace UnityEngine
 			}
 		}
 		public static Camera current { get { return main; } }
-		public static Camera[] allCameras { get { return Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o); } }
+		public static Camera[] allCameras { get { return Array.FindAll(Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o), c => c.enabled); } }
 		public static int allCamerasCount { get { return allCameras.Length; } }
 
 		public float fieldOfView { get; set; } = 60f;

@@ -259,8 +259,12 @@ namespace UnityEngine
 				if (!moved)
 				{
 					co.m_Stack.RemoveAt(co.m_Stack.Count - 1);
-					if (co.m_Stack.Count == 0) co.m_Done = true;
-					continue;
+					if (co.m_Stack.Count > 0) continue;
+					co.m_Done = true;
+					// What waits on this coroutine goes on at once.
+					foreach (Coroutine waiter in s_Coroutines.ToArray())
+						if (!waiter.m_Done && waiter.m_Waiting == co) { waiter.m_Waiting = null; Step(waiter); }
+					return;
 				}
 				object y = top.Current;
 				if (y is IEnumerator nested) { co.m_Stack.Add(nested); continue; }

@@ -70,7 +70,7 @@ namespace UnityEngine
 			}
 			set { this = Euler(value); }
 		}
-		static float Deg(float rad) { float d = rad * Mathf.Rad2Deg % 360f; return d < 0f ? d + 360f : d; }
+		static float Deg(float rad) { float d = rad * Mathf.Rad2Deg % 360f + 0f; return d < 0f ? d + 360f : d; }
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
 		public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
