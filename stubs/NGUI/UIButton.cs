@@ -23,7 +23,7 @@ public class UIButton : UIButtonColor
 		set { mNormalSprite = value; if (mState == State.Normal) SetSprite(value); }
 	}
 
-	public override bool isEnabled
+	public bool isEnabled
 	{
 		get { return enabled && mIsEnabled; }
 		set

@@ -6,16 +6,19 @@ public class UIButtonColor : MonoBehaviour
 {
 	public enum State { Normal, Hover, Pressed, Disabled }
 
-	public Color defaultColor = Color.white;
 	public Color hover = Color.white;
 	public Color pressed = Color.white;
 	public Color disabledColor = Color.gray;
 
 	protected State mState = State.Normal;
+	Color mDefaultColor = Color.white;
 
-	public State state { get { return mState; } set { SetState(value, false); } }
-
-	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
+	/// <summary>The colour of the Normal state; given to the widget at once when the button is in it.</summary>
+	public Color defaultColor
+	{
+		get { return mDefaultColor; }
+		set { mDefaultColor = value; if (mState == State.Normal) SetState(State.Normal, true); }
+	}
 
 	/// <summary>Sets the state at once (nothing is drawn, so there is no fade).</summary>
 	public virtual void SetState(State state, bool instant)
@@ -28,7 +31,7 @@ public class UIButtonColor : MonoBehaviour
 			case State.Hover: w.color = hover; break;
 			case State.Pressed: w.color = pressed; break;
 			case State.Disabled: w.color = disabledColor; break;
-			default: w.color = defaultColor; break;
+			default: w.color = mDefaultColor; break;
 		}
 	}
 }
