@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
-using TCG.SEA;
-using MiniJSON;
-using Stores;
 
 public partial class ConnectControl : AppBaseControl {
 

@@ -5,8 +5,6 @@ using UnityEngine;
 using LitJson;
 using UnityEngine.Networking;
 using System;
-using TCG.EventDispatcher;
-using TCG.BaseEvent;
 
 public partial class ConnectControl : AppBaseControl
 {

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 using static TCGCommon;
 using BattleData;
-using InitData;
-using HandTakeCard;
-using ApiManager;
 
 // 各ユーザの情報を管理
 public partial class ConnectControl : AppBaseControl

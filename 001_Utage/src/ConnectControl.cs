@@ -2,10 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Galvitia;
-using PVP;
-using MiniJSON;
-using IABPurchase;
 
 public partial class ConnectControl:AppBaseControl
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using RoomDataCommunication;
 
 public class Eff_Key_004 : EffectBase
 {

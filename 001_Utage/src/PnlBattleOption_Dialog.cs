@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using Wizard;
 
 /// <summary>
 /// Settings pop-up that toggles the in-match emote setting. It starts hidden and animates open and

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
-using Wizard;
 
 /// <summary>
 /// Pop-up that announces whether this player goes first or second.

@@ -3,10 +3,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
 using ConnectConfig;
 using static Connect;
-using Photon;
 using LitJson;
  public class PnlRoomMathing : AppBaseControl {
 	// ---------------------------------------------------------------------

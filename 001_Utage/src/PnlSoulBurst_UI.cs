@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using static TCGCommon;
-using TCGCommon.Campaign;
 
 public class PnlSoulBurst_UI : MonoBehaviour {
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using VarType;
 
 /// <summary>
 /// Turn panel. A dial turns once over the turn's time limit, colour pulses speed up at two

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
-using Uniject;
-using UnibillSupport;
 
 public static class ShopInfo
 {

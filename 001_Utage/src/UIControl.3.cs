@@ -3,16 +3,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Character;
 
-using Spine;
-using ProtoGameLogic;
-using CharacterBaseLogic;
-using ServerPack;
-using Spine.Unity;
 using BattleData;
 using static TCGCommon;
-using SocialData;
 
 public partial class UIControl : MonoBehaviour
 {
