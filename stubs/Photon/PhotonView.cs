@@ -1,0 +1,58 @@
+// Stand-in for Photon Unity Networking's PhotonView, PhotonPlayer and PunRPC (the room-match service's client).
+// An RPC to All runs the view's [PunRPC] methods on this client; the other players of a room are
+// not in this process, so what is sent to Others reaches no one here.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+[AttributeUsage(AttributeTargets.Method)]
+public class PunRPC : Attribute
+{
+}
+
+public class PhotonPlayer
+{
+	// The actor number in the current room; -1 outside one.
+	public int ID = -1;
+}
+
+public class PhotonView : MonoBehaviour
+{
+	public int ownerId;
+
+	public bool isMine
+	{
+		get { return ownerId == PhotonNetwork.player.ID || (ownerId == 0 && PhotonNetwork.isMasterClient); }
+	}
+
+	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+	{
+		if (!PhotonNetwork.inRoom)
+		{
+			Debug.LogWarning("RPC " + methodName + " not sent: not in a room");
+			return;
+		}
+		if (target != PhotonTargets.All)
+		{
+			return;
+		}
+		bool found = false;
+		foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
+		{
+			foreach (MethodInfo method in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (method.Name == methodName && method.IsDefined(typeof(PunRPC), true)
+					&& method.GetParameters().Length == parameters.Length)
+				{
+					method.Invoke(mb, parameters);
+					found = true;
+				}
+			}
+		}
+		if (!found)
+		{
+			Debug.LogError("PhotonView with ID " + ownerId + " has no [PunRPC] method " + methodName);
+		}
+	}
+}
