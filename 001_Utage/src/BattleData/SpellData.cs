@@ -1,0 +1,43 @@
+namespace BattleData
+{
+	//スペル・能力の使用（使用失敗・スペル回数も同じ形）
+	public class SpellData : CommondData
+	{
+		public class Spell
+		{
+			public long cdid;
+			public long sid;
+			public int sel;
+			public int oh;
+			public long efid;
+			public long sEfid;
+
+			public Spell(long cdid_, long sid_, int sel_, int oh_, long efid_, long sEfid_)
+			{
+				cdid = cdid_;
+				sid = sid_;
+				sel = sel_;
+				oh = oh_;
+				efid = efid_;
+				sEfid = sEfid_;
+			}
+		}
+
+		Spell spell;
+
+		public SpellData(ConnectControl.COMMOND commond_, long mid_, Spell spell_) : base(commond_, mid_)
+		{
+			spell = spell_;
+		}
+
+		public long GetCdid() { return spell.cdid; }
+		public long GetSid() { return spell.sid; }
+		public int GetSel() { return spell.sel; }
+		public int GetOh() { return spell.oh; }
+		public long GetEfid() { return spell.efid; }
+		public long GetSEfid() { return spell.sEfid; }
+		public override long GetEFID() { return spell.efid; }
+		public override long GetVCDID() { return spell.cdid; }
+		public override long[] GetTCDID() { return new long[] { spell.cdid }; }
+	}
+}
