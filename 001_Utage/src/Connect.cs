@@ -276,6 +276,7 @@ public class Connect : MonoBehaviour
 		PNG,
 		JPEG,
 		BIN,
+		HTTP_GET,
 	}
 
 	/// <summary>Connect Request error type</summary>
@@ -288,6 +289,19 @@ public class Connect : MonoBehaviour
 		ClientVerUp,		// クライアントバージョンアップ
 		JSVerUp,			// JSバージョンアップ
 		Other,				// その他
+	}
+
+	/// <summary>ErrorTypeID の別名 (呼び出し側が Connect.ErrorType.NONE / SUCCESS と比べる)</summary>
+	public static class ErrorType
+	{
+		public const ErrorTypeID NONE = ErrorTypeID.None;
+		public const ErrorTypeID SUCCESS = ErrorTypeID.None;
+	}
+
+	/// <summary>ErrorTypeID の別名 (呼び出し側が Connect.ConnectErrorType.NO_ERROR と比べる)</summary>
+	public static class ConnectErrorType
+	{
+		public const ErrorTypeID NO_ERROR = ErrorTypeID.None;
 	}
 
 	public abstract class WaitForCustomWWW : CustomYieldInstruction
@@ -401,6 +415,12 @@ public class Connect : MonoBehaviour
 
 	public class WaitForPost : WaitForCustomWWW
 	{
+		/// <summary>ErrorTypeID の別名 (呼び出し側が WaitForPost.ERROR_TYPE.NONE と比べる)</summary>
+		public static class ERROR_TYPE
+		{
+			public const ErrorTypeID NONE = ErrorTypeID.None;
+		}
+
 		public ConnectContainer con;
 
 		public WaitForPost (ConnectConfig.ApiType at, ResultType rt, bool retry = true, bool dialog = true, ConnctCallback callback = null, object obj = null, float timeout = 3.0f)

@@ -334,7 +334,7 @@ public class DownLoadManager : MonoBehaviour
     }
 
     #region resename変換Dictionary
-    Dictionary<ASSETTYPE, string> assetKeyDic = new Dictionary<ASSETTYPE, string>() {
+    static Dictionary<ASSETTYPE, string> assetKeyDic = new Dictionary<ASSETTYPE, string>() {
 		{ASSETTYPE.CARD,	"cd"},
 		{ASSETTYPE.TUTORIAL, "t"},
 		{ASSETTYPE.AVATAR, "av"},
@@ -348,7 +348,7 @@ public class DownLoadManager : MonoBehaviour
     /// under their bare name (effects, sounds, maps, banners) need names that begin with the listed
     /// prefix, such as "Ef" or "Ma".
     /// </summary>
-    Dictionary<string, ASSETTYPE> assetTypeDic2 = new Dictionary<string, ASSETTYPE>() {
+    static Dictionary<string, ASSETTYPE> assetTypeDic2 = new Dictionary<string, ASSETTYPE>() {
 		{"cd",		ASSETTYPE.CARD},
 		{"Ef",		ASSETTYPE.EFFECT},
 		{"BG",		ASSETTYPE.BGM},
@@ -372,7 +372,7 @@ public class DownLoadManager : MonoBehaviour
     /// This sets the server folder for each type in the download URL. BGM and SE share "sound/",
     /// and VOICE and NAVI_VOICE share "voice/".
     /// </summary>
-    Dictionary<ASSETTYPE, string> keyDic = new Dictionary<ASSETTYPE, string>() {
+    static Dictionary<ASSETTYPE, string> keyDic = new Dictionary<ASSETTYPE, string>() {
 		{ASSETTYPE.CARD,	"card/"},
 		{ASSETTYPE.EFFECT,	"effect/"},
 		{ASSETTYPE.BGM,		"sound/"},
@@ -405,7 +405,7 @@ public class DownLoadManager : MonoBehaviour
     }
 
 
-    Dictionary<SIZE, string> sizeDic = new Dictionary<SIZE, string>() {
+    static Dictionary<SIZE, string> sizeDic = new Dictionary<SIZE, string>() {
 		{SIZE.SS,	"_ss"},
 		{SIZE.S,	"_s"},
 		{SIZE.M,	"_m"},
@@ -422,7 +422,7 @@ public class DownLoadManager : MonoBehaviour
         MAX
     }
 
-    Dictionary<PLACE, string> placeDic = new Dictionary<PLACE, string>() {
+    static Dictionary<PLACE, string> placeDic = new Dictionary<PLACE, string>() {
 		{PLACE.BATTLE,	"b"},
 		{PLACE.DECK,	"d"},
 		{PLACE.MENU,	"m"},
@@ -443,7 +443,7 @@ public class DownLoadManager : MonoBehaviour
         MAX,
     }
 
-    Dictionary<VOICE, string> voiceDic = new Dictionary<VOICE, string>() {
+    static Dictionary<VOICE, string> voiceDic = new Dictionary<VOICE, string>() {
 		{VOICE.SUMMON,		"_A"},
 		{VOICE.EFFECT,		"_B"},
 		{VOICE.ATTACK,		"_C"},
@@ -465,7 +465,7 @@ public class DownLoadManager : MonoBehaviour
 
     #region 各種変換
     // Assetファイルからタイプを貰う
-    ASSETTYPE GetAssetType(string assetName_)
+    protected static ASSETTYPE GetAssetType(string assetName_)
     {
         string assetName = assetName_;
         ASSETTYPE type = ASSETTYPE.MAX;
@@ -487,7 +487,7 @@ public class DownLoadManager : MonoBehaviour
         return type;
     }
 
-    string GetSize(SIZE key_)
+    protected static string GetSize(SIZE key_)
     {
         SIZE key = key_;
         string str = string.Empty;
@@ -502,7 +502,7 @@ public class DownLoadManager : MonoBehaviour
         return str;
     }
 
-    string GetPlace(PLACE key_)
+    protected static string GetPlace(PLACE key_)
     {
         string str = string.Empty;
         if (placeDic.ContainsKey(key_))
@@ -517,7 +517,7 @@ public class DownLoadManager : MonoBehaviour
         return str;
     }
 
-    string GetKey(string str_)
+    protected static string GetKey(string str_)
     {
         ASSETTYPE key = GetAssetType(str_);
         string str = string.Empty;
@@ -534,7 +534,7 @@ public class DownLoadManager : MonoBehaviour
 
     }
 
-    string GetKey(ASSETTYPE assetType_)
+    protected static string GetKey(ASSETTYPE assetType_)
     {
         ASSETTYPE key = assetType_;
         string str = string.Empty;
@@ -550,7 +550,7 @@ public class DownLoadManager : MonoBehaviour
         return str;
     }
 
-    string GetAssetKeyName(ASSETTYPE type_)
+    protected static string GetAssetKeyName(ASSETTYPE type_)
     {
         ASSETTYPE type = type_;
         string str = string.Empty;
@@ -572,7 +572,7 @@ public class DownLoadManager : MonoBehaviour
     /// <param name="assetName_">Asset name.</param>
     /// <param name="assetType_">Asset type.</param>
     /// <param name="size_">Size.</param>
-    string GetAssetName(string assetName_
+    protected static string GetAssetName(string assetName_
         , ASSETTYPE assetType_
         , SIZE size_
         , PLACE place_
