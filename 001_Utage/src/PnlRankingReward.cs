@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using LitJson;
 
 public class BattleSettingRankingData
 {
@@ -11,7 +12,11 @@ public class BattleSettingRankingData
 	public string rankName;
 }
 
-public class PnlRankingRewardDialog : MonoBehaviour 
+/// <summary>
+/// The monthly ranking's reward table: a row (WgtRankReward) for each band of places, with the
+/// reward's icon and count. It stays hidden until OpenRewardDialog.
+/// </summary>
+public class PnlRankingReward : MonoBehaviour 
 {
 	[SerializeField]
 	private TweenScale					tweenDialog;
@@ -100,8 +105,51 @@ public class PnlRankingRewardDialog : MonoBehaviour
 		}
 	}
 	
+	/// <summary>The rewards of the GET_RP_REWARD_LIST reply, data being their list.</summary>
+	public void Init( JsonData json )
+	{
+		List< RankingInitDataPack.RewardData > rewards = new List< RankingInitDataPack.RewardData >();
+		JsonData data = json["data"];
+		for( int i = 0; i < data.Count; i++ ){
+			rewards.Add( JsonMapper.ToObject< RankingInitDataPack.RewardData >( data[i].ToJson() ) );
+		}
+		Init( rewards );
+	}
+
+	public void Init( List< RankingInitDataPack.RewardData > rewards )
+	{
+		tweenDialog.gameObject.SetActive( false );
+		StartCoroutine( LoadRewardList( rewards ) );
+	}
+
+	/// <summary>One row a reward, in the list's order; each icon is loaded before its row is made.</summary>
+	private IEnumerator LoadRewardList( List< RankingInitDataPack.RewardData > rewards )
+	{
+		foreach( RankingInitDataPack.RewardData reward in rewards ){
+			string assetName = AssetNameManager.GetIconAssetName( reward.itemCategory, reward.itemId, AssetNameManager.Size.S );
+			Texture texItem = null;
+			yield return AssetBundleManager.Instance.LoadAssetAsyncCoroutine<Texture>( AssetBundleNameConverter.GetAssetName( assetName, AssetBundleNameConverter.ASSETTYPE.ICON ), ( texture ) => { texItem = texture; } );
+			string rankName = ( reward.fromRank == reward.toRank ) ? reward.fromRank + "位" : reward.fromRank + "位～" + reward.toRank + "位";
+			GameObject obj = Instantiate( Resources.Load("Prefabs/SceneMenu/BattleSetting/WgtBattleSettingRank") ) as GameObject;
+			gridRank.AddChild( obj.transform );
+			obj.transform.localScale = Vector3.one;
+			obj.GetComponent<WgtRankReward>().Init( null, texItem, rankName, reward.num.ToString() );
+			rankList.Add( obj );
+		}
+		gridRank.Reposition();
+	}
+
+	public void OpenRewardDialog()
+	{
+		tweenDialog.gameObject.SetActive( true );
+		tweenDialog.ResetToBeginning();
+		tweenDialog.enabled = true;
+	}
+
 	//どこかをクリックした際の処理
 	public void OnClickCloseDialog()
 	{
+		SoundManager.Instance.PlaySE( SoundConfig.SE_Type.WINDOW_CLOSE );
+		tweenDialog.gameObject.SetActive( false );
 	}
 }
