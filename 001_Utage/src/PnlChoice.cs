@@ -31,6 +31,14 @@ public class PnlChoice : MonoBehaviour
 		MAX
 	}
 
+	// What a tapped hand card asks the player for: a choice between two effects, or a target.
+	public enum SELECT
+	{
+		CHOICE,
+		SKILL,
+		MAX
+	}
+
 	private UIControl uiControl;
 
 	private PnlCenterUI centerUI;

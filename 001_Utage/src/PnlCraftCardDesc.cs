@@ -73,6 +73,7 @@ public class PnlCraftCardDesc : MonoBehaviour
 	private List<GameObject> cardList;							//カードリスト
 	private PnlCardList pnlCardListPage;						//PnlCardList
 
+	private bool openDescFlg = false;							//詳細ダイアログ表示中フラグ
 	private bool cardLostFlg = false;							//カードロストフラグ
 
 	private GameObject selectCard;								//選択カード
@@ -120,6 +121,7 @@ public class PnlCraftCardDesc : MonoBehaviour
 	/// <param name="select_card">選択カード.</param>
 	public void OpenCardDescDialog(GameObject select_card)
 	{
+		openDescFlg = true;
 		control = GetComponentInParent<PnlEditDeckControl>();
 		btnManager = control.GetBtnManager();
 		sprVoiceBtn = btnVoice.GetComponent<UISprite>();
@@ -751,6 +753,11 @@ public class PnlCraftCardDesc : MonoBehaviour
 	/// <summary>
 	/// カード説明ダイアログ消去.
 	/// </summary>
+	public bool GetOpenDescFlg()
+	{
+		return openDescFlg;
+	}
+
 	public void OnClickCloseDescCardDialog()
 	{
 		if (!btnManager.GetUsedBtn() && tweenDialog.GetComponent<UIWidget>().alpha == 1.0f) {
@@ -772,6 +779,7 @@ public class PnlCraftCardDesc : MonoBehaviour
 			}
 			voiceClip = null;
 
+			openDescFlg = false;
 			Destroy(this.gameObject);
 		}
 	}

@@ -23,6 +23,7 @@ public class PnlEditDeckCardDesc : MonoBehaviour
 
     [SerializeField]
     private GameObject descCardDialog;
+    private bool openDescFlg = false; // 詳細ダイアログ表示中フラグ
     [SerializeField]
     private TweenAlpha tweenDialog;
 
@@ -114,6 +115,7 @@ public class PnlEditDeckCardDesc : MonoBehaviour
     /// </summary>
     public void OpenDescCardDialog(GameObject card_obj)
     {
+        openDescFlg = true;
         // control and btnManager are set here, so every other handler assumes this method ran
         // first.
         control = GetComponentInParent<PnlEditDeckControl>();
@@ -808,6 +810,11 @@ public class PnlEditDeckCardDesc : MonoBehaviour
     /// <summary>
     /// 詳細を閉じる
     /// </summary>
+    public bool GetOpenDescFlg()
+    {
+        return openDescFlg;
+    }
+
     public void OnClickCloseDescCardDialog()
     {
         if(!btnManager.GetUsedBtn()){
@@ -819,6 +826,7 @@ public class PnlEditDeckCardDesc : MonoBehaviour
             cardData = null;
             voiceClip = null;
             pnlDescCard = null;
+            openDescFlg = false;
             Destroy(gameObject);
         }
     }

@@ -22,6 +22,13 @@ public class PnlEditDeckControl : PageBaseControl
 		CARD_LIST_MODE,
 	}
 
+	/// <summary>The card list's view mode, sent as "all": the cards held, or every card.</summary>
+	public enum VIEW_TYPE
+	{
+		HAVE_VIEW,
+		ALL_VIEW,
+	}
+
 	[SerializeField]
 	private WgtEditDeckSelect	deckSelectPage;	/*!< デッキ選択ページ */
 	private PnlEditDeckCountrySelect	countrySelectPage;	/*!< 国選択ページ */
