@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using LitJson;
-using ConnectConfig;
+using static ConnectConfig;
 using static Connect;
 using com.adjust.sdk;
 

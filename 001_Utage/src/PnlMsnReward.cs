@@ -200,7 +200,7 @@ public class PnlMsnReward : MonoBehaviour {
 
 		yield return wwwMissionReward;
 
-		if(wwwMissionReward.con.errorType != ConnectStatus.ERRORTYPE.NONE) {
+		if(wwwMissionReward.con.errorType != Connect.ErrorTypeID.None) {
 			// エラー発生
 			ErrorSceneManager.GotoErrorScene(null);
 			yield break;

@@ -3,7 +3,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ConnectConfig;
+using static ConnectConfig;
 using static Connect;
 using LitJson;
  public class PnlRoomMathing : AppBaseControl {

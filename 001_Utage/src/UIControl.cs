@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using BattleData;
 using static SoundConfig;
-using ConnectConfig;
+using static ConnectConfig;
 
 /// <summary>
 ///-UIの流れ制御

@@ -549,6 +549,14 @@ public static class UserConfig {
 	#region バトル設定
 	//=================================================================================
 	/// <summary>
+	/// バトル種別 (SetBattleSettingMode の値)
+	/// </summary>
+	public static class BATTLE_MODE {
+		public const int PVP = 0;
+		public const int PRACTICE = 1;
+	}
+
+	/// <summary>
 	/// バトル種別取得
 	/// </summary>
 	/// <returns>0:ソロ1:ストーリー2:エナミー</returns>
@@ -785,6 +793,10 @@ public static class UserConfig {
 	
 	public static bool isDebugWebView() {
 		return Common.hasUnityPro;
+	}
+
+	public static bool Util_DebugMode() {
+		return Debug.isDebugBuild;
 	}
 	
 	#endregion
