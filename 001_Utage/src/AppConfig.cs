@@ -91,13 +91,13 @@ public static class AppConfig
 	}
 
 	/// <summary>
-	/// カードのレア度 (TCGCommon.CARDRARE の値).
+	/// カードのレア度 (TCGCommon.CARDRARE の RARE, SUPERRARE, GAMECHANGER と同じ値).
 	/// </summary>
 	public enum CARD_RARE_TYPE
 	{
-		RARE = TCGCommon.CARDRARE.RARE,
-		SUPER = TCGCommon.CARDRARE.SUPERRARE,
-		GC = TCGCommon.CARDRARE.GAMECHANGER,
+		RARE = 102,
+		SUPER = 103,
+		GC = 104,
 	}
 
 	/// <summary>

@@ -1,11 +1,11 @@
 /// <summary>
-/// サーバーに送る陣営の番号 (TCGCommon.COUNTRY の値).
+/// サーバーに送る陣営の番号 (TCGCommon.COUNTRY の LAPIS, TAOSIN, SHEDO, MAGNA, UNION と同じ値).
 /// </summary>
 public static class CommonConst
 {
-	public const int POST_LAPIS = (int)TCGCommon.COUNTRY.LAPIS;
-	public const int POST_TAOSIN = (int)TCGCommon.COUNTRY.TAOSIN;
-	public const int POST_SHEDO = (int)TCGCommon.COUNTRY.SHEDO;
-	public const int POST_MAGNA = (int)TCGCommon.COUNTRY.MAGNA;
-	public const int POST_U = (int)TCGCommon.COUNTRY.UNION;
+	public const int POST_LAPIS = 2;
+	public const int POST_TAOSIN = 3;
+	public const int POST_SHEDO = 4;
+	public const int POST_MAGNA = 5;
+	public const int POST_U = 6;
 }

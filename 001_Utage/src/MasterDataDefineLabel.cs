@@ -9,15 +9,16 @@ public static class MasterDataDefineLabel
 	}
 
 	/// <summary>
-	/// レア度 (TCGCommon.CARDRARE の値). BASIC は基本カード(レア度なし).
+	/// レア度 (TCGCommon.CARDRARE の NONE, COMMON, RARE, SUPERRARE, GAMECHANGER, PROMO_COMMON と同じ値).
+	/// BASIC は基本カード(レア度なし).
 	/// </summary>
 	public enum RarityType
 	{
-		BASIC = TCGCommon.CARDRARE.NONE,
-		C = TCGCommon.CARDRARE.COMMON,
-		R = TCGCommon.CARDRARE.RARE,
-		SR = TCGCommon.CARDRARE.SUPERRARE,
-		L = TCGCommon.CARDRARE.GAMECHANGER,
-		PROMO = TCGCommon.CARDRARE.PROMO_COMMON,
+		BASIC = 100,
+		C = 101,
+		R = 102,
+		SR = 103,
+		L = 104,
+		PROMO = 201,
 	}
 }
