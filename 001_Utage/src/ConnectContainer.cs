@@ -79,12 +79,16 @@ public class ConnectContainer : ConnectContainerBase
 
 	/// <summary>
 	/// リトライを一回使う. 使えたら待ち時間を決めて true.
+	/// 送るものは次の INIT でコールバックが積み直すので空にする.
 	/// </summary>
 	public bool Retry(int max)
 	{
 		if (isRetry <= 0) {
 			return false;
 		}
+		post.Clear();
+		param.Clear();
+		add_prm.Clear();
 		retryMax = max;
 		--isRetry;
 		waveOn();
