@@ -291,11 +291,12 @@ public class Connect : MonoBehaviour
 		Other,				// その他
 	}
 
-	/// <summary>ErrorTypeID の別名 (呼び出し側が Connect.ErrorType.NONE / SUCCESS と比べる)</summary>
+	/// <summary>ErrorTypeID の別名 (呼び出し側が Connect.ErrorType.NONE / SUCCESS / Success と比べる)</summary>
 	public static class ErrorType
 	{
 		public const ErrorTypeID NONE = ErrorTypeID.None;
 		public const ErrorTypeID SUCCESS = ErrorTypeID.None;
+		public const ErrorTypeID Success = ErrorTypeID.None;
 	}
 
 	/// <summary>ErrorTypeID の別名 (呼び出し側が Connect.ConnectErrorType.NO_ERROR と比べる)</summary>
