@@ -2518,7 +2518,7 @@ public class BattleFieldCard : BattleBaseCard
 
         // The positive effect plays if HP or power rose. Cost is ignored, and a call that changes
         // nothing plays the negative effect.
-        EFFECT_ID id_ = (hpBonus_ > 0 || powerBonus_ > 0) ? EFFECT_ID.STATUS_BONUS_001 : EFFECT_ID.STATUS_BAD_001;
+        EFFECT_ID id_ = (hpBonus_ > 0 || powerBonus_ > 0) ? EFFECT_ID.STATUS_001 : EFFECT_ID.STATUS_BAD_001;
         EffectData eData_ = new EffectData(id_, EffectControl.EFFECTTARGET.PLAYER_UNIT, gameObject, gameObject);
 		EffectBase eBase_ = EffectControl.self.StartEffect( eData_ );
 
@@ -2558,7 +2558,7 @@ public class BattleFieldCard : BattleBaseCard
         }
 
 
-        EFFECT_ID id_ = (hpBonus_ > 0 || powBonus_ > 0) ? EFFECT_ID.STATUS_BONUS_001 : EFFECT_ID.STATUS_BAD_001;
+        EFFECT_ID id_ = (hpBonus_ > 0 || powBonus_ > 0) ? EFFECT_ID.STATUS_001 : EFFECT_ID.STATUS_BAD_001;
         EffectData eData_ = new EffectData(id_, EffectControl.EFFECTTARGET.PLAYER_UNIT, gameObject, gameObject);
 		EffectBase eBase_ = EffectControl.self.StartEffect( eData_ );
 
@@ -3289,9 +3289,9 @@ public class BattleFieldCard : BattleBaseCard
             }
 
             // Depends on the declaration order of COLLTYPE: any type from BASE_HAND_UNIT_PLAYER
-            // through BASE_FIELD_UNIT_ENEMY marks the card as hovered. Reordering that enum
+            // through BASE_FIELD_UNIT_ABILITY marks the card as hovered. Reordering that enum
             // changes which drags light the card up.
-            if ((int)_colBase.GetCollType() >= (int)CollControl.COLLTYPE.BASE_HAND_UNIT_PLAYER && (int)_colBase.GetCollType() <= (int)CollControl.COLLTYPE.BASE_FIELD_UNIT_ENEMY)
+            if ((int)_colBase.GetCollType() >= (int)CollControl.COLLTYPE.BASE_HAND_UNIT_PLAYER && (int)_colBase.GetCollType() <= (int)CollControl.COLLTYPE.BASE_FIELD_UNIT_ABILITY)
             {
                 SetIsEnter(true);
             }
@@ -4218,9 +4218,9 @@ public class BattleFieldCard : BattleBaseCard
         CARDTYPE cType_ = (CARDTYPE)basecardData.GetTypeID();
         CARDEDU cEdu_ = (CARDEDU)basecardData.GetSubjectID();
         COUNTRY cCountry_ = (COUNTRY)basecardData.GetCountryID();
-        // Rarity ids above PROMO_CHR_RARE use that rarity's frame, and BASE_TYPE_CHANGER uses
+        // Rarity ids above PROMO_GAME_CHANGER use that rarity's frame, and BASE_TYPE_CHANGER uses
         // BASE_TYPE_6's frame.
-        CARDRARE cRare_ = (CARDRARE)((basecardData.GetRareID() > (long)CARDRARE.PROMO_CHR_RARE ? (long)CARDRARE.PROMO_CHR_RARE : basecardData.GetRareID()));
+        CARDRARE cRare_ = (CARDRARE)((basecardData.GetRareID() > (long)CARDRARE.PROMO_GAME_CHANGER ? (long)CARDRARE.PROMO_GAME_CHANGER : basecardData.GetRareID()));
 
         cRare_ = (CARDRARE)(basecardData.GetRareID() == (long)CARDRARE.BASE_TYPE_CHANGER ? (long)CARDRARE.BASE_TYPE_6 : (long)cRare_);
 

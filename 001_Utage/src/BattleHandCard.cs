@@ -2349,9 +2349,9 @@ public class BattleHandCard : BattleBaseCard
                     break;
             }
             int Check_ = ((int)colBase_.GetCollType());
-            // This relies on enum order: every type from UNIT_PLAYER to FILELD_ENEMY counts as
+            // This relies on enum order: every type from UNIT_PLAYER to FILELD_PLAYER counts as
             // entering a target. Any type added inside that range will also set isEnter.
-            if (Check_ >= (int)CollControl.COLLTYPE.UNIT_PLAYER && Check_ <= (int)CollControl.COLLTYPE.FILELD_ENEMY)
+            if (Check_ >= (int)CollControl.COLLTYPE.UNIT_PLAYER && Check_ <= (int)CollControl.COLLTYPE.FILELD_PLAYER)
             {
                 SetIsEnter(true);
             }
@@ -2434,7 +2434,7 @@ public class BattleHandCard : BattleBaseCard
                     break;
             }
             int Check_ = ((int)colBase_.GetCollType());
-            if (Check_ >= (int)CollControl.COLLTYPE.UNIT_PLAYER && Check_ <= (int)CollControl.COLLTYPE.FILELD_ENEMY)
+            if (Check_ >= (int)CollControl.COLLTYPE.UNIT_PLAYER && Check_ <= (int)CollControl.COLLTYPE.FILELD_PLAYER)
             {
                 SetIsEnter(false);
             }
@@ -3075,7 +3075,7 @@ public class BattleHandCard : BattleBaseCard
 
     private void SetCollType()
     {
-        CollControl.COLLTYPE type_ = (CollControl.COLLTYPE)(GetUserID() == UserConfig.GetMID() ? CollControl.COLLTYPE.HAND_ALLY : CollControl.COLLTYPE.HAND_ENEMY);
+        CollControl.COLLTYPE type_ = (CollControl.COLLTYPE)(GetUserID() == UserConfig.GetMID() ? CollControl.COLLTYPE.HAND_PLAYER : CollControl.COLLTYPE.HAND_ENEMY);
         GetComponent<CollBase>().SetCollType(type_);
         // Hand cards use a 90 × 200 widget; Draw_First and SelectCard widen it to 200 × 200.
         GetComponent<UIWidget>().width = 90;

@@ -518,7 +518,7 @@ public partial class ConnectControl : AppBaseControl {
 
 			    // "m1" is not always the local player. The slot is picked by comparing mid with
 			    // GetMiD(), so either entry may update P1.
-			    STATUS				stat	= (mid==GetMiD()) ?  STATUS.P1 : STATUS.P2;					
+			    STATUS				stat	= (mid==GetMiD()) ?  STATUS.PLAYER : STATUS.ENEMY;					
 			    BattleData.PCDATA		p_data	= GetPcData( stat );
 			    p_data.SetInt(	BattleData.PCDATA.INTGER.HP,					hp			);
 			    p_data.SetInt(	BattleData.PCDATA.INTGER.PON_COUNT,				pon_cnt		);
@@ -533,7 +533,7 @@ public partial class ConnectControl : AppBaseControl {
 			    // For P1 the stored overheat value is replaced only when the server sends 1, or
 			    // when the stored value is 2. For example, stored 2 with server 0 gives 0, but
 			    // stored 1 with server 0 keeps 1. P2 always takes the server value.
-			    if(stat==STATUS.P1) {
+			    if(stat==STATUS.PLAYER) {
 				    if(oh_use==1) {
 					    p_data.SetInt(	BattleData.PCDATA.INTGER.OVER_HEAT_USE,	oh_use		);
 				    }
@@ -566,7 +566,7 @@ public partial class ConnectControl : AppBaseControl {
 			    cnt_trush		= int.Parse(		arg["players"]["m2"]["cnt_trush"].ToString());
 			    param			= int.Parse(		arg["players"]["m2"]["param"].ToString());
 
-			    stat			= (mid==GetMiD()) ?  STATUS.P1 : STATUS.P2;					
+			    stat			= (mid==GetMiD()) ?  STATUS.PLAYER : STATUS.ENEMY;					
 			    p_data			= GetPcData( stat );
 			    p_data.SetInt(	BattleData.PCDATA.INTGER.HP,					hp			);
 			    p_data.SetInt(	BattleData.PCDATA.INTGER.PON_COUNT,				pon_cnt		);
@@ -578,7 +578,7 @@ public partial class ConnectControl : AppBaseControl {
 			    p_data.SetInt(	BattleData.PCDATA.INTGER.TRASH_COUNT,			cnt_trush	);
 			    p_data.SetInt(	BattleData.PCDATA.INTGER.PARAM,				    param		);
 
-			    if(stat==STATUS.P1) {
+			    if(stat==STATUS.PLAYER) {
 				    if(oh_use==1) {
 					    p_data.SetInt(	BattleData.PCDATA.INTGER.OVER_HEAT_USE,	oh_use		);
 				    }

@@ -73,7 +73,7 @@ public partial class ConnectControl : AppBaseControl
             case TCGCommon.TUTORIAL_STATE.TUTORIAL_02_ENEMY__40_SET_TRAP____WINDOW_END:
                 tName = "20";
                 break;
-            case TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_41_DRAW________WINDOW_END:
+            case TCGCommon.TUTORIAL_STATE.TUTORIAl_02_PLAYER_41_DRAW________WINDOW_END:
                 tName = "21";
                 break;
             case TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_43_REBOOT______WINDOW_END:

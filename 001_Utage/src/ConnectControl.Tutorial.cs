@@ -1016,7 +1016,7 @@ public partial class ConnectControl : AppBaseControl
 	/// <summary>
 	/// チュートリアル用攻撃処理。
 	/// </summary>
-	public void TutorialAttack(bool user_,long cdid_,long enemy_Cdid_)
+	public void TutorialAttack(bool user_,long cdid_,long enemy_Cdid_ = 0)
 	{
 		
 		long mid = user_ ? GetMiD() : 1;

@@ -17,7 +17,7 @@ public class DebugControl : MonoBehaviour
     private UIControl uiControl;
     //---------------------------------------------------------
     [SerializeField]
-    public CardData nowCardData;
+    public BattleData.CARDDATA nowCardData;
 
     //---------------------------------------------------------
     // デバッグ用
@@ -180,17 +180,17 @@ public class DebugControl : MonoBehaviour
         if (GUI.Button(new Rect(vec.x, vec.y, addX * 2, addY),
             "CARDRARE::" + rare.ToString()))
         {
-            // Rarity steps through COMMON to COMMON+4, then jumps to CP01_NORMAL through
-            // CP01_NORMAL+3, then wraps to COMMON. Values between the two runs are skipped.
+            // Rarity steps through COMMON to COMMON+4, then jumps to PROMO_COMMON through
+            // PROMO_COMMON+3, then wraps to COMMON. Values between the two runs are skipped.
             int ras = (int)rare;
             ras++;
             
             if (ras > ((int)(TCGCommon.CARDRARE.COMMON) + 4) &&
-                ras < (int)(TCGCommon.CARDRARE.CP01_NORMAL))
+                ras < (int)(TCGCommon.CARDRARE.PROMO_COMMON))
             {
-                ras = (int)(TCGCommon.CARDRARE.CP01_NORMAL);
+                ras = (int)(TCGCommon.CARDRARE.PROMO_COMMON);
             }
-            if (ras > (int)(TCGCommon.CARDRARE.CP01_NORMAL) + 3)
+            if (ras > (int)(TCGCommon.CARDRARE.PROMO_COMMON) + 3)
             {
                 ras = (int)(TCGCommon.CARDRARE.COMMON);
             }

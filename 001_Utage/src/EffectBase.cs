@@ -439,10 +439,10 @@ public class EffectBase : MonoBehaviour
 	/// <summary>
 	/// isEventのセッター
 	/// </summary>
-	/// <param name="isEvent">Eventのフラグ</param>
-	public void SetIsEvent(bool isEvent_)
+	/// <param name="flag">Eventのフラグ</param>
+	public void SetIsEvent(bool flag = true)
 	{
-		isEvent = isEvent_;
+		isEvent = flag;
 	}
 
 	/// <summary>
@@ -756,7 +756,7 @@ public class EffectBase : MonoBehaviour
 	/// <param name="obj_">座標を更新するオブジェクト</param>
 	/// <param name="vec3_">座標を更新するオブジェクトの座標調整用</param>
 	/// <returns>寿命までの経過</returns>
-	protected IEnumerator UpdateLimitPosCor(float limitTime_, float baseTime_, GameObject[] obj_ = null, Vector3[] vec3_ = null)
+	protected IEnumerator UpdateLimitPosCor(float limitTime_, float baseTime_ = 0f, GameObject[] obj_ = null, Vector3[] vec3_ = null)
 	{
 		// Always updates at least once, and stops on the first frame where elapsed time passes
 		// limitTime_.

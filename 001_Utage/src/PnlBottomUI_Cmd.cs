@@ -538,7 +538,7 @@ public partial class PnlBottomUI : MonoBehaviour {
 			GameObject startObj_ = (field_ == null) ? this.gameObject : field_.gameObject;
 			GameObject endObj_ = (field_ == null) ? this.gameObject : field_.gameObject;
 
-			EffectControl.EFFECTTARGET target_ = (state_ == 0) ? EffectControl.EFFECTTARGET.PLAYER : EffectControl.EFFECTTARGET.ENEMY_FRONT;
+			EffectControl.EFFECTTARGET target_ = (state_ == 0) ? EffectControl.EFFECTTARGET.PLAYER : EffectControl.EFFECTTARGET.ENEMY;
 			switch ((TCGCommon.EFFECT_ID)(int)sData.GetEfid ()) {
 			// ゲームチェンジャー
 			case TCGCommon.EFFECT_ID.ATTACK_GAMECHANGER_NORMAL_037:

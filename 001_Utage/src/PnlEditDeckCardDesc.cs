@@ -625,7 +625,7 @@ public class PnlEditDeckCardDesc : MonoBehaviour
         tweenDialog.enabled = true;
         tweenDialog.ResetToBeginning();
 
-        if( cardData.cardType == CardType.HOLDER) {
+        if( cardData.cardType == EditDeckCardData.CARD_TYPE.HOLDER) {
             slideCardCnt = 0;
             WgtEditDeck_HolderCard wgtCard;
 

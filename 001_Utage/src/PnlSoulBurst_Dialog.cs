@@ -406,7 +406,7 @@ public class PnlSoulBurst_Dialog : MonoBehaviour
                     EffectControl.self.StartClientEffect( EffectControl.EFFECT_CLIENT.TAPEFFECT, worldPos );
 
                     uiControl.SwitchUI( UIControl.UI_STATE.SOULBURST_DIALOG_OUT, ConnectControl.STATUS.MAX );
-                    ConnectControl.self.SetSpecailState( (int)ConnectControl.PLAYER_SPECIAL.NEXT_SOULBURST, (int)ConnectControl.PLAYER_BATTLE_STATE.OFFENSE, true );
+                    ConnectControl.self.SetSpecailState( (int)ConnectControl.STATUS.PLAYER, (int)BattleData.PCDATA.SPECIALSTATE.SELECT_WAS, true );
                     ConnectControl.self.StartSe( SoundConfig.SE_Type.SOUL_BURST_B, false );
 
                     uiControl.SwitchSendCor( UIControl.SEND_STATE.PON );
@@ -443,7 +443,7 @@ public class PnlSoulBurst_Dialog : MonoBehaviour
                     EffectControl.self.StartClientEffect( EffectControl.EFFECT_CLIENT.TAPEFFECT, worldPos2 );
 
                     uiControl.SwitchUI( UIControl.UI_STATE.SOULBURST_DIALOG_OUT, ConnectControl.STATUS.MAX );
-                    ConnectControl.self.SetSpecailState( (int)ConnectControl.PLAYER_SPECIAL.NEXT_SOULBURST, (int)ConnectControl.PLAYER_BATTLE_STATE.OFFENSE, true );
+                    ConnectControl.self.SetSpecailState( (int)ConnectControl.STATUS.PLAYER, (int)BattleData.PCDATA.SPECIALSTATE.SELECT_WAS, true );
                     ConnectControl.self.StartSe( SoundConfig.SE_Type.SOUL_BURST_B, false );
 
                     break;

@@ -141,6 +141,9 @@ public class TCGCommon {
         PROMO_S_PARE,
         PROMO_GAME_CHANGER,
         MAX,
+        //基本の6種類目。ゲームチェンジャーの基本型はこの枠を使う
+        BASE_TYPE_6 = 105,
+        BASE_TYPE_CHANGER,
     }
 
     /// <summary>
@@ -282,6 +285,42 @@ public class TCGCommon {
         SPELL_ENEMY,
         TRAP_PLAYER,
         TRAP_ENEMY,
+    }
+
+    /// <summary>
+    /// トラップの対象（サーバーの target の値）。
+    /// </summary>
+    public enum CARDTARGET_TYPE
+    {
+        NONE,
+        E_FIELD,
+        P_FIELD,
+        E_HERO,
+        FIELD,
+        P_HERO,
+        E_P_HERO,
+        MAX
+    }
+
+    /// <summary>
+    /// ログのカード種類のアイコン番号（log_ の後ろの2桁）。UNIT から TRAP は CARDTYPE と同じ番号。
+    /// </summary>
+    public enum LOGCARDTYPE
+    {
+        ALL,
+        UNIT,
+        SPELL,
+        TRAP,
+        MAX
+    }
+
+    /// <summary>
+    /// チュートリアルで受け付ける操作。
+    /// </summary>
+    public enum PLAY_STATE
+    {
+        STRATEGY1_SELECT_DEFAULT,
+        MAX
     }
 
     public enum CARDTRIGGER

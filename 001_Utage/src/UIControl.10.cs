@@ -844,7 +844,7 @@ public partial class UIControl : MonoBehaviour
     /// 画面フレームを更新する
     /// </summary>
     /// <param name="ui_"></param>
-    public void UpdateFrame(UI ui_, ConnectControl.STATUS status_ = ConnectControl.STATUS.MAX)
+    public void UpdateFrame(UI ui_ = UI.MAX, ConnectControl.STATUS status_ = ConnectControl.STATUS.MAX)
     {
         // Refreshes frame highlights. TOP does nothing. CENTER refreshes only the centre panel.
         // BOTTOM refreshes one side, or both sides when status_ is left at MAX. UI.MAX refreshes

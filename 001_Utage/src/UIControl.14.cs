@@ -60,7 +60,7 @@ public partial class UIControl : MonoBehaviour
         SetDebugName("TUTORIAL_01::BGM::LOADSTART");
         DebugControl.AddDebugString("LoadBGM start");
         DownLoadManager.ResetDic();
-        ConnectControl.self.SetLoadBgm();
+        ConnectControl.self.SetLoadBgm(SoundConfig.BGM_Type.MAX, 0, 1);
         DownLoadManager.self.LoadStart();
         while (true)
         {
@@ -70,7 +70,7 @@ public partial class UIControl : MonoBehaviour
             }
             yield return null;
         }
-        ConnectControl.self.GetLoadBgm();
+        ConnectControl.self.GetLoadBgm(SoundConfig.BGM_Type.MAX, 0, 1);
         DownLoadManager.ResetDic();
         SetDebugName("TUTORIAL_01::BGM::LOADEND");
         DebugControl.AddDebugString("LoadBGM done");

@@ -17,7 +17,7 @@ using SocialData;
 public partial class UIControl : MonoBehaviour
 {
     #region state
-    public void SetPhaseF(PHASE phase_, bool f_)
+    public void SetPhaseF(PHASE phase_, bool f_ = true)
     {
         // The array is indexed by the enum value, so it needs one slot for every PHASE value.
         phaseF[(int)phase_] = f_;

@@ -534,7 +534,7 @@ public partial class UIControl : MonoBehaviour{
 
 		BattleData.CommondData data_ = ConnectControl.self.GetCommondList (0);
 		// Side 0 targets the player core; any other value targets the enemy core.
-		EffectControl.EFFECTTARGET target_ = (state_ == 0) ? EffectControl.EFFECTTARGET.PLAYER_CORE : EffectControl.EFFECTTARGET.ENEMY_CORE;
+		EffectControl.EFFECTTARGET target_ = (state_ == 0) ? EffectControl.EFFECTTARGET.PLAYER : EffectControl.EFFECTTARGET.ENEMY;
 		// Both effect objects are this control's own gameObject. The effect data is built before
 		// the loop but only started in step 1.
 		EffectData eData_ = new EffectData ((TCGCommon.EFFECT_ID)data_.GetEFID(), target_, gameObject, gameObject, null, 0);
@@ -709,12 +709,12 @@ public partial class UIControl : MonoBehaviour{
 
 					case 1: //아군
 						sObj_ = (user_) ? bottomUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.USER_CORE) : bottomUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.ENEMY_CORE);
-						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.PLAYER_CORE : EffectControl.EFFECTTARGET.ENEMY_CORE;
+						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.PLAYER : EffectControl.EFFECTTARGET.ENEMY;
 						break;
 
 					case 2: //적
 						sObj_ = (user_) ? bottomUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.ENEMY_CORE) : bottomUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.USER_CORE);
-						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.ENEMY_CORE : EffectControl.EFFECTTARGET.PLAYER_CORE;
+						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.ENEMY : EffectControl.EFFECTTARGET.PLAYER;
 						break;
 
 					case 3: //없음 (마법만 해당)
@@ -963,14 +963,14 @@ public partial class UIControl : MonoBehaviour{
 						effectF_ = true;
 						pObj_ = (topUI_.GetGameObj (PnlTopUI.GAMEOBJ_POS.BOOT_CARD_POS));
 						eObj_ = (user_) ? EffectControl.self.dummy_Player : EffectControl.self.dummy_Enemy;
-						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.PLAYER_CORE : EffectControl.EFFECTTARGET.ENEMY_CORE;
+						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.PLAYER : EffectControl.EFFECTTARGET.ENEMY;
 						break;
 
 					case TCGCommon.CARDTARGET_TYPE.E_HERO: //[단일]적핵
 						effectF_ = true;
 						pObj_ = (topUI_.GetGameObj (PnlTopUI.GAMEOBJ_POS.BOOT_CARD_POS));
 						eObj_ = (user_) ? EffectControl.self.dummy_Enemy : EffectControl.self.dummy_Player;
-						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.ENEMY_CORE : EffectControl.EFFECTTARGET.PLAYER_CORE;
+						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.ENEMY : EffectControl.EFFECTTARGET.PLAYER;
 						break;
 
 					case TCGCommon.CARDTARGET_TYPE.FIELD: //[단일]유닛
@@ -983,14 +983,14 @@ public partial class UIControl : MonoBehaviour{
 						effectF_ = true;
 						pObj_ = (topUI_.GetGameObj (PnlTopUI.GAMEOBJ_POS.BOOT_CARD_POS));
 						eObj_ = (user_) ? buttonUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.USER_CORE) : buttonUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.ENEMY_CORE);
-						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.PLAYER_CORE : EffectControl.EFFECTTARGET.ENEMY_CORE;
+						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.PLAYER : EffectControl.EFFECTTARGET.ENEMY;
 						break;
 
 					case TCGCommon.CARDTARGET_TYPE.E_P_HERO: //적핵
 						effectF_ = true;
 						pObj_ = (topUI_.GetGameObj (PnlTopUI.GAMEOBJ_POS.BOOT_CARD_POS));
 						eObj_ = (user_) ? buttonUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.ENEMY_CORE) : buttonUI_.GetGameObj (PnlBottomUI.GAMEOBJ_POS.USER_CORE);
-						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.ENEMY_CORE : EffectControl.EFFECTTARGET.PLAYER_CORE;
+						eff_Target_ = (user_) ? EffectControl.EFFECTTARGET.ENEMY : EffectControl.EFFECTTARGET.PLAYER;
 						break;
 					}
 

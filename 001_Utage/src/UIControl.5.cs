@@ -489,7 +489,7 @@ public partial class UIControl : MonoBehaviour
                         // The soul flag is raised only for the local player's command, and only
                         // when GetTurnMID(-1, false, false) is true. It is set before the center
                         // panel starts PON_ADD.
-                        if(status_ == ConnectControl.STATUS.SELF && ConnectControl.self.GetTurnMID(-1, false, false))
+                        if(status_ == ConnectControl.STATUS.PLAYER && ConnectControl.self.GetTurnMID(-1, false, false))
                         {
                             ConnectControl.self.SetSoulAddF(1);
                         }
@@ -1076,11 +1076,11 @@ public partial class UIControl : MonoBehaviour
                     // sequence.
                     switch(ConnectRpc())
                     {
-                        case ConnectControl.RPC_BATTLE.NORAML:
-                        case ConnectControl.RPC_BATTLE.NEXT_TURN:
+                        case 1:
+                        case 3:
                             ConnectControl.STATUS status_ = ConnectControl.self.GetCommondUser();
                             // The turn-change notice is shown only when the command user is ENEMY
-                            // and the RPC result is NORAML or NEXT_TURN. Every other case skips
+                            // and ConnectRpc is 1 or 3. Every other case skips
                             // straight to step 2.
                             if(status_ == ConnectControl.STATUS.ENEMY)
                                 nowCount_ = 1;

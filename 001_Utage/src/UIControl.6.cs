@@ -1057,12 +1057,12 @@ public partial class UIControl : MonoBehaviour {
 							//シールドに発射
 							case 1:
 								sObj_ = (user_) ? bottomUI_.GetGameObj(PnlBottomUI.GAMEOBJ_POS.USER_CORE) : bottomUI_.GetGameObj(PnlBottomUI.GAMEOBJ_POS.ENEMY_CORE);
-								eff_Target_ = user_ ? EffectControl.EFFECTTARGET.PLAYER_CORE : EffectControl.EFFECTTARGET.ENEMY_CORE;
+								eff_Target_ = user_ ? EffectControl.EFFECTTARGET.PLAYER : EffectControl.EFFECTTARGET.ENEMY;
 								break;
 							//敵シールドに発射
 							case 2:
 								sObj_ = (user_) ? bottomUI_.GetGameObj(PnlBottomUI.GAMEOBJ_POS.ENEMY_CORE) : bottomUI_.GetGameObj(PnlBottomUI.GAMEOBJ_POS.USER_CORE);
-								eff_Target_ = user_ ? EffectControl.EFFECTTARGET.ENEMY_CORE : EffectControl.EFFECTTARGET.PLAYER_CORE;
+								eff_Target_ = user_ ? EffectControl.EFFECTTARGET.ENEMY : EffectControl.EFFECTTARGET.PLAYER;
 								break;
 							//ターゲット無し
 							case 3:

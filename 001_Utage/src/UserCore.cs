@@ -467,19 +467,19 @@ public class UserCore : MonoBehaviour
 		switch(tex_)
 		{
 		case PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW:
-			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW_DOWN : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW_UP;
+			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW;
 			texCoreMask.material = bottomUI.GetFrameMat(tex_, TCGCommon.COUNTRY.MAX);
 			break;
 		case PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK:
-			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK_DOWN : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK_UP;
+			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK;
 			texCoreMask.material = bottomUI.GetFrameMat(tex_, TCGCommon.COUNTRY.MAX);
 			break;
 		case PnlBottomUI.TEX_STATE.SELECT_ENEMY_USER_NOW:
-			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW_DOWN : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW_UP;
+			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_NOW;
 			texCoreMask.material = bottomUI.GetFrameMat(tex_, TCGCommon.COUNTRY.MAX);
 			break;
 		case PnlBottomUI.TEX_STATE.SELECT_ENEMY_USER_OK:
-			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK_DOWN : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK_UP;
+			tex_ = isDrop ? PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK : PnlBottomUI.TEX_STATE.SELECT_PLAYER_USER_OK;
 			texCoreMask.material = bottomUI.GetFrameMat(tex_, TCGCommon.COUNTRY.MAX);
 			break;
 		default:

@@ -616,7 +616,7 @@ public class WgtEmotesParts : MonoBehaviour {
 		Vector3[] vec3_ = new Vector3[2] { Vector3.zero, Vector3.zero };
 
 		float radius = 125.0f;
-		float mirro = (this.status == ConnectControl.STATUS.ME) == true ? 1.0f : -1.0f;
+		float mirro = (this.status == ConnectControl.STATUS.PLAYER) == true ? 1.0f : -1.0f;
 
 		switch (window_)
 		{

@@ -67,7 +67,7 @@ public class WgtFromState : BattleBaseCard {
 		BattleData.BATTLECARDDATA battleCardData = basecardData.GetBattleCardData();
 
 		long mid = battleCardData.GetUserID();
-		ConnectControl.STATUS status = mid == ConnectControl.self.GetMiD() ? ConnectControl.STATUS.ME : ConnectControl.STATUS.EMEMY;
+		ConnectControl.STATUS status = mid == ConnectControl.self.GetMiD() ? ConnectControl.STATUS.PLAYER : ConnectControl.STATUS.ENEMY;
 		BattleData.CARDDATA cdata = ConnectControl.self.GetCardData(basecardData.GetCauseCdid());
 
 		for (int i = 0; i < sprs.Length; i++)
@@ -287,11 +287,11 @@ public class WgtFromState : BattleBaseCard {
 					case WINDOW.IN:
 					{
 						long mid = GetCardData().GetBattleCardData().GetUserID();
-						ConnectControl.STATUS status_ = mid == ConnectControl.self.GetMiD() ? ConnectControl.STATUS.ME : ConnectControl.STATUS.EMEMY;
+						ConnectControl.STATUS status_ = mid == ConnectControl.self.GetMiD() ? ConnectControl.STATUS.PLAYER : ConnectControl.STATUS.ENEMY;
 
 						// The player's own banners start 500 to the left and the opponent's 500 to
 						// the right. Each slot sits 70 lower, so slot 2 ends at y = -140.
-						float x_ = status_ == ConnectControl.STATUS.ME ? -500.0f : 500.0f;
+						float x_ = status_ == ConnectControl.STATUS.PLAYER ? -500.0f : 500.0f;
 
 						vec3_ = new Vector3(x_, fromStateNum * posY, 0.0f);
 						break;

@@ -89,16 +89,16 @@ public class WgtPracticeCountrySelect : MonoBehaviour {
 			if(lock_flg == LOCK_COUNTRY){
 				//ロックされていたらスプライトを変更
 				switch(unlockList_id ){
-				case (int)TCGCommon.COUNTRY.CHINA:
+				case (int)TCGCommon.COUNTRY.TAOSIN:
 					btnEnemyCountry[country_id].spriteName = "practice_taosin_02";
 					break;
-				case (int)TCGCommon.COUNTRY.EU:
+				case (int)TCGCommon.COUNTRY.MAGNA:
 					btnEnemyCountry[country_id].spriteName = "practice_magna_02";
 					break;
-				case (int)TCGCommon.COUNTRY.USA:
+				case (int)TCGCommon.COUNTRY.UNION:
 					btnEnemyCountry[country_id].spriteName = "practice_egunion_02";
 					break;
-				case (int)TCGCommon.COUNTRY.INDIA:
+				case (int)TCGCommon.COUNTRY.SHEDO:
 					btnEnemyCountry[country_id].spriteName = "practice_shedo_02";
 					break;		        
 				}	

@@ -56,7 +56,16 @@ namespace BattleData
 		public void SetMID02(long mid_) { mid2 = mid_; }
 		public int GetFst() { return fst; }
 		public void SetFst(int fst_) { fst = fst_; }
-		public SoundConfig.BGM_Type GetMainBgm() { return mainBgm; }
+		//loop_ の時はイントロに続くループの曲
+		public SoundConfig.BGM_Type GetMainBgm(bool loop_ = false)
+		{
+			SoundConfig.BGM_Type bgm_;
+			if (loop_ && System.Enum.TryParse(mainBgm.ToString().Replace("_INTRO", "_LOOP"), out bgm_))
+			{
+				return bgm_;
+			}
+			return loop_ ? SoundConfig.BGM_Type.MAX : mainBgm;
+		}
 		public void SetMainBgm(SoundConfig.BGM_Type bgm_) { mainBgm = bgm_; }
 		public TCGCommon.BATTLEBG_ID GetMainBg() { return mainBg; }
 		public void SetMainBg(TCGCommon.BATTLEBG_ID bg_) { mainBg = bg_; }

@@ -108,16 +108,17 @@ namespace BattleData
 			MAX
 		}
 
-		//特殊カード（選択して使うカード）の状態
+		//ソウルバースト（PON_COUNT_USE）とオーバーヒート（OVER_HEAT_USE）の使用状態
+		//値はそのまま保存され比べられる：使用済1、使用可2、スライド中3、決定5
 		public enum SPECIALSTATE
 		{
 			NONE,
-			RESET,
-			SELECT_PUSH,
-			SELECT_SLIDE,
-			SELECT_WAS,
-			USE_OK,
 			USE_WAS,
+			USE_OK,
+			SELECT_SLIDE,
+			SELECT_PUSH,
+			SELECT_WAS,
+			RESET,
 			MAX
 		}
 

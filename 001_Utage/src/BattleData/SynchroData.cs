@@ -28,7 +28,8 @@ namespace BattleData
 		public void SetCdid(NUM num_, long cdid_) { cdid[(int)num_] = cdid_; }
 		public int GetAccessNum(NUM num_) { return accessNum[(int)num_]; }
 		public void SetAccessNum(NUM num_, int accessNum_) { accessNum[(int)num_] = accessNum_; }
-		public TYPE GetSynchroType() { return type; }
+		//相手から受け取った情報か
+		public bool GetReciveF() { return type == TYPE.RECIEVE; }
 
 		//data_ の中身を写す。RESET は空にする
 		public void SetSynchroData(SynchroData data_, TYPE type_)

@@ -22,7 +22,7 @@ namespace BattleData
 
 		public TEXDATA(Texture[] texs_)
 		{
-			for (int i = 0; i < texs.Length && texs_ != null && i < texs_.Length; i++) texs[i] = texs_[i];
+			if (texs_ != null && texs_.Length >= (int)TEX.MAX) texs = texs_;
 		}
 
 		public Texture GetTexture(TEX type_) { return texs[(int)type_]; }

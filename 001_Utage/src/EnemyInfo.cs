@@ -1,0 +1,6 @@
+/// <summary>
+/// ストーリーで選んだ章の対戦相手の情報。
+/// </summary>
+public class EnemyInfo
+{
+}
