@@ -255,6 +255,15 @@ public class LoadTransition : MonoBehaviour
 		MenuManager.ReservePage = menuPage;
 		return Load( levelName, secondsFade, color, callback, obj );
 	}
+	// The callers that name no fade get the usual one: 0.2 seconds, through black.
+	public static LoadTransition Load( string levelName, float secondsFade = 0.2f )
+	{
+		return Load( levelName, secondsFade, Color.black );
+	}
+	public static LoadTransition Load( string levelName, string panelName )
+	{
+		return Load( levelName, panelName, 0.2f, Color.black );
+	}
 	public static LoadTransition Load(
 										string levelName,
 										float secondsFade,

@@ -236,6 +236,32 @@ public class PnlEditDeckFilter : MonoBehaviour
 	}
 	
 	/// <summary>
+	/// Resets every condition to All, as the reset button does: the next OK applies it.
+	/// </summary>
+	public void Init()
+	{
+		ResetCondition( btnCost, selectCostIDList, old_btnCost_sprName );
+		ResetCondition( btnRare, selectRareIDList, old_btnRare_sprName );
+		ResetCondition( btnCardType, selectCardTypeIDList, old_btnCardType_sprName );
+		ResetCondition( btnCountry, selectCountryIDList, old_btnCountry_sprName );
+		ResetCondition( btnSubject, selectSubjectIDList, old_btnSubject_sprName );
+		ResetCondition( btnUnderSide, selectUnderSideIDList, old_btnUnderSide_sprName );
+		ResetCondition( btnKind, selectKindIDList, old_btnKind_sprName );
+		ResetCondition( btnVer, selectVerIDList, old_btnVer_sprName );
+		filterFlg = true;
+	}
+
+	private void ResetCondition( UIButton[] btns, List<int> selectIDList, string[] old_sprName )
+	{
+		selectIDList.Clear();
+		for(int i = 0; i < btns.Length; i++)
+		{
+			SetButtonActive( btns[i], i == ALL_BTN );
+			old_sprName[i] = btns[i].GetComponent<UISprite>().spriteName;
+		}
+	}
+
+	/// <summary>
 	/// 条件：コストによる検索フィルタをクリック
 	/// </summary>
 	public void OnClickFilterCost(GameObject obj)

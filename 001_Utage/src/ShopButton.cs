@@ -131,7 +131,7 @@ public class ShopButton : BtnBase
     private string packType = null;
     private int buyType = 0;
 
-    private ShopData.CARDDATA data = null;
+    private ShopData.CARDDATA data = default(ShopData.CARDDATA);
 
     private TweenRotation btnTweenRotatin = null;
 

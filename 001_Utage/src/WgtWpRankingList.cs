@@ -184,7 +184,7 @@ public class WgtWpRankingList : MonoBehaviour
 				
 				//ランキングの各行作成
 				GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/SceneMenu/Ranking/WgtRanking")) as GameObject;
-				obj.GetComponent< WgtRanking >().Init( texRank, texDegree, rankNum, nickName, rankPoint );
+				obj.GetComponent< WgtRanking >().Init( AppConfig.RANKING_TYPE.BP, rankID.ToString("D3"), degreeID.ToString("D3"), int.Parse( rankNum ), nickName, int.Parse( rankPoint ) );
 				gridRanking.AddChild( obj.transform );
 				obj.transform.localPosition = Vector3.zero;
 				obj.transform.localScale = Vector3.one;
