@@ -208,7 +208,7 @@ public class MenuManager : MonoBehaviour
 		{
 			// Clips load one at a time, in list order.
 			yield return AssetBundleManager.Instance.LoadAssetAsyncCoroutine<AudioClip>(
-				AssetBundleNameConverter.GetAssetName(seType),
+				AssetBundleNameConverter.GetAssetName(SoundManager.Instance.GetSeName(seType), AssetBundleNameConverter.ASSETTYPE.SE),
 				(AudioClip asset) =>
 				{
 					SoundManager.Instance.SetSeClip(seType, asset);
