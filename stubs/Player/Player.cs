@@ -1,0 +1,196 @@
+// Stand-in for the Unity player: a console program that does the player's part and nothing of the game's. It
+// builds the first scene (Scenes), runs frames on the Unity stand-in's PlayerLoopRunner, a fixed step of game time
+// each, as fast as the machine goes (waiting while a web request is pending), and reads a person's commands from
+// standard input or a file:
+//   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would
+//   tap NAME                     clicks the active object of that name the NGUI way (UICamera.Click)
+//   type NAME TEXT               fills the input field (UIInput) of that object
+//   wait SECONDS                 runs that much game time more
+//   show                         prints the active scene, its active objects and the text of its visible labels
+//   quit
+// Each command is carried out after one second of game time since the one before (a person's pace). It prints
+// each scene change and each web request; the game's errors and exceptions always, its other log with --log.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Player
+{
+	public const float Step = 1f / 60f;
+	public const float Pace = 1f;
+
+	static readonly ConcurrentQueue<string> s_Web = new ConcurrentQueue<string>();
+	static bool s_Booted;
+
+	/// <summary>Exceptions that the game's code threw (and the engine logged) since the start.</summary>
+	public static int Exceptions;
+
+	public static int Main(string[] args)
+	{
+		bool log = Array.IndexOf(args, "--log") >= 0;
+		string file = Array.Find(args, a => !a.StartsWith("--"));
+		TextReader input = file != null ? File.OpenText(file) : Console.In;
+		Boot(log);
+		string line;
+		while ((line = input.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Run(Pace);
+			Console.WriteLine("> " + line);
+			if (!Execute(line) || PlayerLoopRunner.QuitRequested) break;
+		}
+		Flush();
+		return 0;
+	}
+
+	/// <summary>Builds the first scene and runs frames until it has loaded the next one (Login).</summary>
+	public static void Boot(bool log = false)
+	{
+		Debug.unityLogger.filterLogType = log ? LogType.Log : LogType.Assert;
+		if (!s_Booted)
+		{
+			s_Booted = true;
+			Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) Exceptions++; };
+			DiagnosticListener.AllListeners.Subscribe(new Listeners());
+			PlayerLoopRunner.SceneBuilder = Scenes.Build;
+			foreach (KeyValuePair<string, string[]> scene in Scenes.Table) PlayerLoopRunner.SceneNames.Add(scene.Key);
+		}
+		SceneManager.LoadScene(Scenes.First);
+		for (int i = 0; i < 60 * 60 && (i == 0 || SceneManager.GetActiveScene().name == Scenes.First); i++) Frame();
+	}
+
+	/// <summary>One frame of game time; waits first while a web request is pending.</summary>
+	public static void Frame()
+	{
+		while (PlayerLoopRunner.WebRequestPending) Thread.Sleep(1);
+		Flush();
+		PlayerLoopRunner.RunFrame(Step);
+		// The game turns its log off (UserConfig); the player still shows its errors and exceptions.
+		Debug.unityLogger.logEnabled = true;
+		Flush();
+	}
+
+	public static void Run(float seconds)
+	{
+		for (float t = 0; t < seconds - Step / 2 && !PlayerLoopRunner.QuitRequested; t += Step) Frame();
+	}
+
+	static void Flush()
+	{
+		while (s_Web.TryDequeue(out string line)) Console.WriteLine(line);
+	}
+
+	/// <summary>Carries out one command; false for quit.</summary>
+	public static bool Execute(string line)
+	{
+		string[] words = line.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+		string verb = words[0], name = words.Length > 1 ? words[1] : null, rest = words.Length > 2 ? words[2] : null;
+		switch (verb)
+		{
+		case "quit":
+			return false;
+		case "show":
+			Show();
+			break;
+		case "wait":
+			if (name != null && float.TryParse(name, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) Run(seconds);
+			else Console.WriteLine("wait SECONDS");
+			break;
+		case "tap" when name != null && name.Contains("."):
+			Tap(name.Substring(0, name.IndexOf('.')), name.Substring(name.IndexOf('.') + 1), rest);
+			break;
+		case "tap" when name != null:
+			GameObject target = GameObject.Find(name);
+			if (target == null) Console.WriteLine("no active object " + name);
+			else UICamera.Click(target);
+			break;
+		case "type" when name != null:
+			GameObject field = GameObject.Find(name);
+			UIInput uiInput = field == null ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
+			if (uiInput == null) Console.WriteLine("no active input " + name);
+			else uiInput.value = rest ?? "";
+			break;
+		default:
+			Console.WriteLine("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | wait SECONDS | show | quit");
+			break;
+		}
+		return true;
+	}
+
+	// Calls the public handler of the first active and enabled component of that class, with the argument turned
+	// into the handler's parameter (a GameObject or component by the name of its object).
+	static void Tap(string component, string method, string arg)
+	{
+		Type type = Scenes.Component(component);
+		if (type == null) return;
+		Behaviour target = null;
+		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(type))
+			if (o is Behaviour b && b.isActiveAndEnabled) { target = b; break; }
+		if (target == null) { Console.WriteLine("no active " + component); return; }
+		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
+			x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+		if (m == null) { Console.WriteLine(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
+		object[] values = null;
+		if (arg != null)
+		{
+			Type pt = m.GetParameters()[0].ParameterType;
+			GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? GameObject.Find(arg) : null;
+			if (pt == typeof(GameObject)) values = new object[] { named };
+			else if (typeof(Component).IsAssignableFrom(pt)) values = new object[] { named == null ? null : named.GetComponent(pt) };
+			else if (pt.IsEnum) values = new object[] { Enum.Parse(pt, arg) };
+			else values = new object[] { Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture) };
+		}
+		try { m.Invoke(target, values); }
+		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+	}
+
+	static void Show()
+	{
+		Scene scene = SceneManager.GetActiveScene();
+		Console.WriteLine("scene " + scene.name);
+		var labels = new List<string>();
+		foreach (GameObject root in scene.GetRootGameObjects())
+			if (root.activeInHierarchy) ShowObject(root.transform, "  ", labels);
+		foreach (string label in labels) Console.WriteLine(label);
+	}
+
+	static void ShowObject(Transform t, string indent, List<string> labels)
+	{
+		Console.WriteLine(indent + t.name);
+		foreach (UILabel label in t.GetComponents<UILabel>())
+			if (label.enabled && !string.IsNullOrEmpty(label.text)) labels.Add("label " + t.name + ": " + label.text.Replace("\n", "\\n"));
+		foreach (Transform child in t)
+			if (child.gameObject.activeSelf) ShowObject(child, indent + "  ", labels);
+	}
+
+	// Prints each web request (the Unity stand-in's WWW and UnityWebRequest go through HttpClient) and its
+	// outcome, in the order they come, between frames.
+	class Listeners : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+	{
+		public void OnNext(DiagnosticListener listener)
+		{
+			if (listener.Name == "HttpHandlerDiagnosticListener") listener.Subscribe(this);
+		}
+
+		public void OnNext(KeyValuePair<string, object> e)
+		{
+			object Get(string property) { return e.Value?.GetType().GetProperty(property)?.GetValue(e.Value); }
+			if (e.Key == "System.Net.Http.Request" && Get("Request") is System.Net.Http.HttpRequestMessage request)
+				s_Web.Enqueue("[web] " + request.Method + " " + request.RequestUri);
+			else if (e.Key == "System.Net.Http.Exception" && Get("Exception") is Exception ex)
+				s_Web.Enqueue("[web]   failed: " + ex.Message);
+			else if (e.Key == "System.Net.Http.Response" && Get("Response") is System.Net.Http.HttpResponseMessage response)
+				s_Web.Enqueue("[web]   " + (int)response.StatusCode + " " + response.ReasonPhrase);
+		}
+
+		public void OnCompleted() { }
+		public void OnError(Exception error) { }
+	}
+}
