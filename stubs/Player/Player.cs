@@ -13,10 +13,11 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics;
+using DiagnosticListener = System.Diagnostics.DiagnosticListener;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using Debug = UnityEngine.Debug;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

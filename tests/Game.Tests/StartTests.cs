@@ -1,0 +1,28 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StartTests
+{
+	// The start as the player does it: the first scene's InitPlatform waits for "Singleton" and opens
+	// Login, whose LoginControl runs its logo phases (timed in real seconds) into the title load. The
+	// login request finds no server, and the code's own network-error path must take over, with no
+	// exception thrown on the way.
+	[Fact]
+	public void BootsIntoLoginAndRunsItsPhases()
+	{
+		Player.Boot();
+		Assert.Equal("Login", SceneManager.GetActiveScene().name);
+		Type type = Scenes.Component("LoginControl");
+		Assert.NotNull(type);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType(type));
+		FieldInfo phase = type.GetField("companyLogoFhase", BindingFlags.Instance | BindingFlags.NonPublic);
+		var clock = Stopwatch.StartNew();
+		while (SceneManager.GetActiveScene().name == "Login" && clock.Elapsed.TotalSeconds < 30) Player.Frame();
+		Assert.Equal(0, Player.Exceptions);
+		Assert.Equal("Error", SceneManager.GetActiveScene().name);
+	}
+}
