@@ -25,7 +25,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -33,14 +32,6 @@ namespace UnityEngine
 		public object Current { get { return null; } }
 		public bool MoveNext() { return keepWaiting; }
 		public virtual void Reset() { }
-	}
-
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float m_End;
-		public float waitTime { get; set; }
-		public WaitForSecondsRealtime(float time) { waitTime = time; m_End = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_End; } }
 	}
 
 	public sealed class WaitUntil : CustomYieldInstruction
@@ -57,27 +48,10 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return m_Predicate(); } }
 	}
 
-	// An operation that ends in a later frame (scene load, asset bundle load, web request).
+	// An operation that ends in a later frame (asset bundle load, web request).
 	public class AsyncOperation : YieldInstruction
 	{
-		bool m_Done;
-		Action<AsyncOperation> m_Completed;
-		public bool isDone { get { return m_Done; } }
-		public virtual float progress { get { return m_Done ? 1f : 0f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
-		public event Action<AsyncOperation> completed
-		{
-			add { if (m_Done) value(this); else m_Completed += value; }
-			remove { m_Completed -= value; }
-		}
-		internal void Complete()
-		{
-			if (m_Done) return;
-			m_Done = true;
-			Action<AsyncOperation> c = m_Completed;
-			m_Completed = null;
-			c?.Invoke(this);
-		}
+		public bool isDone { get; private set; }
+		internal void Complete() { isDone = true; }
 	}
 }

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -19,7 +18,6 @@ namespace UnityEngine
 		Transform m_Transform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, new Type[0]) { }
 		public GameObject(string name, params Type[] components) : this(name, false, false)
 		{
 			PlayerLoopRunner.Register(this);
@@ -38,13 +36,8 @@ namespace UnityEngine
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
-		public bool CompareTag(string t) { return tag == t; }
-		public bool isStatic { get; set; }
-		public UnityEngine.SceneManagement.Scene scene { get { return m_DontDestroyOnLoad ? new UnityEngine.SceneManagement.Scene("DontDestroyOnLoad", -1) : UnityEngine.SceneManagement.SceneManager.GetActiveScene(); } }
 
 		public bool activeSelf { get { return m_ActiveSelf; } }
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		public bool activeInHierarchy
 		{
 			get
@@ -60,11 +53,6 @@ namespace UnityEngine
 			if (m_ActiveSelf == value) return;
 			m_ActiveSelf = value;
 			PlayerLoopRunner.UpdateActivation(this);
-		}
-		public void SetActiveRecursively(bool state)
-		{
-			SetActive(state);
-			foreach (Transform c in m_Transform.m_Children.ToArray()) c.gameObject.SetActiveRecursively(state);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -90,15 +78,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return OwnOrPlaceholder(type); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
-		public T[] GetComponents<T>() { return Collect<T>(false, false, true); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
-		public Component[] GetComponents(Type type) { return Array.ConvertAll(Collect<Component>(false, false, true), c => c).FindAll(c => type.IsInstanceOfType(c)); }
+		public T[] GetComponents<T>() { return Collect<T>(false, true); }
 
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
@@ -112,13 +92,10 @@ namespace UnityEngine
 			}
 			return m_Placeholder ? OwnOrPlaceholder(type) : null;
 		}
-		public T[] GetComponentsInChildren<T>() { return Collect<T>(true, false, false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(true, false, includeInactive); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(Collect<T>(true, false, includeInactive)); }
-		public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
+		public T[] GetComponentsInChildren<T>() { return Collect<T>(true, false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(true, includeInactive); }
 
 		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public T GetComponentInParent<T>(bool includeInactive) { return GetComponentInParent<T>(); }
 		public Component GetComponentInParent(Type type)
 		{
 			for (Transform t = m_Transform; t != null; t = t.parent)
@@ -128,8 +105,6 @@ namespace UnityEngine
 			}
 			return m_Placeholder ? OwnOrPlaceholder(type) : null;
 		}
-		public T[] GetComponentsInParent<T>() { return Collect<T>(false, true, false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return Collect<T>(false, true, includeInactive); }
 
 		static IEnumerable<GameObject> Descendants(GameObject root, bool includeInactive)
 		{
@@ -141,18 +116,10 @@ namespace UnityEngine
 				foreach (GameObject d in Descendants(c.gameObject, includeInactive)) yield return d;
 			}
 		}
-		T[] Collect<T>(bool children, bool parents, bool includeInactive)
+		T[] Collect<T>(bool children, bool includeInactive)
 		{
 			var found = new List<T>();
-			IEnumerable<GameObject> objects = new[] { this };
-			if (children) objects = Descendants(this, includeInactive);
-			else if (parents)
-			{
-				var up = new List<GameObject>();
-				for (Transform t = m_Transform; t != null; t = t.parent) if (includeInactive || t.gameObject.activeInHierarchy) up.Add(t.gameObject);
-				objects = up;
-			}
-			foreach (GameObject go in objects)
+			foreach (GameObject go in children ? Descendants(this, includeInactive) : new[] { this })
 				foreach (Component c in go.m_Components)
 					if (!c.m_Destroyed && c is T t) found.Add(t);
 			return found.ToArray();
@@ -165,12 +132,6 @@ namespace UnityEngine
 		{
 			if (!PlayerLoopRunner.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = m_Transform; t != null; t = t.parent) any |= PlayerLoopRunner.Send(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
@@ -195,7 +156,7 @@ namespace UnityEngine
 				{
 					if (root.m_Transform.parent != null || root.name != first || !root.activeInHierarchy) continue;
 					if (slash < 0) return root;
-					Transform t = root.m_Transform.Find(path.Substring(slash + 1));
+					Transform t = root.m_Transform.FindPath(path.Substring(slash + 1));
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 				return null;
@@ -204,23 +165,6 @@ namespace UnityEngine
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var found = new List<GameObject>();
-			foreach (GameObject go in PlayerLoopRunner.SceneObjects()) if (go.tag == tag && go.activeInHierarchy) found.Add(go);
-			return found.ToArray();
-		}
-		public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
 	}
 
-	static class ArrayExtensions
-	{
-		internal static T[] FindAll<T>(this T[] array, Predicate<T> match) { return Array.FindAll(array, match); }
-	}
 }

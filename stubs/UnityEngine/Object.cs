@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int s_NextId;
@@ -16,8 +14,6 @@ namespace UnityEngine
 		string m_Name = "";
 
 		public virtual string name { get { return m_Name; } set { m_Name = value ?? ""; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_InstanceId; }
 		// A shallow copy with its own identity (Instantiate of an asset that is no GameObject).
 		internal Object CloneRaw() { var o = (Object)MemberwiseClone(); o.m_InstanceId = ++s_NextId; o.m_Destroying = false; return o; }
 
@@ -38,44 +34,34 @@ namespace UnityEngine
 		public override int GetHashCode() { return m_InstanceId; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		// Marks the object destroyed at the end of the frame (or after t seconds of game time).
+		// Destroyed at the end of the frame (or after t seconds of game time).
 		public static void Destroy(Object obj, float t = 0f) { PlayerLoopRunner.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { PlayerLoopRunner.DestroyNow(obj); }
-		public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
+		public static void DestroyImmediate(Object obj) { PlayerLoopRunner.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
 		}
 
-		public static Object Instantiate(Object original) { return ObjectCopier.Copy(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return ObjectCopier.Copy(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return ObjectCopier.Copy(original, parent, instantiateInWorldSpace, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return ObjectCopier.Copy(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return ObjectCopier.Copy(original, parent, true, position, rotation); }
+		public static Object Instantiate(Object original) { return ObjectCopier.Copy(original, null, null, null); }
+		public static Object Instantiate(Object original, Transform parent) { return ObjectCopier.Copy(original, parent, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return ObjectCopier.Copy(original, null, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			Object[] all = FindObjectsOfType(type);
+			T[] all = FindObjectsOfType<T>();
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 		// Active scene objects of the type (GameObjects, or components on active GameObjects).
-		public static Object[] FindObjectsOfType(Type type)
+		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			var found = new List<Object>();
+			var found = new List<T>();
 			foreach (GameObject go in PlayerLoopRunner.SceneObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) found.Add(go);
-				foreach (Component c in go.m_Components)
-					if (type.IsInstanceOfType(c)) found.Add(c);
+				if (go is T g) found.Add(g);
+				foreach (Component c in go.m_Components) if (!c.m_Destroyed && c is T t) found.Add(t);
 			}
 			return found.ToArray();
 		}

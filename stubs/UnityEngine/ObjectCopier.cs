@@ -20,7 +20,7 @@ namespace UnityEngine
 		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static Object Copy(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		internal static Object Copy(Object original, Transform parent, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -41,11 +41,6 @@ namespace UnityEngine
 				copy.transform.position = position.Value;
 				copy.transform.rotation = rotation.Value;
 			}
-			else if (parent != null && worldSpace)
-			{
-				copy.transform.position = source.transform.position;
-				copy.transform.rotation = source.transform.rotation;
-			}
 			PlayerLoopRunner.UpdateActivation(copy);
 			return (Object)map[original];
 		}
@@ -56,7 +51,6 @@ namespace UnityEngine
 			PlayerLoopRunner.Register(copy);
 			copy.m_ActiveSelf = source.m_ActiveSelf;
 			copy.layer = source.layer;
-			copy.tag = source.tag;
 			map[source] = copy;
 			Transform st = source.transform, ct = copy.transform;
 			map[st] = ct;

@@ -26,7 +26,6 @@ namespace UnityEngine
 				return go.GetComponent(type);
 			}
 			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
-			if (typeof(ScriptableObject).IsAssignableFrom(type)) return ScriptableObject.CreateInstance(type);
 			Object o = (Object)Activator.CreateInstance(type, true);
 			o.name = name;
 			return o;

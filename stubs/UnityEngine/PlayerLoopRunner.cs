@@ -24,8 +24,6 @@ namespace UnityEngine
 		static readonly List<Action> s_FramePolls = new List<Action>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static string s_PendingScene;
-		static LoadSceneMode s_PendingMode;
-		static AsyncOperation s_PendingSceneOp;
 		internal static bool s_BuildingScene;
 
 		// Called with a scene's name after SceneManager.LoadScene has destroyed what DontDestroyOnLoad does not keep;
@@ -54,9 +52,7 @@ namespace UnityEngine
 		{
 			if (s_PendingScene != null) LoadPendingScene();
 			Time.frameCount++;
-			Time.unscaledDeltaTime = deltaTime;
-			Time.unscaledTime += deltaTime;
-			Time.deltaTime = Math.Min(deltaTime, Time.maximumDeltaTime) * Time.timeScale;
+			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.BeginFrame();
 			foreach (Action poll in s_FramePolls.ToArray()) poll();
@@ -108,8 +104,7 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(type)) return go.transform;
 			if (!CanAdd(type)) { Debug.LogError("AddComponent: cannot add " + type); return null; }
 			if (runLifecycle) foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && go.GetComponent(t) == null && CanAdd(t)) AddComponent(go, t, runLifecycle);
+				if (go.GetComponent(req.m_Type) == null && CanAdd(req.m_Type)) AddComponent(go, req.m_Type, true);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.m_GameObject = go;
 			go.m_Components.Add(c);
@@ -394,34 +389,23 @@ namespace UnityEngine
 
 		// ---- scenes ----
 
-		internal static void RequestScene(string name, LoadSceneMode mode, AsyncOperation op)
-		{
-			s_PendingScene = name;
-			s_PendingMode = mode;
-			s_PendingSceneOp = op;
-		}
+		internal static void RequestScene(string name) { s_PendingScene = name; }
 
 		static void LoadPendingScene()
 		{
 			string name = s_PendingScene;
-			AsyncOperation op = s_PendingSceneOp;
-			LoadSceneMode mode = s_PendingMode;
 			s_PendingScene = null;
-			s_PendingSceneOp = null;
-			if (mode == LoadSceneMode.Single)
-				foreach (GameObject go in SceneObjects())
-					if (go.transform.parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
-			UnityEngine.SceneManagement.Scene previous = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
-			var scene = new UnityEngine.SceneManagement.Scene(name, SceneNames.IndexOf(name));
-			if (mode == LoadSceneMode.Single) UnityEngine.SceneManagement.SceneManager.s_Active = scene;
-			Time.s_LevelLoadTime = Time.time;
+			foreach (GameObject go in SceneObjects())
+				if (go.transform.parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
+			// The new scene is the active one while its objects wake; activeSceneChanged follows.
+			Scene previous = SceneManager.s_Active;
+			SceneManager.s_Active = new Scene(name);
 			if (SceneBuilder == null) Debug.LogWarning("No scene builder: scene " + name + " is empty");
 			s_BuildingScene = true;
 			try { SceneBuilder?.Invoke(name); }
 			catch (Exception e) { Debug.LogException(e); }
 			finally { s_BuildingScene = false; }
-			UnityEngine.SceneManagement.SceneManager.RaiseLoaded(previous, scene, mode);
-			op?.Complete();
+			SceneManager.RaiseActiveSceneChanged(previous);
 		}
 	}
 }
