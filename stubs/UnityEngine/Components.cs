@@ -121,7 +121,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		Material[] m_Materials = { new Material() };
+		[SerializeField] Material[] m_Materials = { new Material() };
 		bool m_OwnMaterials;
 		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { m_Materials = new[] { value }; } }
@@ -150,7 +150,7 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		Mesh m_Mesh;
+		[SerializeField] Mesh m_Mesh;
 		public Mesh mesh { get { return m_Mesh ?? (m_Mesh = new Mesh()); } set { m_Mesh = value; } }
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: what Instantiate does. It copies the object with its children and components and
-// their serialized field values (public or [SerializeField]; every field of the stand-ins' own components); references
+// their serialized field values (public or [SerializeField], and the stand-ins' auto-properties); references
 // to objects inside the copied tree point at their copies. The copy's life cycle starts when it is complete.
 using System;
 using System.Collections;
@@ -71,11 +71,12 @@ namespace UnityEngine
 
 		static bool IsStandIn(Type t) { return t.Assembly == typeof(Object).Assembly; }
 
+		// Public or [SerializeField] fields; in the stand-ins' own classes also the fields behind auto-properties.
 		static bool IsSerialized(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
-			if (IsStandIn(f.DeclaringType)) return true;
-			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+			if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) return true;
+			return IsStandIn(f.DeclaringType) && f.Name.EndsWith(">k__BackingField", StringComparison.Ordinal);
 		}
 
 		// Copies the fields of every class from the object's own down to MonoBehaviour.

@@ -32,7 +32,7 @@ namespace UnityEngine.UI
 
 	public class Slider : UIBehaviour
 	{
-		float m_Value;
+		[SerializeField] float m_Value;
 		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
 	}
 }
