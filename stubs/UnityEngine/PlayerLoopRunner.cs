@@ -214,10 +214,11 @@ namespace UnityEngine
 			return result;
 		}
 
-		// SendMessage on one object: every script that has the method. False when none has it.
+		// SendMessage on one object: every script that has the method (none on an inactive object). False when none has it.
 		internal static bool Send(GameObject go, string method, object value)
 		{
 			bool any = false;
+			if (!go.activeInHierarchy) return false;
 			foreach (Component c in go.LiveComponents())
 				if (c is MonoBehaviour mb) any |= TryCall(mb, method, value, out _);
 			return any;
