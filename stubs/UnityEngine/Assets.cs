@@ -32,7 +32,7 @@ namespace UnityEngine
 		}
 		public void Apply() { }
 		// Nothing is rendered: the pixels read from the screen are blank.
-		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 		// The image is not decoded: a PNG's size is read from its header, the pixels stay blank.
 		internal bool LoadImage(byte[] data)
 		{

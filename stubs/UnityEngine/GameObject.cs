@@ -34,6 +34,13 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
+		// Turns the Transform into one of the kind given (a RectTransform), as adding a uGUI part does.
+		internal Transform UseTransform(Type type)
+		{
+			m_Transform = m_Transform.Replace(type);
+			m_Components[0] = m_Transform;
+			return m_Transform;
+		}
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 
@@ -72,6 +79,7 @@ namespace UnityEngine
 		internal Component OwnOrPlaceholder(Type type)
 		{
 			Component c = Own(type);
+			if (c == null && m_Placeholder && type == typeof(RectTransform)) return UseTransform(type);
 			if (c == null && m_Placeholder && PlayerLoopRunner.CanAdd(type)) c = PlayerLoopRunner.AddComponent(this, type, true);
 			return c;
 		}

@@ -101,7 +101,7 @@ namespace UnityEngine
 		// Adds a component; with runLifecycle false (Instantiate's copy) it adds no required component, no placeholder and runs no Awake.
 		internal static Component AddComponent(GameObject go, Type type, bool runLifecycle)
 		{
-			if (typeof(Transform).IsAssignableFrom(type)) return go.transform;
+			if (typeof(Transform).IsAssignableFrom(type)) return type.IsInstanceOfType(go.transform) ? go.transform : go.UseTransform(type);
 			if (!CanAdd(type)) { Debug.LogError("AddComponent: cannot add " + type); return null; }
 			if (runLifecycle) foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (go.GetComponent(req.m_Type) == null && CanAdd(req.m_Type)) AddComponent(go, req.m_Type, true);

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: Transform, the parent/child hierarchy with local and world position, rotation and scale.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,6 +11,23 @@ namespace UnityEngine
 		Transform m_Parent;
 
 		internal Transform() { }
+
+		// This transform's place, state and children handed to a new transform of another kind (a RectTransform).
+		internal Transform Replace(Type type)
+		{
+			var t = (Transform)Activator.CreateInstance(type, true);
+			t.m_GameObject = m_GameObject;
+			t.localPosition = localPosition;
+			t.localRotation = localRotation;
+			t.localScale = localScale;
+			t.m_Parent = m_Parent;
+			if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = t;
+			t.m_Children.AddRange(m_Children);
+			foreach (Transform c in m_Children) c.m_Parent = t;
+			m_Children.Clear();
+			m_Destroyed = true;
+			return t;
+		}
 
 		public Vector3 localPosition { get; set; } = Vector3.zero;
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
@@ -96,5 +114,12 @@ namespace UnityEngine
 		}
 		public void Reset() { localPosition = Vector3.zero; localRotation = Quaternion.identity; localScale = Vector3.one; }
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
+	}
+
+	// The transform of a uGUI object, with its size.
+	public class RectTransform : Transform
+	{
+		internal RectTransform() { }
+		public Vector2 sizeDelta { get; set; }
 	}
 }

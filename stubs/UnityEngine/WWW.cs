@@ -77,6 +77,7 @@ namespace UnityEngine
 		Texture2D m_Texture;
 		AssetBundle m_AssetBundle;
 
+		public WWW(string url) : this(url, null, null) { }
 		// A POST of the data when there is data, else a GET.
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
