@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: blank placeholders for the scenes', prefabs' and other assets' missing content.
 // A placeholder GameObject answers GetComponent<T>() with a T it adds when it has none. When a placeholder's component,
 // or a component on a scene's root object, is created, each of its serialized reference fields that is empty gets a
-// placeholder named after the field (a child object for a GameObject or component), one per field, no endless chain.
+// placeholder named after the field (a child object for a GameObject or component). The placeholders' own fields are
+// filled the same way; one object stands for each type and field name, so the chain ends.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +12,8 @@ namespace UnityEngine
 {
 	static class Placeholders
 	{
+		// While a component's fields are filled: the placeholders made so far, and those being made.
+		static Dictionary<(Type, string), Object> s_Made;
 		static HashSet<(Type, string)> s_InProgress;
 
 		// A blank object of the type named name; GameObjects and components are assets (outside the scene) when asset is true.
@@ -34,14 +37,14 @@ namespace UnityEngine
 		internal static void Fill(Component owner)
 		{
 			bool outer = s_InProgress == null;
-			if (outer) s_InProgress = new HashSet<(Type, string)>();
+			if (outer) { s_InProgress = new HashSet<(Type, string)>(); s_Made = new Dictionary<(Type, string), Object>(); }
 			try
 			{
 				for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) FillField(owner, f);
 			}
-			finally { if (outer) s_InProgress = null; }
+			finally { if (outer) { s_InProgress = null; s_Made = null; } }
 		}
 
 		static void FillField(Component owner, FieldInfo f)
@@ -73,9 +76,11 @@ namespace UnityEngine
 
 		static Object Make(Component owner, Type type, string name)
 		{
-			if (!s_InProgress.Add((type, name))) return null;
-			try { return Create(type, name, owner.gameObject.m_IsAsset, owner.transform); }
-			finally { s_InProgress.Remove((type, name)); }
+			var key = (type, name);
+			if (s_Made.TryGetValue(key, out Object made)) return made;
+			if (!s_InProgress.Add(key)) return null;
+			try { return s_Made[key] = Create(type, name, owner.gameObject.m_IsAsset, owner.transform); }
+			finally { s_InProgress.Remove(key); }
 		}
 	}
 }
