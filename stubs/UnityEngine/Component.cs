@@ -75,7 +75,5 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoopRunner.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { PlayerLoopRunner.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { PlayerLoopRunner.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return PlayerLoopRunner.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return PlayerLoopRunner.IsInvoking(this, methodName); }
 	}
 }
