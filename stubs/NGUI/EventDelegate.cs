@@ -83,19 +83,16 @@ public class EventDelegate
 
 	public override int GetHashCode() { return mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode(); }
 
-	/// <summary>Executes every delegate of the list; one-shot delegates are removed once run.</summary>
+	/// <summary>Executes the delegates that the list holds when called (one that a delegate adds runs next time, one
+	/// that it removes does not run); one-shot delegates are removed once run.</summary>
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		for (int i = 0; i < list.Count; )
+		foreach (EventDelegate del in list.ToArray())
 		{
-			EventDelegate del = list[i];
-			if (del == null) { list.RemoveAt(i); continue; }
+			if (del == null || !list.Exists(d => ReferenceEquals(d, del))) continue;
 			del.Execute();
-			if (i >= list.Count) break;
-			if (list[i] != del) continue;
-			if (del.oneShot) { list.RemoveAt(i); continue; }
-			++i;
+			if (del.oneShot) list.RemoveAll(d => ReferenceEquals(d, del));
 		}
 	}
 
