@@ -343,7 +343,10 @@ public static class PhotonNetwork
 				continue;
 			}
 			int count = method.GetParameters().Length;
-			method.Invoke(mb, count == 0 ? null : count == 1 && args.Length > 1 ? new object[] { args } : args);
+			if (count == 0 || count == args.Length || (count == 1 && args.Length > 1))
+			{
+				method.Invoke(mb, count == 0 ? null : count == args.Length ? args : new object[] { args });
+			}
 		}
 	}
 }
