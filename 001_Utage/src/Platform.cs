@@ -19,6 +19,9 @@ public static class Platform
 	static Action<ReachabilityStatus> reachabilityCallback = null;
 	static ReachabilityStatus lastReachability = ReachabilityStatus.None;
 
+	/// <summary>
+	/// "Singleton" の PlatformUtilObject. 見つけたときに一度だけ端末側を初期化する.
+	/// </summary>
 	static PlatformUtilObject Util
 	{
 		get {
@@ -26,6 +29,9 @@ public static class Platform
 				GameObject singleton = GameObject.Find("Singleton");
 				if (singleton != null) {
 					util = singleton.GetComponentInChildren<PlatformUtilObject>();
+					if (util != null) {
+						util.Init();
+					}
 				}
 			}
 			return util;
