@@ -238,9 +238,7 @@ public class BattleResultController : MonoBehaviour
                             countryId = naviData.category_id,
                             faceId = naviData.expression_id,
                             poseId = naviData.pose_id,
-                        },
-                        isActive: true,
-                        isLightEnable: true);
+                        });
 
         NaviCharacterController = naviObj.GetComponent<NaviCharacterController>();
         naviObj.transform.parent = NaviPosition;
@@ -255,8 +253,7 @@ public class BattleResultController : MonoBehaviour
             (asset)=>
             {
                 NaviVoice = asset;
-            },
-            isIgnoreIndalidAssetName:true);
+            });
     }
 
     private IEnumerator LoadResultData()

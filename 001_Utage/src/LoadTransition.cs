@@ -260,9 +260,9 @@ public class LoadTransition : MonoBehaviour
 	{
 		return Load( levelName, secondsFade, Color.black );
 	}
-	public static LoadTransition Load( string levelName, string panelName )
+	public static LoadTransition Load( string levelName, string panelName, float secondsFade = 0.2f )
 	{
-		return Load( levelName, panelName, 0.2f, Color.black );
+		return Load( levelName, panelName, secondsFade, Color.black );
 	}
 	public static LoadTransition Load(
 										string levelName,
