@@ -104,7 +104,7 @@ public class AppBaseControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads the bundle at assetPath through AssetBundleControl and hands the clip named assetName
+	/// Loads the bundle at assetPath (folder and file) through AssetBundleControl and hands the clip named assetName
 	/// to callback (null on a failed load). Ends when the load is done.
 	/// </summary>
 	protected IEnumerator GetAssetBundleVoice(string assetPath, string assetName, System.Action<AudioClip> callback)
@@ -124,7 +124,10 @@ public class AppBaseControl : MonoBehaviour
 				break;
 			}
 		};
-		GetAssetBundleControl().RegisterDownloadQueue(assetPath, 0, acb, assetName);
+		// The bundles are kept under their folder, then the platform's: "sound/" + "Android/" + file.
+		int slash = assetPath.LastIndexOf('/') + 1;
+		string url = UserConfig.html_base + "res/assetbundles/" + assetPath.Substring(0, slash) + UserConfig.assetBundle + assetPath.Substring(slash);
+		GetAssetBundleControl().RegisterDownloadQueue(url, UpdateQueueManager.PRIORITY.FILE, acb, assetName);
 		while (!done) yield return null;
 		if (callback != null) callback(clip);
 	}
