@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: blank placeholders for the scenes', prefabs' and other assets' missing content.
 // A placeholder GameObject answers GetComponent<T>() with a T it adds when it has none. When a placeholder's component,
-// or a component on a scene's root object, is created, each of its serialized reference fields that is empty gets a
+// or a component on a scene's root object, is created, each serialized reference field of the project's classes that is empty gets a
 // placeholder named after the field (a child object for a GameObject or component). The placeholders' own fields are
 // filled the same way; one object stands for each type and field name, so the chain ends.
 using System;
@@ -40,7 +40,8 @@ namespace UnityEngine
 			if (outer) { s_InProgress = new HashSet<(Type, string)>(); s_Made = new Dictionary<(Type, string), Object>(); }
 			try
 			{
-				for (Type t = owner.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+				// The project's own classes only: the stand-ins' fields are their own business.
+				for (Type t = owner.GetType(); t != null && t.Assembly != typeof(Placeholders).Assembly; t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) FillField(owner, f);
 			}
