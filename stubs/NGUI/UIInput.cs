@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-	public UILabel label;
+	UILabel mLabel;
 	/// <summary>A text that the game keeps with the input (set and read by its callers).</summary>
 	public string savedAs;
 
@@ -15,8 +15,8 @@ public class UIInput : MonoBehaviour
 		set
 		{
 			mValue = value ?? "";
-			if (label == null) label = GetComponentInChildren<UILabel>();
-			if (label != null) label.text = mValue;
+			if (mLabel == null) mLabel = GetComponentInChildren<UILabel>();
+			if (mLabel != null) mLabel.text = mValue;
 		}
 	}
 }

@@ -7,7 +7,6 @@ public class UIWidget : UIRect
 	public int depth = 0;
 	public int width = 100;
 	public int height = 100;
-	public UIDrawCall drawCall;
 
 	public override float alpha
 	{
@@ -17,9 +16,8 @@ public class UIWidget : UIRect
 
 	public Vector2 localSize { get { return new Vector2(width, height); } }
 
-	public virtual Texture mainTexture { get; set; }
-	public virtual Material material { get; set; }
-	public virtual Shader shader { get; set; }
+	/// <summary>What the widget was drawn with: nothing is drawn, so none.</summary>
+	public UIDrawCall drawCall { get { return null; } }
 
 	/// <summary>Puts the widget on whole pixels.</summary>
 	public virtual void MakePixelPerfect()
