@@ -720,6 +720,12 @@ public class BattleDetialCard : BattleBaseCard
         return ret_;
     }
 
+    //表示しているカードの持ち主
+    ConnectControl.STATUS STATUS
+    {
+        get { return GetUserID() == ConnectControl.self.GetMiD() ? ConnectControl.STATUS.PLAYER : ConnectControl.STATUS.ENEMY; }
+    }
+
     /// <summary>
     /// Only a view whose STATUS is PLAYER may sync, and never during the enemy phase.
     /// </summary>

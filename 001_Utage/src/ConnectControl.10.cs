@@ -505,7 +505,7 @@ public partial class ConnectControl : AppBaseControl{
 		TCGCommon.BattleDebugLog(DebugguiText6);
 	}
 
-	public void DebugGUI7(string text_ , bool add_ = false){
+	public void DebugGUI7(string text_ = "" , bool add_ = false){
 		if( add_ ){
 			DebugguiText7 += text_ ;
 		}else{
@@ -526,7 +526,7 @@ public partial class ConnectControl : AppBaseControl{
 		TCGCommon.BattleDebugLog(DebugguiText8);
 	}
 
-	public void DebugGUI9(string text_ , bool add_ = false){
+	public void DebugGUI9(string text_ = "" , bool add_ = false){
 		if( add_ ){
 			DebugguiText9 += text_ ;
 		}else{

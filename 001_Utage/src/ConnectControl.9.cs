@@ -270,7 +270,7 @@ public partial class ConnectControl : AppBaseControl
         }
     }
 
-    public void SetDetialList( long cdid_ ,  List<BattleData.DetialData> dList_ , bool reset_ = false )
+    public void SetDetialList( long cdid_ ,  List<BattleData.DetialData> dList_ = null , bool reset_ = false )
     {
         if( GetDeialF( cdid_ ) )
         {

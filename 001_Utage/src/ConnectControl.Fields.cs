@@ -417,8 +417,8 @@ public partial class ConnectControl : AppBaseControl
 		return nowF_ ? tutorialState == state_ : tutorial_F[(int)state_];
 	}
 
-	//チュートリアル中は、今の段階が指定の段階の時だけ操作を受け付ける（MAX はどの段階でも）
-	public bool TutorialSelectOK(TUTORIAL_STATE state_ = TUTORIAL_STATE.MAX, PLAY_STATE play_ = PLAY_STATE.STRATEGY1_SELECT_DEFAULT, bool handF_ = false, bool fieldF_ = false, bool userF_ = false)
+	//チュートリアル中は、今の段階が指定の段階の時だけカード（cdid_）の操作を受け付ける（MAX はどの段階でも）
+	public bool TutorialSelectOK(TUTORIAL_STATE state_ = TUTORIAL_STATE.MAX, long cdid_ = 0, bool handF_ = false, bool fieldF_ = false, bool userF_ = false)
 	{
 		return !isTutorial() || state_ == TUTORIAL_STATE.MAX || tutorialState == state_;
 	}

@@ -3,7 +3,7 @@ public partial class PnlBottomUI : MonoBehaviour {
 	/// <summary>
 	/// Removal never drops the count below 0; adding has no upper bound.
 	/// </summary>
-	public void SetGurdian(int state, bool add_){
+	public void SetGurdian(int state, bool add_ = true){
 		if (add_) {
 			GurdianCount [state]++;
 		} else {

@@ -512,7 +512,7 @@ public class PnlTurn : MonoBehaviour {
 			// Tutorials accept the click only at the listed steps. The TUTORIAL_02 || chain stops
 			// at the first step that matches. REBOOT and unlisted phases do nothing.
 			case TCGCommon.PHASE.TUTORIAL_01:
-				bool okf = ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAl_01_PLAYER_11_MAIN_END, TCGCommon.PLAY_STATE.STRATEGY1_SELECT_DEFAULT, false, false, false);
+				bool okf = ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAl_01_PLAYER_11_MAIN_END, 0, false, false, false);
 				if (okf) {
 					Vector3 pos_ = CollControl.self.GetCollBase().GetPos(Input.mousePosition);
 					EffectControl.self.StartClientEffect(EffectControl.EFFECT_CLIENT.TAPEFFECT, pos_);
@@ -521,10 +521,10 @@ public class PnlTurn : MonoBehaviour {
 				}
 				break;
 			case TCGCommon.PHASE.TUTORIAL_02:
-				bool okf_01 = ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_10_MAIN_END, TCGCommon.PLAY_STATE.STRATEGY1_SELECT_DEFAULT, false, false, false);
-				bool okf_02 = okf_01 || ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_22_MAIN_END, TCGCommon.PLAY_STATE.STRATEGY1_SELECT_DEFAULT, false, false, false);
-				bool okf_03 = okf_02 || ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_35_MAIN_END, TCGCommon.PLAY_STATE.STRATEGY1_SELECT_DEFAULT, false, false, false);
-				bool okf_04 = okf_03 || ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_50_MAIN_END, TCGCommon.PLAY_STATE.STRATEGY1_SELECT_DEFAULT, false, false, false);
+				bool okf_01 = ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_10_MAIN_END, 0, false, false, false);
+				bool okf_02 = okf_01 || ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_22_MAIN_END, 0, false, false, false);
+				bool okf_03 = okf_02 || ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_35_MAIN_END, 0, false, false, false);
+				bool okf_04 = okf_03 || ConnectControl.self.TutorialSelectOK(TCGCommon.TUTORIAL_STATE.TUTORIAL_02_PLAYER_50_MAIN_END, 0, false, false, false);
 				if (okf_04) {
 					Vector3 pos_ = CollControl.self.GetCollBase().GetPos(Input.mousePosition);
 					EffectControl.self.StartClientEffect(EffectControl.EFFECT_CLIENT.TAPEFFECT, pos_);

@@ -314,15 +314,6 @@ public class TCGCommon {
         MAX
     }
 
-    /// <summary>
-    /// チュートリアルで受け付ける操作。
-    /// </summary>
-    public enum PLAY_STATE
-    {
-        STRATEGY1_SELECT_DEFAULT,
-        MAX
-    }
-
     public enum CARDTRIGGER
     {
         NONE = 0,

@@ -193,7 +193,7 @@ public partial class UIControl : MonoBehaviour
 
                 if (next)
                 {
-                    PcData pcData = ConnectControl.self.GetPcData(ConnectControl.STATUS.PLAYER);
+                    PCDATA pcData = ConnectControl.self.GetPcData(ConnectControl.STATUS.PLAYER);
                     // Reads the player's data whatever state_ is. When OVER_HEAT_USE is 1 the
                     // panel stays closed and the flag stays off.
                     if (pcData.GetInt(PCDATA.INTGER.OVER_HEAT_USE) != 1)

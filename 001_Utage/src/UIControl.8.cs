@@ -301,7 +301,7 @@ public partial class UIControl : MonoBehaviour
     /// </summary>
     /// <param name="collBase_"></param>
     /// <returns></returns>
-    public bool GetSkillSelect(CollBase collBase_, long cdid_, TCGCommon.CARDTARGET cardTarget_ = TCGCommon.CARDTARGET.NONE)
+    public bool GetSkillSelect(CollBase collBase_, long cdid_ = 0, TCGCommon.CARDTARGET cardTarget_ = TCGCommon.CARDTARGET.NONE)
     {
         // Tests one candidate against the skill targets in the NONE choice range [start, max) and
         // returns true on the first match. An empty range returns false. When cardTarget_ is

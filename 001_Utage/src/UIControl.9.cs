@@ -278,7 +278,7 @@ public partial class UIControl : MonoBehaviour
 
     //--------------------------------------------
     //  エリア内かチェック
-    public bool GetAbilitySelect( CollBase collBase_ , long cdid_ , TCGCommon.CARDTARGET target_ = TCGCommon.CARDTARGET.NONE )
+    public bool GetAbilitySelect( CollBase collBase_ , long cdid_ = 0 , TCGCommon.CARDTARGET target_ = TCGCommon.CARDTARGET.NONE )
     {
         // Decides whether the touched collider collBase_, holding card cdid_, may be chosen for
         // the ability in use. ret starts false, so a collider type not matched inside a case

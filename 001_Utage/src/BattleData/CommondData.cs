@@ -10,8 +10,10 @@ namespace BattleData
 			MAX
 		}
 
-		ConnectControl.COMMOND commond;
-		long mid;
+		protected ConnectControl.COMMOND cmd;
+		protected long uID;
+		//コマンドの対象カード
+		protected long[] tCdid = new long[0];
 		ApiData apiData;
 		ReciveData reciveData;
 		bool lastF;
@@ -25,8 +27,8 @@ namespace BattleData
 
 		public CommondData(ConnectControl.COMMOND commond_, long mid_)
 		{
-			commond = commond_;
-			mid = mid_;
+			cmd = commond_;
+			uID = mid_;
 		}
 
 		//ステータス系コマンドの原因カード・原因ユーザーと情報ウィンドウの文章
@@ -37,9 +39,9 @@ namespace BattleData
 			statusStr = statusStr_ ?? string.Empty;
 		}
 
-		public ConnectControl.COMMOND GetCommond() { return commond; }
+		public ConnectControl.COMMOND GetCommond() { return cmd; }
 		//コマンドを行ったユーザー
-		public long GetUSERID() { return mid; }
+		public long GetUSERID() { return uID; }
 		public ApiData GetApiData() { return apiData; }
 		public void SetApiData(ApiData apiData_) { apiData = apiData_; }
 		public ReciveData GetReciveData() { return reciveData; }
@@ -56,7 +58,6 @@ namespace BattleData
 		public bool GetIsEffectID() { return GetEFID() != 0; }
 		//演出で読み込むカード（無ければ0）
 		public virtual long GetVCDID() { return 0; }
-		//コマンドの対象カード
-		public virtual long[] GetTCDID() { return new long[0]; }
+		public virtual long[] GetTCDID() { return tCdid; }
 	}
 }

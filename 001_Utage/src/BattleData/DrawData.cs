@@ -24,10 +24,16 @@ namespace BattleData
 
 		//手札に入ったカード
 		public long[] GetHandCdid() { return draw.hand; }
-		//引いた結果のカード
-		public long[] GetResCdid() { return draw.hand; }
+		//手札に入ったカードと捨てたカード（この順）
+		public long[] GetResCdid()
+		{
+			long[] ret_ = new long[draw.hand.Length + draw.dust.Length];
+			draw.hand.CopyTo(ret_, 0);
+			draw.dust.CopyTo(ret_, draw.hand.Length);
+			return ret_;
+		}
 		//捨てた・戻したカード
 		public long[] GetDustCdid() { return draw.dust; }
-		public override long[] GetTCDID() { return draw.hand; }
+		public override long[] GetTCDID() { return GetResCdid(); }
 	}
 }

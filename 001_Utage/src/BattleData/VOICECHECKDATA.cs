@@ -29,7 +29,7 @@ namespace BattleData
 		int count;
 		int countMax;
 
-		public VOICECHECKDATA(TIMING timing_, long cdid_)
+		public VOICECHECKDATA(TIMING timing_, long cdid_ = 0)
 		{
 			timing = timing_;
 			cdid = cdid_;
