@@ -1,23 +1,17 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Reflection;
 
 /// <summary>
 /// Android の戻るボタンで呼ぶ処理の積み重ね. 画面やダイアログは開くときに Push し、閉じるときに Pop する.
 /// 戻るボタンは一番上に積まれたものの関数を呼ぶ(呼ばれた側が閉じるときに Pop する).
+/// Push が返す EventDelegate に引数(parameters)を入れられる.
 /// 何も積まれていないときだけ PlatformUtilObject が終了の確認を出す.
 /// </summary>
 public class AndroidBackButtonMgr : MonoBehaviour
 {
 	public static AndroidBackButtonMgr self;
 
-	struct Entry
-	{
-		public MonoBehaviour target;
-		public string method;
-	}
-
-	List<Entry> stack = new List<Entry>();
+	List<EventDelegate> stack = new List<EventDelegate>();
 
 	PlatformUtilObject platformUtil;
 
@@ -42,13 +36,12 @@ public class AndroidBackButtonMgr : MonoBehaviour
 		}
 	}
 
-	public void Push(MonoBehaviour target, string method)
+	public EventDelegate Push(MonoBehaviour target, string method)
 	{
-		Entry e;
-		e.target = target;
-		e.method = method;
+		EventDelegate e = new EventDelegate(target, method);
 		stack.Add(e);
 		updateQuitDialog();
+		return e;
 	}
 
 	public void Pop()
@@ -77,13 +70,6 @@ public class AndroidBackButtonMgr : MonoBehaviour
 		if (stack.Count == 0) {
 			return;
 		}
-		Entry e = stack[stack.Count - 1];
-		if (e.target == null) {
-			return;
-		}
-		MethodInfo m = e.target.GetType().GetMethod(e.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
-		if (m != null) {
-			m.Invoke(e.target, null);
-		}
+		stack[stack.Count - 1].Execute();
 	}
 }

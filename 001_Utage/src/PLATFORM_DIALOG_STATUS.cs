@@ -11,4 +11,9 @@ public enum PLATFORM_DIALOG_STATUS
 	CLICK_HIDE,		// ボタン以外で閉じた
 	CLICK_YES = BUTTON1,
 	CLICK_NO = BUTTON2,
+	// 別の版の名前 (PnlInfoN): BTN_OK は一つ目のボタン. 残りは今の端末側が返さない値.
+	BTN_OK = BUTTON1,
+	BTN_YES = 10,
+	BTN_NO,
+	BTN_YESNO,
 }
