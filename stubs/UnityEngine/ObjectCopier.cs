@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: what Instantiate does. It copies the object with its children and components and
-// their serialized field values (public or [SerializeField]; every field of the stand-ins' own components); references
+// their serialized field values (public or [SerializeField], and the stand-ins' auto-properties); references
 // to objects inside the copied tree point at their copies. The copy's life cycle starts when it is complete.
 using System;
 using System.Collections;
@@ -20,7 +20,7 @@ namespace UnityEngine
 		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static Object Copy(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		internal static Object Copy(Object original, Transform parent, Vector3? position, Quaternion? rotation)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
@@ -41,11 +41,6 @@ namespace UnityEngine
 				copy.transform.position = position.Value;
 				copy.transform.rotation = rotation.Value;
 			}
-			else if (parent != null && worldSpace)
-			{
-				copy.transform.position = source.transform.position;
-				copy.transform.rotation = source.transform.rotation;
-			}
 			PlayerLoopRunner.UpdateActivation(copy);
 			return (Object)map[original];
 		}
@@ -56,7 +51,6 @@ namespace UnityEngine
 			PlayerLoopRunner.Register(copy);
 			copy.m_ActiveSelf = source.m_ActiveSelf;
 			copy.layer = source.layer;
-			copy.tag = source.tag;
 			map[source] = copy;
 			Transform st = source.transform, ct = copy.transform;
 			map[st] = ct;
@@ -77,11 +71,12 @@ namespace UnityEngine
 
 		static bool IsStandIn(Type t) { return t.Assembly == typeof(Object).Assembly; }
 
+		// Public or [SerializeField] fields; in the stand-ins' own classes also the fields behind auto-properties.
 		static bool IsSerialized(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
-			if (IsStandIn(f.DeclaringType)) return true;
-			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+			if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) return true;
+			return IsStandIn(f.DeclaringType) && f.Name.EndsWith(">k__BackingField", StringComparison.Ordinal);
 		}
 
 		// Copies the fields of every class from the object's own down to MonoBehaviour.
