@@ -258,18 +258,19 @@ public partial class ConnectControl : AppBaseControl
 		mainCor = null;
 	}
 
-	//API一つ分の通信：送る側（自分でサーバーに送る）か、相手から結果を受け取る側か
+	//API一つ分の通信。相手とRPCで同期する対戦では、マスターがサーバーに送り（相手の行動はそのRPCを待ってから）、
+	//もう一方は行動をRPCで渡して結果を待つ。同期しない対戦はすぐにサーバーに送る
 	void StartConnect(ConnectConfig.ApiType api_)
 	{
 		api = api_;
 		connectStr = string.Empty;
-		SetConnectState(CONNECT.RPC_START);
-		connectCor = StartCoroutine(ConnectCor());
+		bool rpcF_ = uiControl != null && uiControl.ConnectRpc() >= 2;
+		SetConnectState(rpcF_ ? CONNECT.RPC_START : CONNECT.API_START);
+		connectCor = StartCoroutine(ConnectCor(!rpcF_ || PhotonNetwork.isMasterClient));
 	}
 
-	IEnumerator ConnectCor()
+	IEnumerator ConnectCor(bool apiF_)
 	{
-		bool apiF_ = uiControl == null || uiControl.ConnectRpc() < 2 || PhotonNetwork.isMasterClient;
 		while (true)
 		{
 			switch (GetConnectState())

@@ -59,7 +59,7 @@ public class TCGCommon {
     /// <summary>
     /// Static, so one value is shared by every user of TCGCommon.
     /// </summary>
-    public static BattleData.CONNECTDATA connectData;
+    public static BattleData.CONNECTDATA connectData = new BattleData.CONNECTDATA();
 
     /// <summary>
     /// Numbering starts at 1, so default(CARDTYPE), the value of an unset field, is 0 and matches
