@@ -36,7 +36,6 @@ namespace BattleData
 
 		//行動の種類
 		public ConnectControl.COMMOND GetPostCmd() { return com.postCmd; }
-		public int GetSd() { return com.sd; }
 		public long GetCdid() { return com.cdid; }
 		public int GetPos() { return com.pos; }
 		public long GetSid() { return com.sid; }

@@ -33,7 +33,6 @@ namespace BattleData
 		}
 
 		public long GetCdid() { return damage.cdid; }
-		public int GetHp() { return damage.hp; }
 		public int GetDamage() { return damage.damage; }
 		public long GetEfid() { return damage.efid; }
 		//連続攻撃の数と何発目か

@@ -29,6 +29,5 @@ namespace BattleData
 		public int GetMaxCharge() { return memory.max; }
 		public int GetCurCharge() { return memory.cur; }
 		public int GetMemCur() { return memory.memCur; }
-		public int GetRebootFlag() { return memory.flag; }
 	}
 }

@@ -156,7 +156,7 @@ namespace BattleData
 		public Texture GetTexture(TEXTURE type_) { return textures[(int)type_]; }
 		public void SetTexture(TEXTURE type_, Texture tex_) { textures[(int)type_] = tex_; }
 
-		public List<long> GetList(LIST type_) { return lists[(int)type_]; }
+		List<long> GetList(LIST type_) { return lists[(int)type_]; }
 		public void SetList(LIST type_, long cdid_)
 		{
 			if (!lists[(int)type_].Contains(cdid_)) lists[(int)type_].Add(cdid_);

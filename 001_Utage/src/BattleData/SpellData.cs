@@ -35,7 +35,6 @@ namespace BattleData
 		public int GetSel() { return spell.sel; }
 		public int GetOh() { return spell.oh; }
 		public long GetEfid() { return spell.efid; }
-		public long GetSEfid() { return spell.sEfid; }
 		public override long GetEFID() { return spell.efid; }
 		public override long GetVCDID() { return spell.cdid; }
 		public override long[] GetTCDID() { return new long[] { spell.cdid }; }

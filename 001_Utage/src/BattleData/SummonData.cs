@@ -44,10 +44,8 @@ namespace BattleData
 		public int GetOh() { return summon.oh; }
 		public int GetAtk() { return summon.atk; }
 		public int GetAtkSt() { return summon.atkSt; }
-		public long[] GetFld() { return summon.fld; }
 		//元になったカード（ロブ・合体の相手）
 		public long GetBs_Cdid() { return summon.bsCdid; }
-		public int GetTriggerBit() { return summon.triggerBit; }
 		public override long GetEFID() { return summon.efid; }
 		public override long GetVCDID() { return summon.cdid; }
 		public override long[] GetTCDID() { return new long[] { summon.cdid }; }

@@ -26,7 +26,6 @@ namespace BattleData
 
 		public long GetCdid(NUM num_) { return cdid[(int)num_]; }
 		public void SetCdid(NUM num_, long cdid_) { cdid[(int)num_] = cdid_; }
-		public int GetAccessNum(NUM num_) { return accessNum[(int)num_]; }
 		public void SetAccessNum(NUM num_, int accessNum_) { accessNum[(int)num_] = accessNum_; }
 		//相手から受け取った情報か
 		public bool GetReciveF() { return type == TYPE.RECIEVE; }

@@ -39,7 +39,6 @@ namespace BattleData
 		//残りターン
 		public int GetCnt() { return trap.cnt; }
 		public int GetTarget() { return trap.target; }
-		public long GetTargetCdid() { return trap.tCdid; }
 		public override long GetEFID() { return trap.efid; }
 		public override long GetVCDID() { return trap.cdid; }
 		public override long[] GetTCDID() { return new long[] { trap.cdid }; }
