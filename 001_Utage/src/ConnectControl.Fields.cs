@@ -142,10 +142,10 @@ public partial class ConnectControl : AppBaseControl
 	}
 
 	//------< 対戦の種類 >------
-	//false：今の対戦の種類、true：接続先の切り替えに使う種類
-	public GAMETYPE GetGameType(bool base_ = false)
+	//対戦の種類
+	public GAMETYPE GetGameType(bool debug_ = false)
 	{
-		return connectData == null ? GAMETYPE.MAX : connectData.GetGame_Id(base_);
+		return connectData.GetGame_Id(debug_);
 	}
 
 	public bool isTutorial()

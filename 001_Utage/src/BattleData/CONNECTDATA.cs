@@ -4,8 +4,6 @@ namespace BattleData
 	public class CONNECTDATA
 	{
 		TCGCommon.GAMETYPE gameId = TCGCommon.GAMETYPE.MAX;
-		//接続先の切り替え用（デバッグサーバーなど）
-		TCGCommon.GAMETYPE baseGameId = TCGCommon.GAMETYPE.MAX;
 		long roomId;
 		string roomName = string.Empty;
 		long countryId;
@@ -21,7 +19,6 @@ namespace BattleData
 			if (data_ != null)
 			{
 				gameId = data_.gameId;
-				baseGameId = data_.baseGameId;
 				roomId = data_.roomId;
 				roomName = data_.roomName;
 				countryId = data_.countryId;
@@ -33,25 +30,15 @@ namespace BattleData
 		public CONNECTDATA(long gameId_, long roomId_, string roomName_, long countryId_, bool isTutorial_)
 		{
 			gameId = (TCGCommon.GAMETYPE)gameId_;
-			baseGameId = gameId;
 			roomId = roomId_;
 			roomName = roomName_;
 			countryId = countryId_;
 			isTutorial = isTutorial_;
 		}
 
-		public TCGCommon.GAMETYPE GetGame_Id(bool base_ = false) { return base_ ? baseGameId : gameId; }
-		public void SetGameID(TCGCommon.GAMETYPE gameId_, bool base_)
-		{
-			if (base_)
-			{
-				baseGameId = gameId_;
-			}
-			else
-			{
-				gameId = gameId_;
-			}
-		}
+		//対戦の種類。デバッグの接続先切り替え（debug_）も同じ種類を使う
+		public TCGCommon.GAMETYPE GetGame_Id(bool debug_ = false) { return gameId; }
+		public void SetGameID(TCGCommon.GAMETYPE gameId_, bool debug_) { gameId = gameId_; }
 		public long GetRoomID() { return roomId; }
 		public string GetRoomName() { return roomName; }
 		public long GetCountryID() { return countryId; }
