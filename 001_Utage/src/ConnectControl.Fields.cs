@@ -133,6 +133,12 @@ public partial class ConnectControl : AppBaseControl
 		init();
 	}
 
+	//通信エラーの見張りはバトルの間ずっと動く
+	void Start()
+	{
+		StartErrorConnect();
+	}
+
 	void OnDestroy()
 	{
 		if (self == this)
@@ -234,9 +240,8 @@ public partial class ConnectControl : AppBaseControl
 			}
 			if (GetConnectState() == CONNECT.ERROR)
 			{
-				errorApi = GetApiList(0);
+				SetErrorApi(GetApiList(0));
 				SetMainConnectState(MAIN_CONNECT.ERROR);
-				StartErrorConnect();
 				break;
 			}
 			SetMainConnectState(MAIN_CONNECT.COMMOND_START);
