@@ -131,6 +131,8 @@ public partial class ConnectControl : AppBaseControl
 		base.Awake();
 		self = this;
 		init();
+		//対戦の組み合わせ（マッチングで決まったゲーム情報）からバトルを始める
+		gameData = new GAMEDATA(connectData.GetGameData());
 	}
 
 	//通信エラーの見張りはバトルの間ずっと動く
