@@ -2,6 +2,7 @@
 // its result is published at the start of a frame by PlayerLoopRunner (isDone turns true then).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
@@ -40,6 +41,15 @@ namespace UnityEngine
 		{
 			try
 			{
+				// A local file, as the cache is read.
+				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+				{
+					string path = new Uri(url).LocalPath;
+					if (!File.Exists(path)) { error = "Couldn't open file " + path; return; }
+					bytes = await File.ReadAllBytesAsync(path).ConfigureAwait(false);
+					responseCode = 200;
+					return;
+				}
 				using (var request = new HttpRequestMessage(new HttpMethod(method), url))
 				{
 					if (body != null) request.Content = new ByteArrayContent(body);
@@ -63,8 +73,9 @@ namespace UnityEngine
 					}
 				}
 			}
-			catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is UriFormatException || e is InvalidOperationException)
+			catch (Exception e)
 			{
+				// Whatever ends the request (no connection, timeout, a bad URL) is its error.
 				error = e.Message;
 			}
 		}
