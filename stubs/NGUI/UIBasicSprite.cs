@@ -7,7 +7,7 @@ public abstract class UIBasicSprite : UIWidget
 
 	public Flip flip = Flip.Nothing;
 
-	float mFillAmount = 1f;
+	[SerializeField] float mFillAmount = 1f;
 
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 }

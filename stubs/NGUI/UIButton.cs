@@ -14,8 +14,8 @@ public class UIButton : UIButtonColor
 	public string pressedSprite;
 	public string disabledSprite;
 
-	string mNormalSprite;
-	bool mIsEnabled = true;
+	[SerializeField] string mNormalSprite;
+	[SerializeField] bool mIsEnabled = true;
 
 	public string normalSprite
 	{

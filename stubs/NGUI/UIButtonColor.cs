@@ -10,8 +10,8 @@ public class UIButtonColor : MonoBehaviour
 	public Color pressed = Color.white;
 	public Color disabledColor = Color.gray;
 
-	protected State mState = State.Normal;
-	Color mDefaultColor = Color.white;
+	[SerializeField] protected State mState = State.Normal;
+	[SerializeField] Color mDefaultColor = Color.white;
 
 	/// <summary>The colour of the Normal state; given to the widget at once when the button is in it.</summary>
 	public Color defaultColor

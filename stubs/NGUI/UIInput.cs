@@ -7,7 +7,7 @@ public class UIInput : MonoBehaviour
 	/// <summary>A text that the game keeps with the input (set and read by its callers).</summary>
 	public string savedAs;
 
-	string mValue = "";
+	[SerializeField] string mValue = "";
 
 	public string value
 	{

@@ -6,7 +6,7 @@ public class UIPanel : UIRect
 	public int depth = 0;
 	public Vector2 clipOffset = Vector2.zero;
 
-	float mAlpha = 1f;
+	[SerializeField] float mAlpha = 1f;
 
 	public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIScrollBar : UISlider
 {
-	float mAlpha = 1f;
+	[SerializeField] float mAlpha = 1f;
 
 	public float alpha
 	{

@@ -12,7 +12,7 @@ public class UIToggle : MonoBehaviour
 	public int group = 0;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
-	bool mValue;
+	[SerializeField] bool mValue;
 
 	public bool value
 	{
