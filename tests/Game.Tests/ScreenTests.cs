@@ -1,0 +1,115 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The rules that the screens rest on: the app-wide button lock, the sound settings kept between
+// launches, and the guides that show once.
+public class ScreenTests
+{
+	// Builds the app-wide "Singleton" object the way its prefab holds it, and a "UI Root".
+	static GameObject MakeSingleton()
+	{
+		GameObject old = GameObject.Find("Singleton");
+		if (old != null) Object.DestroyImmediate(old);
+		GameObject singleton = Object.Instantiate(Resources.Load("Prefabs/Common/Singleton")) as GameObject;
+		singleton.name = "Singleton";
+		singleton.GetComponent<SoundManager>();
+		singleton.GetComponent<AndroidBackButtonMgr>();
+		singleton.GetComponent<CommonDialogManager>();
+		if (GameObject.Find("UI Root") == null) new GameObject("UI Root");
+		return singleton;
+	}
+
+	[Fact]
+	public void ADialogsButtonsActOnceAndOnlyAfterItHasOpened()
+	{
+		GameObject singleton = MakeSingleton();
+		// The lock the screens take (AppBaseControl.GetBtnManager) is the dialog manager's.
+		BtnManager btnManager = singleton.GetComponentInChildren<BtnManager>();
+		btnManager.SetUsedBtn(false);
+		int okCount = 0;
+		CommonDialogData data = new CommonDialogData();
+		data.title = "title";
+		data.text = "text";
+		data.buttonNumType = CommonDialogData.BUTTON_NUM_TYPE.TWO;
+		data.okCallback = () => okCount++;
+
+		GameObject obj = singleton.GetComponent<CommonDialogManager>().CreateCommonDialog(data, AppConfig.DIALOG_TYPE.COMMON);
+		CommonDialog dialog = obj.GetComponent<CommonDialog>();
+
+		// While the window opens, the lock is held: no button of the dialog or the screen acts.
+		Assert.True(btnManager.GetUsedBtn());
+		dialog.OnClickOk();
+		Assert.Equal(0, okCount);
+
+		for (int i = 0; i < 120 && btnManager.GetUsedBtn(); i++) PlayerLoopRunner.RunFrame(1f / 30f);
+		Assert.False(btnManager.GetUsedBtn());
+
+		// A double tap runs the callback once: the first tap takes the lock for it.
+		dialog.OnClickOk();
+		dialog.OnClickOk();
+		Assert.Equal(1, okCount);
+		Assert.True(btnManager.GetUsedBtn());
+	}
+
+	[Fact]
+	public void SoundVolumesAreKeptForTheNextLaunchAndTheOptionsMenus()
+	{
+		SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
+		sound.SaveSoundVolume(0.5f, 0.25f, 0.75f, 0.6f);
+		// The shop lowers the music alone while a card speaks; the other channels stay.
+		sound.SaveSoundVolume(0.1f);
+
+		// The keys that the options menus read (UserConfig, PnlBattleMenu_Dialog).
+		Assert.Equal(0.1f, PlayerPrefs.GetFloat("SoundManager_bgm", 1f));
+		Assert.Equal(0.25f, PlayerPrefs.GetFloat("SoundManager_se", 1f));
+		Assert.Equal(0.75f, PlayerPrefs.GetFloat("SoundManager_voice", 1f));
+		Assert.Equal(0.6f, PlayerPrefs.GetFloat("SoundManager_naviVoice", 1f));
+
+		SoundManager next = new GameObject("SoundManager").AddComponent<SoundManager>();
+		Assert.Equal(0.1f, next.bgmVol);
+		Assert.Equal(0.25f, next.seVol);
+		Assert.Equal(0.75f, next.voiceVol);
+		Assert.Equal(0.6f, next.naviVol);
+	}
+
+	[Fact]
+	public void ALoopedEffectPlaysOnceWithoutOverlapAndStopsWithTheLoops()
+	{
+		GameObject go = new GameObject("SoundManager");
+		SoundManager sound = go.AddComponent<SoundManager>();
+		sound.SaveSoundVolume(1f, 0.5f, 1f, 1f);
+		AudioClip clip = Resources.Load<AudioClip>("Sound/ok");
+		sound.SetSeClip(SoundConfig.SE_Type.OK, clip);
+		System.Func<int> playing = () => go.GetComponents<AudioSource>().Count(s => s.isPlaying && s.clip == clip);
+
+		sound.PlaySE(SoundConfig.SE_Type.OK, true, 1f, false);
+		sound.PlaySE(SoundConfig.SE_Type.OK, true, 1f, false);
+		Assert.Equal(1, playing());
+		Assert.Equal(0.5f, go.GetComponents<AudioSource>().First(s => s.isPlaying && s.clip == clip).volume);
+		// With overlap, a second one plays beside it.
+		sound.PlaySE(SoundConfig.SE_Type.OK, true);
+		Assert.Equal(2, playing());
+
+		sound.StopLoopSe();
+		Assert.Equal(0, playing());
+		// An effect whose clip is not loaded plays nothing.
+		sound.ClearSeClips();
+		sound.PlaySE(SoundConfig.SE_Type.OK, true);
+		Assert.Equal(0, playing());
+	}
+
+	[Fact]
+	public void APagesGuideShowsOnlyTheFirstTime()
+	{
+		PlayerPrefs.SetInt(ConstData.PrefsTutoFirstPROFILE, 0);
+		PlayerPrefs.SetInt(ConstData.PrefsTutoFirstDECK_1, 0);
+		GameObject page = new GameObject("PnlProfile");
+
+		Assert.True(PnlFirstTutorial.DispFirstTimeTutorial(page, PnlFirstTutorial.TUTORIAL_DISP_ID.PROFILE));
+		Assert.NotNull(page.GetComponentInChildren<PnlFirstTutorial>());
+		Assert.False(PnlFirstTutorial.DispFirstTimeTutorial(page, PnlFirstTutorial.TUTORIAL_DISP_ID.PROFILE));
+		// Each page keeps its own.
+		Assert.True(PnlFirstTutorial.DispFirstTimeTutorial(page, PnlFirstTutorial.TUTORIAL_DISP_ID.DECK_1));
+	}
+}
