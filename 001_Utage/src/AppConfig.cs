@@ -79,15 +79,16 @@ public static class AppConfig
 	}
 
 	/// <summary>
-	/// 陣営 (CraftCardData.COUNTRY_TYPE と同じ並び).
+	/// 陣営 (サーバーの country_id. TCGCommon.COUNTRY と同じ値: JAPAN は LAPIS、CHINA は TAOSIN、
+	/// INDIA は SHEDO、EU は MAGNA、USA は UNION).
 	/// </summary>
 	public enum COUNTRY_TYPE
 	{
-		JAPAN,
-		USA,
+		JAPAN = 2,
+		CHINA,
 		INDIA,
 		EU,
-		CHINA,
+		USA,
 	}
 
 	/// <summary>
