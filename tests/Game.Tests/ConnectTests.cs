@@ -10,7 +10,9 @@ using Xunit;
 /// <summary>
 /// Connect.WaitForPost against a small HTTP server on this machine: what a request does with each
 /// response_code of Connect's table, and a retry after a failed request.
+/// Runs frames of the one player loop, so it shares a collection with the other tests that do.
 /// </summary>
+[Collection("PlayerLoopRunner")]
 public class ConnectTests : IDisposable
 {
 	readonly HttpListener listener = new HttpListener();
