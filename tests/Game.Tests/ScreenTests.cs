@@ -1,30 +1,41 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 // The rules that the screens rest on: the app-wide button lock, the sound settings kept between
 // launches, and the guides that show once.
-public class ScreenTests
+[Collection("PlayerLoopRunner")]
+public class ScreenTests : IDisposable
 {
-	// Builds the app-wide "Singleton" object the way its prefab holds it, and a "UI Root".
+	// Builds the app-wide "Singleton" object as its prefab holds it, and a "UI Root".
 	static GameObject MakeSingleton()
 	{
 		GameObject old = GameObject.Find("Singleton");
-		if (old != null) Object.DestroyImmediate(old);
-		GameObject singleton = Object.Instantiate(Resources.Load("Prefabs/Common/Singleton")) as GameObject;
-		singleton.name = "Singleton";
-		singleton.GetComponent<SoundManager>();
-		singleton.GetComponent<AndroidBackButtonMgr>();
-		singleton.GetComponent<CommonDialogManager>();
+		if (old != null) UnityEngine.Object.DestroyImmediate(old);
+		GameObject singleton = new GameObject("Singleton");
+		BtnManager btnManager = singleton.AddComponent<BtnManager>();
+		singleton.AddComponent<SoundManager>();
+		singleton.AddComponent<AndroidBackButtonMgr>();
+		CommonDialogManager dialogManager = singleton.AddComponent<CommonDialogManager>();
+		// The prefab hands the dialog manager the app's button lock.
+		typeof(CommonDialogManager).GetField("btnManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialogManager, btnManager);
 		if (GameObject.Find("UI Root") == null) new GameObject("UI Root");
 		return singleton;
+	}
+
+	public void Dispose()
+	{
+		GameObject singleton = GameObject.Find("Singleton");
+		if (singleton != null) UnityEngine.Object.DestroyImmediate(singleton);
 	}
 
 	[Fact]
 	public void ADialogsButtonsActOnceAndOnlyAfterItHasOpened()
 	{
 		GameObject singleton = MakeSingleton();
-		// The lock the screens take (AppBaseControl.GetBtnManager) is the dialog manager's.
+		// The lock that the screens take (AppBaseControl.GetBtnManager).
 		BtnManager btnManager = singleton.GetComponentInChildren<BtnManager>();
 		btnManager.SetUsedBtn(false);
 		int okCount = 0;
@@ -81,7 +92,7 @@ public class ScreenTests
 		sound.SaveSoundVolume(1f, 0.5f, 1f, 1f);
 		AudioClip clip = Resources.Load<AudioClip>("Sound/ok");
 		sound.SetSeClip(SoundConfig.SE_Type.OK, clip);
-		System.Func<int> playing = () => go.GetComponents<AudioSource>().Count(s => s.isPlaying && s.clip == clip);
+		Func<int> playing = () => go.GetComponents<AudioSource>().Count(s => s.isPlaying && s.clip == clip);
 
 		sound.PlaySE(SoundConfig.SE_Type.OK, true, 1f, false);
 		sound.PlaySE(SoundConfig.SE_Type.OK, true, 1f, false);
