@@ -3,6 +3,7 @@ using BattleData;
 using UnityEngine;
 using Xunit;
 
+[Collection("PlayerLoopRunner")]
 public class BattleTests
 {
 	// The battle screen reads the server's answer through ConnectControl: UpdataBaseData takes the
