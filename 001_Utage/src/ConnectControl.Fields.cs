@@ -307,7 +307,7 @@ public partial class ConnectControl : AppBaseControl
 		}
 	}
 
-	//相手と同期する：RPCを送り、相手から届くまで待つ（Photonを使わない対戦はすぐ終わる）
+	//相手と同期する：RPCを送り、相手から同じRPCが届いたら（RECIVE）同期を終える（END）。Photonを使わない対戦はすぐ終わる
 	//待っている間は GetMainConnectWaitCount が奇数になる
 	public IEnumerator MainConnectWaitCor(string rpcName_)
 	{
@@ -334,6 +334,12 @@ public partial class ConnectControl : AppBaseControl
 				break;
 			}
 			yield return null;
+		}
+		switch (rpcName_)
+		{
+			case "PhaseRPC": phaseWait = SYNCHRO_STATE.END; break;
+			case "TurnChangeRPC": turnChangeWait = SYNCHRO_STATE.END; break;
+			case "GameStartRPC": startWait = SYNCHRO_STATE.END; break;
 		}
 		mainConnectWaitCount++;
 	}
