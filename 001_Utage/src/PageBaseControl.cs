@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class PageBaseControl : AppBaseControl
 {
-	[HideInInspector]
+	// Set when the page is built; never part of the page's prefab.
+	[System.NonSerialized]
 	public MenuControl m_PageBaseMenuControl;
 
 	public void gotoPage(string pageName)

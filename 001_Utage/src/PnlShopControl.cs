@@ -60,9 +60,9 @@ public class PnlShopControl : PageBaseControl
 
 	public static PnlShopControl self = null;
 
-	[HideInInspector]
+	[System.NonSerialized]
 	public BtnManager btnManager;
-	[HideInInspector]
+	[System.NonSerialized]
 	public TapScreenEffectManager tapEffect;
 
 	// The art of each pack, by pack number.
@@ -76,9 +76,9 @@ public class PnlShopControl : PageBaseControl
 	[SerializeField]
 	private GameObject lblPrefab = null;
 
-	[HideInInspector]
+	[System.NonSerialized]
 	public Texture PackTicketTex;
-	[HideInInspector]
+	[System.NonSerialized]
 	public Texture BoxTicketTex;
 
 	public Dictionary<BUTTONTYPE, string> buttonNameDic = new Dictionary<BUTTONTYPE, string>()
@@ -91,31 +91,31 @@ public class PnlShopControl : PageBaseControl
 	};
 
 	// The selected pack's number.
-	[HideInInspector]
+	[System.NonSerialized]
 	public int SelectPack = 0;
 	// Seconds left of the time sale; negative once it is over or bought.
-	[HideInInspector]
+	[System.NonSerialized]
 	public long Remnant = -1;
-	[HideInInspector]
+	[System.NonSerialized]
 	public bool IsDayPackSale = false;
 	// "1" when the player may not pay (age limit reached).
-	[HideInInspector]
+	[System.NonSerialized]
 	public string PaymentID = null;
-	[HideInInspector]
+	[System.NonSerialized]
 	public List<StoreData> _StoreData = new List<StoreData>();
-	[HideInInspector]
+	[System.NonSerialized]
 	public Dictionary<PACKTYPE, int> packStoreDic = new Dictionary<PACKTYPE, int>();
 	// The pack panel is open.
-	[HideInInspector]
+	[System.NonSerialized]
 	public bool PackActive = false;
 	// Every pack bought was opened by hand.
-	[HideInInspector]
+	[System.NonSerialized]
 	public bool AllOpen = false;
 	// The ticket counts are being fetched again after a payment.
-	[HideInInspector]
+	[System.NonSerialized]
 	public bool MoneyF = false;
 	// The payment state and the time sale are being fetched again.
-	[HideInInspector]
+	[System.NonSerialized]
 	public bool _remnantF = false;
 
 	private JsonData shopJson = null;

@@ -123,4 +123,38 @@ public class ScreenTests : IDisposable
 		// Each page keeps its own.
 		Assert.True(PnlFirstTutorial.DispFirstTimeTutorial(page, PnlFirstTutorial.TUTORIAL_DISP_ID.DECK_1));
 	}
+
+	[Fact]
+	public void APageAsksTheMenuForAnotherPageWhichReplacesItAndGivesTheLockBack()
+	{
+		GameObject singleton = MakeSingleton();
+		BtnManager btnManager = singleton.GetComponent<BtnManager>();
+		// The scene's objects, as placeholders of their prefabs.
+		GameObject loading = Resources.Load("Prefabs/Common/PnlLoading") as GameObject;
+		PnlLoading pnlLoading = UnityEngine.Object.Instantiate(loading).GetComponent<PnlLoading>();
+		MenuControl menu = (UnityEngine.Object.Instantiate(Resources.Load("Prefabs/SceneMenu/Controller")) as GameObject).GetComponent<MenuControl>();
+		menu.enabled = false;
+		PageBaseControl page = new GameObject("PnlMyPage").AddComponent<PageBaseControl>();
+		page.m_PageBaseMenuControl = menu;
+
+		// The tap that asks for the page takes the lock.
+		btnManager.SetUsedBtn(true);
+		page.gotoPage("Ranking");
+		for (int i = 0; i < 5; i++) PlayerLoopRunner.RunFrame(1f / 30f);
+
+		GameObject ranking = GameObject.Find("PnlRanking");
+		Assert.NotNull(ranking);
+		Assert.Same(menu, ranking.GetComponent<PageBaseControl>().m_PageBaseMenuControl);
+		Assert.Equal("Ranking", AppConfig.gotoPageName);
+		Assert.False(btnManager.GetUsedBtn());
+
+		// The next switch replaces it.
+		ranking.GetComponent<PageBaseControl>().gotoPage("Missions");
+		for (int i = 0; i < 5; i++) PlayerLoopRunner.RunFrame(1f / 30f);
+		Assert.Null(GameObject.Find("PnlRanking"));
+		GameObject missions = GameObject.Find("PnlMissions");
+		Assert.NotNull(missions);
+
+		foreach (GameObject go in new[] { pnlLoading.gameObject, menu.gameObject, page.gameObject, missions }) UnityEngine.Object.DestroyImmediate(go);
+	}
 }
