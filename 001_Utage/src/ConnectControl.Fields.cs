@@ -131,6 +131,14 @@ public partial class ConnectControl : AppBaseControl
 		base.Awake();
 		self = this;
 		init();
+		//対戦の組み合わせ（マッチングで決まったゲーム情報）からバトルを始める
+		gameData = new GAMEDATA(connectData.GetGameData());
+	}
+
+	//通信エラーの見張りはバトルの間ずっと動く
+	void Start()
+	{
+		StartErrorConnect();
 	}
 
 	void OnDestroy()
@@ -234,9 +242,8 @@ public partial class ConnectControl : AppBaseControl
 			}
 			if (GetConnectState() == CONNECT.ERROR)
 			{
-				errorApi = GetApiList(0);
+				SetErrorApi(GetApiList(0));
 				SetMainConnectState(MAIN_CONNECT.ERROR);
-				StartErrorConnect();
 				break;
 			}
 			SetMainConnectState(MAIN_CONNECT.COMMOND_START);
@@ -300,7 +307,7 @@ public partial class ConnectControl : AppBaseControl
 		}
 	}
 
-	//相手と同期する：RPCを送り、相手から届くまで待つ（Photonを使わない対戦はすぐ終わる）
+	//相手と同期する：RPCを送り、相手から同じRPCが届いたら（RECIVE）同期を終える（END）。Photonを使わない対戦はすぐ終わる
 	//待っている間は GetMainConnectWaitCount が奇数になる
 	public IEnumerator MainConnectWaitCor(string rpcName_)
 	{
@@ -327,6 +334,12 @@ public partial class ConnectControl : AppBaseControl
 				break;
 			}
 			yield return null;
+		}
+		switch (rpcName_)
+		{
+			case "PhaseRPC": phaseWait = SYNCHRO_STATE.END; break;
+			case "TurnChangeRPC": turnChangeWait = SYNCHRO_STATE.END; break;
+			case "GameStartRPC": startWait = SYNCHRO_STATE.END; break;
 		}
 		mainConnectWaitCount++;
 	}
