@@ -10,6 +10,8 @@
 //   quit
 // Each command is carried out after one second of game time since the one before (a person's pace). It prints
 // each scene change and each web request; the game's errors and exceptions always, its other log with --log.
+// The Unity stand-in's Debug writes to the console: plain lines to standard output, "[Error]" and the like to
+// standard error; the Player keeps standard output for its own lines and passes the game's on with --log only.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -27,6 +29,7 @@ public static class Player
 	public const float Pace = 1f;
 
 	static readonly ConcurrentQueue<string> s_Web = new ConcurrentQueue<string>();
+	static readonly TextWriter s_Out = Console.Out;
 	static bool s_Booted;
 
 	/// <summary>Exceptions that the game's code threw (and the engine logged) since the start.</summary>
@@ -44,7 +47,7 @@ public static class Player
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#")) continue;
 			Run(Pace);
-			Console.WriteLine("> " + line);
+			Print("> " + line);
 			if (!Execute(line) || PlayerLoopRunner.QuitRequested) break;
 		}
 		Flush();
@@ -54,11 +57,11 @@ public static class Player
 	/// <summary>Builds the first scene and runs frames until it has loaded the next one (Login).</summary>
 	public static void Boot(bool log = false)
 	{
-		Debug.unityLogger.filterLogType = log ? LogType.Log : LogType.Assert;
 		if (!s_Booted)
 		{
 			s_Booted = true;
-			Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) Exceptions++; };
+			Console.SetOut(log ? s_Out : TextWriter.Null);
+			Console.SetError(new GameErrors(Console.Error, log));
 			DiagnosticListener.AllListeners.Subscribe(new Listeners());
 			PlayerLoopRunner.SceneBuilder = Scenes.Build;
 			foreach (KeyValuePair<string, string[]> scene in Scenes.Table) PlayerLoopRunner.SceneNames.Add(scene.Key);
@@ -74,7 +77,7 @@ public static class Player
 		Flush();
 		PlayerLoopRunner.RunFrame(Step);
 		// The game turns its log off (UserConfig); the player still shows its errors and exceptions.
-		Debug.unityLogger.logEnabled = true;
+		Debug.logger.logEnabled = true;
 		Flush();
 	}
 
@@ -85,7 +88,13 @@ public static class Player
 
 	static void Flush()
 	{
-		while (s_Web.TryDequeue(out string line)) Console.WriteLine(line);
+		while (s_Web.TryDequeue(out string line)) Print(line);
+	}
+
+	public static void Print(string line)
+	{
+		s_Out.WriteLine(line);
+		s_Out.Flush();
 	}
 
 	/// <summary>Carries out one command; false for quit.</summary>
@@ -102,24 +111,24 @@ public static class Player
 			break;
 		case "wait":
 			if (name != null && float.TryParse(name, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) Run(seconds);
-			else Console.WriteLine("wait SECONDS");
+			else Print("wait SECONDS");
 			break;
 		case "tap" when name != null && name.Contains("."):
 			Tap(name.Substring(0, name.IndexOf('.')), name.Substring(name.IndexOf('.') + 1), rest);
 			break;
 		case "tap" when name != null:
 			GameObject target = GameObject.Find(name);
-			if (target == null) Console.WriteLine("no active object " + name);
+			if (target == null) Print("no active object " + name);
 			else UICamera.Click(target);
 			break;
 		case "type" when name != null:
 			GameObject field = GameObject.Find(name);
 			UIInput uiInput = field == null ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
-			if (uiInput == null) Console.WriteLine("no active input " + name);
+			if (uiInput == null) Print("no active input " + name);
 			else uiInput.value = rest ?? "";
 			break;
 		default:
-			Console.WriteLine("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | wait SECONDS | show | quit");
+			Print("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | wait SECONDS | show | quit");
 			break;
 		}
 		return true;
@@ -131,13 +140,11 @@ public static class Player
 	{
 		Type type = Scenes.Component(component);
 		if (type == null) return;
-		Behaviour target = null;
-		foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(type))
-			if (o is Behaviour b && b.isActiveAndEnabled) { target = b; break; }
-		if (target == null) { Console.WriteLine("no active " + component); return; }
+		Behaviour target = Active(type);
+		if (target == null) { Print("no active " + component); return; }
 		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
 			x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-		if (m == null) { Console.WriteLine(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
+		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
 		object[] values = null;
 		if (arg != null)
 		{
@@ -152,23 +159,51 @@ public static class Player
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 	}
 
+	// The active scene's objects, as their roots show them (the Singleton, kept across scenes, in one line).
+	/// <summary>The first active and enabled component of the class in the scenes.</summary>
+	public static Behaviour Active(Type type)
+	{
+		MethodInfo find = typeof(UnityEngine.Object).GetMethod("FindObjectsOfType").MakeGenericMethod(type);
+		foreach (UnityEngine.Object o in (UnityEngine.Object[])find.Invoke(null, null))
+			if (o is Behaviour b && b.isActiveAndEnabled) return b;
+		return null;
+	}
+
 	static void Show()
 	{
-		Scene scene = SceneManager.GetActiveScene();
-		Console.WriteLine("scene " + scene.name);
+		Print("scene " + SceneManager.GetActiveScene().name);
 		var labels = new List<string>();
-		foreach (GameObject root in scene.GetRootGameObjects())
-			if (root.activeInHierarchy) ShowObject(root.transform, "  ", labels);
-		foreach (string label in labels) Console.WriteLine(label);
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null)
+			{
+				if (go.name == "Singleton") Print("  Singleton (kept across scenes)");
+				else ShowObject(go.transform, "  ", labels);
+			}
+		foreach (string label in labels) Print(label);
 	}
 
 	static void ShowObject(Transform t, string indent, List<string> labels)
 	{
-		Console.WriteLine(indent + t.name);
+		Print(indent + t.name);
 		foreach (UILabel label in t.GetComponents<UILabel>())
 			if (label.enabled && !string.IsNullOrEmpty(label.text)) labels.Add("label " + t.name + ": " + label.text.Replace("\n", "\\n"));
 		foreach (Transform child in t)
 			if (child.gameObject.activeSelf) ShowObject(child, indent + "  ", labels);
+	}
+
+	// The game's standard error: counts its exceptions; passes its warnings on with --log only.
+	class GameErrors : TextWriter
+	{
+		readonly TextWriter m_Inner;
+		readonly bool m_Warnings;
+		public GameErrors(TextWriter inner, bool warnings) { m_Inner = inner; m_Warnings = warnings; }
+		public override System.Text.Encoding Encoding { get { return m_Inner.Encoding; } }
+		public override void Write(char value) { m_Inner.Write(value); }
+		public override void WriteLine(string value)
+		{
+			if (value != null && value.StartsWith("[Exception]")) Exceptions++;
+			if (m_Warnings || value == null || !value.StartsWith("[Warning]")) m_Inner.WriteLine(value);
+		}
 	}
 
 	// Prints each web request (the Unity stand-in's WWW and UnityWebRequest go through HttpClient) and its

@@ -13,14 +13,17 @@ public static class Scenes
 
 	// The app-wide components under "Singleton", as the code's GameObject.Find("Singleton").GetComponentInChildren
 	// calls and the components' own comments show; one child object each (DownLoadManager looks for
-	// AssetBundleControl under its parent, AndroidBackButtonMgr for PlatformUtilObject under its root).
+	// AssetBundleControl under its parent). PlatformUtilObject, the bridge to the Android device's plug-in, is not
+	// among them: there is no device here to answer it, and Platform answers in its place while it is absent.
 	public static readonly string[] Singleton =
 	{
-		"PlatformUtilObject", "Connect", "BtnManager", "CommonDialogManager", "SoundManager", "TapScreenEffectManager",
+		"Connect", "BtnManager", "CommonDialogManager", "SoundManager", "TapScreenEffectManager",
 		"SessionCheck", "AssetBundleControl", "DownLoadManager", "FileCacheManager", "MainWebView", "DeviceToken",
 		"ErrorSceneManager", "LocalNotify", "SocialPlatformPlugin", "AndroidInputMgr", "AndroidBackButtonMgr",
 		"PnlLoading", "PnlLoadingShort",
 	};
+
+	static readonly string[] UIRoot = { "UIRoot", "UIPanel", "NGUIUtilScalableUIRoot" };
 
 	static readonly string[] Battle = { "ConnectControl", "UIControl", "EffectControl", "CollControl", "PhotonControl" };
 
@@ -63,17 +66,27 @@ public static class Scenes
 				catch (System.Reflection.ReflectionTypeLoadException) { }
 				if (found != null) break;
 			}
-		if (found == null) Console.WriteLine("[scene] " + name + " is not in the build; left out");
+		if (found == null) Player.Print("[scene] " + name + " is not in the build; left out");
 		return found;
 	}
 
 	// PlayerLoopRunner.SceneBuilder: builds the scene's root objects.
 	public static void Build(string scene)
 	{
-		Console.WriteLine("[scene] " + scene);
+		Player.Print("[scene] " + scene);
 		int i = Table.FindIndex(e => e.Key == scene);
-		if (i < 0) { Console.WriteLine("[scene] " + scene + " is not in the Player's table; it is empty"); return; }
+		if (i < 0) { Player.Print("[scene] " + scene + " is not in the Player's table; it is empty"); return; }
 		if (scene == First) BuildSingleton();
+		// Every later scene is an NGUI scene: its "UI Root" (the code finds it by name and through UIRoot.list).
+		else
+		{
+			var uiRoot = new GameObject("UI Root");
+			foreach (string name in UIRoot)
+			{
+				Type type = Component(name);
+				if (type != null) uiRoot.AddComponent(type);
+			}
+		}
 		foreach (string name in Table[i].Value)
 		{
 			Type type = Component(name);

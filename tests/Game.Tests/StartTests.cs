@@ -1,9 +1,11 @@
 using System;
 using System.Diagnostics;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+
+// The frame loop, the scenes and the game's statics are one per process: tests that run frames take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class StartTests
 {
@@ -18,8 +20,7 @@ public class StartTests
 		Assert.Equal("Login", SceneManager.GetActiveScene().name);
 		Type type = Scenes.Component("LoginControl");
 		Assert.NotNull(type);
-		Assert.NotNull(UnityEngine.Object.FindObjectOfType(type));
-		FieldInfo phase = type.GetField("companyLogoFhase", BindingFlags.Instance | BindingFlags.NonPublic);
+		Assert.NotNull(Player.Active(type));
 		var clock = Stopwatch.StartNew();
 		while (SceneManager.GetActiveScene().name == "Login" && clock.Elapsed.TotalSeconds < 30) Player.Frame();
 		Assert.Equal(0, Player.Exceptions);
