@@ -218,12 +218,12 @@ public static class Player
 		public void OnNext(KeyValuePair<string, object> e)
 		{
 			object Get(string property) { return e.Value?.GetType().GetProperty(property)?.GetValue(e.Value); }
-			if (e.Key == "System.Net.Http.Request" && Get("Request") is System.Net.Http.HttpRequestMessage request)
-				s_Web.Enqueue("[web] " + request.Method + " " + request.RequestUri);
-			else if (e.Key == "System.Net.Http.Exception" && Get("Exception") is Exception ex)
-				s_Web.Enqueue("[web]   failed: " + ex.Message);
+			var request = Get("Request") as System.Net.Http.HttpRequestMessage;
+			string what = "[web] " + request?.Method + " " + request?.RequestUri;
+			if (e.Key == "System.Net.Http.Request") s_Web.Enqueue(what);
+			else if (e.Key == "System.Net.Http.Exception" && Get("Exception") is Exception ex) s_Web.Enqueue(what + " -> failed: " + ex.Message);
 			else if (e.Key == "System.Net.Http.Response" && Get("Response") is System.Net.Http.HttpResponseMessage response)
-				s_Web.Enqueue("[web]   " + (int)response.StatusCode + " " + response.ReasonPhrase);
+				s_Web.Enqueue("[web] " + response.RequestMessage?.Method + " " + response.RequestMessage?.RequestUri + " -> " + (int)response.StatusCode + " " + response.ReasonPhrase);
 		}
 
 		public void OnCompleted() { }
