@@ -84,14 +84,21 @@ public static class Scenes
 			foreach (string name in UIRoot)
 			{
 				Type type = Component(name);
-				if (type != null) uiRoot.AddComponent(type);
+				if (type != null) Add(uiRoot, type);
 			}
 		}
 		foreach (string name in Table[i].Value)
 		{
 			Type type = Component(name);
-			if (type != null) new GameObject(name).AddComponent(type);
+			if (type != null) Add(new GameObject(name), type);
 		}
+	}
+
+	// One component failing as it is set up leaves the rest of the scene standing, as in the player.
+	static void Add(GameObject go, Type type)
+	{
+		try { go.AddComponent(type); }
+		catch (Exception e) { Debug.LogException(e); }
 	}
 
 	static void BuildSingleton()
@@ -106,7 +113,7 @@ public static class Scenes
 			// under "Singleton" and woken there.
 			var child = new GameObject(name);
 			child.SetActive(false);
-			child.AddComponent(type);
+			Add(child, type);
 			child.transform.SetParent(singleton.transform, false);
 			child.SetActive(true);
 		}
