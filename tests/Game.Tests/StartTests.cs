@@ -7,7 +7,7 @@ using Xunit;
 // The frame loop, the scenes and the game's statics are one per process: tests that run frames take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class StartTests
+public class StartTests : IDisposable
 {
 	// The start as the player does it: the first scene's InitPlatform waits for "Singleton" and opens
 	// Login, whose LoginControl runs its logo phases (timed in real seconds) into the title load. The
@@ -25,5 +25,13 @@ public class StartTests
 		while (SceneManager.GetActiveScene().name == "Login" && clock.Elapsed.TotalSeconds < 30) Player.Frame();
 		Assert.Equal(0, Player.Exceptions);
 		Assert.Equal("Error", SceneManager.GetActiveScene().name);
+	}
+
+	// Leaves no scene object running (Connect, the controllers) for the tests that run frames after.
+	public void Dispose()
+	{
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null) UnityEngine.Object.Destroy(go);
+		PlayerLoopRunner.RunFrame(Player.Step);
 	}
 }
