@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class UISlider : MonoBehaviour
 {
-	/// <summary>The slider whose onChange is being executed.</summary>
-	public static UISlider current;
-
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] float mValue = 1f;
@@ -19,10 +16,7 @@ public class UISlider : MonoBehaviour
 			float v = Mathf.Clamp01(value);
 			if (v == mValue) return;
 			mValue = v;
-			UISlider before = current;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = before;
 		}
 	}
 

@@ -6,9 +6,6 @@ public class UIToggle : MonoBehaviour
 {
 	static List<UIToggle> mList = new List<UIToggle>();
 
-	/// <summary>The toggle whose onChange is being executed.</summary>
-	public static UIToggle current;
-
 	public int group = 0;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
@@ -24,10 +21,7 @@ public class UIToggle : MonoBehaviour
 			if (value && group != 0)
 				foreach (UIToggle t in mList.ToArray())
 					if (t != this && t.group == group) t.value = false;
-			UIToggle before = current;
-			current = this;
 			EventDelegate.Execute(onChange);
-			current = before;
 		}
 	}
 

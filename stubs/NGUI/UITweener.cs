@@ -8,9 +8,6 @@ public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
 
-	/// <summary>The tween whose onFinished is being executed.</summary>
-	public static UITweener current;
-
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
 	public float delay = 0f;
@@ -59,23 +56,19 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			UITweener before = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = before;
 		}
 		else Sample(mFactor, false);
 	}
 
 	/// <summary>Writes the value at the given factor, shaped by the curve.</summary>
-	public void Sample(float factor, bool isFinished)
+	void Sample(float factor, bool isFinished)
 	{
 		float val = Mathf.Clamp01(factor);
 		if (animationCurve != null) val = animationCurve.Evaluate(val);
 		OnUpdate(val, isFinished);
 	}
 
-	public void Play() { Play(true); }
 	public void PlayForward() { Play(true); }
 	public void PlayReverse() { Play(false); }
 
@@ -96,7 +89,8 @@ public abstract class UITweener : MonoBehaviour
 
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
-	/// <summary>Gets or adds the tween on the object and plays it forward from the start over the duration.</summary>
+	/// <summary>Gets or adds the tween on the object and plays it once forward from the start over the duration
+	/// (its onFinished is kept).</summary>
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
@@ -107,7 +101,6 @@ public abstract class UITweener : MonoBehaviour
 		comp.duration = duration;
 		comp.delay = 0f;
 		comp.style = Style.Once;
-		comp.onFinished.Clear();
 		comp.enabled = true;
 		return comp;
 	}
