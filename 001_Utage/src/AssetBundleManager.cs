@@ -48,7 +48,7 @@ public class AssetBundleManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// アセットバンドル name の最初の T を callback に渡す(読めなければ null).
+	/// アセットバンドル name の中の同じ名前のアセットを callback に渡す(読めなければ null).
 	/// unload なら渡した後にアセットバンドルを手放す(音など一度読めば足りるもの).
 	/// </summary>
 	public void LoadAssetAsync<T>(string name, Action<T> callback, bool unload = false) where T : UnityEngine.Object
@@ -100,12 +100,7 @@ public class AssetBundleManager : MonoBehaviour
 
 		T asset = null;
 		if (assetBundle != null) {
-			foreach (UnityEngine.Object obj in assetBundle.LoadAllAssets()) {
-				asset = obj as T;
-				if (asset != null) {
-					break;
-				}
-			}
+			asset = assetBundle.LoadAsset<T>(name);
 			if (unload) {
 				assetBundles.Remove(CutExtension(name));
 				assetBundle.Unload(false);
