@@ -49,7 +49,7 @@ public class AssetBundleManager : MonoBehaviour
 
 	/// <summary>
 	/// アセットバンドル name の中の同じ名前のアセットを callback に渡す(読めなければ null).
-	/// unload なら渡した後にアセットバンドルを手放す(音など一度読めば足りるもの).
+	/// unload なら渡した後にアセットバンドルをここには持たない(音など一度読めば足りるもの).
 	/// </summary>
 	public void LoadAssetAsync<T>(string name, Action<T> callback, bool unload = false) where T : UnityEngine.Object
 	{
@@ -103,7 +103,6 @@ public class AssetBundleManager : MonoBehaviour
 			asset = assetBundle.LoadAsset<T>(name);
 			if (unload) {
 				assetBundles.Remove(CutExtension(name));
-				assetBundle.Unload(false);
 			}
 		}
 		callback(asset);
