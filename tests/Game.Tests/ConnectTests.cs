@@ -211,4 +211,30 @@ public class ConnectTests : IDisposable
 		Assert.Equal(1, page.closed);
 		UnityEngine.Object.Destroy(singleton);
 	}
+
+	// The MessagePack pages read with HttpClient.Get: the answer's bytes reach onSuccess, a failed
+	// request reaches onError instead.
+	[Fact]
+	public void GetHandsTheBytesOnOrTheFailure()
+	{
+		Answer(200, "abc");
+		Answer(500, "");
+		string got = null, failed = null;
+		HttpClient.Get(UserConfig.html_base + "a", www => got = Encoding.UTF8.GetString(www.bytes), www => failed = "first");
+		RunUntil(() => got != null || failed != null);
+		HttpClient.Get(UserConfig.html_base + "b", www => got = "second", www => failed = www.error);
+		RunUntil(() => failed != null || got != "abc");
+
+		Assert.Equal("abc", got);
+		Assert.StartsWith("500", failed);
+	}
+
+	static void RunUntil(Func<bool> done)
+	{
+		DateTime limit = DateTime.Now.AddSeconds(20);
+		while (!done() && DateTime.Now < limit) {
+			PlayerLoopRunner.RunFrame(0.1f);
+			Thread.Sleep(2);
+		}
+	}
 }
