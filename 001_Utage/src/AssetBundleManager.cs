@@ -48,8 +48,8 @@ public class AssetBundleManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// アセットバンドル name の最初の T を callback に渡す(読めなければ null).
-	/// unload なら渡した後にアセットバンドルを手放す(音など一度読めば足りるもの).
+	/// アセットバンドル name の中の同じ名前のアセットを callback に渡す(読めなければ null).
+	/// unload なら渡した後にアセットバンドルをここには持たない(音など一度読めば足りるもの).
 	/// </summary>
 	public void LoadAssetAsync<T>(string name, Action<T> callback, bool unload = false) where T : UnityEngine.Object
 	{
@@ -100,15 +100,9 @@ public class AssetBundleManager : MonoBehaviour
 
 		T asset = null;
 		if (assetBundle != null) {
-			foreach (UnityEngine.Object obj in assetBundle.LoadAllAssets()) {
-				asset = obj as T;
-				if (asset != null) {
-					break;
-				}
-			}
+			asset = assetBundle.LoadAsset<T>(name);
 			if (unload) {
 				assetBundles.Remove(CutExtension(name));
-				assetBundle.Unload(false);
 			}
 		}
 		callback(asset);
