@@ -51,6 +51,7 @@ public static class Player
 			if (!Execute(line) || PlayerLoopRunner.QuitRequested) break;
 		}
 		Flush();
+		if (PlayerLoopRunner.QuitRequested) Print("[quit] the game quit (Application.Quit)");
 		return 0;
 	}
 
