@@ -1,79 +1,8 @@
-using UnityEngine;
-using System.Collections;
-
-public class Eff_At_Normal_013 : EffectBase
+// Eff_At_Normal_001's attack, with another sound.
+public class Eff_At_Normal_013 : Eff_At_Normal_001
 {
-    [SerializeField]
-    private float[] limitTimes = new float[1];
-
-
-    private void Awake()
+    protected override void PlayHitSe()
     {
-        action = StartCor;
-    }
-
-    private void StartCor()
-    {
-        btg = StartCoroutine(EffectMove());
-    }
-
-    private IEnumerator EffectMove()
-    {
-        float baseTime_ = 0f;
-        float limitTime_ = 0f;
-        float rate_ = 0f;
-
-        // One phase over the whole play time; the hit is raised when it ends.
-        limitTimes[0] = GetAllTime();
-        StartCoroutine(CtrlSE());
-        for (int i = 0; i < limitTimes.Length; i++, baseTime_ += limitTime_)
-        {
-            limitTime_ = limitTimes[i];
-            rate_ = 0f;
-
-            while (true)
-            {
-                rate_ = Mathf.Min(1f, GetNowTime(baseTime_) / limitTime_);
-
-                UpdateEffectPos();
-
-                if (rate_ >= 1f)
-                {
-                    break;
-                }
-                yield return null;
-            }
-
-            switch (i)
-            {
-                case 0:
-                    SetIsEvent(true);
-                    break;
-            }
-        }
-
-        // Keeps following the target until the end timer expires.
-        while (true)
-        {
-            UpdateEffectPos();
-
-            if (GetEndTimer())
-            {
-                break;
-            }
-            yield return null;
-        }
-
-        gameObject.SetActive(false);
-
-        btg = null;
-        yield break;
-    }
-
-    private IEnumerator CtrlSE()
-    {
-        yield return new WaitForSeconds(0.1f);
         ConnectControl.self.StartSe(SoundConfig.SE_Type.SHOOT_1);
-        yield break;
     }
 }
