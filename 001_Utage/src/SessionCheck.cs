@@ -25,11 +25,6 @@ public class SessionCheck : MonoBehaviour
 		isCheck = false;
 	}
 
-	public bool IsCheck()
-	{
-		return isCheck;
-	}
-
 	void Update()
 	{
 		if (!isCheck) return;
