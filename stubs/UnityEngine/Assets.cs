@@ -46,6 +46,7 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
+		internal RenderTexture() { }
 		public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { m_Width = width; m_Height = height; }
 	}
 

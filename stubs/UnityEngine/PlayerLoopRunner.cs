@@ -52,6 +52,7 @@ namespace UnityEngine
 		{
 			if (s_PendingScene != null) LoadPendingScene();
 			Time.frameCount++;
+			Time.realtimeSinceStartup += deltaTime;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.BeginFrame();
