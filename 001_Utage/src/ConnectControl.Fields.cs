@@ -49,10 +49,6 @@ public partial class ConnectControl : AppBaseControl
 	Connect.WaitForPost post;
 	string connectStr = string.Empty;
 	byte[] connectByte = new byte[0];
-	bool updataCmdF;
-	bool updataByteF;
-	bool updataByteNormalF;
-	bool updataByteChangeF;
 	int dataCount;
 	int enemyDataCount;
 	Coroutine cor;
@@ -181,8 +177,8 @@ public partial class ConnectControl : AppBaseControl
 	void SetConnectState(CONNECT state_) { connectState = state_; }
 	public MAIN_CONNECT GetMainConnectState() { return mainConnectState; }
 	void SetMainConnectState(MAIN_CONNECT state_) { mainConnectState = state_; }
-	void SetUpdataCmdF(bool f_) { updataCmdF = f_; }
-	void SetUpdataByteF(bool f_, bool normal_, bool change_) { updataByteF = f_; updataByteNormalF = normal_; updataByteChangeF = change_; }
+	void SetUpdataCmdF(bool f_) { }
+	void SetUpdataByteF(bool f_, bool normal_, bool change_) { }
 	public int GetDataCount() { return dataCount; }
 	public int GetEnemyDataCount() { return enemyDataCount; }
 	void SetEnemyDataCount(int count_) { enemyDataCount = count_; }

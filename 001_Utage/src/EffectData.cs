@@ -9,7 +9,6 @@ public class EffectData
 	public EffectControl.EFFECTTARGET effect_target_ = EffectControl.EFFECTTARGET.NONE;
 	public GameObject startObj_;
 	public GameObject endObj_;
-	public GameObject[] partsObj_;
 	public int param_;
 	EffectControl.EFFECTOPEN effectOpen = EffectControl.EFFECTOPEN.NONE;
 
@@ -23,7 +22,6 @@ public class EffectData
 		effect_target_ = effect_target;
 		startObj_ = startObj;
 		endObj_ = endObj;
-		partsObj_ = partsObj;
 		param_ = param;
 	}
 

@@ -43,7 +43,6 @@ public class PnlFriend : PageBaseControl
 	[SerializeField] private GameObject[] dialogButtons;
 
 	private BtnManager btnManager;
-	private FriendData dialogData;
 	private JsonData jsonData;
 
 	// Whether the icons of the last row or profile shown have loaded.
@@ -79,18 +78,10 @@ public class PnlFriend : PageBaseControl
 	/// <summary>Shows the dialog's buttons for dt, on data's friend.</summary>
 	public void CommonDialogInit(DialogType dt, FriendData data)
 	{
-		dialogData = data;
 		for (int i = 0; i < dialogButtons.Length; i++)
 		{
 			dialogButtons[i].SetActive(i == (int)dt);
 		}
-	}
-
-	public void OnClickDialogClose()
-	{
-		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.WINDOW_CLOSE);
-		friendDialog.SetActive(false);
-		dialogData = null;
 	}
 
 	/// <summary>Opens data's profile, with what the server tells of the player (GET_PROFILE).</summary>

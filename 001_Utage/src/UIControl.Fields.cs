@@ -60,7 +60,6 @@ public partial class UIControl : MonoBehaviour
 	string selectCardText = string.Empty;
 	bool chargeCmdF;
 	bool chargeSkipF;
-	string debugName = string.Empty;
 
 	//バトルの始まり：対戦の種類ごとの最初の段階
 	void Start()
@@ -104,7 +103,6 @@ public partial class UIControl : MonoBehaviour
 	//今の処理の名前（デバッグ表示用）
 	void SetDebugName(string name_)
 	{
-		debugName = name_;
 		TCGCommon.BattleDebugLog("UIControl::" + name_);
 	}
 

@@ -34,7 +34,6 @@ namespace BattleData
 		internal int atkSt;
 		internal int stackAtk;
 		int leftNum;
-		bool firstF;
 		int chargeCount;
 		PLACESTATE place;
 		int sameNum;
@@ -48,7 +47,6 @@ namespace BattleData
 			atkSt = atkSt_;
 			stackAtk = 0;
 			leftNum = leftNum_;
-			firstF = firstF_;
 			chargeCount = chargeCount_;
 			place = place_;
 			sameNum = sameNum_;

@@ -20,9 +20,6 @@ namespace BattleData
 		TCGCommon.CARDKEYWORD keyword;
 		TCGCommon.CARDTRIGGER trigger;
 		ConnectControl.PAYMENT_METHOD_OF_COST paymentMethodOfCost;
-		bool paymentMethodOfCostChangeF;
-		long mCost;
-		long sCost;
 		string statusStr;
 		long cdid;
 		SAVESTATUS saveStatus = SAVESTATUS.MAX;
@@ -40,8 +37,6 @@ namespace BattleData
 			keyword = keyword_;
 			trigger = trigger_;
 			paymentMethodOfCost = paymentMethodOfCost_;
-			mCost = mCost_;
-			sCost = sCost_;
 			statusStr = statusStr_ ?? string.Empty;
 			cdid = cdid_;
 		}
@@ -59,7 +54,7 @@ namespace BattleData
 		public bool[] GetStatusChangeF() { return statusChangeF; }
 		public void SetStatusChangeF(bool[] f_) { statusChangeF = f_; }
 		public void SetStatusPaymentMethodOfCost(ConnectControl.PAYMENT_METHOD_OF_COST payment_) { paymentMethodOfCost = payment_; }
-		public void SetStatusPaymentMethodOfCostChangeF(bool f_) { paymentMethodOfCostChangeF = f_; }
+		public void SetStatusPaymentMethodOfCostChangeF(bool f_) { }
 		public void SetTurnEndBonus(int bonus_) { turnEndBonus = bonus_; }
 		//ターン終了までのボーナスか
 		public bool GetTurnEndBonusF() { return turnEndBonus != 0; }

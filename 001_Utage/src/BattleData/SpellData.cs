@@ -10,7 +10,6 @@ namespace BattleData
 			public int sel;
 			public int oh;
 			public long efid;
-			public long sEfid;
 
 			public Spell(long cdid_, long sid_, int sel_, int oh_, long efid_, long sEfid_)
 			{
@@ -19,7 +18,6 @@ namespace BattleData
 				sel = sel_;
 				oh = oh_;
 				efid = efid_;
-				sEfid = sEfid_;
 			}
 		}
 
