@@ -3,7 +3,7 @@ using UnityEngine;
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Flip { Nothing, Horizontally }
 
 	public Flip flip = Flip.Nothing;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted }
+	public enum Movement { Horizontal, Vertical }
 
 	public Movement movement = Movement.Horizontal;
 	/// <summary>Share of the view that one unit of Scroll moves.</summary>

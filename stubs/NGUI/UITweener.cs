@@ -69,8 +69,6 @@ public abstract class UITweener : MonoBehaviour
 		OnUpdate(val, isFinished);
 	}
 
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
 
 	public void Play(bool forward)
 	{

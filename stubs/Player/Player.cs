@@ -207,7 +207,7 @@ public static class Player
 		}
 	}
 
-	// Prints each web request (the Unity stand-in's WWW and UnityWebRequest go through HttpClient) and its
+	// Prints each web request (the Unity stand-in's WWW goes through HttpClient) and its
 	// outcome, in the order they come, between frames.
 	class Listeners : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
 	{

@@ -71,8 +71,7 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { PlayerLoopRunner.StopCoroutines(this, c => c.m_MethodName == methodName); }
 		public void StopAllCoroutines() { PlayerLoopRunner.StopCoroutines(this, c => true); }
 
-		public void Invoke(string methodName, float time) { PlayerLoopRunner.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoopRunner.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { PlayerLoopRunner.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { PlayerLoopRunner.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { PlayerLoopRunner.CancelInvoke(this, methodName); }
 	}

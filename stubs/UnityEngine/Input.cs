@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum TouchPhase { Began = 0 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{

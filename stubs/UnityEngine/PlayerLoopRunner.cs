@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public static class PlayerLoopRunner
 	{
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float rate; }
+		class InvokeEntry { public MonoBehaviour owner; public string method; public float time; }
 		class DestroyEntry { public Object target; public float time; }
 
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static readonly List<string> SceneNames = new List<string>();
 		// True once Application.Quit has been called.
 		public static bool QuitRequested { get; internal set; }
-		// True while a WWW, UnityWebRequest or other web request has not finished.
+		// True while a WWW or other web request has not finished.
 		public static bool WebRequestPending
 		{
 			get
@@ -303,9 +303,9 @@ namespace UnityEngine
 
 		// ---- Invoke ----
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			s_Invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, rate = rate });
+			s_Invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time });
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
@@ -318,8 +318,7 @@ namespace UnityEngine
 				if (!s_Invokes.Contains(e)) continue;
 				if (e.owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
 				if (Time.time < e.time || !e.owner.gameObject.activeInHierarchy) continue;
-				if (e.rate < 0f) s_Invokes.Remove(e);
-				else e.time += Math.Max(e.rate, 0.0001f);
+				s_Invokes.Remove(e);
 				Call(e.owner, e.method, null, true);
 			}
 		}

@@ -73,7 +73,6 @@ namespace UnityEngine
 			}
 			return new AssetBundle { name = "Memory" };
 		}
-		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return Request(LoadFromMemory(binary)); }
 		static AssetBundleCreateRequest Request(AssetBundle bundle)
 		{
 			var request = new AssetBundleCreateRequest { assetBundle = bundle };

@@ -3,7 +3,6 @@
 namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour { }
-	public class EventSystem : UIBehaviour { }
 }
 
 namespace UnityEngine.UI
@@ -39,7 +38,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2 }
+	public enum TextAnchor { UpperLeft = 0, UpperRight = 2 }
 
 	public sealed class CanvasGroup : Behaviour
 	{

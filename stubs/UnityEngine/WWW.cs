@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	// One HTTP exchange, shared by WWW and UnityWebRequest.
+	// One HTTP exchange, WWW's.
 	class HttpExchange
 	{
 		static readonly HttpClient s_Client = new HttpClient(new HttpClientHandler { UseCookies = false, AutomaticDecompression = System.Net.DecompressionMethods.None });
@@ -19,7 +19,6 @@ namespace UnityEngine
 		public long responseCode;
 		public readonly Dictionary<string, string> responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		public bool isDone;
-		public Action onDone;
 		Task m_Task;
 		Action m_Poll;
 
@@ -32,7 +31,6 @@ namespace UnityEngine
 				if (!m_Task.IsCompleted) return;
 				PlayerLoopRunner.RemoveFramePoll(m_Poll);
 				isDone = true;
-				onDone?.Invoke();
 			};
 			PlayerLoopRunner.AddFramePoll(m_Poll);
 		}

@@ -34,20 +34,16 @@ namespace Utage
 		public AdvConfig Config = new AdvConfig();
 		public AdvParamManager Param = new AdvParamManager();
 
-		public bool IsPlayingScenario { get; private set; }
-
 		// Plays the commands in order, one a frame, each waiting while its receiver says so.
 		public void StartScenario(params AdvCommandSendMessage[] commands)
 		{
 			EndScenario();
-			IsPlayingScenario = true;
 			StartCoroutine(Play(commands));
 		}
 
 		public void EndScenario()
 		{
 			StopAllCoroutines();
-			IsPlayingScenario = false;
 		}
 
 		IEnumerator Play(AdvCommandSendMessage[] commands)
@@ -62,7 +58,6 @@ namespace Utage
 				}
 				yield return null;
 			}
-			IsPlayingScenario = false;
 		}
 	}
 }

@@ -17,7 +17,6 @@ public class WebViewObject : MonoBehaviour
 	static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient(new HttpClientHandler { CookieContainer = cookies });
 
 	readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-	readonly List<string> permitUrls = new List<string>();
 	Action<string> callback;
 	Action<string> onError;
 	Action<string> onLoaded;
@@ -26,7 +25,6 @@ public class WebViewObject : MonoBehaviour
 	Uri currentUrl;
 	Task<string> loading;
 
-	public bool Visibility { get; private set; }
 	public string Page { get; private set; }
 
 	public void Init(Action<string> cb = null, bool transparent = false, string ua = null, Action<string> err = null, Action<string> ld = null)
@@ -49,7 +47,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void AddPermitUrl(string url)
 	{
-		permitUrls.Add(url);
 	}
 
 	public void SetHeader(string name, string value)
@@ -148,7 +145,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetVisibility(bool v)
 	{
-		Visibility = v;
 		Debug.Log("WebViewObject visible: " + v);
 	}
 
