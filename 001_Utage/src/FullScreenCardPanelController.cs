@@ -11,13 +11,10 @@ public class FullScreenCardPanelController : MonoBehaviour
 	[SerializeField]
 	private UITexture cardTexture = null;
 
-	private int cardId;
-
 	public static GameObject CreateGameObject(int cardId)
 	{
 		GameObject obj = Instantiate(Resources.Load(PREFAB_PATH)) as GameObject;
 		FullScreenCardPanelController controller = obj.GetComponent<FullScreenCardPanelController>();
-		controller.cardId = cardId;
 		DownLoadManager.self.LoadAssetTexture(controller.OnLoadTexture, cardId.ToString(), DownLoadManager.ASSETTYPE.CARD, DownLoadManager.SIZE.L);
 		return obj;
 	}

@@ -7,13 +7,11 @@ using UnityEngine;
 public class PhotonRPC : MonoBehaviour
 {
 	private PnlRoomMathing roomMathing = null;			//ルームマッチ画面
-	private PhotonControl  photonControl = null;		//バトル中のフォトン制御
 
 	// 初期化(ルームマッチ画面は roomMathing_、バトルは photonControl_ を渡す)
 	public void Init( PnlRoomMathing roomMathing_, PhotonControl photonControl_ = null )
 	{
 		roomMathing   = roomMathing_;
-		photonControl = photonControl_;
 	}
 
 	/// <summary>

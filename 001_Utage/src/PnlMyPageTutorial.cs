@@ -13,7 +13,6 @@ public class PnlMyPageTutorial : MonoBehaviour
 	private GameObject[] pages = null;
 
 	private int pageNo = 0;
-	private NaviCharacterController naviCharacter = null;
 	private System.Action onEnd = null;
 
 	public static bool IsTutorial()
@@ -30,7 +29,6 @@ public class PnlMyPageTutorial : MonoBehaviour
 		if (!IsTutorial()) return false;
 		GameObject dialog = NGUITools.AddChild(parent, Resources.Load(PREFAB_PATH) as GameObject);
 		PnlMyPageTutorial tutorial = dialog.GetComponent<PnlMyPageTutorial>();
-		tutorial.naviCharacter = navi;
 		tutorial.onEnd = on_end;
 		return true;
 	}

@@ -17,7 +17,6 @@ public class WebViewObject : MonoBehaviour
 	static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient(new HttpClientHandler { CookieContainer = cookies });
 
 	readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-	Action<string> callback;
 	Action<string> onError;
 	Action<string> onLoaded;
 	bool initialized;
@@ -29,7 +28,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void Init(Action<string> cb = null, bool transparent = false, string ua = null, Action<string> err = null, Action<string> ld = null)
 	{
-		callback = cb;
 		onError = err;
 		onLoaded = ld;
 		initialized = true;

@@ -28,7 +28,6 @@ namespace BattleData
 		long[] oldKeywordIds;
 		int[] target;
 		bool usFlag;
-		int[] voice;
 		int triggerBit;
 		int handTriggerId;
 		string[] tokenText;
@@ -282,7 +281,7 @@ namespace BattleData
 		public void SetTarget(int target_, int target2_, int target3_) { target = new int[] { target_, target2_, target3_ }; }
 		public bool GetUsFlag() { return usFlag; }
 		public void SetUsFlag(int flag_) { usFlag = flag_ != 0; }
-		public void SetVoice(int[] voice_) { voice = voice_; }
+		public void SetVoice(int[] voice_) { }
 		public string[] GetTokenText() { return tokenText ?? new string[0]; }
 		public void SetTokenText(string[] text_) { tokenText = text_; }
 		public long GetCauseMid() { return causeMid; }

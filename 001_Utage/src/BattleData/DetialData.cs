@@ -18,8 +18,6 @@ namespace BattleData
 		ConnectControl.STATUS status;
 		TCGCommon.CARDDETIAL detial;
 		TCGCommon.CARDKEYWORD keyword;
-		TCGCommon.CARDTRIGGER trigger;
-		ConnectControl.PAYMENT_METHOD_OF_COST paymentMethodOfCost;
 		string statusStr;
 		long cdid;
 		SAVESTATUS saveStatus = SAVESTATUS.MAX;
@@ -35,8 +33,6 @@ namespace BattleData
 			status = status_;
 			detial = detial_;
 			keyword = keyword_;
-			trigger = trigger_;
-			paymentMethodOfCost = paymentMethodOfCost_;
 			statusStr = statusStr_ ?? string.Empty;
 			cdid = cdid_;
 		}
@@ -53,7 +49,7 @@ namespace BattleData
 		public void SetStatusBonus(int[] bonus_) { statusBonus = bonus_; }
 		public bool[] GetStatusChangeF() { return statusChangeF; }
 		public void SetStatusChangeF(bool[] f_) { statusChangeF = f_; }
-		public void SetStatusPaymentMethodOfCost(ConnectControl.PAYMENT_METHOD_OF_COST payment_) { paymentMethodOfCost = payment_; }
+		public void SetStatusPaymentMethodOfCost(ConnectControl.PAYMENT_METHOD_OF_COST payment_) { }
 		public void SetStatusPaymentMethodOfCostChangeF(bool f_) { }
 		public void SetTurnEndBonus(int bonus_) { turnEndBonus = bonus_; }
 		//ターン終了までのボーナスか
