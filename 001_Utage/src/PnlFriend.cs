@@ -84,6 +84,12 @@ public class PnlFriend : PageBaseControl
 		}
 	}
 
+	public void OnClickDialogClose()
+	{
+		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.WINDOW_CLOSE);
+		friendDialog.SetActive(false);
+	}
+
 	/// <summary>Opens data's profile, with what the server tells of the player (GET_PROFILE).</summary>
 	public void FriendProfileInit(FriendData data, PageStatus status)
 	{

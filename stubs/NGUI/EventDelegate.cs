@@ -136,13 +136,4 @@ public class EventDelegate
 		list.RemoveAt(i);
 		return true;
 	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		int i = list.FindIndex(d => d != null && d.Equals(ev));
-		if (i < 0) return false;
-		list.RemoveAt(i);
-		return true;
-	}
 }

@@ -12,8 +12,6 @@ public class UICenterOnChild : MonoBehaviour
 
 	GameObject mCenteredObject;
 
-	public GameObject centeredObject { get { return mCenteredObject; } }
-
 	/// <summary>Centres on the active child nearest to the view's centre.</summary>
 	public void Recenter()
 	{

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
+	public enum Arrangement { Horizontal }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
 	/// <summary>Cells per line; 0 puts all of them on one line.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: AndroidJavaObject and AndroidJavaClass. There is no Android device here: construction
+// Stand-in for the Unity engine: AndroidJavaObject. There is no Android device here: construction
 // works; every call is logged and answers default.
 using System;
 
@@ -15,10 +15,5 @@ namespace UnityEngine
 		static string Join(object[] args) { return args == null ? "" : string.Join(", ", Array.ConvertAll(args, a => a == null ? "null" : a.ToString())); }
 		public void Call(string methodName, params object[] args) { Debug.Log("AndroidJavaObject: " + m_ClassName + "." + methodName + "(" + Join(args) + ")"); }
 		public T Call<T>(string methodName, params object[] args) { Call(methodName, args); return default(T); }
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className) { }
 	}
 }

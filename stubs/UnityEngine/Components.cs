@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-	[Flags] public enum DepthTextureMode { None = 0, Depth = 1 }
+	[Flags] public enum DepthTextureMode { Depth = 1 }
 
 	// A perspective camera over the screen (or its rect of it).
 	public class Camera : Behaviour

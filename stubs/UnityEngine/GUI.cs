@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		public static int depth { get; set; }
 		public static bool Button(Rect position, string text) { return false; }
-		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Box(Rect position, string text) { }
 		public static void DrawTexture(Rect position, Texture image) { }
@@ -33,7 +32,6 @@ namespace UnityEngine
 
 	public static class Graphics
 	{
-		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { }
 	}
 

@@ -8,7 +8,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 

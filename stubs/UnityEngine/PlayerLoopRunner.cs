@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player loop. The host (stubs/Player) calls RunFrame once a frame;
 // it runs the life cycle (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines,
-// Invoke, destroys, scene loads and time. Scenes are built by the callback the host sets in SceneBuilder.
+// destroys, scene loads and time. Scenes are built by the callback the host sets in SceneBuilder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +12,11 @@ namespace UnityEngine
 {
 	public static class PlayerLoopRunner
 	{
-		class InvokeEntry { public MonoBehaviour owner; public string method; public float time; }
 		class DestroyEntry { public Object target; public float time; }
 
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_Scripts = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		static readonly List<DestroyEntry> s_Destroys = new List<DestroyEntry>();
 		static readonly List<Task> s_Requests = new List<Task>();
 		static readonly List<Action> s_FramePolls = new List<Action>();
@@ -67,7 +65,6 @@ namespace UnityEngine
 			}
 			ForEachRunning("Update");
 			ResumeCoroutines(false);
-			RunInvokes();
 			ForEachRunning("LateUpdate");
 			ResumeCoroutines(true);
 			RunDestroys();
@@ -299,28 +296,6 @@ namespace UnityEngine
 		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
 		{
 			foreach (Coroutine co in s_Coroutines) if (co.m_Owner == (object)owner && !co.m_Done && match(co)) co.m_Done = true;
-		}
-
-		// ---- Invoke ----
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
-		{
-			s_Invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time });
-		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			s_Invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-		}
-		static void RunInvokes()
-		{
-			foreach (InvokeEntry e in s_Invokes.ToArray())
-			{
-				if (!s_Invokes.Contains(e)) continue;
-				if (e.owner.m_Destroyed) { s_Invokes.Remove(e); continue; }
-				if (Time.time < e.time || !e.owner.gameObject.activeInHierarchy) continue;
-				s_Invokes.Remove(e);
-				Call(e.owner, e.method, null, true);
-			}
 		}
 
 		// ---- destroying ----
