@@ -10,7 +10,6 @@ namespace BattleData
 			int[] cost;
 			int[] pow;
 			int[] hp;
-			int triggerBit;
 
 			public Reset(long cdid_, int[] cost_, int[] pow_, int[] hp_, int triggerBit_)
 			{
@@ -18,14 +17,12 @@ namespace BattleData
 				cost = cost_;
 				pow = pow_;
 				hp = hp_;
-				triggerBit = triggerBit_;
 			}
 
 			public long GetCdid() { return cdid; }
 			public int[] GetCost() { return cost; }
 			public int[] GetPow() { return pow; }
 			public int[] GetHp() { return hp; }
-			public int GetTriggerBit() { return triggerBit; }
 		}
 
 		Reset reset;
