@@ -12,7 +12,6 @@ public class LocalNotify : MonoBehaviour
 		public DateTime time;
 		public string sound;
 		public string title;
-		public string body;
 	}
 
 	List<Push> pushes = new List<Push>();
@@ -23,7 +22,6 @@ public class LocalNotify : MonoBehaviour
 		p.time = time;
 		p.sound = sound;
 		p.title = title;
-		p.body = body;
 		pushes.Add(p);
 		Debug.Log("LocalNotify: " + time + " " + title + " " + body);
 	}

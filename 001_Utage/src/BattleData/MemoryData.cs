@@ -8,14 +8,12 @@ namespace BattleData
 			public int max;
 			public int cur;
 			public int memCur;
-			public int flag;
 
 			public Memory(int max_, int cur_, int memCur_, int flag_)
 			{
 				max = max_;
 				cur = cur_;
 				memCur = memCur_;
-				flag = flag_;
 			}
 		}
 

@@ -13,7 +13,6 @@ namespace BattleData
 			public int atkSt;
 			public long[] fld;
 			public long bsCdid;
-			public int triggerBit;
 
 			public Summon(long cdid_, int pos_, int oh_, long efid_, int atk_, int atkSt_, long[] fld_, long bsCdid_, int triggerBit_)
 			{
@@ -25,7 +24,6 @@ namespace BattleData
 				atkSt = atkSt_;
 				fld = fld_ ?? new long[0];
 				bsCdid = bsCdid_;
-				triggerBit = triggerBit_;
 			}
 
 			public int GetPos() { return pos; }

@@ -11,7 +11,6 @@ namespace BattleData
 			public int pos;
 			public int cnt;
 			public int target;
-			public long tCdid;
 
 			public Trap(long cdid_, long efid_, long[] fld_, int pos_, int cnt_, int target_, long tCdid_)
 			{
@@ -21,7 +20,6 @@ namespace BattleData
 				pos = pos_;
 				cnt = cnt_;
 				target = target_;
-				tCdid = tCdid_;
 			}
 		}
 
