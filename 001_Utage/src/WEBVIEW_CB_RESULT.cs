@@ -4,5 +4,4 @@
 public enum WEBVIEW_CB_RESULT
 {
 	CONTINUE,	// WebView 自身の処理も続ける
-	END,		// ここで終える
 }

@@ -121,13 +121,6 @@ public class EventDelegate
 		return del;
 	}
 
-	public static void Add(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return;
-		foreach (EventDelegate d in list) if (d != null && d.Equals(ev)) return;
-		list.Add(ev);
-	}
-
 	public static bool Remove(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return false;

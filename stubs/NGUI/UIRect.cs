@@ -5,10 +5,9 @@ public abstract class UIRect : MonoBehaviour
 {
 	public enum AnchorUpdate { OnEnable, OnUpdate, OnStart }
 
-	/// <summary>One side's anchor: a target, a relative point on it and a pixel offset. Kept as values.</summary>
+	/// <summary>One side's anchor: its pixel offset. Kept as a value.</summary>
 	public class AnchorPoint
 	{
-		public Transform target;
 		public int absolute;
 	}
 

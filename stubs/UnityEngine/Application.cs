@@ -26,7 +26,6 @@ namespace UnityEngine
 			}
 		}
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory, "Data"); } }
-		public static string version { get { return "1.0.0"; } }
 		public static bool isPlaying { get { return true; } }
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }

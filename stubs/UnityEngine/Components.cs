@@ -62,7 +62,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; internal set; }
-		public Collider collider { get; internal set; }
 	}
 
 	public struct LayerMask
@@ -102,7 +101,7 @@ namespace UnityEngine
 			}
 			float distance = Math.Max(tmin, 0f);
 			if (tmax < tmin || tmax < 0f || distance > maxDistance) return false;
-			hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance, collider = this };
+			hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance };
 			return true;
 		}
 	}

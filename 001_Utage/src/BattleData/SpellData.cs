@@ -8,7 +8,6 @@ namespace BattleData
 			public long cdid;
 			public long sid;
 			public int sel;
-			public int oh;
 			public long efid;
 
 			public Spell(long cdid_, long sid_, int sel_, int oh_, long efid_, long sEfid_)
@@ -16,7 +15,6 @@ namespace BattleData
 				cdid = cdid_;
 				sid = sid_;
 				sel = sel_;
-				oh = oh_;
 				efid = efid_;
 			}
 		}
@@ -31,7 +29,6 @@ namespace BattleData
 		public long GetCdid() { return spell.cdid; }
 		public long GetSid() { return spell.sid; }
 		public int GetSel() { return spell.sel; }
-		public int GetOh() { return spell.oh; }
 		public long GetEfid() { return spell.efid; }
 		public override long GetEFID() { return spell.efid; }
 		public override long GetVCDID() { return spell.cdid; }
