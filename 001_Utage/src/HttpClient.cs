@@ -16,9 +16,7 @@ public class HttpClient : MonoBehaviour
 	/// </summary>
 	public class Request
 	{
-		public string url;
 		public byte[] bytes;
-		public string text;
 		public string error;
 	}
 
@@ -47,7 +45,6 @@ public class HttpClient : MonoBehaviour
 		headers.Add("APP-VERSION", Platform.GetAppVersion());
 
 		Request req = new Request();
-		req.url = url;
 		WWW www = new WWW(url, null, headers);
 		float elapsed = 0.0f;
 		while (!www.isDone && elapsed < TIMEOUT) {
@@ -60,7 +57,6 @@ public class HttpClient : MonoBehaviour
 			req.error = www.error;
 		} else {
 			req.bytes = www.bytes;
-			req.text = www.text;
 		}
 		www.Dispose();
 

@@ -10,8 +10,6 @@ public class LocalNotify : MonoBehaviour
 	struct Push
 	{
 		public DateTime time;
-		public string sound;
-		public string title;
 	}
 
 	List<Push> pushes = new List<Push>();
@@ -20,8 +18,6 @@ public class LocalNotify : MonoBehaviour
 	{
 		Push p;
 		p.time = time;
-		p.sound = sound;
-		p.title = title;
 		pushes.Add(p);
 		Debug.Log("LocalNotify: " + time + " " + title + " " + body);
 	}

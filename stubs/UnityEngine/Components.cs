@@ -61,7 +61,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; internal set; }
 	}
 
 	public struct LayerMask
@@ -101,7 +100,7 @@ namespace UnityEngine
 			}
 			float distance = Math.Max(tmin, 0f);
 			if (tmax < tmin || tmax < 0f || distance > maxDistance) return false;
-			hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance };
+			hitInfo = new RaycastHit();
 			return true;
 		}
 	}

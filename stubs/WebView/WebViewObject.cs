@@ -24,7 +24,6 @@ public class WebViewObject : MonoBehaviour
 	Uri currentUrl;
 	Task<string> loading;
 
-	public string Page { get; private set; }
 
 	public void Init(Action<string> cb = null, bool transparent = false, string ua = null, Action<string> err = null, Action<string> ld = null)
 	{
@@ -56,7 +55,6 @@ public class WebViewObject : MonoBehaviour
 	{
 		Debug.Log("WebViewObject load: " + url);
 		pageFinished = false;
-		Page = null;
 		currentUrl = new Uri(url);
 		HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, currentUrl);
 		request.Headers.TryAddWithoutValidation("User-Agent", UserAgent);
@@ -79,7 +77,6 @@ public class WebViewObject : MonoBehaviour
 	public void LoadHTML(string html, string baseUrl)
 	{
 		loading = null;
-		Page = html;
 		pageFinished = true;
 	}
 
@@ -94,7 +91,6 @@ public class WebViewObject : MonoBehaviour
 		pageFinished = true;
 		if (done.IsCompletedSuccessfully)
 		{
-			Page = done.Result;
 			if (onLoaded != null)
 			{
 				onLoaded(currentUrl.ToString());

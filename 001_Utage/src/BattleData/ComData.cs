@@ -6,7 +6,6 @@ namespace BattleData
 		public class Com
 		{
 			public ConnectControl.COMMOND postCmd;
-			public int sd;
 			public long cdid;
 			public int pos;
 			public long sid;
@@ -17,7 +16,6 @@ namespace BattleData
 			public Com(ConnectControl.COMMOND postCmd_, int sd_, long cdid_, int pos_, long sid_, int sel_, int oh_, int cho_)
 			{
 				postCmd = postCmd_;
-				sd = sd_;
 				cdid = cdid_;
 				pos = pos_;
 				sid = sid_;

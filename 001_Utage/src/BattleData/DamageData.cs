@@ -6,7 +6,6 @@ namespace BattleData
 		public class Damage
 		{
 			public long cdid;
-			public int hp;
 			public int damage;
 			public long efid;
 			public int multi;
@@ -16,7 +15,6 @@ namespace BattleData
 			public Damage(long cdid_, int hp_, int damage_, long efid_, int multi_, int count_, int countMax_)
 			{
 				cdid = cdid_;
-				hp = hp_;
 				damage = damage_;
 				efid = efid_;
 				multi = multi_;

@@ -11,7 +11,6 @@ namespace BattleData
 			public long efid;
 			public int atk;
 			public int atkSt;
-			public long[] fld;
 			public long bsCdid;
 
 			public Summon(long cdid_, int pos_, int oh_, long efid_, int atk_, int atkSt_, long[] fld_, long bsCdid_, int triggerBit_)
@@ -22,7 +21,6 @@ namespace BattleData
 				efid = efid_;
 				atk = atk_;
 				atkSt = atkSt_;
-				fld = fld_ ?? new long[0];
 				bsCdid = bsCdid_;
 			}
 
