@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input, fed by the host through PlayerLoopRunner.SetMouse/SetKey/SetTouches.
+// Stand-in for the Unity engine: Input, fed by the host through PlayerLoopRunner.SetKey.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,13 +18,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_KeysRaw = new HashSet<KeyCode>(), s_Keys = new HashSet<KeyCode>(), s_KeysPrevious = new HashSet<KeyCode>();
 		static Touch[] s_TouchesRaw = new Touch[0], s_Touches = new Touch[0];
 
-		internal static void SetMouse(Vector3 position, bool left, bool right, bool middle)
-		{
-			s_MousePosition = position;
-			s_MouseRaw[0] = left; s_MouseRaw[1] = right; s_MouseRaw[2] = middle;
-		}
 		internal static void SetKey(KeyCode key, bool pressed) { if (pressed) s_KeysRaw.Add(key); else s_KeysRaw.Remove(key); }
-		internal static void SetTouches(Touch[] touches) { s_TouchesRaw = touches ?? new Touch[0]; }
 
 		// Takes the host's input as this frame's; Down/Up compare it with the last frame's.
 		internal static void BeginFrame()

@@ -41,9 +41,7 @@ namespace UnityEngine
 		}
 
 		// Input, as the host sees it; read by Input from the next frame on.
-		public static void SetMouse(Vector3 position, bool left, bool right = false, bool middle = false) { Input.SetMouse(position, left, right, middle); }
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }
-		public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 
 		// Runs one frame of deltaTime seconds (real time; game time is scaled by Time.timeScale).
 		public static void RunFrame(float deltaTime)
