@@ -36,14 +36,13 @@ namespace UnityEngine
 	public struct Resolution
 	{
 		public int width { get; set; }
-		public int height { get; set; }
 	}
 
 	public static class Screen
 	{
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width }; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 
