@@ -10,9 +10,6 @@ public class LocalNotify : MonoBehaviour
 	struct Push
 	{
 		public DateTime time;
-		public string sound;
-		public string title;
-		public string body;
 	}
 
 	List<Push> pushes = new List<Push>();
@@ -21,9 +18,6 @@ public class LocalNotify : MonoBehaviour
 	{
 		Push p;
 		p.time = time;
-		p.sound = sound;
-		p.title = title;
-		p.body = body;
 		pushes.Add(p);
 		Debug.Log("LocalNotify: " + time + " " + title + " " + body);
 	}

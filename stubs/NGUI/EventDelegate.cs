@@ -121,26 +121,10 @@ public class EventDelegate
 		return del;
 	}
 
-	public static void Add(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return;
-		foreach (EventDelegate d in list) if (d != null && d.Equals(ev)) return;
-		list.Add(ev);
-	}
-
 	public static bool Remove(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null) return false;
 		int i = list.FindIndex(d => d != null && d.Equals(callback));
-		if (i < 0) return false;
-		list.RemoveAt(i);
-		return true;
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null) return false;
-		int i = list.FindIndex(d => d != null && d.Equals(ev));
 		if (i < 0) return false;
 		list.RemoveAt(i);
 		return true;

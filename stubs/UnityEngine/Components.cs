@@ -5,7 +5,7 @@ using System;
 
 namespace UnityEngine
 {
-	[Flags] public enum DepthTextureMode { None = 0, Depth = 1 }
+	[Flags] public enum DepthTextureMode { Depth = 1 }
 
 	// A perspective camera over the screen (or its rect of it).
 	public class Camera : Behaviour
@@ -61,8 +61,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; internal set; }
-		public Collider collider { get; internal set; }
 	}
 
 	public struct LayerMask
@@ -102,7 +100,7 @@ namespace UnityEngine
 			}
 			float distance = Math.Max(tmin, 0f);
 			if (tmax < tmin || tmax < 0f || distance > maxDistance) return false;
-			hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance, collider = this };
+			hitInfo = new RaycastHit();
 			return true;
 		}
 	}

@@ -17,8 +17,6 @@ public class WebViewObject : MonoBehaviour
 	static readonly System.Net.Http.HttpClient http = new System.Net.Http.HttpClient(new HttpClientHandler { CookieContainer = cookies });
 
 	readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-	readonly List<string> permitUrls = new List<string>();
-	Action<string> callback;
 	Action<string> onError;
 	Action<string> onLoaded;
 	bool initialized;
@@ -26,12 +24,9 @@ public class WebViewObject : MonoBehaviour
 	Uri currentUrl;
 	Task<string> loading;
 
-	public bool Visibility { get; private set; }
-	public string Page { get; private set; }
 
 	public void Init(Action<string> cb = null, bool transparent = false, string ua = null, Action<string> err = null, Action<string> ld = null)
 	{
-		callback = cb;
 		onError = err;
 		onLoaded = ld;
 		initialized = true;
@@ -49,7 +44,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void AddPermitUrl(string url)
 	{
-		permitUrls.Add(url);
 	}
 
 	public void SetHeader(string name, string value)
@@ -61,7 +55,6 @@ public class WebViewObject : MonoBehaviour
 	{
 		Debug.Log("WebViewObject load: " + url);
 		pageFinished = false;
-		Page = null;
 		currentUrl = new Uri(url);
 		HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, currentUrl);
 		request.Headers.TryAddWithoutValidation("User-Agent", UserAgent);
@@ -84,7 +77,6 @@ public class WebViewObject : MonoBehaviour
 	public void LoadHTML(string html, string baseUrl)
 	{
 		loading = null;
-		Page = html;
 		pageFinished = true;
 	}
 
@@ -99,7 +91,6 @@ public class WebViewObject : MonoBehaviour
 		pageFinished = true;
 		if (done.IsCompletedSuccessfully)
 		{
-			Page = done.Result;
 			if (onLoaded != null)
 			{
 				onLoaded(currentUrl.ToString());
@@ -148,7 +139,6 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetVisibility(bool v)
 	{
-		Visibility = v;
 		Debug.Log("WebViewObject visible: " + v);
 	}
 

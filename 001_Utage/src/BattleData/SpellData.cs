@@ -8,18 +8,14 @@ namespace BattleData
 			public long cdid;
 			public long sid;
 			public int sel;
-			public int oh;
 			public long efid;
-			public long sEfid;
 
 			public Spell(long cdid_, long sid_, int sel_, int oh_, long efid_, long sEfid_)
 			{
 				cdid = cdid_;
 				sid = sid_;
 				sel = sel_;
-				oh = oh_;
 				efid = efid_;
-				sEfid = sEfid_;
 			}
 		}
 
@@ -33,7 +29,6 @@ namespace BattleData
 		public long GetCdid() { return spell.cdid; }
 		public long GetSid() { return spell.sid; }
 		public int GetSel() { return spell.sel; }
-		public int GetOh() { return spell.oh; }
 		public long GetEfid() { return spell.efid; }
 		public override long GetEFID() { return spell.efid; }
 		public override long GetVCDID() { return spell.cdid; }

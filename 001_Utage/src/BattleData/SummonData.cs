@@ -11,9 +11,7 @@ namespace BattleData
 			public long efid;
 			public int atk;
 			public int atkSt;
-			public long[] fld;
 			public long bsCdid;
-			public int triggerBit;
 
 			public Summon(long cdid_, int pos_, int oh_, long efid_, int atk_, int atkSt_, long[] fld_, long bsCdid_, int triggerBit_)
 			{
@@ -23,9 +21,7 @@ namespace BattleData
 				efid = efid_;
 				atk = atk_;
 				atkSt = atkSt_;
-				fld = fld_ ?? new long[0];
 				bsCdid = bsCdid_;
-				triggerBit = triggerBit_;
 			}
 
 			public int GetPos() { return pos; }
