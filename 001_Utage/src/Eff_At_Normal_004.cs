@@ -1,5 +1,5 @@
-// Eff_At_Normal_001's attack, with another sound.
-public class Eff_At_Normal_004 : Eff_At_Normal_001
+// Eff_At_Normal_009's attack, with another sound.
+public class Eff_At_Normal_004 : Eff_At_Normal_009
 {
     protected override void PlayHitSe()
     {

@@ -75,7 +75,13 @@ public class Eff_At_Normal_009 : EffectBase
     private IEnumerator CtrlSE()
     {
         yield return new WaitForSeconds(0.1f);
-        ConnectControl.self.StartSe(SoundConfig.SE_Type.SCRATCH_1);
+        PlayHitSe();
         yield break;
+    }
+
+    // The hit's sound: the attacks of this kind differ in it alone.
+    protected virtual void PlayHitSe()
+    {
+        ConnectControl.self.StartSe(SoundConfig.SE_Type.SCRATCH_1);
     }
 }
