@@ -65,6 +65,7 @@ public static class Player
 			Console.SetError(new GameErrors(Console.Error, log));
 			DiagnosticListener.AllListeners.Subscribe(new Listeners());
 			PlayerLoopRunner.SceneBuilder = Scenes.Build;
+			PlayerLoopRunner.PrefabBuilder = Prefabs.Build;
 			foreach (KeyValuePair<string, string[]> scene in Scenes.Table) PlayerLoopRunner.SceneNames.Add(scene.Key);
 		}
 		SceneManager.LoadScene(Scenes.First);
@@ -150,7 +151,8 @@ public static class Player
 		if (arg != null)
 		{
 			Type pt = m.GetParameters()[0].ParameterType;
-			GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? GameObject.Find(arg) : null;
+			// An object that the scene would hold and the placeholders don't is made as a blank one of that name.
+			GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? GameObject.Find(arg) ?? PlayerLoopRunner.Placeholder(arg) : null;
 			if (pt == typeof(GameObject)) values = new object[] { named };
 			else if (typeof(Component).IsAssignableFrom(pt)) values = new object[] { named == null ? null : named.GetComponent(pt) };
 			else if (pt.IsEnum) values = new object[] { Enum.Parse(pt, arg) };

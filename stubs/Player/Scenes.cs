@@ -13,14 +13,15 @@ public static class Scenes
 
 	// The app-wide components under "Singleton", as the code's GameObject.Find("Singleton").GetComponentInChildren
 	// calls and the components' own comments show; one child object each (DownLoadManager looks for
-	// AssetBundleControl under its parent). PlatformUtilObject, the bridge to the Android device's plug-in, is not
+	// AssetBundleControl under its parent), "A+B" one object with both (AssetBundleControl takes its
+	// AssetBundleCache from its own object). PlatformUtilObject, the bridge to the Android device's plug-in, is not
 	// among them: there is no device here to answer it, and Platform answers in its place while it is absent.
 	public static readonly string[] Singleton =
 	{
 		"Connect", "BtnManager", "CommonDialogManager", "SoundManager", "TapScreenEffectManager",
-		"SessionCheck", "AssetBundleControl", "DownLoadManager", "FileCacheManager", "MainWebView", "DeviceToken",
+		"SessionCheck", "AssetBundleControl+AssetBundleCache", "DownLoadManager", "FileCacheManager", "MainWebView", "DeviceToken",
 		"ErrorSceneManager", "LocalNotify", "SocialPlatformPlugin", "AndroidInputMgr", "AndroidBackButtonMgr",
-		"PnlLoading", "PnlLoadingShort",
+		"PnlLoading", "PnlLoadingShort", "NicoNicoControl",
 	};
 
 	static readonly string[] UIRoot = { "UIRoot", "UIPanel", "NGUIUtilScalableUIRoot" };
@@ -33,7 +34,7 @@ public static class Scenes
 	public static readonly List<KeyValuePair<string, string[]>> Table = new List<KeyValuePair<string, string[]>>
 	{
 		Scene(First, "InitPlatform"),
-		Scene("Login", "LoginControl"),
+		Scene("Login", "LoginControl", "DebugTutorial"),
 		Scene("Loading", "LoadingControl"),
 		Scene("Menu", "MenuControl"),
 		Scene("NewMenu", "MenuManager"),
@@ -48,6 +49,13 @@ public static class Scenes
 		Scene("StoryEyeCatch"),
 		Scene("StoryToBeContinued", "StoryToBeContinuedControl"),
 		Scene("Error", "ErrorControl"),
+	};
+
+	// What a scene's objects hold from the start and the code reads before it sets it, which a blank placeholder
+	// doesn't: the Loading scene's bar starts empty (LoadingControl grows it to the share downloaded).
+	static readonly Dictionary<string, Action> Initial = new Dictionary<string, Action>
+	{
+		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
 	};
 
 	static KeyValuePair<string, string[]> Scene(string name, params string[] controllers)
@@ -87,11 +95,35 @@ public static class Scenes
 				if (type != null) Add(uiRoot, type);
 			}
 		}
+		// The controllers are built inactive, so that a field of one that the scene points at another (DebugTutorial's
+		// loginControl) is pointed at it in place of its placeholder before any of them wakes.
+		var roots = new List<GameObject>();
 		foreach (string name in Table[i].Value)
 		{
 			Type type = Component(name);
-			if (type != null) Add(new GameObject(name), type);
+			if (type == null) continue;
+			var go = new GameObject(name);
+			go.SetActive(false);
+			Add(go, type);
+			roots.Add(go);
 		}
+		foreach (GameObject go in roots) Link(go, roots);
+		foreach (GameObject go in roots) go.SetActive(true);
+		if (Initial.TryGetValue(scene, out Action initial)) initial();
+	}
+
+	static void Link(GameObject go, List<GameObject> roots)
+	{
+		foreach (Component c in go.GetComponents<Component>())
+			for (Type t = c.GetType(); t != null && t.Assembly == c.GetType().Assembly; t = t.BaseType)
+				foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+				{
+					if (!(f.GetValue(c) is Component placeholder) || roots.Contains(placeholder.gameObject)) continue;
+					GameObject other = roots.Find(r => r != go && r.GetComponent(f.FieldType) != null && r.name == f.FieldType.Name);
+					if (other == null) continue;
+					f.SetValue(c, other.GetComponent(f.FieldType));
+					UnityEngine.Object.Destroy(placeholder.gameObject);
+				}
 	}
 
 	// One component failing as it is set up leaves the rest of the scene standing, as in the player.
@@ -105,15 +137,18 @@ public static class Scenes
 	{
 		var singleton = new GameObject("Singleton");
 		UnityEngine.Object.DontDestroyOnLoad(singleton);
-		foreach (string name in Singleton)
+		foreach (string entry in Singleton)
 		{
-			Type type = Component(name);
-			if (type == null) continue;
+			string[] names = entry.Split('+');
 			// Built inactive at the root, so that the stand-in gives its serialized fields placeholders, then moved
 			// under "Singleton" and woken there.
-			var child = new GameObject(name);
+			var child = new GameObject(names[0]);
 			child.SetActive(false);
-			Add(child, type);
+			foreach (string name in names)
+			{
+				Type type = Component(name);
+				if (type != null) Add(child, type);
+			}
 			child.transform.SetParent(singleton.transform, false);
 			child.SetActive(true);
 		}

@@ -19,6 +19,8 @@ namespace UnityEngine
 		// A blank object of the type named name; GameObjects and components are assets (outside the scene) when asset is true.
 		internal static Object Create(Type type, string name, bool asset, Transform parent)
 		{
+			// A texture asset is a Texture2D, whatever type it is asked by.
+			if (type == typeof(Texture)) type = typeof(Texture2D);
 			if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
 			{
 				if (type != typeof(GameObject) && type != typeof(Object) && type != typeof(Transform) && !PlayerLoopRunner.CanAdd(type)) return null;

@@ -24,11 +24,17 @@ namespace UnityEngine
 		static string s_PendingScene;
 		internal static bool s_BuildingScene;
 
+		// The player's runtime holds the code pages (DotNetZip's zip names are IBM437); .NET has them as a provider.
+		static PlayerLoopRunner() { System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance); }
+
 		// Called with a scene's name after SceneManager.LoadScene has destroyed what DontDestroyOnLoad does not keep;
 		// it builds the scene's root objects (their components get placeholders for their empty serialized fields).
 		public static Action<string> SceneBuilder { get; set; }
 		// Scene names in build order, for SceneManager.LoadScene(int) and Scene.buildIndex.
 		public static readonly List<string> SceneNames = new List<string>();
+		// Called with a prefab's path (or a bundle's asset name) when its placeholder is made, so that the host adds the
+		// components that the prefab holds at its root and the code does not ask for.
+		public static Action<string, GameObject> PrefabBuilder { get; set; }
 		// True once Application.Quit has been called.
 		public static bool QuitRequested { get; internal set; }
 		// True while a WWW or other web request has not finished.
@@ -42,6 +48,8 @@ namespace UnityEngine
 
 		// Input, as the host sees it; read by Input from the next frame on.
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }
+		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does.</summary>
+		public static GameObject Placeholder(string name) { return (GameObject)Placeholders.Create(typeof(GameObject), name, false, null); }
 
 		// Runs one frame of deltaTime seconds (real time; game time is scaled by Time.timeScale).
 		public static void RunFrame(float deltaTime)

@@ -17,6 +17,7 @@ namespace UnityEngine
 			if (cache.TryGetValue((path, type), out Object found) && found != null) return found;
 			Object o = Placeholders.Create(type, Path.GetFileName(path), true, null);
 			cache[(path, type)] = o;
+			if (o is GameObject prefab && PlayerLoopRunner.PrefabBuilder != null) PlayerLoopRunner.PrefabBuilder(path, prefab);
 			return o;
 		}
 
@@ -48,11 +49,20 @@ namespace UnityEngine
 		public AssetBundle assetBundle { get; internal set; }
 	}
 
-	// A bundle is opened from a file or bytes that exist; its assets are placeholders named after the asked names.
+	// A bundle is opened from a file or bytes that exist; its assets are placeholders named after the asked names. Its
+	// table is the asset names that its bytes list, one a line (as the game server's stand-in serves a bundle).
 	public sealed class AssetBundle : Object
 	{
 		readonly Dictionary<(string, Type), Object> m_Loaded = new Dictionary<(string, Type), Object>();
+		string[] m_Names = new string[0];
 		AssetBundle() { }
+
+		static AssetBundle Open(string name, byte[] bytes)
+		{
+			var bundle = new AssetBundle { name = name };
+			bundle.m_Names = Array.FindAll(System.Text.Encoding.UTF8.GetString(bytes).Split('\n'), n => n.Trim().Length > 0 && n.IndexOf('\0') < 0);
+			return bundle;
+		}
 
 		public static AssetBundle LoadFromFile(string path)
 		{
@@ -61,7 +71,7 @@ namespace UnityEngine
 				Debug.LogError("Unable to open archive file: " + path);
 				return null;
 			}
-			return new AssetBundle { name = Path.GetFileName(path) };
+			return Open(Path.GetFileName(path), File.ReadAllBytes(path));
 		}
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return Request(LoadFromFile(path)); }
 		public static AssetBundle LoadFromMemory(byte[] binary)
@@ -71,7 +81,7 @@ namespace UnityEngine
 				Debug.LogError("Failed to decompress data for the AssetBundle 'Memory'.");
 				return null;
 			}
-			return new AssetBundle { name = "Memory" };
+			return Open("Memory", binary);
 		}
 		static AssetBundleCreateRequest Request(AssetBundle bundle)
 		{
@@ -80,10 +90,10 @@ namespace UnityEngine
 			return request;
 		}
 
-		// The names of the assets loaded from it so far (the bundle's own table is not read).
+		// The names of its table and of the assets loaded from it so far.
 		public string[] GetAllAssetNames()
 		{
-			var names = new List<string>();
+			var names = new List<string>(m_Names);
 			foreach (var key in m_Loaded.Keys) if (!names.Contains(key.Item1)) names.Add(key.Item1);
 			return names.ToArray();
 		}
@@ -91,7 +101,11 @@ namespace UnityEngine
 		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 		public Object LoadAsset(string name, Type type) { return Resources.LoadPlaceholder(m_Loaded, name, type); }
 		// The assets loaded from it so far.
-		public Object[] LoadAllAssets() { return new List<Object>(m_Loaded.Values).ToArray(); }
+		public Object[] LoadAllAssets()
+		{
+			foreach (string n in m_Names) LoadAsset(n);
+			return new List<Object>(m_Loaded.Values).ToArray();
+		}
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) foreach (Object o in m_Loaded.Values) PlayerLoopRunner.DestroyNow(o);

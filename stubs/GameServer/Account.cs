@@ -1,0 +1,144 @@
+// Stand-in for the game's server: the account and my page part (title, new user, login, transfer, player data,
+// my page, navi character, unlocks, missions' player entry, ranking list).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public partial class PlayerState
+{
+	public string nickname;
+	public string userCode;
+	public string transferPass;
+	public int rankId = 1;
+	public int rankPoint;
+	public int neuro;
+	public int arenaTicket;
+	public int powder;
+	public string avatarId = "1";
+	public string titleId = "1";
+	public int tutorialStatus;
+	public string lastLogin;
+	public int rpPoint;
+}
+
+public static partial class GameServer
+{
+	static readonly Random s_Random = new Random();
+
+	static void RegisterAccount()
+	{
+		// A udid the server does not know is a new user: response_code 703.
+		Api("UESR_LOGIN", call => {
+			if (call.player == null || call.player.udid != call["udid"]) return Login(Ng(703, "new user"));
+			call.player.lastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+			return Login(Ok(Ids(call.player)));
+		});
+		Api("UESR_CREATE", call => {
+			string name = (call["nickname"] ?? "").Trim();
+			if (name.Length == 0) return Login(Ng(701, "名前を入力してください。"));
+			if (name.Length > 12) return Login(Ng(710, "名前は12文字以内で入力してください。"));
+			var p = new PlayerState {
+				mid = s_Players.Count + 1, uuid = Guid.NewGuid().ToString("N"), sid = Guid.NewGuid().ToString("N"),
+				udid = call["udid"], nickname = name, lastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+			};
+			p.userCode = (100000000 + p.mid * 7919 % 900000000).ToString();
+			s_Players.RemoveAll(o => o.udid == p.udid);
+			s_Players.Add(p);
+			return Login(Ok(Ids(p)));
+		});
+		// The code and password that SET_USER_CODE saved move that player to this device.
+		Api("USER_TRANSFER", call => {
+			PlayerState p = s_Players.FirstOrDefault(o => o.userCode == call["code"] && o.transferPass != null && o.transferPass == call["pass"]);
+			if (p == null) return Ng(2, "code or password is wrong");
+			p.udid = call["udid"];
+			p.sid = Guid.NewGuid().ToString("N");
+			return Ok(Ids(p));
+		});
+		Api("SET_USER_CODE", call => {
+			if (call.player == null || call["code"] != call.player.userCode) return Ng(715, "not your code");
+			if (string.IsNullOrEmpty(call["pass"])) return Ng(716, "no password");
+			call.player.transferPass = call["pass"];
+			return Ok();
+		});
+		Api("SET_TUTORIAL_STATUS", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			call.player.tutorialStatus = call.Int("status", call.player.tutorialStatus);
+			return Ok();
+		});
+		Api("GET_PLAYER_DATA", call => call.player == null ? Ng(901, "session timeout") : Ok(PlayerData(call.player)));
+
+		// My page: its figures, banners, countries and navi line (MyPageInitDataPack); each part adds its own figures.
+		Api("MYPAGE_GET_INFO", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			Catalogue.NaviLine line = Catalogue.NaviLinesFor(call.Int("cid", 2), call.Int("pid", 1))[0];
+			var info = new Dictionary<string, object> {
+				["present"] = 0, ["requestFriend"] = 0, ["onlineFriend"] = 0, ["friendBattle"] = 0, ["arena"] = true,
+				["missionUpdate"] = false, ["missionInfo"] = false, ["unreceivedMissions"] = 0, ["battleLoseDisc"] = false,
+				["newTitleIdList"] = new List<object>(), ["secretRewerd"] = new List<object>(),
+				["loginBonus"] = new List<object>(), ["exLoginBonus"] = new List<object>(),
+				["bannerList"] = Catalogue.Banners.Select(b => new { b.kind, b.linkId, b.assetId }).ToList(),
+				["countryUnlockList"] = Catalogue.Countries.Select(c => new { countryId = c, enable = true }).ToList(),
+				["naviDataPack"] = new { countryId = call.Int("cid", 2), poseId = line.pose, faceId = line.expression, message = line.text, voiceAsset = line.asset },
+			};
+			foreach (Action<PlayerState, Dictionary<string, object>> part in MyPageInfo) part(call.player, info);
+			return info;
+		});
+		// The navi character's lines for a page (cid country, pid page): a list in JSON, NaviCharaDataPack in MsgPack.
+		Api("NAVI_GET_DATA", call => {
+			var answer = Ok(Catalogue.NaviLinesFor(call.Int("cid", 2), call.Int("pid", 1)).Select(l => new {
+				page_id = l.page, category_id = l.category, l.text, pose_id = l.pose, expression_id = l.expression, asset_name = l.asset,
+			}).ToList());
+			answer["asset_version"] = Catalogue.Assets.Max(a => a.version).ToString();
+			return answer;
+		});
+		Api("GET_UNLOCK_STATUS", call => Ok(Catalogue.Countries.Select(c => new { country_id = c, enable = true }).ToList()));
+		// The missions' player entry: my page sends it and reads nothing back.
+		Api("MISSION_SET_PLAYER", call => Ok());
+		// The battle point ranking and the monthly one, with the rank borders: the same keys in JSON and MsgPack.
+		Api("GET_RANK_LIST", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			Dictionary<string, object> answer = Ok();
+			answer["fromTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).ToString("yyyy/MM/dd");
+			answer["toTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddDays(-1).ToString("yyyy/MM/dd");
+			answer["bpRankingData"] = Ranking(call.player, p => p.rankPoint);
+			answer["rpRankingData"] = Ranking(call.player, p => p.rpPoint);
+			answer["rpRewardList"] = Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList();
+			answer["borderList"] = Catalogue.Ranks.Select(r => new { r.rankId, r.fromPoint, r.toPoint }).ToList();
+			return answer;
+		});
+	}
+
+	/// <summary>What the other parts add to my page's figures (presents, missions, friends, login bonus).</summary>
+	public static readonly List<Action<PlayerState, Dictionary<string, object>>> MyPageInfo = new List<Action<PlayerState, Dictionary<string, object>>>();
+
+	// A ranking of every player by the points given, the asking player's own line beside it.
+	static object Ranking(PlayerState me, Func<PlayerState, int> points)
+	{
+		List<PlayerState> order = s_Players.OrderByDescending(points).ToList();
+		Func<PlayerState, object> line = p => new {
+			memberId = p.mid, rank = order.IndexOf(p) + 1, rankPoint = points(p), rankId = p.rankId, titleId = int.TryParse(p.titleId, out int t) ? t : 0, p.nickname,
+		};
+		return new { player = line(me), list = order.Take(100).Select(line).ToList() };
+	}
+
+	// The login answers carry the asset version beside the status.
+	static Dictionary<string, object> Login(Dictionary<string, object> answer)
+	{
+		answer["asset_version"] = Catalogue.Assets.Max(a => a.version);
+		return answer;
+	}
+
+	static Dictionary<string, object> Ids(PlayerState p)
+	{
+		return new Dictionary<string, object> { ["uuid"] = p.uuid, ["sid"] = p.sid, ["mid"] = p.mid };
+	}
+
+	static Dictionary<string, object> PlayerData(PlayerState p)
+	{
+		return new Dictionary<string, object> {
+			["id"] = p.mid, ["nickname"] = p.nickname, ["user_code"] = p.userCode, ["rank_id"] = p.rankId,
+			["rank_point"] = p.rankPoint, ["neuro"] = p.neuro, ["arena_ticket"] = p.arenaTicket, ["powder"] = p.powder,
+			["avatar_id"] = p.avatarId, ["title_id"] = p.titleId, ["tutorial_status"] = p.tutorialStatus, ["last_login"] = p.lastLogin,
+		};
+	}
+}

@@ -1,0 +1,27 @@
+// Stand-in for the Unity player's prefabs: they are not in the repository, so the Unity stand-in gives a blank
+// placeholder for each, and the Player adds to it the component(s) that the prefab holds at its root and that the code
+// does not ask for with GetComponent (a page's controller, which runs as soon as the page is made). By Resources path.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Prefabs
+{
+	public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
+	{
+		// My page: the new menu's page (MenuManager) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
+		["Prefabs/Menu/MyPage"] = new[] { "MyPageController" },
+		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl" },
+	};
+
+	// PlayerLoopRunner.PrefabBuilder.
+	public static void Build(string path, GameObject prefab)
+	{
+		if (!Table.TryGetValue(path, out string[] components)) return;
+		foreach (string name in components)
+		{
+			Type type = Scenes.Component(name);
+			if (type != null) prefab.AddComponent(type);
+		}
+	}
+}
