@@ -11,9 +11,10 @@ public class BtnManager : MonoBehaviour
 
 	private bool usedBtn = false;
 
+	// The Singleton's, made first, stays the app's lock while it lives.
 	void Awake()
 	{
-		self = this;
+		if (self == null) self = this;
 	}
 
 	void OnDestroy()

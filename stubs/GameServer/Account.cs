@@ -29,9 +29,10 @@ public static partial class GameServer
 	{
 		// A udid the server does not know is a new user: response_code 703.
 		Api("UESR_LOGIN", call => {
-			if (call.player == null || call.player.udid != call["udid"]) return Login(Ng(703, "new user"));
-			call.player.lastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-			return Login(Ok(Ids(call.player)));
+			PlayerState p = s_Players.FirstOrDefault(o => o.udid == call["udid"]);
+			if (p == null) return Login(Ng(703, "new user"));
+			p.lastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+			return Login(Ok(Ids(p)));
 		});
 		Api("UESR_CREATE", call => {
 			string name = (call["nickname"] ?? "").Trim();

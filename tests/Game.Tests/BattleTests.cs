@@ -4,8 +4,15 @@ using UnityEngine;
 using Xunit;
 
 [Collection("PlayerLoopRunner")]
-public class BattleTests
+public class BattleTests : System.IDisposable
 {
+	// The battle objects made here don't run on into the tests that run frames after.
+	public void Dispose()
+	{
+		foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null) Object.DestroyImmediate(go);
+	}
+
 	// The battle screen reads the server's answer through ConnectControl: UpdataBaseData takes the
 	// body of the API that StartConnect set, and queues one record per command. The scene links
 	// ConnectControl to the battle's UIControl.

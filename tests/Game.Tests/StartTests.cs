@@ -16,6 +16,7 @@ public class StartTests : IDisposable
 	[Fact]
 	public void BootsIntoLoginAndRunsItsPhases()
 	{
+		int exceptions = Player.Exceptions;
 		Player.Boot();
 		Assert.Equal("Login", SceneManager.GetActiveScene().name);
 		Type type = Scenes.Component("LoginControl");
@@ -23,15 +24,13 @@ public class StartTests : IDisposable
 		Assert.NotNull(Player.Active(type));
 		var clock = Stopwatch.StartNew();
 		while (SceneManager.GetActiveScene().name == "Login" && clock.Elapsed.TotalSeconds < 30) Player.Frame();
-		Assert.Equal(0, Player.Exceptions);
+		Assert.Equal(exceptions, Player.Exceptions);
 		Assert.Equal("Error", SceneManager.GetActiveScene().name);
 	}
 
 	// Leaves no scene object running (Connect, the controllers) for the tests that run frames after.
 	public void Dispose()
 	{
-		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
-			if (go.transform.parent == null) UnityEngine.Object.Destroy(go);
-		PlayerLoopRunner.RunFrame(Player.Step);
+		Drive.Quit();
 	}
 }

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Drives the Player as a person would, against the game server's stand-in, started once in this process on a free
+/// port of 127.0.0.1 (UserConfig.html_base points at it). The device's files are a folder of its own.
+/// </summary>
+static class Drive
+{
+	[ModuleInitializer]
+	internal static void Device()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
+	}
+
+	static int s_Port;
+	static string s_Base;
+
+	/// <summary>The stand-in's address, started on first use.</summary>
+	public static string Server
+	{
+		get
+		{
+			if (s_Port == 0) {
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				s_Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				GameServer.Log = TextWriter.Null;
+				GameServer.Start(s_Port);
+			}
+			return "http://127.0.0.1:" + s_Port + "/";
+		}
+	}
+
+	/// <summary>A device that has never run the game: no PlayerPrefs, no cache, a new device id.</summary>
+	public static void NewDevice()
+	{
+		PlayerPrefs.DeleteAll();
+		UserConfig.SetSID("");
+		foreach (string name in new[] { "device-id", "cache" }) {
+			string path = Path.Combine(Application.persistentDataPath, name);
+			if (Directory.Exists(path)) Directory.Delete(path, true);
+			else File.Delete(path);
+		}
+	}
+
+	/// <summary>A player of the stand-in's that this device logs in as, past the tutorial.</summary>
+	public static PlayerState ReturningPlayer(string name)
+	{
+		var p = new PlayerState {
+			mid = GameServer.Players.Count + 1, uuid = Guid.NewGuid().ToString("N"), sid = Guid.NewGuid().ToString("N"),
+			udid = Platform.GetUniqID(), nickname = name, userCode = "9" + Environment.TickCount64 % 100000000, tutorialStatus = 99,
+		};
+		GameServer.Players.Add(p);
+		return p;
+	}
+
+	/// <summary>Starts the game and runs it up to the title.</summary>
+	public static void Start()
+	{
+		s_Base = s_Base ?? UserConfig.html_base;
+		UserConfig.html_base = Server;
+		Player.Boot();
+	}
+
+	/// <summary>The Player's commands, each a person's second after the one before.</summary>
+	public static void Do(params string[] commands)
+	{
+		foreach (string command in commands) {
+			Player.Run(Player.Pace);
+			Player.Execute(command);
+		}
+	}
+
+	/// <summary>Runs game time until the scene is the one named, or a minute has passed.</summary>
+	public static string Until(string scene)
+	{
+		for (int i = 0; i < 60 * 60 && SceneManager.GetActiveScene().name != scene; i++) Player.Frame();
+		return SceneManager.GetActiveScene().name;
+	}
+
+	public static string Label(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		return go == null ? null : go.GetComponent<UILabel>().text;
+	}
+
+	/// <summary>Ends the game once what it started is done (requests, downloads, a scene change): no scene object keeps
+	/// running, and no lock is left held, for the next test.</summary>
+	public static void Quit()
+	{
+		for (int i = 0; i < 60 * 60 && (i < 60 || MutexTool.IsAnyLock() || LoadTransition.IsLoadTransition); i++) Player.Frame();
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null) UnityEngine.Object.Destroy(go);
+		PlayerLoopRunner.RunFrame(Player.Step);
+		UserConfig.html_base = s_Base;
+	}
+}
