@@ -6,7 +6,6 @@ using System.Linq;
 
 public partial class PlayerState
 {
-	public string nickname;
 	public string userCode;
 	public string transferPass;
 	public int rankId = 1;
@@ -38,14 +37,7 @@ public static partial class GameServer
 			string name = (call["nickname"] ?? "").Trim();
 			if (name.Length == 0) return Login(Ng(701, "名前を入力してください。"));
 			if (name.Length > 12) return Login(Ng(710, "名前は12文字以内で入力してください。"));
-			var p = new PlayerState {
-				mid = s_Players.Count + 1, uuid = Guid.NewGuid().ToString("N"), sid = Guid.NewGuid().ToString("N"),
-				udid = call["udid"], nickname = name, lastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-			};
-			p.userCode = (100000000 + p.mid * 7919 % 900000000).ToString();
-			s_Players.RemoveAll(o => o.udid == p.udid);
-			s_Players.Add(p);
-			return Login(Ok(Ids(p)));
+			return Login(Ok(Ids(NewPlayer(call["udid"], name))));
 		});
 		// The code and password that SET_USER_CODE saved move that player to this device.
 		Api("USER_TRANSFER", call => {
@@ -120,6 +112,19 @@ public static partial class GameServer
 			memberId = p.mid, rank = order.IndexOf(p) + 1, rankPoint = points(p), rankId = p.rankId, titleId = int.TryParse(p.titleId, out int t) ? t : 0, p.nickname,
 		};
 		return new { player = line(me), list = order.Take(100).Select(line).ToList() };
+	}
+
+	/// <summary>A new player of the device, with the starter cards and deck; the device's earlier player is let go.</summary>
+	public static PlayerState NewPlayer(string udid, string name)
+	{
+		var p = new PlayerState {
+			mid = s_Players.Count + 1, uuid = Guid.NewGuid().ToString("N"), sid = Guid.NewGuid().ToString("N"),
+			udid = udid, nickname = name, lastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+		};
+		p.userCode = (100000000 + p.mid * 7919 % 900000000).ToString();
+		foreach (PlayerState other in s_Players.Where(o => o.udid == udid)) other.udid = null;
+		s_Players.Add(p);
+		return p;
 	}
 
 	// The login answers carry the asset version beside the status.

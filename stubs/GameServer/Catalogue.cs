@@ -85,10 +85,78 @@ public static partial class Catalogue
 		(11, 100, 1, 2, 50),
 	};
 
+	public class Card
+	{
+		public int id, country, cost, power, hp, rare, type, kind, subject;
+		public string name, comment;
+		public int[] keywords = new int[0];
+	}
+
+	static Card Unit(int id, int country, int cost, int power, int hp, int rare, string name, string comment = "")
+	{
+		return new Card { id = id, country = country, cost = cost, power = power, hp = hp, rare = rare, type = 1, kind = 8, subject = 1, name = name, comment = comment };
+	}
+
+	static Card Spell(int id, int country, int cost, int rare, string name, string comment)
+	{
+		return new Card { id = id, country = country, cost = cost, rare = rare, type = 2, kind = 1, subject = 1, name = name, comment = comment };
+	}
+
+	/// <summary>The cards: country (AppConfig.COUNTRY_TYPE), cost, power, hp, rarity (TCGCommon.CARDRARE), type
+	/// (TCGCommon.CARDTYPE: 1 unit, 2 spell), kind (TCGCommon.CARDKIND).</summary>
+	public static readonly List<Card> Cards = new List<Card>
+	{
+		Unit(101, 2, 1, 1, 2, 101, "足軽"), Unit(102, 2, 1, 2, 1, 101, "忍者見習い"), Unit(103, 2, 2, 2, 3, 101, "侍"),
+		Unit(104, 2, 2, 3, 2, 102, "弓兵"), Unit(105, 2, 3, 3, 4, 101, "騎馬武者"), Unit(106, 2, 3, 4, 3, 102, "鉄砲隊"),
+		Unit(107, 2, 4, 5, 4, 103, "剣豪"), Unit(108, 2, 5, 6, 5, 103, "大将軍"), Unit(109, 2, 6, 7, 7, 104, "天下人"),
+		Spell(110, 2, 2, 101, "奇襲", "相手ユニット1体に2ダメージ。"),
+		Unit(201, 3, 1, 1, 2, 101, "農民兵"), Unit(202, 3, 2, 2, 3, 101, "槍兵"), Unit(203, 3, 4, 4, 5, 102, "将軍"),
+		Spell(204, 3, 3, 102, "兵法", "カードを1枚引く。"),
+		Unit(301, 4, 1, 2, 1, 101, "僧兵"), Unit(302, 4, 3, 3, 3, 101, "象兵"), Unit(303, 4, 5, 5, 6, 103, "王"),
+		Spell(304, 4, 2, 101, "瞑想", "自分のユニット1体のHPを2回復。"),
+		Unit(401, 5, 1, 1, 2, 101, "従士"), Unit(402, 5, 2, 2, 3, 101, "騎士"), Unit(403, 5, 4, 5, 4, 102, "聖騎士"),
+		Spell(404, 5, 3, 102, "祝福", "自分のユニット1体のパワー+2。"),
+		Unit(501, 6, 1, 2, 1, 101, "新兵"), Unit(502, 6, 2, 3, 2, 101, "狙撃兵"), Unit(503, 6, 5, 6, 5, 103, "戦車"),
+		Spell(504, 6, 4, 102, "空爆", "相手ユニット全てに1ダメージ。"),
+	};
+
+	public static Card CardOf(int id)
+	{
+		return Cards.Find(c => c.id == id);
+	}
+
+	/// <summary>A new player's cards: three of each card of the starter deck's country, one of each other card.</summary>
+	public static Dictionary<int, int> StarterCards()
+	{
+		var cards = new Dictionary<int, int>();
+		foreach (Card c in Cards) cards[c.id] = c.country == StarterCountry ? 3 : 1;
+		return cards;
+	}
+
+	public const int StarterCountry = 2;
+
+	/// <summary>A new player's deck: three of each card of the starter country.</summary>
+	public static List<int> StarterDeck()
+	{
+		var deck = new List<int>();
+		foreach (Card c in Cards.FindAll(c => c.country == StarterCountry)) deck.AddRange(new[] { c.id, c.id, c.id });
+		return deck;
+	}
+
 	/// <summary>The notices of the information page.</summary>
 	public static readonly List<string> Informations = new List<string>
 	{
 		"Welcome to the game.",
 		"A new card pack is in the shop.",
 	};
+
+	// ---- Cards and decks (part 10): what else its pages need (avatars, degrees, ...).
+
+	// ---- Shop and rewards (part 11): shop items and packs, presents, login bonus, missions, arena.
+
+	// ---- Battle (part 12): computer decks, practice, tutorial, rewards.
+
+	// ---- Room and friends (part 13).
+
+	// ---- Story and debug (part 14): story sections.
 }

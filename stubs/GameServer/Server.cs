@@ -85,6 +85,11 @@ public static partial class GameServer
 	{
 		RegisterCore();
 		RegisterAccount();
+		RegisterCards();
+		RegisterShop();
+		RegisterBattle();
+		RegisterRoom();
+		RegisterStory();
 	}
 
 	/// <summary>An API of ConnectConfig.ApiType by its name: the path is the name lower-cased, its first '_' a '/'.</summary>
@@ -276,4 +281,17 @@ public partial class PlayerState
 	public string uuid;
 	public string sid;
 	public string udid;
+	public string nickname;
+	public Dictionary<int, int> cards = Catalogue.StarterCards();	// card id -> number owned
+	public List<Deck> decks = new List<Deck> { new Deck { no = 1, name = "スターターデッキ", country = Catalogue.StarterCountry, cards = Catalogue.StarterDeck() } };
+	public int battleDeckNo = 1;
+}
+
+/// <summary>A player's deck: its number, name, country and card ids (one entry a copy).</summary>
+public partial class Deck
+{
+	public int no;
+	public string name;
+	public int country;
+	public List<int> cards = new List<int>();
 }

@@ -12,6 +12,16 @@ public static class Prefabs
 		// My page: the new menu's page (MenuManager) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
 		["Prefabs/Menu/MyPage"] = new[] { "MyPageController" },
 		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl" },
+
+		// Cards and decks (part 10).
+
+		// Shop and rewards (part 11).
+
+		// Battle (part 12).
+
+		// Room and friends (part 13).
+
+		// Story and debug (part 14).
 	};
 
 	// PlayerLoopRunner.PrefabBuilder.

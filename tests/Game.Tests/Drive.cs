@@ -53,11 +53,8 @@ static class Drive
 	/// <summary>A player of the stand-in's that this device logs in as, past the tutorial.</summary>
 	public static PlayerState ReturningPlayer(string name)
 	{
-		var p = new PlayerState {
-			mid = GameServer.Players.Count + 1, uuid = Guid.NewGuid().ToString("N"), sid = Guid.NewGuid().ToString("N"),
-			udid = Platform.GetUniqID(), nickname = name, userCode = "9" + Environment.TickCount64 % 100000000, tutorialStatus = 99,
-		};
-		GameServer.Players.Add(p);
+		PlayerState p = GameServer.NewPlayer(Platform.GetUniqID(), name);
+		p.tutorialStatus = 99;
 		return p;
 	}
 

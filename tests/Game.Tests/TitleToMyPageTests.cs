@@ -51,8 +51,8 @@ public class TitleToMyPageTests : IDisposable
 	public void ATransferMovesThePlayerHereAndAWrongPasswordIsRefused()
 	{
 		Drive.NewDevice();
-		PlayerState other = Drive.ReturningPlayer("Jiro");
-		other.udid = "another-device";
+		PlayerState other = GameServer.NewPlayer("another-device", "Jiro");
+		other.tutorialStatus = 99;
 		other.transferPass = "secret1";
 		Drive.Start();
 		Drive.Do("wait 6", "tap LoginControl.OnClickOpenMenuDialog", "tap LoginControl.OnClickOpenTransferDialog BtnTransfer",
