@@ -219,8 +219,12 @@ public static partial class GameServer
 			return Catalogue.Assets.Any(a => a.zip == name) ? Zip(name) : null;
 		});
 		Route("Members/set_agent", call => new Page("<html><body>user agent</body></html>"));
-		Route("Informations/index", call => new Page("<html><body>" + string.Concat(Catalogue.Informations.Select((n, i) => "<p><a href=\"detail?id=" + i + "\">" + n + "</a></p>")) + "</body></html>"));
-		Route("Informations/detail", call => new Page("<html><body>" + Catalogue.Informations.ElementAtOrDefault(call.Int("id")) + "</body></html>"));
+		// The notices, and one of them by its number (Informations/detail/N, as a banner's link id names it).
+		Route("Informations/index", call => new Page("<html><body>" + string.Concat(Catalogue.Informations.Select((n, i) => "<p><a href=\"detail/" + (i + 1) + "\">" + n + "</a></p>")) + "</body></html>"));
+		Route("Informations/detail/", call => {
+			string notice = Catalogue.Informations.ElementAtOrDefault((int.TryParse(call.path.Substring(call.path.LastIndexOf('/') + 1), out int n) ? n : 0) - 1);
+			return notice == null ? null : new Page("<html><body>" + notice + "</body></html>");
+		});
 	}
 
 	/// <summary>A bundle's bytes: the table of its one asset, named after the bundle, its kind by the folder (no real
