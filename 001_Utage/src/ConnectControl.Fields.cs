@@ -186,7 +186,7 @@ public partial class ConnectControl : AppBaseControl
 	public bool GetCheckDialogF() { return checkDialogF; }
 
 	public bool GetConnectWait(SYNCHRO_STATE state_) { return connectWait == state_; }
-	void SetConenctWait(SYNCHRO_STATE state_) { connectWait = state_; }
+	public void SetConenctWait(SYNCHRO_STATE state_) { connectWait = state_; }
 	public bool GetRpcWait(SYNCHRO_STATE state_) { return rpcWait == state_; }
 	public void SetRpcWait(SYNCHRO_STATE state_) { rpcWait = state_; }
 	public bool GetPhaseWait(SYNCHRO_STATE state_) { return phaseWait == state_; }
@@ -194,10 +194,11 @@ public partial class ConnectControl : AppBaseControl
 	public bool GetTurnChangeWait(SYNCHRO_STATE state_) { return turnChangeWait == state_; }
 	public void SetTurnChangeWait(SYNCHRO_STATE state_) { turnChangeWait = state_; }
 	public bool GetErrorWait(SYNCHRO_STATE state_) { return errorWait == state_; }
-	void SetErrorWait(SYNCHRO_STATE state_, string debug_) { errorWait = state_; DebugGUI2(debug_, true); }
+	public void SetErrorWait(SYNCHRO_STATE state_, string debug_) { errorWait = state_; DebugGUI2(debug_, true); }
 	public bool GetErrorConfrimationWait(SYNCHRO_STATE state_) { return errorConfrimationWait == state_; }
-	void SetErrorConfrimationWait(SYNCHRO_STATE state_, string debug_) { errorConfrimationWait = state_; DebugGUI2(debug_, true); }
+	public void SetErrorConfrimationWait(SYNCHRO_STATE state_, string debug_) { errorConfrimationWait = state_; DebugGUI2(debug_, true); }
 	public bool GetStartWait(SYNCHRO_STATE state_) { return startWait == state_; }
+	public void SetStartWait(SYNCHRO_STATE state_) { startWait = state_; }
 	public bool GetGameEndWait(SYNCHRO_STATE state_) { return gameEndWait == state_; }
 	public void SetGameEndWait(SYNCHRO_STATE state_) { gameEndWait = state_; }
 

@@ -374,8 +374,11 @@ public class PnlMyPageControl : PageBaseControl
 			banner4.kind = 2;
 			data.bannerList.Add(banner4);
 			
-			// secretRewerd must not be null, because OpenPreMenuDialog reads its Count.
+			// secretRewerd, newTitleIdList and countryUnlockList must not be null, because OpenPreMenuDialog and Start read
+			// their Count.
 			data.secretRewerd = new List<MyPageInitDataPack.RewardData>();
+			data.newTitleIdList = new List<MyPageInitDataPack.TitileData>();
+			data.countryUnlockList = new List<MyPageInitDataPack.CountoryUnlockData>();
 			
 			if(onLoadEnd != null) onLoadEnd(data);
 		},

@@ -1,7 +1,160 @@
-// Stand-in for the game's server: the room and friends part (room match, friends).
+// Stand-in for the game's server: the room and friends part (room match by number, the random match's entry, the
+// game that a full room starts, the battle settings' figures and decks, a player's profile).
+using System.Collections.Generic;
+using System.Linq;
+
+public partial class PlayerState
+{
+	public MatchRoom room;	// the room this player made, joined or waits in
+	public Dictionary<int, int> countryExp = new Dictionary<int, int>();	// experience by country (a level each 100)
+}
+
+/// <summary>A room: its number (0 for a random match's), the Photon room's name, its game id and type, who made it and
+/// who came in. It is open while its maker is in it.</summary>
+public class MatchRoom
+{
+	public int no;
+	public string name;
+	public long gid;
+	public int tp;
+	public PlayerState host;
+	public PlayerState guest;
+}
+
 public static partial class GameServer
 {
+	static long s_LastGame;
+	static int s_LastNo = 10000;
+
 	static void RegisterRoom()
 	{
+		// A room match: a new room's number (five digits, as the client's keypad takes) and its Photon room's name.
+		Api("ROOM_MATCH_CREATE", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			MatchRoom r = Open(call.player, ++s_LastNo, 0);
+			return Ok(new { room_no = r.no, room_name = r.name });
+		});
+		// A number that no open room has answers 720, a room that has its second player 721.
+		Api("ROOM_MATCH_JOIN", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			MatchRoom r = Rooms().FirstOrDefault(o => o.no != 0 && o.no.ToString() == call["no"]);
+			if (r == null) return Ng(720, "room not found");
+			if (r.host != call.player && r.guest != call.player)
+			{
+				if (r.guest != null) return Ng(721, "room full");
+				Leave(call.player);
+				r.guest = call.player;
+				call.player.room = r;
+			}
+			return Ok(new { room_name = r.name });
+		});
+		// The matching's entry: the room the player made or joined, else a random match's room of the same type that waits
+		// for its second player, else a new one (make_rm 1: this player makes the Photon room and waits).
+		Api("BATTLE_MATCHING_ENTRY", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			PlayerState p = call.player;
+			MatchRoom r = p.room ?? Rooms().FirstOrDefault(o => o.no == 0 && o.tp == call.Int("tp") && o.guest == null && o.host != p);
+			if (r == null) r = Open(p, 0, call.Int("tp"));
+			else if (r.host != p && r.guest == null) { r.guest = p; p.room = r; }
+			if (r.host == p) r.tp = call.Int("tp");
+			Dictionary<string, object> answer = Ok(new { game_id = r.gid, room_name = r.name, make_rm = r.host == p ? 1 : 0 });
+			answer["asset_version"] = Catalogue.Assets.Max(a => a.version);
+			return answer;
+		});
+		// Leaving before the game: the room's maker closes it, a guest leaves it.
+		Api("BATTLE_MATCHING_CANCEL", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			string name = call.player.room == null ? "" : call.player.room.name;
+			Leave(call.player);
+			return Ok(new { room_name = name });
+		});
+		// The room's master reports a match that could not start (the other player went): the room is closed.
+		Api("BATTLE_MATCHING_NG", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			MatchRoom r = Rooms().FirstOrDefault(o => o.name == call["rn"]);
+			if (r != null) Leave(r.host);
+			return Ok(new { gid = call.Int("gid") });
+		});
+		// The game of a full room (the master asks): its id, type, the two players and who goes first.
+		Api("BATTLE_MATCHING_SUCCESS", call => Game(call, r => r.host.mid, r => r.guest.mid));
+		Api("BATTLE_MATCHING_ROOM", call => Game(call, r => call.Int("mid1"), r => call.Int("mid2")));
+
+		// The battle settings: the player's rank, monthly ranking and decks.
+		Api("BATTLE_SETTING_PVP_READY", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			PlayerState p = call.player;
+			int ranking = MonthlyRanking(p);
+			return Ok(new {
+				rank_list = new { rank = p.rankId, point = p.rankPoint },
+				monthly_ranking = new { ranking = ranking > 0 ? ranking.ToString() : "-", point = p.rpPoint },
+				deck_list = p.decks.Select(d => new {
+					deck_no = d.no, deck_type = 3, country_id = d.country, d.name, card_num = d.cards.Count,
+					country = new { level = CountryLevel(p, d.country), exp = Exp(p, d.country), exp_from = CountryLevel(p, d.country) * 100, exp_next = (CountryLevel(p, d.country) + 1) * 100 },
+					cost_list = d.cards.GroupBy(c => Catalogue.CardOf(c).cost).OrderBy(g => g.Key).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
+				}).ToList(),
+			});
+		});
+		// A player's profile: the one asked for by id (a friend's), else the caller's own.
+		Api("GET_PROFILE", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			PlayerState p = call["id"] == null ? call.player : s_Players.FirstOrDefault(o => o.mid == call.Int("id"));
+			if (p == null) return Ng(2, "no such player");
+			return Ok(new {
+				rank = new { point = p.rankPoint },
+				monthly_ranking = new { ranking = MonthlyRanking(p), point = p.rpPoint },
+				country = Catalogue.Countries.Select(c => new { lv = CountryLevel(p, c) }).ToList(),
+			});
+		});
+	}
+
+	// A new room with its own game id, made by the player (who leaves any other).
+	static MatchRoom Open(PlayerState p, int no, int tp)
+	{
+		Leave(p);
+		var r = new MatchRoom { no = no, gid = ++s_LastGame, tp = tp, host = p };
+		r.name = "room_" + r.gid;
+		p.room = r;
+		return r;
+	}
+
+	static void Leave(PlayerState p)
+	{
+		MatchRoom r = p.room;
+		if (r == null) return;
+		p.room = null;
+		if (r.host != p) { r.guest = null; return; }
+		if (r.guest != null) r.guest.room = null;
+	}
+
+	// The open rooms: their makers'.
+	static IEnumerable<MatchRoom> Rooms()
+	{
+		return s_Players.Where(p => p.room != null && p.room.host == p).Select(p => p.room);
+	}
+
+	// A full room's game (the room by its name): the room is done with once the game starts.
+	static object Game(Call call, System.Func<MatchRoom, int> mid1, System.Func<MatchRoom, int> mid2)
+	{
+		if (call.player == null) return Ng(901, "session timeout");
+		MatchRoom r = Rooms().FirstOrDefault(o => o.name == call["rn"]);
+		if (r == null || r.guest == null) return Ng(722, "no opponent");
+		Leave(r.host);
+		return Ok(new { gid = r.gid, r.tp, mid1 = mid1(r), mid2 = mid2(r), fst = s_Random.Next(1, 3) });
+	}
+
+	// The place in this month's ranking by regal points; 0 for a player with none.
+	static int MonthlyRanking(PlayerState p)
+	{
+		return p.rpPoint <= 0 ? 0 : s_Players.Count(o => o.rpPoint > p.rpPoint) + 1;
+	}
+
+	static int Exp(PlayerState p, int country)
+	{
+		return p.countryExp.TryGetValue(country, out int exp) ? exp : 0;
+	}
+
+	static int CountryLevel(PlayerState p, int country)
+	{
+		return Exp(p, country) / 100;
 	}
 }

@@ -3,6 +3,7 @@
 // each, as fast as the machine goes (waiting while a web request is pending), and reads a person's commands from
 // standard input or a file:
 //   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would
+//                                (several arguments for a handler of several parameters, a plain class as JSON)
 //   tap NAME                     clicks the active object of that name the NGUI way (UICamera.Click)
 //   type NAME TEXT               fills the input field (UIInput) of that object
 //   wait SECONDS                 runs that much game time more
@@ -137,29 +138,39 @@ public static class Player
 	}
 
 	// Calls the public handler of the first active and enabled component of that class, with the argument turned
-	// into the handler's parameter (a GameObject or component by the name of its object).
+	// into the handler's parameter (a GameObject or component by the name of its object); a handler of several
+	// parameters takes as many words, one each.
 	static void Tap(string component, string method, string arg)
 	{
 		Type type = Scenes.Component(component);
 		if (type == null) return;
 		Behaviour target = Active(type);
 		if (target == null) { Print("no active " + component); return; }
-		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
-			x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+		string[] args = arg == null ? new string[0] : new[] { arg };
+		MethodInfo m = Handler(type, method, args.Length);
+		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length);
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
-		object[] values = null;
-		if (arg != null)
-		{
-			Type pt = m.GetParameters()[0].ParameterType;
-			// An object that the scene would hold and the placeholders don't is made as a blank one of that name.
-			GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? GameObject.Find(arg) ?? PlayerLoopRunner.Placeholder(arg) : null;
-			if (pt == typeof(GameObject)) values = new object[] { named };
-			else if (typeof(Component).IsAssignableFrom(pt)) values = new object[] { named == null ? null : named.GetComponent(pt) };
-			else if (pt.IsEnum) values = new object[] { Enum.Parse(pt, arg) };
-			else values = new object[] { Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture) };
-		}
+		object[] values = new object[args.Length];
+		for (int i = 0; i < args.Length; i++) values[i] = Value(m.GetParameters()[i].ParameterType, args[i]);
 		try { m.Invoke(target, values); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+	}
+
+	static MethodInfo Handler(Type type, string method, int count)
+	{
+		return Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == method && x.GetParameters().Length == count);
+	}
+
+	static object Value(Type pt, string arg)
+	{
+		// An object that the scene would hold and the placeholders don't is made as a blank one of that name.
+		GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? GameObject.Find(arg) ?? PlayerLoopRunner.Placeholder(arg) : null;
+		if (pt == typeof(GameObject)) return named;
+		if (typeof(Component).IsAssignableFrom(pt)) return named == null ? null : named.GetComponent(pt);
+		if (pt.IsEnum) return Enum.Parse(pt, arg);
+		// A plain class, the data that a list's row holds, is written as the JSON of its fields.
+		if (pt.IsClass && pt != typeof(string)) return System.Text.Json.JsonSerializer.Deserialize(arg, pt, new System.Text.Json.JsonSerializerOptions { IncludeFields = true });
+		return Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	// The active scene's objects, as their roots show them (the Singleton, kept across scenes, in one line).

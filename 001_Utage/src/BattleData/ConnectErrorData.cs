@@ -36,6 +36,19 @@ namespace BattleData
 		public ConnectControl.SYNCHRO_STATE GetRpcWait() { return rpcWait; }
 		public ConnectControl.SYNCHRO_STATE GetPhaseWait() { return phaseWait; }
 		public ConnectControl.SYNCHRO_STATE GetTurnChange() { return turnChange; }
+		//相手から届いたもの（PhotonRPC）
+		public void SetApiCount(int count_) { apiCount = count_; }
+		public void SetApiMax(int max_) { apiMax = max_; }
+		public void SetApiEndF(bool f_) { apiEndF = f_; }
+		public void SetData(byte[] byte_, int count_) { dataByte = byte_; isConnectByteF = byte_.Length != 0; dataCount = count_; }
+		public void SetIsEnemyDropF(bool f_) { isEnemyDropF = f_; }
+		public void SetIsEnemyRemainF(bool f_) { isEnemyRemainF = f_; }
+		public void SetEnemyTurnMid(long mid_) { enemyTurnMid = mid_; }
+		public void SetRpcCheck(int check_) { rpcCheck = check_; }
+		public void SetConnectWait(ConnectControl.SYNCHRO_STATE state_) { connectWait = state_; }
+		public void SetRpcWait(ConnectControl.SYNCHRO_STATE state_) { rpcWait = state_; }
+		public void SetPhaseWait(ConnectControl.SYNCHRO_STATE state_) { phaseWait = state_; }
+		public void SetTurnChange(ConnectControl.SYNCHRO_STATE state_) { turnChange = state_; }
 		//それぞれの待機を処理し終えたか
 		public bool GetConnectUpdateF() { return connectUpdateF; }
 		public void SetConnectUpdateF(bool f_) { connectUpdateF = f_; }
