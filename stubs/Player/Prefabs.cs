@@ -1,6 +1,7 @@
 // Stand-in for the Unity player's prefabs: they are not in the repository, so the Unity stand-in gives a blank
 // placeholder for each, and the Player adds to it the component(s) that the prefab holds at its root and that the code
-// does not ask for with GetComponent (a page's controller, which runs as soon as the page is made). By Resources path.
+// does not ask for with GetComponent (a page's controller, which runs as soon as the page is made), by Resources path,
+// and the objects of an array that a component holds more of than a placeholder's one (Arrays).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
