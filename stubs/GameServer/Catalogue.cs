@@ -110,6 +110,8 @@ public static partial class Catalogue
 		Unit(104, 2, 2, 3, 2, 102, "弓兵"), Unit(105, 2, 3, 3, 4, 101, "騎馬武者"), Unit(106, 2, 3, 4, 3, 102, "鉄砲隊"),
 		Unit(107, 2, 4, 5, 4, 103, "剣豪"), Unit(108, 2, 5, 6, 5, 103, "大将軍"), Unit(109, 2, 6, 7, 7, 104, "天下人"),
 		Spell(110, 2, 2, 101, "奇襲", "相手ユニット1体に2ダメージ。"),
+		Unit(111, 2, 1, 1, 1, 101, "伝令"), Unit(112, 2, 2, 1, 4, 101, "足軽大将"), Unit(113, 2, 4, 4, 4, 101, "槍衾"),
+		Spell(114, 2, 1, 101, "鼓舞", "自分のユニット1体のパワー+1。"),
 		Unit(201, 3, 1, 1, 2, 101, "農民兵"), Unit(202, 3, 2, 2, 3, 101, "槍兵"), Unit(203, 3, 4, 4, 5, 102, "将軍"),
 		Spell(204, 3, 3, 102, "兵法", "カードを1枚引く。"),
 		Unit(301, 4, 1, 2, 1, 101, "僧兵"), Unit(302, 4, 3, 3, 3, 101, "象兵"), Unit(303, 4, 5, 5, 6, 103, "王"),
@@ -125,21 +127,22 @@ public static partial class Catalogue
 		return Cards.Find(c => c.id == id);
 	}
 
-	/// <summary>A new player's cards: three of each card of the starter deck's country, one of each other card.</summary>
+	/// <summary>A new player's cards: three of each card of the starter deck's country (one of a game changer), one of
+	/// each other card.</summary>
 	public static Dictionary<int, int> StarterCards()
 	{
 		var cards = new Dictionary<int, int>();
-		foreach (Card c in Cards) cards[c.id] = c.country == StarterCountry ? 3 : 1;
+		foreach (Card c in Cards) cards[c.id] = c.country == StarterCountry && c.rare != 104 ? 3 : 1;
 		return cards;
 	}
 
 	public const int StarterCountry = 2;
 
-	/// <summary>A new player's deck: three of each card of the starter country.</summary>
+	/// <summary>A new player's deck: three of each card of the starter country (one of a game changer), a full deck.</summary>
 	public static List<int> StarterDeck()
 	{
 		var deck = new List<int>();
-		foreach (Card c in Cards.FindAll(c => c.country == StarterCountry)) deck.AddRange(new[] { c.id, c.id, c.id });
+		foreach (Card c in Cards.FindAll(c => c.country == StarterCountry)) deck.AddRange(c.rare == 104 ? new[] { c.id } : new[] { c.id, c.id, c.id });
 		return deck;
 	}
 
@@ -151,6 +154,48 @@ public static partial class Catalogue
 	};
 
 	// ---- Cards and decks (part 10): what else its pages need (avatars, degrees, ...).
+
+	/// <summary>The deck slots a player has, the cards of a full deck, the most a deck holds while edited.</summary>
+	public const int DeckSlots = 6, DeckSize = 40, DeckMax = 60;
+
+	/// <summary>The experience of a country's level.</summary>
+	public const int LevelExp = 100;
+
+	/// <summary>Bits that crafting a card costs and that breaking one gives, by rarity.</summary>
+	public static readonly Dictionary<int, (int create, int dust)> CraftBits = new Dictionary<int, (int, int)>
+	{
+		[101] = (40, 5), [102] = (100, 20), [103] = (400, 100), [104] = (1600, 400), [201] = (0, 20),
+	};
+
+	/// <summary>The rarities as the bulk break counts them: common, rare, super rare, game changer, promo.</summary>
+	public static readonly int[] Rarities = { 101, 102, 103, 104, 201 };
+
+	/// <summary>The countries' skills (soul burst) as the deck pages describe them.</summary>
+	public static readonly List<(int country, string message)> Pons = new List<(int, string)>
+	{
+		(2, "RAGE：自分のユニット全てのパワー+1。"), (3, "SALVAGE：破壊された自分のユニット1体を手札に戻す。"),
+		(4, "SUMMON：コスト1のユニットを1体出す。"), (5, "HEAL：自分のユニット全てのHPを2回復。"), (6, "DOWN：相手のユニット全てのパワー-1。"),
+	};
+
+	/// <summary>The rank tiers' names by rank id (the last for every higher rank).</summary>
+	public static readonly string[] RankNames = { "BEGINNER", "BRONZE", "SILVER", "GOLD", "PLATINUM", "DIAMOND", "MASTER", "LEGEND" };
+
+	/// <summary>The avatars by id, and those a new player has.</summary>
+	public static readonly Dictionary<string, string> Avatars = new Dictionary<string, string>
+	{
+		["1"] = "ルーキー", ["2"] = "サムライ", ["3"] = "ニンジャ", ["4"] = "ナイト",
+	};
+
+	public static readonly string[] StarterAvatars = { "1", "2" };
+
+	/// <summary>The degrees (titles): id, name, how one gets it; and those a new player has.</summary>
+	public static readonly List<(int id, string name, string description)> Degrees = new List<(int, string, string)>
+	{
+		(1, "新人", "ゲームを始める。"), (2, "見習い", "チュートリアルを終える。"), (3, "勝利者", "対戦で1回勝利する。"),
+		(4, "収集家", "カードを50種類集める。"), (5, "職人", "カードを10回クリエイトする。"),
+	};
+
+	public static readonly int[] StarterDegrees = { 1, 2 };
 
 	// ---- Shop and rewards (part 11): shop items and packs, presents, login bonus, missions, arena.
 

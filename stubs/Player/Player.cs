@@ -146,6 +146,14 @@ public static class Player
 		if (target == null) { Print("no active " + component); return; }
 		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
 			x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+		// A handler without a parameter, given an object's name, is that object's (an item of a list).
+		if (m == null && arg != null && (m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == method && x.GetParameters().Length == 0)) != null)
+		{
+			GameObject item = GameObject.Find(arg);
+			target = item == null ? null : item.GetComponent(type) as Behaviour;
+			if (target == null) { Print("no " + component + " on an active " + arg); return; }
+			arg = null;
+		}
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
 		object[] values = null;
 		if (arg != null)

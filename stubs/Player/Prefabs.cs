@@ -3,6 +3,7 @@
 // does not ask for with GetComponent (a page's controller, which runs as soon as the page is made). By Resources path.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class Prefabs
@@ -14,6 +15,13 @@ public static class Prefabs
 		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl" },
 
 		// Cards and decks (part 10).
+		["Prefabs/SceneMenu/EditDeck"] = new[] { "PnlEditDeckControl", "EditDeckFrick" },
+		["Prefabs/SceneMenu/Profile"] = new[] { "PnlProfileControl" },
+		["Prefabs/SceneMenu/CardHistory"] = new[] { "PnlCardHistory" },
+		["Prefabs/SceneMenu/PayHistory"] = new[] { "PnlPayHistoryControl" },
+		// The deck's card page: its separator lines, one more than the most kinds of cards a deck shows.
+		["Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect"] = new[] { "PnlEditDeckCardSelect" }
+			.Concat(Enumerable.Range(0, 61).Select(i => "deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
 
 		// Shop and rewards (part 11).
 
@@ -24,14 +32,30 @@ public static class Prefabs
 		// Story and debug (part 14).
 	};
 
-	// PlayerLoopRunner.PrefabBuilder.
+	/// <summary>Prefabs whose root holds only what the table lists: a component the code looks for there before it makes
+	/// it (a dialog it adds later) is not found.</summary>
+	public static readonly HashSet<string> Complete = new HashSet<string>
+	{
+		// Cards and decks (part 10).
+		"Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect",
+	};
+
+	// PlayerLoopRunner.PrefabBuilder. "path/to/child:Component" (or a path alone) is a child of the prefab, made blank
+	// where the components added before have not made it, with that component.
 	public static void Build(string path, GameObject prefab)
 	{
 		if (!Table.TryGetValue(path, out string[] components)) return;
-		foreach (string name in components)
+		foreach (string entry in components)
 		{
-			Type type = Scenes.Component(name);
-			if (type != null) prefab.AddComponent(type);
+			int colon = entry.IndexOf(':');
+			string childPath = colon >= 0 ? entry.Substring(0, colon) : entry.Contains('/') ? entry : null;
+			string name = colon >= 0 ? entry.Substring(colon + 1) : childPath == null ? entry : "";
+			Transform at = prefab.transform;
+			if (childPath != null)
+				foreach (string part in childPath.Split('/')) at = at.FindChild(part) ?? PlayerLoopRunner.Placeholder(part, at).transform;
+			Type type = name.Length > 0 ? Scenes.Component(name) : null;
+			if (type != null) at.gameObject.AddComponent(type);
 		}
+		if (Complete.Contains(path)) PlayerLoopRunner.Completed(prefab);
 	}
 }

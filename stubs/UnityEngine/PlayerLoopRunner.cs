@@ -50,6 +50,11 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }
 		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does.</summary>
 		public static GameObject Placeholder(string name) { return (GameObject)Placeholders.Create(typeof(GameObject), name, false, null); }
+		/// <summary>A blank placeholder child of an object (of a prefab: an asset too), for the prefab's content.</summary>
+		public static GameObject Placeholder(string name, Transform parent) { return (GameObject)Placeholders.Create(typeof(GameObject), name, parent.gameObject.m_IsAsset, parent); }
+		/// <summary>Marks a placeholder whose own components are all there (a prefab's root the host has built): asked
+		/// for another, it has none, as the prefab would.</summary>
+		public static void Completed(GameObject go) { go.m_Placeholder = false; }
 
 		// Runs one frame of deltaTime seconds (real time; game time is scaled by Time.timeScale).
 		public static void RunFrame(float deltaTime)
