@@ -30,29 +30,31 @@ public static class AppConfig
 	}
 
 	/// <summary>
-	/// ランク (サーバーの rank_id は 1 から). 最後のものが最高ランク.
+	/// ランク (サーバーの rank_id は 1 から). 最後のものが最高ランク. 18 までは段階と級の二語
+	/// (wgtProfileRank が二つのラベルに分ける), その上は一語.
 	/// </summary>
 	public enum RANK_TYPE
 	{
-		BEGINNER,
-		BRONZE,
-		SILVER,
-		GOLD,
-		PLATINUM,
-		DIAMOND,
+		BEGINNER_1, BEGINNER_2, BEGINNER_3,
+		BRONZE_1, BRONZE_2, BRONZE_3,
+		SILVER_1, SILVER_2, SILVER_3,
+		GOLD_1, GOLD_2, GOLD_3,
+		PLATINUM_1, PLATINUM_2, PLATINUM_3,
+		DIAMOND_1, DIAMOND_2, DIAMOND_3,
 		MASTER,
+		GRANDMASTER,
 		LEGEND,
 	}
 
 	/// <summary>
-	/// rank_id の名前. 範囲外は空.
+	/// rank_id の名前 ("BRONZE 2"). 範囲外は空.
 	/// </summary>
 	public static string RankTypeToName(int rankId)
 	{
 		if (rankId < 1 || rankId > System.Enum.GetNames(typeof(RANK_TYPE)).Length) {
 			return string.Empty;
 		}
-		return ((RANK_TYPE)(rankId - 1)).ToString();
+		return ((RANK_TYPE)(rankId - 1)).ToString().Replace('_', ' ');
 	}
 
 	public enum RANKING_TYPE

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: its catalogue, the game's own small fixed data (a handful of each), defined
 // once here for every part of the stand-in.
 using System.Collections.Generic;
+using System.Linq;
 
 public static partial class Catalogue
 {
@@ -177,8 +178,9 @@ public static partial class Catalogue
 		(4, "SUMMON：コスト1のユニットを1体出す。"), (5, "HEAL：自分のユニット全てのHPを2回復。"), (6, "DOWN：相手のユニット全てのパワー-1。"),
 	};
 
-	/// <summary>The rank tiers' names by rank id (the last for every higher rank).</summary>
-	public static readonly string[] RankNames = { "BEGINNER", "BRONZE", "SILVER", "GOLD", "PLATINUM", "DIAMOND", "MASTER", "LEGEND" };
+	/// <summary>The ranks' names by rank id from 1: a tier and its grade up to rank 18, then one word.</summary>
+	public static readonly string[] RankNames = new[] { "BEGINNER", "BRONZE", "SILVER", "GOLD", "PLATINUM", "DIAMOND" }
+		.SelectMany(tier => new[] { tier + " 1", tier + " 2", tier + " 3" }).Concat(new[] { "MASTER", "GRANDMASTER", "LEGEND" }).ToArray();
 
 	/// <summary>The avatars by id, and those a new player has.</summary>
 	public static readonly Dictionary<string, string> Avatars = new Dictionary<string, string>
@@ -192,7 +194,10 @@ public static partial class Catalogue
 	public static readonly List<(int id, string name, string description)> Degrees = new List<(int, string, string)>
 	{
 		(1, "新人", "ゲームを始める。"), (2, "見習い", "チュートリアルを終える。"), (3, "勝利者", "対戦で1回勝利する。"),
-		(4, "収集家", "カードを50種類集める。"), (5, "職人", "カードを10回クリエイトする。"),
+		(4, "連勝者", "対戦で3連勝する。"), (5, "歴戦", "対戦で100回勝利する。"), (6, "収集家", "カードを50種類集める。"),
+		(7, "職人", "カードを10回クリエイトする。"), (8, "破壊者", "カードを10回ブレイクする。"), (9, "旅人", "全ての国でデッキを作る。"),
+		(10, "ブロンズ", "ランクBRONZEに上がる。"), (11, "シルバー", "ランクSILVERに上がる。"), (12, "ゴールド", "ランクGOLDに上がる。"),
+		(13, "アリーナ王", "アリーナで優勝する。"), (14, "伝説", "ランクLEGENDに上がる。"),
 	};
 
 	public static readonly int[] StarterDegrees = { 1, 2 };

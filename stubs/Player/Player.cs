@@ -125,8 +125,11 @@ public static class Player
 			break;
 		case "type" when name != null:
 			GameObject field = GameObject.Find(name);
-			UIInput uiInput = field == null ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
-			if (uiInput == null) Print("no active input " + name);
+			// A slider (the option dialog's volumes) takes the number typed.
+			UISlider[] slider = field == null ? new UISlider[0] : field.GetComponents<UISlider>();
+			UIInput uiInput = field == null || slider.Length > 0 ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
+			if (slider.Length > 0 && float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v)) slider[0].value = v;
+			else if (uiInput == null) Print("no active input " + name);
 			else uiInput.value = rest ?? "";
 			break;
 		default:
@@ -198,6 +201,8 @@ public static class Player
 		Print(indent + t.name);
 		foreach (UILabel label in t.GetComponents<UILabel>())
 			if (label.enabled && !string.IsNullOrEmpty(label.text)) labels.Add("label " + t.name + ": " + label.text.Replace("\n", "\\n"));
+		foreach (UISlider s in t.GetComponents<UISlider>())
+			if (s.enabled) labels.Add("slider " + t.name + ": " + s.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		foreach (Transform child in t)
 			if (child.gameObject.activeSelf) ShowObject(child, indent + "  ", labels);
 	}

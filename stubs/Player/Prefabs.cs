@@ -16,12 +16,17 @@ public static class Prefabs
 
 		// Cards and decks (part 10).
 		["Prefabs/SceneMenu/EditDeck"] = new[] { "PnlEditDeckControl", "EditDeckFrick" },
-		["Prefabs/SceneMenu/Profile"] = new[] { "PnlProfileControl" },
+		// The profile page, with its avatar and degree dialogs (their windows found by path).
+		["Prefabs/SceneMenu/Profile"] = new[] { "PnlProfileControl", "PnlAvaterSelectDialog:PnlProfileAvatarSeletct",
+			"PnlAvaterSelectDialog/SprWindow", "PnlDegreeSelectDialog:PnlDegreeSelectDialog", "PnlDegreeSelectDialog/sprWindow" },
 		["Prefabs/SceneMenu/CardHistory"] = new[] { "PnlCardHistory" },
 		["Prefabs/SceneMenu/PayHistory"] = new[] { "PnlPayHistoryControl" },
 		// The deck's card page: its separator lines, one more than the most kinds of cards a deck shows.
 		["Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect"] = new[] { "PnlEditDeckCardSelect" }
 			.Concat(Enumerable.Range(0, 61).Select(i => "deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
+		["Prefabs/SceneMenu/EditDeck/CardList/PnlCardList"] = new[] { "PnlCardList" },
+		// A rank of the rank list: a tier and its grade on two labels, or one name.
+		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblTier:UILabel", "rankType0/lblGrade:UILabel", "rankType1/lblName:UILabel" },
 
 		// Shop and rewards (part 11).
 
@@ -38,6 +43,7 @@ public static class Prefabs
 	{
 		// Cards and decks (part 10).
 		"Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect",
+		"Prefabs/SceneMenu/EditDeck/CardList/PnlCardList",
 	};
 
 	// PlayerLoopRunner.PrefabBuilder. "path/to/child:Component" (or a path alone) is a child of the prefab, made blank

@@ -152,5 +152,9 @@ public static class Scenes
 			child.transform.SetParent(singleton.transform, false);
 			child.SetActive(true);
 		}
+		// A field of one that the Singleton points at another of its own (CommonDialogManager's btnManager, the app's lock).
+		var children = new List<GameObject>();
+		foreach (Transform t in singleton.transform) children.Add(t.gameObject);
+		foreach (GameObject go in children) Link(go, children);
 	}
 }
