@@ -6,7 +6,6 @@ using System.Linq;
 public partial class PlayerState
 {
 	public MatchRoom room;	// the room this player made, joined or waits in
-	public Dictionary<int, int> countryExp = new Dictionary<int, int>();	// experience by country (a level each 100)
 }
 
 /// <summary>A room: its number (0 for a random match's), the Photon room's name, its game id and type, who made it and
@@ -89,20 +88,9 @@ public static partial class GameServer
 				monthly_ranking = new { ranking = ranking > 0 ? ranking.ToString() : "-", point = p.rpPoint },
 				deck_list = p.decks.Select(d => new {
 					deck_no = d.no, deck_type = 3, country_id = d.country, d.name, card_num = d.cards.Count,
-					country = new { level = CountryLevel(p, d.country), exp = Exp(p, d.country), exp_from = CountryLevel(p, d.country) * 100, exp_next = (CountryLevel(p, d.country) + 1) * 100 },
+					country = new { level = Level(p, d.country), exp = Exp(p, d.country), exp_from = (Level(p, d.country) - 1) * Catalogue.LevelExp, exp_next = Level(p, d.country) * Catalogue.LevelExp },
 					cost_list = d.cards.GroupBy(c => Catalogue.CardOf(c).cost).OrderBy(g => g.Key).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
 				}).ToList(),
-			});
-		});
-		// A player's profile: the one asked for by id (a friend's), else the caller's own.
-		Api("GET_PROFILE", call => {
-			if (call.player == null) return Ng(901, "session timeout");
-			PlayerState p = call["id"] == null ? call.player : s_Players.FirstOrDefault(o => o.mid == call.Int("id"));
-			if (p == null) return Ng(2, "no such player");
-			return Ok(new {
-				rank = new { point = p.rankPoint },
-				monthly_ranking = new { ranking = MonthlyRanking(p), point = p.rpPoint },
-				country = Catalogue.Countries.Select(c => new { lv = CountryLevel(p, c) }).ToList(),
 			});
 		});
 	}
@@ -146,15 +134,5 @@ public static partial class GameServer
 	static int MonthlyRanking(PlayerState p)
 	{
 		return p.rpPoint <= 0 ? 0 : s_Players.Count(o => o.rpPoint > p.rpPoint) + 1;
-	}
-
-	static int Exp(PlayerState p, int country)
-	{
-		return p.countryExp.TryGetValue(country, out int exp) ? exp : 0;
-	}
-
-	static int CountryLevel(PlayerState p, int country)
-	{
-		return Exp(p, country) / 100;
 	}
 }

@@ -126,8 +126,11 @@ public static class Player
 			break;
 		case "type" when name != null:
 			GameObject field = GameObject.Find(name);
-			UIInput uiInput = field == null ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
-			if (uiInput == null) Print("no active input " + name);
+			// A slider (the option dialog's volumes) takes the number typed.
+			UISlider[] slider = field == null ? new UISlider[0] : field.GetComponents<UISlider>();
+			UIInput uiInput = field == null || slider.Length > 0 ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
+			if (slider.Length > 0 && float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v)) slider[0].value = v;
+			else if (uiInput == null) Print("no active input " + name);
 			else uiInput.value = rest ?? "";
 			break;
 		default:
@@ -148,6 +151,14 @@ public static class Player
 		if (target == null) { Print("no active " + component); return; }
 		string[] args = arg == null ? new string[0] : new[] { arg };
 		MethodInfo m = Handler(type, method, args.Length);
+		// A handler without a parameter, given an object's name, is that object's (an item of a list).
+		if (m == null && arg != null && (m = Handler(type, method, 0)) != null)
+		{
+			GameObject item = GameObject.Find(arg);
+			target = item == null ? null : item.GetComponent(type) as Behaviour;
+			if (target == null) { Print("no " + component + " on an active " + arg); return; }
+			args = new string[0];
+		}
 		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length);
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
 		object[] values = new object[args.Length];
@@ -201,6 +212,8 @@ public static class Player
 		Print(indent + t.name);
 		foreach (UILabel label in t.GetComponents<UILabel>())
 			if (label.enabled && !string.IsNullOrEmpty(label.text)) labels.Add("label " + t.name + ": " + label.text.Replace("\n", "\\n"));
+		foreach (UISlider s in t.GetComponents<UISlider>())
+			if (s.enabled) labels.Add("slider " + t.name + ": " + s.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		foreach (Transform child in t)
 			if (child.gameObject.activeSelf) ShowObject(child, indent + "  ", labels);
 	}

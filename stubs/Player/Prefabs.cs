@@ -1,9 +1,11 @@
 // Stand-in for the Unity player's prefabs: they are not in the repository, so the Unity stand-in gives a blank
-// placeholder for each, and the Player adds to it the component(s) that the prefab holds at its root and that the code
-// does not ask for with GetComponent (a page's controller, which runs as soon as the page is made), by Resources path,
-// and the objects of an array that a component holds more of than a placeholder's one (Arrays).
+// placeholder for each, and the Player adds to it, by Resources path, what the prefab holds and the code neither asks
+// for with GetComponent nor makes: the component(s) at its root (a page's controller, which runs as soon as the page
+// is made), on its child objects, and the objects of an array that a component holds more of than a placeholder's one.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Prefabs
@@ -15,50 +17,116 @@ public static class Prefabs
 		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl" },
 
 		// Cards and decks (part 10).
+		["Prefabs/SceneMenu/EditDeck"] = new[] { "PnlEditDeckControl", "EditDeckFrick" },
+		// The profile page, with its avatar and degree dialogs (their windows found by path).
+		["Prefabs/SceneMenu/Profile"] = new[] { "PnlProfileControl", "PnlAvaterSelectDialog:PnlProfileAvatarSeletct",
+			"PnlAvaterSelectDialog/SprWindow", "PnlDegreeSelectDialog:PnlDegreeSelectDialog", "PnlDegreeSelectDialog/sprWindow" },
+		["Prefabs/SceneMenu/CardHistory"] = new[] { "PnlCardHistory" },
+		["Prefabs/SceneMenu/PayHistory"] = new[] { "PnlPayHistoryControl" },
+		// The deck's card page: its separator lines, one more than the most kinds of cards a deck shows.
+		["Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect"] = new[] { "PnlEditDeckCardSelect" }
+			.Concat(Enumerable.Range(0, 61).Select(i => "deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
+		["Prefabs/SceneMenu/EditDeck/CardList/PnlCardList"] = new[] { "PnlCardList" },
+		// A rank of the rank list: a tier and its grade on two labels, or one name.
+		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblTier:UILabel", "rankType0/lblGrade:UILabel", "rankType1/lblName:UILabel" },
 
 		// Shop and rewards (part 11).
 
 		// Battle (part 12).
 
-		// Room and friends (part 13).
+		// Room and friends (part 13): the friend's profile has a level label and a flag for each of the five countries.
 		["Prefabs/Menu/BattleSelect"] = new[] { "BattleSelectController" },
-		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend" },
+		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend", "friendProfile:FriendProfile.CountryLebel=5", "friendProfile:FriendProfile.CountryFlag=5" },
 		["Prefabs/SceneMenu/BattleSetting"] = new[] { "PnlBattleSettingControl" },
 
 		// Story and debug (part 14).
 	};
 
-	// The arrays of objects that a prefab's component holds more of than the one a blank placeholder's array has (by
-	// class and field), which the code reads by index.
-	public static readonly Dictionary<string, int> Arrays = new Dictionary<string, int>
+	/// <summary>Prefabs whose root holds only what the table lists: a component the code looks for there before it makes
+	/// it (a dialog it adds later) is not found.</summary>
+	public static readonly HashSet<string> Complete = new HashSet<string>
 	{
-		// Room and friends (part 13): the friend's profile has a level label and a flag for each of the five countries.
-		["FriendProfile.CountryLebel"] = 5, ["FriendProfile.CountryFlag"] = 5,
+		// Cards and decks (part 10).
+		"Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect",
+		"Prefabs/SceneMenu/EditDeck/CardList/PnlCardList",
 	};
 
-	// PlayerLoopRunner.PrefabBuilder.
+	// PlayerLoopRunner.PrefabBuilder. An entry names a component at the root, "child/path:Component" one on a child
+	// object (made blank where the prefab has none; a path alone makes the child), "Component.field=N" an array or List
+	// field of the component that holds N elements in the prefab (more than the one a placeholder's gets),
+	// "Component.field=@path" a field that refers to the prefab at that Resources path, and "Component.field=^" an
+	// object in a parent of its own.
 	public static void Build(string path, GameObject prefab)
 	{
-		if (Table.TryGetValue(path, out string[] components))
-			foreach (string name in components)
+		if (!Table.TryGetValue(path, out string[] components)) return;
+		foreach (string entry in components)
+		{
+			GameObject target = prefab;
+			string name = entry;
+			int colon = name.IndexOf(':');
+			if (colon >= 0 || name.Contains('/'))
 			{
-				Type type = Scenes.Component(name);
-				if (type != null) prefab.AddComponent(type);
-			}
-		foreach (MonoBehaviour c in prefab.GetComponentsInChildren<MonoBehaviour>(true))
-			foreach (System.Reflection.FieldInfo f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-				if (Arrays.TryGetValue(c.GetType().Name + "." + f.Name, out int count) && f.GetValue(c) is Array held && held.Length < count)
+				foreach (string step in (colon >= 0 ? name.Substring(0, colon) : name).Split('/'))
 				{
-					// The more elements are objects of their own under the component's, named after the field.
-					Array grown = Array.CreateInstance(held.GetType().GetElementType(), count);
-					held.CopyTo(grown, 0);
-					for (int i = held.Length; i < count; i++)
-					{
-						var go = new GameObject(f.Name + i);
-						go.transform.SetParent(c.transform, false);
-						grown.SetValue(grown.GetType().GetElementType() == typeof(GameObject) ? go : (object)go.AddComponent(grown.GetType().GetElementType()), i);
-					}
-					f.SetValue(c, grown);
+					Transform child = target.transform.FindChild(step);
+					target = child != null ? child.gameObject : PlayerLoopRunner.Placeholder(step, target);
 				}
+				name = colon >= 0 ? name.Substring(colon + 1) : "";
+			}
+			int equals = name.IndexOf('=');
+			int dot = equals < 0 ? -1 : name.LastIndexOf('.', equals);
+			Type type = name.Length == 0 ? null : Scenes.Component(equals < 0 ? name : name.Substring(0, dot));
+			if (type == null) continue;
+			Component component = target.GetComponent(type) ?? target.AddComponent(type);
+			if (equals < 0) continue;
+			FieldInfo field = type.GetField(name.Substring(dot + 1, equals - dot - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			string value = name.Substring(equals + 1);
+			if (value.StartsWith("@")) Refer(component, field, value.Substring(1));
+			else if (value == "^") Home(component, field.GetValue(component) is GameObject go ? go.transform : (Component)field.GetValue(component));
+			else Grow(component, field, int.Parse(value));
+		}
+		if (Complete.Contains(path)) PlayerLoopRunner.Completed(prefab);
+	}
+
+	// An array or List field grown to length: a blank object for each more GameObject or component, the first element
+	// again for each more asset (texture, material). Each object of the array gets a blank parent of its own (a badge's
+	// label is in its badge), so that what the code does to an element's parent does not reach the prefab's root.
+	static void Grow(Component component, FieldInfo field, int length)
+	{
+		var old = (System.Collections.IList)field.GetValue(component);
+		Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+		var grown = field.FieldType.IsArray ? Array.CreateInstance(element, length) : (System.Collections.IList)Activator.CreateInstance(field.FieldType);
+		bool objects = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
+		for (int i = 0; i < length; i++)
+		{
+			object value = i < old.Count ? old[i] : objects ? PlayerLoopRunner.Placeholder(field.Name + i, PlayerLoopRunner.Placeholder(field.Name + i + "Parent", component.gameObject)) : old[0];
+			if (objects)
+			{
+				GameObject go = value as GameObject ?? ((Component)value).gameObject;
+				Home(component, go.transform);
+				value = element == typeof(GameObject) ? go : go.GetComponent(element);
+			}
+			if (grown is Array) grown[i] = value;
+			else grown.Add(value);
+		}
+		field.SetValue(component, grown);
+	}
+
+	// An object of the prefab placed in a blank parent of its own (where the code shows and hides its parent).
+	static void Home(Component component, Component part)
+	{
+		if (part.transform.parent == component.transform)
+			part.transform.SetParent(PlayerLoopRunner.Placeholder(part.name + "Parent", component.gameObject).transform, false);
+	}
+
+	// A field that refers to another prefab (a template the code copies), not to an object of this one: it is pointed
+	// at that prefab, and the child placeholder made for it goes.
+	static void Refer(Component component, FieldInfo field, string path)
+	{
+		UnityEngine.Object made = (UnityEngine.Object)field.GetValue(component);
+		GameObject prefab = Resources.Load<GameObject>(path);
+		field.SetValue(component, field.FieldType == typeof(GameObject) ? prefab : prefab.GetComponent(field.FieldType));
+		GameObject child = made as GameObject ?? (made as Component)?.gameObject;
+		if (child != null && child.transform.parent == component.transform) UnityEngine.Object.DestroyImmediate(child);
 	}
 }

@@ -112,8 +112,8 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("1,234pt", Drive.Label("RankNum"));
 		Assert.Equal("50pt", Drive.Label("RPNum"));
 		Assert.Equal(GameServer.Players.Count(o => o.rpPoint > 50) + 1 + "位", Drive.Label("RPRank"));
-		Assert.Equal("Lv.0", Drive.Label("CountryLebel"));
-		Assert.Equal("Lv.2", Drive.Label("CountryLebel1"));
+		Assert.Equal("Lv.1", Drive.Label("CountryLebel"));
+		Assert.Equal("Lv.3", Drive.Label("CountryLebel1"));
 	}
 }
 
