@@ -3,4 +3,6 @@
 /// </summary>
 public class EnemyInfo
 {
+	public string name;
+	public int countryId;
 }

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using Utage;
+using System.Linq;
 
 using static TCGCommon;
 
@@ -82,10 +84,16 @@ public class StoryAdvControl : MonoBehaviour
     }
 
     /// <summary>
-    /// start
+    /// start: the chosen section's part, its scenario's commands handed to the story engine
     /// </summary>
     void Start()
     {
+        MainStoryControl.LoadStoryInfo(pack =>
+        {
+            var section = pack.data.story.chapters[StoryGlobal.selectedChapterId].sections[StoryGlobal.selectedSectionId];
+            var rows = StoryGlobal.selectedStoryPart == StoryEnum.StoryPart.A ? section.scenarioA : section.scenarioB;
+            FindObjectOfType<AdvEngine>().StartScenario(rows.ConvertAll(r => new AdvCommandSendMessage(r[0], r[1], r.Skip(2).ToArray())).ToArray());
+        });
     }
 
     /// <summary>

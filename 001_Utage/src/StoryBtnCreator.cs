@@ -98,6 +98,7 @@ public class StoryBtnCreator : MonoBehaviour
             {
                 // The template button is reused for the first section instead of being cloned.
                 this.sectionBtnControl.SetSectionInfo(storyInfoItemDataPack.data.story.chapters[StoryGlobal.selectedChapterId].sections[i]);
+                this.buttonSpriteList.Add(this.sectionBtnControl.GetComponent<UISprite>());
                 isFirst = false;
             }
             else
@@ -112,7 +113,8 @@ public class StoryBtnCreator : MonoBehaviour
                 duplication.transform.localScale = this.btnStory.transform.localScale;
 
                 // セクション情報代入
-                this.sectionBtnControl.SetSectionInfo(storyInfoItemDataPack.data.story.chapters[StoryGlobal.selectedChapterId].sections[i]);
+                duplication.GetComponent<SectionBtnControl>().SetSectionInfo(storyInfoItemDataPack.data.story.chapters[StoryGlobal.selectedChapterId].sections[i]);
+                this.buttonSpriteList.Add(duplication.GetComponent<UISprite>());
             }
         }
     }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// ストーリー情報: 章ごとのセクション一覧。
+/// ストーリー情報: 国と、章ごとのセクション一覧 (STORY_GET_INFO)。
 /// </summary>
 public class StoryInfoItemDataPack
 {
@@ -14,6 +14,7 @@ public class StoryInfoItemDataPack
 
 	public class Story
 	{
+		public int countryId;
 		public List<Chapter> chapters;
 	}
 
@@ -24,5 +25,11 @@ public class StoryInfoItemDataPack
 
 	public class Section
 	{
+		public int sectionId;
+		public string title;
+		public EnemyInfo enemyInfo;
+		// The scenario's parts: each row a SendMessage command's receiver, name and arguments.
+		public List<string[]> scenarioA;
+		public List<string[]> scenarioB;
 	}
 }

@@ -159,4 +159,46 @@ public static partial class Catalogue
 	// ---- Room and friends (part 13).
 
 	// ---- Story and debug (part 14): story sections.
+
+	public class StorySection
+	{
+		public string title, enemy;
+		public int enemyCountry;
+		public List<string[]> scenarioA, scenarioB;	// the scenario: SendMessage rows (receiver, command, its arguments), text pages
+	}
+
+	static string[] Say(params string[] row)
+	{
+		var full = new List<string> { "UtageResieveMessage" };
+		full.AddRange(row);
+		return full.ToArray();
+	}
+
+	// A text page, which waits for the reader's tap: a row that names no receiver.
+	static string[] Text(string text)
+	{
+		return new[] { "", text };
+	}
+
+	/// <summary>The story's country (AppConfig.COUNTRY_TYPE) and its chapters' sections, numbered from 0 as the client does.</summary>
+	public const int StoryCountry = 2;
+	public static readonly List<List<StorySection>> StoryChapters = new List<List<StorySection>>
+	{
+		new List<StorySection>
+		{
+			new StorySection { title = "出陣", enemy = "明の先鋒", enemyCountry = 3,
+				scenarioA = new List<string[]> { Say("ChangeBG", "0"), Say("ShowNaviChara", "Left", "SHINO", "BODY_A", "NORMAL_A"),
+					Say("ShowNaviChara", "Right", "MEIYO", "BODY_A", "ANGER_A"), Say("PlayBGM", "BGM01"), Text("いざ、出陣です！"),
+					Say("SetExistBPart"), Say("TransitionToBattle") },
+				scenarioB = new List<string[]> { Say("ShowNaviChara", "Center", "SHINO", "BODY_A", "JOY_A"), Text("勝ちました！"), Say("TransitionToToBeContinued") } },
+			new StorySection { title = "国境の砦", enemy = "砦の守将", enemyCountry = 3,
+				scenarioA = new List<string[]> { Say("ShowNaviChara", "Center", "SHINO", "BODY_A", "NORMAL_B"), Say("ShowChara", "Right", "Card103"),
+					Say("MoveAnchor", "Center", "0.5", "250", "0", "0"), Text("砦が見えてきました。"), Say("FadeOutAnchor", "Right", "0.5"),
+					Say("TransitionToToBeContinued") },
+				scenarioB = new List<string[]>() },
+		},
+	};
+
+	/// <summary>A country's highest level (the debug tool's "max").</summary>
+	public const int CountryLevelMax = 10;
 }

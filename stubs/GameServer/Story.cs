@@ -1,7 +1,81 @@
 // Stand-in for the game's server: the story and debug part (story, live broadcast, the debug tools).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public partial class PlayerState
+{
+	public int storyChapter = -1, storySection = -1;	// the story battle begun (BATTLE_MATCHING_STORY), for the battle
+	public Dictionary<int, int> countryLevels = Catalogue.Countries.ToDictionary(c => c, c => 1);
+	public Dictionary<int, int> missionProgress = new Dictionary<int, int>();	// mission id -> progress
+	public List<Present> presents = new List<Present>();
+	public int deliveries;	// live broadcasts the client told of (SET_DELIVERY)
+}
+
+/// <summary>A present waiting in the player's present box.</summary>
+public class Present
+{
+	public int id, category, num;
+	public string title, message;
+}
+
 public static partial class GameServer
 {
+	static long s_StoryGames;
+
 	static void RegisterStory()
 	{
+		// The story: its country and its chapters' sections, with each section's enemy and scenario (StoryInfoItemDataPack).
+		Api("STORY_GET_INFO", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
+			story = new {
+				countryId = Catalogue.StoryCountry,
+				chapters = Catalogue.StoryChapters.Select(sections => new {
+					sections = sections.Select((s, i) => new {
+						sectionId = i, s.title, enemyInfo = new { name = s.enemy, countryId = s.enemyCountry }, s.scenarioA, s.scenarioB,
+					}).ToList(),
+				}).ToList(),
+			},
+		}));
+		// A story section's battle against the computer: the client sends the story's country less one.
+		Api("BATTLE_MATCHING_STORY", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			int chapter = call.Int("chapterId", -1), section = call.Int("sectionId", -1);
+			if (call.Int("countryId") + 1 != Catalogue.StoryCountry || chapter < 0 || chapter >= Catalogue.StoryChapters.Count
+				|| section < 0 || section >= Catalogue.StoryChapters[chapter].Count) return Ng(2, "no such story section");
+			call.player.storyChapter = chapter;
+			call.player.storySection = section;
+			return Ok(new { gid = ++s_StoryGames, tp = 1, mid1 = call.player.mid, mid2 = 0, fst = 1 });
+		});
+		// The live broadcast's start, which the client tells once.
+		Api("SET_DELIVERY", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			call.player.deliveries++;
+			return Ok();
+		});
+
+		// The debug tools: each adds n to a figure, or sets a state, and answers the player's data.
+		DebugApi("DEBUG_ADD_NEURO", (p, call) => p.neuro += call.Int("n"));
+		DebugApi("DEBUG_CREATE_DUST", (p, call) => p.powder += call.Int("n"));
+		DebugApi("DEBUG_ADD_TICKET", (p, call) => p.arenaTicket += call.Int("n"));
+		DebugApi("DEBUG_ADD_BP_POINT", (p, call) => p.rankId = Catalogue.RankOf(p.rankPoint += call.Int("n")));
+		DebugApi("DEBUG_COUNTRY_LEVEL_MAX", (p, call) => { foreach (int c in Catalogue.Countries) p.countryLevels[c] = Catalogue.CountryLevelMax; });
+		DebugApi("DEBUG_COUNTRY_LEVEL_RESET", (p, call) => { foreach (int c in Catalogue.Countries) p.countryLevels[c] = 1; });
+		DebugApi("DEBUG_DELETE_LOGIN_DATE", (p, call) => p.lastLogin = null);
+		DebugApi("DEBUG_UPDATE_LOGIN_DATE_TO_PREVIOUS", (p, call) =>
+			p.lastLogin = (DateTime.TryParse(p.lastLogin, out DateTime last) ? last : DateTime.Now).AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+		DebugApi("DEBUG_RESET_MISSIONS", (p, call) => p.missionProgress.Clear());
+		DebugApi("SET_PRESENT", (p, call) => p.presents.Add(new Present {
+			id = call.Int("id"), category = call.Int("category"), num = call.Int("num"), title = call["title"], message = call["message"],
+		}));
+		MyPageInfo.Add((p, info) => info["present"] = p.presents.Count);
+	}
+
+	static void DebugApi(string apiType, Action<PlayerState, Call> change)
+	{
+		Api(apiType, call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			change(call.player, call);
+			return Ok(PlayerData(call.player));
+		});
 	}
 }

@@ -9,8 +9,8 @@ public static class Prefabs
 {
 	public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
 	{
-		// My page: the new menu's page (MenuManager) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
-		["Prefabs/Menu/MyPage"] = new[] { "MyPageController" },
+		// My page: the new menu's page (MenuManager; with its debug dialog, whose grants refresh the new menu's header) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
+		["Prefabs/Menu/MyPage"] = new[] { "MyPageController", "PnlMyPageDebugDialog" },
 		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl" },
 
 		// Cards and decks (part 10).
@@ -21,7 +21,9 @@ public static class Prefabs
 
 		// Room and friends (part 13).
 
-		// Story and debug (part 14).
+		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
+		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },
+		["Prefabs/Niconico/NiconicoPanelNew"] = new[] { "PnlNiconico" },
 	};
 
 	// PlayerLoopRunner.PrefabBuilder.

@@ -34,9 +34,9 @@ public static class Scenes
 	public static readonly List<KeyValuePair<string, string[]>> Table = new List<KeyValuePair<string, string[]>>
 	{
 		Scene(First, "InitPlatform"),
-		Scene("Login", "LoginControl", "DebugTutorial"),
+		Scene("Login", "LoginControl", "DebugTutorial", "DebugServerSwitcher"),
 		Scene("Loading", "LoadingControl"),
-		Scene("Menu", "MenuControl"),
+		Scene("Menu", "MenuControl", "PnlDebug"),
 		Scene("NewMenu", "MenuManager"),
 		Scene("BattleMain_test", Battle),
 		Scene("BattleMain", Battle),
@@ -44,8 +44,8 @@ public static class Scenes
 		Scene("RoomMatch", "PnlRoomMathing"),
 		Scene("DeckSelect", "PnlDeckSelectControl"),
 		Scene("Solo"),
-		Scene("Story", "MainStoryControl"),
-		Scene("StoryAdv", "StoryAdvControl"),
+		Scene("Story", "MainStoryControl", "StoryBtnCreator"),
+		Scene("StoryAdv", "StoryAdvControl", "UtageResieveMessage", "AdvEngine", "HeaderButtonControl"),
 		Scene("StoryEyeCatch"),
 		Scene("StoryToBeContinued", "StoryToBeContinuedControl"),
 		Scene("Error", "ErrorControl"),
@@ -56,6 +56,26 @@ public static class Scenes
 	static readonly Dictionary<string, Action> Initial = new Dictionary<string, Action>
 	{
 		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
+		// The Menu scene's controller is the object "Controller" (PnlDebug finds it), and the debug panel's button
+		// template runs the panel's click handler.
+		["Menu"] = () =>
+		{
+			GameObject.Find("MenuControl").name = "Controller";
+			PnlDebug debug = UnityEngine.Object.FindObjectOfType<PnlDebug>();
+			GameObject.Find("btnBase").AddComponent<UIButton>().onClick.Add(new EventDelegate(debug.OnClick_Debug));
+		},
+		// The story engine's scene: the standing pictures' anchors, Left, Right and Center (StoryAdvControl.Anchor).
+		["StoryAdv"] = () =>
+		{
+			StoryAdvControl adv = UnityEngine.Object.FindObjectOfType<StoryAdvControl>();
+			var anchors = (List<Transform>)typeof(StoryAdvControl).GetField("anchorTransformList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(adv);
+			foreach (string name in new[] { "Left", "Right", "Center" })
+			{
+				GameObject anchor = PlayerLoopRunner.Placeholder(name);
+				anchor.transform.SetParent(adv.transform, false);
+				anchors.Add(anchor.transform);
+			}
+		},
 	};
 
 	static KeyValuePair<string, string[]> Scene(string name, params string[] controllers)

@@ -54,6 +54,12 @@ namespace Utage
 
 		public UiStatus Status { get; set; }
 
+		// The reader's tap on the screen: the text page shown goes on.
+		public void OnInput()
+		{
+			Engine.Page = null;
+		}
+
 		public AdvEngine Engine
 		{
 			get
