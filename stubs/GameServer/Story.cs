@@ -60,7 +60,7 @@ public static partial class GameServer
 		DebugApi("DEBUG_ADD_BP_POINT", (p, call) => p.rankId = Catalogue.RankOf(p.rankPoint += call.Int("n")));
 		DebugApi("DEBUG_COUNTRY_LEVEL_MAX", (p, call) => { foreach (int c in Catalogue.Countries) p.countryLevels[c] = Catalogue.CountryLevelMax; });
 		DebugApi("DEBUG_COUNTRY_LEVEL_RESET", (p, call) => { foreach (int c in Catalogue.Countries) p.countryLevels[c] = 1; });
-		DebugApi("DEBUG_DELETE_LOGIN_DATE", (p, call) => p.lastLogin = null);
+		DebugApi("DEBUG_DELETE_LOGIN_DATE", (p, call) => p.lastLogin = "");
 		DebugApi("DEBUG_UPDATE_LOGIN_DATE_TO_PREVIOUS", (p, call) =>
 			p.lastLogin = (DateTime.TryParse(p.lastLogin, out DateTime last) ? last : DateTime.Now).AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));
 		DebugApi("DEBUG_RESET_MISSIONS", (p, call) => p.missionProgress.Clear());
@@ -68,6 +68,9 @@ public static partial class GameServer
 			id = call.Int("id"), category = call.Int("category"), num = call.Int("num"), title = call["title"], message = call["message"],
 		}));
 		MyPageInfo.Add((p, info) => info["present"] = p.presents.Count);
+		// The server switcher's debug page (DebugServerSwitcher's debugURL): this server and its players.
+		Route("debug.php", call => new Page("<html><body><p>server: 127.0.0.1</p>"
+			+ string.Concat(s_Players.Select(p => "<p>" + p.mid + " " + p.nickname + "</p>")) + "</body></html>"));
 	}
 
 	static void DebugApi(string apiType, Action<PlayerState, Call> change)

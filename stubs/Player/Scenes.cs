@@ -56,6 +56,8 @@ public static class Scenes
 	static readonly Dictionary<string, Action> Initial = new Dictionary<string, Action>
 	{
 		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
+		// The new menu's header is the object "CommonMenu" (CommonMenuController.FindCommonMenuController finds it).
+		["NewMenu"] = () => GameObject.Find("CommonMenuController").name = "CommonMenu",
 		// The Menu scene's controller is the object "Controller" (PnlDebug finds it), and the debug panel's button
 		// template runs the panel's click handler.
 		["Menu"] = () =>
