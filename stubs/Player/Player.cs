@@ -3,7 +3,6 @@
 // each, as fast as the machine goes (waiting while a web request is pending), and reads a person's commands from
 // standard input or a file:
 //   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would
-//                                (a class that is no component: its public static method)
 //   tap NAME                     clicks the active object of that name the NGUI way (UICamera.Click)
 //   type NAME TEXT               fills the input field (UIInput) of that object
 //   wait SECONDS                 runs that much game time more
@@ -138,31 +137,42 @@ public static class Player
 		return true;
 	}
 
+	// A class that is no component: its public static method, as a button of a scene that isn't here calls it (the solo
+	// top's story button: tap PageManager.LoadPage StoryTop); the parameters after the first keep their defaults.
+	static void TapStatic(Type type, string method, string arg)
+	{
+		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Static | BindingFlags.Public),
+			x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) == (arg == null ? 0 : 1));
+		if (m == null) { Print(type.Name + " has no public static " + method + (arg == null ? "()" : "(arg)")); return; }
+		object[] values = Array.ConvertAll(m.GetParameters(), p => p.DefaultValue);
+		Type pt = arg == null ? null : m.GetParameters()[0].ParameterType;
+		if (arg != null) values[0] = pt.IsEnum ? Enum.Parse(pt, arg) : Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture);
+		try { m.Invoke(null, values); }
+		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+	}
+
 	// Calls the public handler of the first active and enabled component of that class, with the argument turned
 	// into the handler's parameter (a GameObject or component by the name of its object).
 	static void Tap(string component, string method, string arg)
 	{
 		Type type = Scenes.Component(component);
 		if (type == null) return;
-		// A class that is no component: its public static method, as a button of a scene that isn't here calls it (the
-		// solo top's story button: PageManager.LoadPage StoryTop); its optional parameters keep their defaults.
-		bool isStatic = !typeof(Component).IsAssignableFrom(type);
-		Behaviour target = isStatic ? null : Active(type);
-		if (!isStatic && target == null) { Print("no active " + component); return; }
-		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance)), x => x.Name == method
-			&& (isStatic ? x.GetParameters().Count(p => !p.IsOptional) : x.GetParameters().Length) == (arg == null ? 0 : 1));
+		if (!typeof(Component).IsAssignableFrom(type)) { TapStatic(type, method, arg); return; }
+		Behaviour target = Active(type);
+		if (target == null) { Print("no active " + component); return; }
+		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
+			x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
-		object[] values = isStatic ? Array.ConvertAll(m.GetParameters(), p => p.DefaultValue) : null;
+		object[] values = null;
 		if (arg != null)
 		{
 			Type pt = m.GetParameters()[0].ParameterType;
 			// An object that the scene would hold and the placeholders don't is made as a blank one of that name.
 			GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? GameObject.Find(arg) ?? PlayerLoopRunner.Placeholder(arg) : null;
-			values = values ?? new object[1];
-			if (pt == typeof(GameObject)) values[0] = named;
-			else if (typeof(Component).IsAssignableFrom(pt)) values[0] = named == null ? null : named.GetComponent(pt);
-			else if (pt.IsEnum) values[0] = Enum.Parse(pt, arg);
-			else values[0] = Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture);
+			if (pt == typeof(GameObject)) values = new object[] { named };
+			else if (typeof(Component).IsAssignableFrom(pt)) values = new object[] { named == null ? null : named.GetComponent(pt) };
+			else if (pt.IsEnum) values = new object[] { Enum.Parse(pt, arg) };
+			else values = new object[] { Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture) };
 		}
 		try { m.Invoke(target, values); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
