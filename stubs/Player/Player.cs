@@ -18,6 +18,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using DiagnosticListener = System.Diagnostics.DiagnosticListener;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Debug = UnityEngine.Debug;
@@ -140,6 +141,20 @@ public static class Player
 		return true;
 	}
 
+	// A class that is no component: its public static method, as a button of a scene that isn't here calls it (the solo
+	// top's story button: tap PageManager.LoadPage StoryTop); the parameters after the first keep their defaults.
+	static void TapStatic(Type type, string method, string arg)
+	{
+		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Static | BindingFlags.Public),
+			x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) == (arg == null ? 0 : 1));
+		if (m == null) { Print(type.Name + " has no public static " + method + (arg == null ? "()" : "(arg)")); return; }
+		object[] values = Array.ConvertAll(m.GetParameters(), p => p.DefaultValue);
+		Type pt = arg == null ? null : m.GetParameters()[0].ParameterType;
+		if (arg != null) values[0] = pt.IsEnum ? Enum.Parse(pt, arg) : Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture);
+		try { m.Invoke(null, values); }
+		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+	}
+
 	// Calls the public handler of the first active and enabled component of that class, with the argument turned
 	// into the handler's parameter (a GameObject or component by the name of its object); a handler of several
 	// parameters takes as many words, one each.
@@ -147,6 +162,7 @@ public static class Player
 	{
 		Type type = Scenes.Component(component);
 		if (type == null) return;
+		if (!typeof(Component).IsAssignableFrom(type)) { TapStatic(type, method, arg); return; }
 		Behaviour target = Active(type);
 		if (target == null) { Print("no active " + component); return; }
 		string[] args = arg == null ? new string[0] : new[] { arg };

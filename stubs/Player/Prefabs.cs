@@ -12,8 +12,8 @@ public static class Prefabs
 {
 	public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
 	{
-		// My page: the new menu's page (MenuManager) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
-		["Prefabs/Menu/MyPage"] = new[] { "MyPageController" },
+		// My page: the new menu's page (MenuManager; with its debug dialog, whose grants refresh the new menu's header) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
+		["Prefabs/Menu/MyPage"] = new[] { "MyPageController", "PnlMyPageDebugDialog" },
 		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl" },
 
 		// Cards and decks (part 10).
@@ -39,7 +39,9 @@ public static class Prefabs
 		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend", "friendProfile:FriendProfile.CountryLebel=5", "friendProfile:FriendProfile.CountryFlag=5" },
 		["Prefabs/SceneMenu/BattleSetting"] = new[] { "PnlBattleSettingControl" },
 
-		// Story and debug (part 14).
+		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
+		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },
+		["Prefabs/Niconico/NiconicoPanelNew"] = new[] { "PnlNiconico" },
 	};
 
 	/// <summary>Prefabs whose root holds only what the table lists: a component the code looks for there before it makes
