@@ -6,7 +6,6 @@ using System.Linq;
 public partial class PlayerState
 {
 	public int storyChapter = -1, storySection = -1;	// the story battle begun (BATTLE_MATCHING_STORY), for the battle
-	public Dictionary<int, int> countryLevels = Catalogue.Countries.ToDictionary(c => c, c => 1);
 	public Dictionary<int, int> missionProgress = new Dictionary<int, int>();	// mission id -> progress
 	public List<Present> presents = new List<Present>();
 	public int deliveries;	// live broadcasts the client told of (SET_DELIVERY)
@@ -21,7 +20,6 @@ public class Present
 
 public static partial class GameServer
 {
-	static long s_StoryGames;
 
 	static void RegisterStory()
 	{
@@ -44,7 +42,7 @@ public static partial class GameServer
 				|| section < 0 || section >= Catalogue.StoryChapters[chapter].Count) return Ng(2, "no such story section");
 			call.player.storyChapter = chapter;
 			call.player.storySection = section;
-			return Ok(new { gid = ++s_StoryGames, tp = 1, mid1 = call.player.mid, mid2 = 0, fst = 1 });
+			return Ok(new { gid = ++s_LastGame, tp = 1, mid1 = call.player.mid, mid2 = 0, fst = 1 });
 		});
 		// The live broadcast's start, which the client tells once.
 		Api("SET_DELIVERY", call => {
@@ -58,8 +56,8 @@ public static partial class GameServer
 		DebugApi("DEBUG_CREATE_DUST", (p, call) => p.powder += call.Int("n"));
 		DebugApi("DEBUG_ADD_TICKET", (p, call) => p.arenaTicket += call.Int("n"));
 		DebugApi("DEBUG_ADD_BP_POINT", (p, call) => p.rankId = Catalogue.RankOf(p.rankPoint += call.Int("n")));
-		DebugApi("DEBUG_COUNTRY_LEVEL_MAX", (p, call) => { foreach (int c in Catalogue.Countries) p.countryLevels[c] = Catalogue.CountryLevelMax; });
-		DebugApi("DEBUG_COUNTRY_LEVEL_RESET", (p, call) => { foreach (int c in Catalogue.Countries) p.countryLevels[c] = 1; });
+		DebugApi("DEBUG_COUNTRY_LEVEL_MAX", (p, call) => { foreach (int c in Catalogue.Countries) p.countryExp[c] = (Catalogue.CountryLevelMax - 1) * Catalogue.LevelExp; });
+		DebugApi("DEBUG_COUNTRY_LEVEL_RESET", (p, call) => p.countryExp.Clear());
 		DebugApi("DEBUG_DELETE_LOGIN_DATE", (p, call) => p.lastLogin = "");
 		DebugApi("DEBUG_UPDATE_LOGIN_DATE_TO_PREVIOUS", (p, call) =>
 			p.lastLogin = (DateTime.TryParse(p.lastLogin, out DateTime last) ? last : DateTime.Now).AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));

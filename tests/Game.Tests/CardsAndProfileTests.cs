@@ -10,7 +10,7 @@ using Xunit;
 [Collection("PlayerLoopRunner")]
 public class CardsAndProfileTests : IDisposable
 {
-	const string DeckCards = "MenuControl/m_UIRoot/PnlEditDeck/PnlCardSelect(Clone)/deckCardGrid/WgtEditDeckCard_";
+	const string DeckCards = "Controller/m_UIRoot/PnlEditDeck/PnlCardSelect(Clone)/deckCardGrid/WgtEditDeckCard_";
 
 	public void Dispose()
 	{

@@ -116,7 +116,7 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal("1,000", Drive.Label("NeuroLabel"));
 		Assert.Equal("100,000", Drive.Label("BitLabel"));
 		Assert.Equal((100, Catalogue.RankOf(100), 1), (p.rankPoint, p.rankId, p.arenaTicket));
-		Assert.Equal(Catalogue.CountryLevelMax, p.countryLevels[Catalogue.StarterCountry]);
+		Assert.Equal((Catalogue.CountryLevelMax - 1) * Catalogue.LevelExp, p.countryExp[Catalogue.StarterCountry]);
 		Assert.Equal("2030-05-01 10:00:00", p.lastLogin);
 		Assert.Empty(p.missionProgress);
 		Assert.Equal(("test name", 1), (p.presents[0].title, p.presents[0].num));
