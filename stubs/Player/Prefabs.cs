@@ -14,7 +14,9 @@ public static class Prefabs
 	{
 		// My page: the new menu's page (MenuManager; with its debug dialog, whose grants refresh the new menu's header) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
 		["Prefabs/Menu/MyPage"] = new[] { "MyPageController", "PnlMyPageDebugDialog" },
-		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl" },
+		// The old menu's badges: a number and the mark past nine (PnlMyPageControl.SetItemNumber).
+		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl", "giftNumber/lblNum:UILabel", "giftNumber/lblPlus:UILabel",
+			"friendNumber/lblNum:UILabel", "friendNumber/lblPlus:UILabel" },
 
 		// Cards and decks (part 10).
 		["Prefabs/SceneMenu/EditDeck"] = new[] { "PnlEditDeckControl", "EditDeckFrick" },
