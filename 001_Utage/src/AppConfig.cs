@@ -30,29 +30,28 @@ public static class AppConfig
 	}
 
 	/// <summary>
-	/// ランク (サーバーの rank_id は 1 から). 最後のものが最高ランク.
+	/// ランク (サーバーの rank_id は 1 から, WgtWpRankingList の名前の表の逆順). 最後のものが最高ランク.
 	/// </summary>
 	public enum RANK_TYPE
 	{
-		BEGINNER,
-		BRONZE,
-		SILVER,
-		GOLD,
-		PLATINUM,
-		DIAMOND,
-		MASTER,
-		LEGEND,
+		BRONZE_BEGINNER, SILVER_BEGINNER, GOLD_BEGINNER,
+		BRONZE_CHALLENGER, SILVER_CHALLENGER, GOLD_CHALLENGER,
+		THIRD_REGULAR, SECOND_REGULAR, FIRST_REGULAR,
+		THIRD_CAPTAIN, SECOND_CAPTAIN, FIRST_CAPTAIN,
+		THIRD_COLONEL, SECOND_COLONEL, FIRST_COLONEL,
+		THIRD_GENERAL, SECOND_GENERAL, FIRST_GENERAL,
+		BRAIN, BRAIN_MASTER, BRAIN_EMPEROR,
 	}
 
 	/// <summary>
-	/// rank_id の名前. 範囲外は空.
+	/// rank_id (1 から) の名前: WgtWpRankingList の名前の表 (最高ランクが先頭). 範囲外は空.
 	/// </summary>
 	public static string RankTypeToName(int rankId)
 	{
-		if (rankId < 1 || rankId > System.Enum.GetNames(typeof(RANK_TYPE)).Length) {
+		if (rankId < 1 || rankId > WgtWpRankingList.rankNameArray.Length) {
 			return string.Empty;
 		}
-		return ((RANK_TYPE)(rankId - 1)).ToString();
+		return WgtWpRankingList.rankNameArray[WgtWpRankingList.rankNameArray.Length - rankId];
 	}
 
 	public enum RANKING_TYPE

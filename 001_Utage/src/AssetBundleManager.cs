@@ -64,8 +64,14 @@ public class AssetBundleManager : MonoBehaviour
 		return StartCoroutine(Load<T>(name, callback, unload));
 	}
 
+	// The bundles being downloaded: AssetBundleControl takes a bundle once, so a second asker waits for the first.
+	HashSet<string> loading = new HashSet<string>();
+
 	IEnumerator Load<T>(string name, Action<T> callback, bool unload) where T : UnityEngine.Object
 	{
+		while (loading.Contains(CutExtension(name))) {
+			yield return null;
+		}
 		AssetBundle assetBundle;
 		if (!TryGetAssetBundleCache(name, out assetBundle)) {
 			AssetBundleControl control = null;
@@ -81,6 +87,7 @@ public class AssetBundleManager : MonoBehaviour
 			string url = UserConfig.html_base + "res/assetbundles/" + AssetBundleNameConverter.GetFolder(name)
 				+ UserConfig.assetBundle + name + AssetPath.ASSETBANDLE_NAME_EXT;
 			bool done = false;
+			loading.Add(CutExtension(name));
 			control.RegisterDownloadQueue(url, UpdateQueueManager.PRIORITY.FILE, (AssetBundleCallbackStatus stat, ref AssetBundleContainer container) => {
 				switch (stat) {
 				case AssetBundleCallbackStatus.DONE:
@@ -95,6 +102,7 @@ public class AssetBundleManager : MonoBehaviour
 			while (!done) {
 				yield return null;
 			}
+			loading.Remove(CutExtension(name));
 			TryGetAssetBundleCache(name, out assetBundle);
 		}
 

@@ -55,7 +55,7 @@ public class WgtWpRankingList : MonoBehaviour
 	/// Highest tier first. The reward loop loads rank asset 021 for index 0, so rank IDs count
 	/// upward from the lowest tier.
 	/// </summary>
-	private string[]					rankNameArray		= new string[]{"Brain Emperor","Brain Master","Brain",
+	internal static readonly string[]	rankNameArray		= new string[]{"Brain Emperor","Brain Master","Brain",
 																			"First General","Second General","Third General",
 																			"First Colonel","Second Colonel","Third Colonel",
 																			"First Captain","Second Captain","Third Captain",

@@ -154,6 +154,77 @@ public static partial class Catalogue
 
 	// ---- Shop and rewards (part 11): shop items and packs, presents, login bonus, missions, arena.
 
+	/// <summary>The card packs (the shop shows three): number, name and the countries whose cards they hold.</summary>
+	public static readonly List<(int no, string name, int[] countries)> Packs = new List<(int, string, int[])>
+	{
+		(1, "第一弾スタンダードパック", new[] { 2, 3, 4, 5, 6 }),
+		(2, "第二弾スタンダードパック", new[] { 2, 3 }),
+		(3, "第三弾スタンダードパック", new[] { 4, 5, 6 }),
+	};
+
+	/// <summary>Cards in a pack, NEURO a pack, packs in a box.</summary>
+	public const int PackCards = 7, PackNeuro = 100, BoxPacks = 24;
+
+	/// <summary>Hours of a new player's one-time sale.</summary>
+	public const int TimeSaleHours = 48;
+
+	/// <summary>The store's paid items: the arena's build ticket first (the arena takes the first), then each pack's
+	/// (the shop finds them by the end of the item code).</summary>
+	public static readonly List<(int storeId, string itemCode, string name, int payNum, int itemNum)> StoreItems = new List<(int, string, string, int, int)>
+	{
+		(1, "arena.build_ticket", "ビルドチケット", 120, 1),
+		(11, "pack.a1_240", "パック1", 240, 1), (12, "pack.a1_1800", "パック8", 1800, 8), (13, "pack.a1_4800", "ボックス", 4800, 24), (14, "pack.a1_timesale", "パック8", 480, 8),
+		(21, "pack.a2_240", "パック1", 240, 1), (22, "pack.a2_1800", "パック8", 1800, 8), (23, "pack.a2_4800", "ボックス", 4800, 24), (24, "pack.a2_timesale", "パック8", 480, 8),
+		(31, "pack.a3_240", "パック1", 240, 1), (32, "pack.a3_1800", "パック8", 1800, 8), (33, "pack.a3_4800", "ボックス", 4800, 24), (34, "pack.a3_timesale", "パック8", 480, 8),
+	};
+
+	/// <summary>An item given as a reward, a present or a bonus: its category (AppConfig.ITEM_CATEGORY: 1 card, 2 pack
+	/// ticket of pack id, 3 build ticket, 4 box ticket of pack id; 0 a currency: id 1 NEURO, 2 bit), id and number.</summary>
+	public class Item
+	{
+		public int category, id, num;
+		public string name;
+		public Item(int category, int id, int num, string name) { this.category = category; this.id = id; this.num = num; this.name = name; }
+	}
+
+	/// <summary>A mission: kind (0 daily, 1 achievement, 2 event, to the month's end), name, the count it goes by
+	/// (login: days of my page, shop: visits, packs: packs opened, arena: arena entries) and its target, the reward
+	/// (MissionData.REWARD_TYPE: 0 NEURO, 1 bit, 2 pack ticket, 3 build ticket, 4 card; and the item), the page it
+	/// leads to (MissionData.JUMP_PAGE_ID).</summary>
+	public class Mission
+	{
+		public int id, kind, max, rewardType, link;
+		public string name, count;
+		public Item item;
+	}
+
+	static Mission Task(int id, int kind, string name, string count, int max, int rewardType, Item item, int link)
+	{
+		return new Mission { id = id, kind = kind, name = name, count = count, max = max, rewardType = rewardType, item = item, link = link };
+	}
+
+	/// <summary>The missions; a day's dailies are the first three, and one may be swapped a day for the next.</summary>
+	public static readonly List<Mission> Missions = new List<Mission>
+	{
+		Task(1, 0, "マイページを開く", "login", 1, 0, new Item(0, 1, 100, "NEURO"), 1),
+		Task(2, 0, "ショップを見る", "shop", 1, 0, new Item(0, 1, 200, "NEURO"), 8),
+		Task(3, 0, "パックを2パック開ける", "packs", 2, 2, new Item(2, 1, 1, "第一弾パックチケット"), 8),
+		Task(4, 0, "ビルド戦にエントリーする", "arena", 1, 1, new Item(0, 2, 100, "ビット"), 4),
+		Task(101, 1, "パックを10パック開ける", "packs", 10, 2, new Item(4, 1, 1, "第一弾 BOX"), 8),
+		Task(102, 1, "ビルド戦に3回エントリーする", "arena", 3, 3, new Item(3, 1, 1, "ビルドチケット"), 4),
+		Task(103, 1, "5日マイページを開く", "login", 5, 4, new Item(1, 109, 1, "天下人"), 1),
+		Task(201, 2, "ショップを3回見る", "shop", 3, 2, new Item(2, 2, 1, "第二弾パックチケット"), 8),
+	};
+
+	/// <summary>The login bonus, one a day in turn from the second day on.</summary>
+	public static readonly List<Item> LoginBonus = new List<Item>
+	{
+		new Item(0, 1, 100, "NEURO"),
+		new Item(2, 1, 1, "第一弾パックチケット"),
+		new Item(0, 2, 50, "ビット"),
+		new Item(3, 1, 1, "ビルドチケット"),
+	};
+
 	// ---- Battle (part 12): computer decks, practice, tutorial, rewards.
 
 	// ---- Room and friends (part 13).

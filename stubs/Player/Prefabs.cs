@@ -3,6 +3,7 @@
 // does not ask for with GetComponent (a page's controller, which runs as soon as the page is made). By Resources path.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class Prefabs
@@ -16,6 +17,19 @@ public static class Prefabs
 		// Cards and decks (part 10).
 
 		// Shop and rewards (part 11).
+		["Prefabs/SceneMenu/Shop"] = new[] { "PnlShopControl", "PnlShopControl.PackTex=3", "PnlShopControl.TitleTex=3" },
+		["Prefabs/SceneMenu/Shop/PnlGungnir"] = new[] { "PnlGungnir", "PnlGungnir.ShopBanner=3", "PnlGungnir.TicketTex=6", "PnlGungnir.Arrow=2",
+			"PackObject:PnlGungnirPackItem.ShopAct=2", "PackObject:PnlGungnirPackItem.ShopActTarget=2", "PackObject:PnlGungnirPackItem.TicketFlame=2" },
+		["Prefabs/SceneMenu/Shop/PnlPack"] = new[] { "PnlPack", "PnlPack.ItemButton=5", "PnlPack.SpecialObject=2", "PnlPack.PackTween=2",
+			"PnlPack.PackTarget=2", "PnlPack.TexTicketIcon=2", "PnlPack.TicketIcon=6", "PnlPack.SelectDialog=@Prefabs/SceneMenu/Shop/PnlBuySelectDialog" },
+		["Prefabs/SceneMenu/Shop/PnlBuySelectDialog"] = new[] { "PnlBuySelectDialog.DialogText=3", "PnlBuySelectDialog.dialog=@Prefabs/SceneMenu/Shop/PnlConfirmationDialog" },
+		["Prefabs/SceneMenu/Shop/PnlConfirmationDialog"] = new[] { "PnlConfirmationDialog.DialogType=2", "PnlConfirmationDialog.Items=2", "PnlConfirmationDialog.MoneyItems=2" },
+		["Prefabs/SceneMenu/Shop/PnlBuyCard"] = new[] { "PnlBuyCard.PackTex=3", "PnlBuyCard.PackLeft=3", "PnlBuyCard.PackLeftEffect=3", "PnlBuyCard.PackRight=3" },
+		["Prefabs/SceneMenu/Shop/PnlBuyCardSkipDialog"] = new[] { "PnlBuyCardSkipDialog.ButtonSprite=6" },
+		["Prefabs/SceneMenu/Missions"] = new[] { "PnlMissionControl", "PnlMissionControl.toggleButton=3", "PnlMissionControl.badgeLabels=3" },
+		["Prefabs/SceneMenu/Ranking"] = new[] { "PnlRankingControl" },
+		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblClass:UILabel", "rankType0/lblStep:UILabel" },
+		["Prefabs/SceneMenu/Arena"] = new[] { "PnlArenaControl" },
 
 		// Battle (part 12).
 
@@ -24,14 +38,73 @@ public static class Prefabs
 		// Story and debug (part 14).
 	};
 
-	// PlayerLoopRunner.PrefabBuilder.
+	// PlayerLoopRunner.PrefabBuilder. An entry names a component at the root, "child/path:Component" one on a child
+	// object (made blank where the prefab has none), "Component.field=N" an array or List field of the component that
+	// holds N elements in the prefab (more than the one a placeholder's gets), and "Component.field=@path" a field that
+	// refers to the prefab at that Resources path.
 	public static void Build(string path, GameObject prefab)
 	{
 		if (!Table.TryGetValue(path, out string[] components)) return;
-		foreach (string name in components)
+		foreach (string entry in components)
 		{
-			Type type = Scenes.Component(name);
-			if (type != null) prefab.AddComponent(type);
+			GameObject target = prefab;
+			string name = entry;
+			int colon = name.IndexOf(':');
+			if (colon >= 0)
+			{
+				foreach (string step in name.Substring(0, colon).Split('/'))
+				{
+					Transform child = target.transform.FindChild(step);
+					target = child != null ? child.gameObject : PlayerLoopRunner.Placeholder(step, target);
+				}
+				name = name.Substring(colon + 1);
+			}
+			int equals = name.IndexOf('=');
+			int dot = equals < 0 ? -1 : name.LastIndexOf('.', equals);
+			Type type = Scenes.Component(equals < 0 ? name : name.Substring(0, dot));
+			if (type == null) continue;
+			Component component = target.GetComponent(type) ?? target.AddComponent(type);
+			if (equals < 0) continue;
+			FieldInfo field = type.GetField(name.Substring(dot + 1, equals - dot - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			string value = name.Substring(equals + 1);
+			if (value.StartsWith("@")) Refer(component, field, value.Substring(1));
+			else Grow(component, field, int.Parse(value));
 		}
+	}
+
+	// An array or List field grown to length: a blank object for each more GameObject or component, the first element
+	// again for each more asset (texture, material). Each object of the array gets a blank parent of its own (a badge's
+	// label is in its badge), so that what the code does to an element's parent does not reach the prefab's root.
+	static void Grow(Component component, FieldInfo field, int length)
+	{
+		var old = (System.Collections.IList)field.GetValue(component);
+		Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+		var grown = field.FieldType.IsArray ? Array.CreateInstance(element, length) : (System.Collections.IList)Activator.CreateInstance(field.FieldType);
+		bool objects = element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element);
+		for (int i = 0; i < length; i++)
+		{
+			object value = i < old.Count ? old[i] : objects ? PlayerLoopRunner.Placeholder(field.Name + i, PlayerLoopRunner.Placeholder(field.Name + i + "Parent", component.gameObject)) : old[0];
+			if (objects)
+			{
+				GameObject go = value as GameObject ?? ((Component)value).gameObject;
+				if (go.transform.parent == component.transform)
+					go.transform.SetParent(PlayerLoopRunner.Placeholder(go.name + "Parent", component.gameObject).transform, false);
+				value = element == typeof(GameObject) ? go : go.GetComponent(element);
+			}
+			if (grown is Array) grown[i] = value;
+			else grown.Add(value);
+		}
+		field.SetValue(component, grown);
+	}
+
+	// A field that refers to another prefab (a template the code copies), not to an object of this one: it is pointed
+	// at that prefab, and the child placeholder made for it goes.
+	static void Refer(Component component, FieldInfo field, string path)
+	{
+		UnityEngine.Object made = (UnityEngine.Object)field.GetValue(component);
+		GameObject prefab = Resources.Load<GameObject>(path);
+		field.SetValue(component, field.FieldType == typeof(GameObject) ? prefab : prefab.GetComponent(field.FieldType));
+		GameObject child = made as GameObject ?? (made as Component)?.gameObject;
+		if (child != null && child.transform.parent == component.transform) UnityEngine.Object.DestroyImmediate(child);
 	}
 }

@@ -48,8 +48,9 @@ namespace UnityEngine
 
 		// Input, as the host sees it; read by Input from the next frame on.
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }
-		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does.</summary>
-		public static GameObject Placeholder(string name) { return (GameObject)Placeholders.Create(typeof(GameObject), name, false, null); }
+		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does; with a
+		/// parent, its child (an asset's child when the parent is an asset, as a prefab's content).</summary>
+		public static GameObject Placeholder(string name, GameObject parent = null) { return (GameObject)Placeholders.Create(typeof(GameObject), name, parent != null && parent.m_IsAsset, parent?.transform); }
 
 		// Runs one frame of deltaTime seconds (real time; game time is scaled by Time.timeScale).
 		public static void RunFrame(float deltaTime)
