@@ -21,11 +21,12 @@ public static class Prefabs
 		["Prefabs/SceneMenu/Shop/PnlGungnir"] = new[] { "PnlGungnir", "PnlGungnir.ShopBanner=3", "PnlGungnir.TicketTex=6", "PnlGungnir.Arrow=2",
 			"PackObject:PnlGungnirPackItem.ShopAct=2", "PackObject:PnlGungnirPackItem.ShopActTarget=2", "PackObject:PnlGungnirPackItem.TicketFlame=2" },
 		["Prefabs/SceneMenu/Shop/PnlPack"] = new[] { "PnlPack", "PnlPack.ItemButton=5", "PnlPack.SpecialObject=2", "PnlPack.PackTween=2",
-			"PnlPack.PackTarget=2", "PnlPack.TexTicketIcon=2", "PnlPack.TicketIcon=6", "PnlPack.SelectDialog=@Prefabs/SceneMenu/Shop/PnlBuySelectDialog" },
+			"PnlPack.PackTarget=2", "PnlPack.TexTicketIcon=2", "PnlPack.TicketIcon=6", "PnlPack.NonBoxTicket=^", "PnlPack.BoxLimmitDialog=^",
+			"PnlPack.SelectDialog=@Prefabs/SceneMenu/Shop/PnlBuySelectDialog" },
 		["Prefabs/SceneMenu/Shop/PnlBuySelectDialog"] = new[] { "PnlBuySelectDialog.DialogText=3", "PnlBuySelectDialog.dialog=@Prefabs/SceneMenu/Shop/PnlConfirmationDialog" },
 		["Prefabs/SceneMenu/Shop/PnlConfirmationDialog"] = new[] { "PnlConfirmationDialog.DialogType=2", "PnlConfirmationDialog.Items=2", "PnlConfirmationDialog.MoneyItems=2" },
-		["Prefabs/SceneMenu/Shop/PnlBuyCard"] = new[] { "PnlBuyCard.PackTex=3", "PnlBuyCard.PackLeft=3", "PnlBuyCard.PackLeftEffect=3", "PnlBuyCard.PackRight=3" },
-		["Prefabs/SceneMenu/Shop/PnlBuyCardSkipDialog"] = new[] { "PnlBuyCardSkipDialog.ButtonSprite=6" },
+		["Prefabs/SceneMenu/Shop/PnlBuyCard"] = new[] { "PnlBuyCard.PackTex=3", "PnlBuyCard.PackLeft=3", "PnlBuyCard.PackLeftEffect=3", "PnlBuyCard.PackRight=3", "PnlBuyCard.PackCountLabel=^" },
+		["Prefabs/SceneMenu/Shop/PnlBuyCardSkipDialog"] = new[] { "PnlBuyCardSkipDialog.ButtonSprite=6", "PnlBuyCardSkipDialog.DetaileObject=^" },
 		["Prefabs/SceneMenu/Missions"] = new[] { "PnlMissionControl", "PnlMissionControl.toggleButton=3", "PnlMissionControl.badgeLabels=3" },
 		["Prefabs/SceneMenu/Ranking"] = new[] { "PnlRankingControl" },
 		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblClass:UILabel", "rankType0/lblStep:UILabel" },
@@ -40,8 +41,8 @@ public static class Prefabs
 
 	// PlayerLoopRunner.PrefabBuilder. An entry names a component at the root, "child/path:Component" one on a child
 	// object (made blank where the prefab has none), "Component.field=N" an array or List field of the component that
-	// holds N elements in the prefab (more than the one a placeholder's gets), and "Component.field=@path" a field that
-	// refers to the prefab at that Resources path.
+	// holds N elements in the prefab (more than the one a placeholder's gets), "Component.field=@path" a field that
+	// refers to the prefab at that Resources path, and "Component.field=^" an object in a parent of its own.
 	public static void Build(string path, GameObject prefab)
 	{
 		if (!Table.TryGetValue(path, out string[] components)) return;
@@ -68,6 +69,7 @@ public static class Prefabs
 			FieldInfo field = type.GetField(name.Substring(dot + 1, equals - dot - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			string value = name.Substring(equals + 1);
 			if (value.StartsWith("@")) Refer(component, field, value.Substring(1));
+			else if (value == "^") Home(component, field.GetValue(component) is GameObject go ? go.transform : (Component)field.GetValue(component));
 			else Grow(component, field, int.Parse(value));
 		}
 	}
@@ -87,14 +89,20 @@ public static class Prefabs
 			if (objects)
 			{
 				GameObject go = value as GameObject ?? ((Component)value).gameObject;
-				if (go.transform.parent == component.transform)
-					go.transform.SetParent(PlayerLoopRunner.Placeholder(go.name + "Parent", component.gameObject).transform, false);
+				Home(component, go.transform);
 				value = element == typeof(GameObject) ? go : go.GetComponent(element);
 			}
 			if (grown is Array) grown[i] = value;
 			else grown.Add(value);
 		}
 		field.SetValue(component, grown);
+	}
+
+	// An object of the prefab placed in a blank parent of its own (where the code shows and hides its parent).
+	static void Home(Component component, Component part)
+	{
+		if (part.transform.parent == component.transform)
+			part.transform.SetParent(PlayerLoopRunner.Placeholder(part.name + "Parent", component.gameObject).transform, false);
 	}
 
 	// A field that refers to another prefab (a template the code copies), not to an object of this one: it is pointed
