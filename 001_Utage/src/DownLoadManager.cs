@@ -88,6 +88,9 @@ public class DownLoadManager : MonoBehaviour
     /// </summary>
     System.Collections.IEnumerator LoadResouce_()
     {
+        // LoadStart keeps this run in loadResCoroutine when StartCoroutine returns, so a run must not
+        // end before that (as one would with every resource already loaded) or GetLoadEnd never turns true.
+        yield return null;
         // The counter restarts for every run, so a run stopped by _ResetDic leaves no stale count
         // behind.
         load_count = 0;

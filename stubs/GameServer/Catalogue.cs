@@ -43,7 +43,8 @@ public static partial class Catalogue
 		public string text, asset;
 	}
 
-	/// <summary>The navi characters' lines by country and page (1 my page, 7 battle result, others as the pages ask);
+	/// <summary>The navi characters' lines by country and page (1 my page, 7 battle result, 8 arena, 9 arena country,
+	/// others as the pages ask);
 	/// country 0 for every country; "-" for a line with no voice.</summary>
 	public static readonly List<NaviLine> NaviLines = new List<NaviLine>
 	{
@@ -52,6 +53,10 @@ public static partial class Catalogue
 		new NaviLine { country = 0, page = 7, category = 1, pose = 1, expression = 3, text = "いい勝負でした！", asset = "-" },
 		new NaviLine { country = 0, page = 7, category = 2, pose = 1, expression = 7, text = "次は勝ちましょう。", asset = "-" },
 		new NaviLine { country = 2, page = 1, category = 1, pose = 1, expression = 3, text = "ようこそ、司令官。", asset = "v_navi_02_001" },
+		new NaviLine { country = 0, page = 8, category = 1, pose = 1, expression = 1, text = "ビルド戦へようこそ！", asset = "-" },
+		new NaviLine { country = 0, page = 8, category = 2, pose = 1, expression = 3, text = "デッキを組んで5戦に挑みましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 9, category = 1, pose = 1, expression = 3, text = "この国のカードで戦います。", asset = "-" },
+		new NaviLine { country = 0, page = 9, category = 2, pose = 1, expression = 1, text = "カードを選んでデッキを作りましょう。", asset = "-" },
 	};
 
 	/// <summary>A navi character's lines for a page: the country's own, else every country's.</summary>
@@ -215,6 +220,25 @@ public static partial class Catalogue
 		Task(103, 1, "5日マイページを開く", "login", 5, 4, new Item(1, 109, 1, "天下人"), 1),
 		Task(201, 2, "ショップを3回見る", "shop", 3, 2, new Item(2, 2, 1, "第二弾パックチケット"), 8),
 	};
+
+	/// <summary>The arena (build battle): its NEURO price, the soul burst lines of a country, the cards of a deck, the
+	/// battles of a run; the rewards by wins (to the present box).</summary>
+	public const int ArenaNeuro = 150, ArenaDeck = 30, ArenaBattles = 5;
+
+	public static readonly List<string> ArenaPons = new List<string>
+	{
+		"ソウルバースト: 国の力を解放する。",
+		"ソウル3以上で発動できる。",
+		"1回のバトルで1度だけ使える。",
+	};
+
+	public static List<Item> ArenaRewards(int wins)
+	{
+		var items = new List<Item> { new Item(2, 1, 1 + wins / 3, "第一弾パックチケット") };
+		if (wins > 0) items.Add(new Item(0, 1, wins * 100, "NEURO"));
+		if (wins == ArenaBattles) items.Add(new Item(3, 1, 1, "ビルドチケット"));
+		return items;
+	}
 
 	/// <summary>The login bonus, one a day in turn from the second day on.</summary>
 	public static readonly List<Item> LoginBonus = new List<Item>

@@ -21,6 +21,17 @@ public partial class PlayerState
 	public List<int> dailies = Catalogue.Missions.FindAll(m => m.kind == 0).Take(3).Select(m => m.id).ToList();
 	public bool swappedToday;
 	public HashSet<int> claimed = new HashSet<int>();	// achievements' and events' rewards received, dailies' today
+	public ArenaRun arena;	// the arena run entered, or null
+}
+
+/// <summary>An arena run: the country drawn, the cards offered (three a step), the deck picked so far, the battles'
+/// results (1 win, 2 lose, in turn; the battle records them).</summary>
+public class ArenaRun
+{
+	public int country, steps;
+	public List<List<int>> offers = new List<List<int>>();
+	public List<int> deck = new List<int>();
+	public List<int> history = new List<int>();
 }
 
 /// <summary>A present in the player's present box.</summary>
@@ -157,6 +168,59 @@ public static partial class GameServer
 		Api("MISSION_GET_REWARD", call => MissionReward(call, 0, 2));
 		Api("PLAYER_ACHIEVEMENTS_GET_REWARD", call => MissionReward(call, 1, 1));
 
+		// The arena: 0 no run, 1 entered, 2 picking the deck, 3 deck made, 4 its battles done.
+		Api("ARENA_GET_PARAM", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
+			param = call.player.arena == null ? 0 : call.player.arena.deck.Count == 0 ? 1 : call.player.arena.deck.Count < Catalogue.ArenaDeck ? 2
+				: call.player.arena.history.Count < Catalogue.ArenaBattles ? 3 : 4,
+		}));
+		// Entry (payment 1 NEURO, 2 a build ticket; a paid entry is the store's, which is not here) draws the country.
+		Api("ARENA_ENTRY", call => {
+			PlayerState p = call.player;
+			if (p == null) return Ng(901, "session timeout");
+			if (p.arena != null) return Ng(2, "エントリー済みです。");
+			if (call["payment"] == "1" && p.neuro >= Catalogue.ArenaNeuro) p.neuro -= Catalogue.ArenaNeuro;
+			else if (call["payment"] == "2" && p.arenaTicket > 0) p.arenaTicket--;
+			else return Ng(2, "エントリーできません。");
+			var run = new ArenaRun { country = Catalogue.Countries[s_Random.Next(Catalogue.Countries.Length)] };
+			List<Catalogue.Card> pool = Catalogue.Cards.FindAll(c => c.country == run.country);
+			for (int i = 0; i < Catalogue.ArenaDeck; i++) run.offers.Add(Enumerable.Range(0, 3).Select(k => pool[s_Random.Next(pool.Count)].id).ToList());
+			p.arena = run;
+			Counted(p, "arena");
+			return Ok();
+		});
+		Api("ARENA_GET_COUNTRY", call => Arena(call, run => Ok(new { country_id = run.country, pon = Catalogue.ArenaPons.Select(m => new { message = m }).ToList() })));
+		Api("ARENA_GET_RESULT", call => Arena(call, run => Ok(new {
+			country_id = run.country, pon = Catalogue.ArenaPons.Select(m => new { message = m }).ToList(), is_pre_maintenance = false,
+			win = run.history.Count(h => h == 1), lose = run.history.Count(h => h == 2),
+			history1 = run.history.ElementAtOrDefault(0), history2 = run.history.ElementAtOrDefault(1), history3 = run.history.ElementAtOrDefault(2),
+			history4 = run.history.ElementAtOrDefault(3), history5 = run.history.ElementAtOrDefault(4),
+		})));
+		// The cards offered, from the step reached: thirty steps of three.
+		Api("ARENA_GET_SELECT_CARD", call => Arena(call, run => Ok(run.offers.Skip(run.steps).Concat(run.offers.Take(run.steps)).Select(step => step.Select(id => new {
+			id = id.ToString(), cost = Catalogue.CardOf(id).cost, rare = Catalogue.CardOf(id).rare, ver = "1",
+		}).ToList()).ToList())));
+		Api("ARENA_GET_DECK_CARD", call => Arena(call, run => Ok(new {
+			card_ids = run.deck.Select(id => new { id = id.ToString(), cost = Catalogue.CardOf(id).cost, ver = "1" }).ToList(),
+			costs = Enumerable.Range(0, 9).Select(c => run.deck.Count(id => Math.Min(Catalogue.CardOf(id).cost, 8) == c)).ToList(),
+		})));
+		// The deck so far (ids): the last step's picks must be among the cards it offered.
+		Api("ARENA_SET_DECK_CARD", call => Arena(call, run => {
+			List<int> ids = (call["ids"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+			List<int> picked = ids.Skip(run.deck.Count).ToList();
+			if (ids.Count > Catalogue.ArenaDeck || run.steps >= Catalogue.ArenaDeck || !run.deck.SequenceEqual(ids.Take(run.deck.Count)) || picked.Count == 0
+				|| picked.Any(id => !run.offers[run.steps].Contains(id))) return Ng(2, "選べないカードです。");
+			run.deck = ids;
+			run.steps++;
+			return Ok();
+		}));
+		// The run's rewards by its wins go to the present box, and the run ends.
+		Api("ARENA_GET_ITEM", call => Arena(call, run => {
+			List<Catalogue.Item> items = Catalogue.ArenaRewards(run.history.Count(h => h == 1));
+			foreach (Catalogue.Item item in items) call.player.presents.Add(new Present { item = item, title = "ビルド戦の報酬", message = "ビルド戦の報酬です。" });
+			call.player.arena = null;
+			return Ok(new { item_list = items.Select(i => new { item_id = i.id, item_category = i.category, item_name = i.name, item_num = i.num }).ToList() });
+		}));
+
 		// The monthly ranking's rewards (the battle setting and profile pages).
 		Api("GET_RP_REWARD_LIST", call => Ok(Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList()));
 	}
@@ -232,6 +296,13 @@ public static partial class GameServer
 			item_param2 = m.item.name, item_name = m.item.name, cancel = !p.swappedToday && MissionStatus(p, m) == 0 ? "1" : "0", m.link,
 			item_id = m.item.id, item_category = m.item.category, item_num = m.item.num, limit = MissionLimit(m),
 		};
+	}
+
+	// An arena API of the player's run; refused without one.
+	static object Arena(Call call, Func<ArenaRun, object> answer)
+	{
+		if (call.player == null) return Ng(901, "session timeout");
+		return call.player.arena == null ? Ng(2, "エントリーしていません。") : answer(call.player.arena);
 	}
 
 	static int Count(Dictionary<int, int> counts, int key)

@@ -3,11 +3,15 @@
 // does not ask for with GetComponent (a page's controller, which runs as soon as the page is made). By Resources path.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
 public static class Prefabs
 {
+	// The arena deck's lines: one a kind of card, up to a deck of thirty, and one more.
+	const int Lines = 31;
+
 	public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
 	{
 		// My page: the new menu's page (MenuManager) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
@@ -30,7 +34,14 @@ public static class Prefabs
 		["Prefabs/SceneMenu/Missions"] = new[] { "PnlMissionControl", "PnlMissionControl.toggleButton=3", "PnlMissionControl.badgeLabels=3" },
 		["Prefabs/SceneMenu/Ranking"] = new[] { "PnlRankingControl" },
 		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblClass:UILabel", "rankType0/lblStep:UILabel" },
-		["Prefabs/SceneMenu/Arena"] = new[] { "PnlArenaControl" },
+		["Prefabs/Menu/BattleSelect"] = new[] { "BattleSelectController" },
+		["Prefabs/SceneMenu/Arena"] = new[] { "PnlArenaControl", "PnlArenaEditDeckPage:PnlArenaEditDeck" }.Concat(Enumerable.Range(0, Lines).Select(i => "PnlArenaEditDeckPage/deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_R"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_SR"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_GC"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_R_BG"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_SR_BG"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_GC_BG"] = new[] { "ParticleSystem" },
 
 		// Battle (part 12).
 

@@ -33,7 +33,6 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void TwoPacksBoughtWithNeuroAreOpenedIntoThePlayersCards()
 	{
-		Console.SetOut(new System.IO.StreamWriter("/tmp/p11/test.out") { AutoFlush = true }); // DEBUG
 		PlayerState p = OnMyPage("Goro", o => o.neuro = 250);
 		int cards = p.cards.Values.Sum();
 		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
@@ -47,5 +46,27 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.Equal("Page1/1", Drive.Label("PageNoether"));
 		Drive.Do("tap PnlBuyCardSkipDialog.OnClickClose", "wait 2", "show");
 		Assert.Equal("50", Drive.Label("lblNeuroNum"));
+	}
+
+	// The arena: entry for NEURO draws a country; its cards, one picked a step, make the deck of thirty; the battle's
+	// start hands on to the room scene.
+	[Fact]
+	public void TheArenaIsEnteredTheDeckPickedAndTheBattleStarted()
+	{
+		Console.SetOut(new System.IO.StreamWriter("/tmp/p11/test.out") { AutoFlush = true });
+		PlayerState p = OnMyPage("Rokuro", o => o.neuro = 200);
+		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8",
+			"tap PnlArenaTop.OnClickGotoAdmission BtnPlayNeuro", "wait 4", "show",
+			"tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "wait 3",
+			"tap PnlArenaCountrySelect.OnClickScreen", "wait 2", "show");
+		Assert.Equal(50, p.neuro);
+		Drive.Do("tap PnlArenaAdmission.OnClickGotoEditDeck", "wait 30", "show");
+		Drive.Do("tap PnlArenaSelectCard.OnClickNextSelectCard", "wait 1", "show");
+		Drive.Do("tap CommonDialog.OnClickOk", "wait 1");
+		for (int i = 0; i < Catalogue.ArenaDeck; i++)
+			Drive.Do("tap WgtArenaCard.OnClickSelectCard", "tap PnlArenaSelectCard.OnClickNextSelectCard", "wait 2");
+		Drive.Do("wait 2", "show");
+		Assert.Equal(Catalogue.ArenaDeck, p.arena.deck.Count);
+		Drive.Do("tap PnlArenaEditDeck.OnClickGotoBattle", "wait 3", "show");
 	}
 }
