@@ -44,7 +44,7 @@ public class ShopAndRewardsTests : IDisposable
 		// The loading overlay's fade ends (its tweens' handler), then the opening is skipped to the list of the cards.
 		Drive.Do("tap PnlLoading.OnFinishedTweenFadeIn", "tap PnlLoading.OnFinishedTweenFadeIn", "tap PnlBuyCard.OnClickSkip", "wait 3");
 		Assert.Equal("Page1/1", Drive.Label("PageNoether"));
-		Drive.Do("tap PnlBuyCardSkipDialog.OnClickClose", "wait 2", "show");
+		Drive.Do("tap PnlBuyCardSkipDialog.OnClickClose", "wait 2");
 		Assert.Equal("50", Drive.Label("lblNeuroNum"));
 	}
 
@@ -53,20 +53,111 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void TheArenaIsEnteredTheDeckPickedAndTheBattleStarted()
 	{
-		Console.SetOut(new System.IO.StreamWriter("/tmp/p11/test.out") { AutoFlush = true });
 		PlayerState p = OnMyPage("Rokuro", o => o.neuro = 200);
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8",
-			"tap PnlArenaTop.OnClickGotoAdmission BtnPlayNeuro", "wait 4", "show",
+			"tap PnlArenaTop.OnClickGotoAdmission BtnPlayNeuro", "wait 4",
 			"tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "wait 3",
-			"tap PnlArenaCountrySelect.OnClickScreen", "wait 2", "show");
+			"tap PnlArenaCountrySelect.OnClickScreen", "wait 2");
 		Assert.Equal(50, p.neuro);
-		Drive.Do("tap PnlArenaAdmission.OnClickGotoEditDeck", "wait 30", "show");
-		Drive.Do("tap PnlArenaSelectCard.OnClickNextSelectCard", "wait 1", "show");
-		Drive.Do("tap CommonDialog.OnClickOk", "wait 1");
+		Assert.Equal(new[] { "LAPIS", "TAOSIN", "SHEDO", "MAGNA", "E.G-UNION" }[p.arena.country - 2], Drive.Label("lblCountryName"));
+		// Going on with no card picked gets the code's message.
+		Drive.Do("tap PnlArenaAdmission.OnClickGotoEditDeck", "wait 8", "tap PnlArenaSelectCard.OnClickNextSelectCard", "wait 1");
+		Assert.Equal("カードを1枚以上選択してください。", Drive.Label("lblText"));
+		Drive.Do("tap CommonDialog.OnClickOk");
 		for (int i = 0; i < Catalogue.ArenaDeck; i++)
 			Drive.Do("tap WgtArenaCard.OnClickSelectCard", "tap PnlArenaSelectCard.OnClickNextSelectCard", "wait 2");
-		Drive.Do("wait 2", "show");
+		Drive.Do("wait 2");
 		Assert.Equal(Catalogue.ArenaDeck, p.arena.deck.Count);
-		Drive.Do("tap PnlArenaEditDeck.OnClickGotoBattle", "wait 3", "show");
+		Assert.Equal("30/30", Drive.Label("lblDeckCardNum"));
+		Drive.Do("tap PnlArenaEditDeck.OnClickGotoBattle");
+		Assert.Equal("Room", Drive.Until("Room"));
+		Assert.Equal(TCGCommon.GAMETYPE.ARENA, TCGCommon.connectData.GetGame_Id());
+	}
+
+	// Paid packs go to the device's store, which is not here: the purchase is not made and nothing is given.
+	[Fact]
+	public void APaidPackIsNotSold()
+	{
+		PlayerState p = OnMyPage("Kuro");
+		int cards = p.cards.Values.Sum();
+		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackBuy02", "tap PnlConfirmationDialog.OnClickBuy", "wait 2");
+		Assert.Equal("ネットへの接続ができません\n\nマイページへ戻ります", Drive.Label("lblText"));
+		Assert.Equal(cards, p.cards.Values.Sum());
+		Assert.Equal(0, p.packTickets.Values.Sum());
+	}
+
+	// Too little NEURO for the packs asked: the server refuses, the shop leaves for the Error scene, nothing is drawn.
+	[Fact]
+	public void PacksForTooLittleNeuroAreRefused()
+	{
+		PlayerState p = OnMyPage("Juro", o => o.neuro = 150);
+		int cards = p.cards.Values.Sum();
+		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackNEURO1", "tap PnlBuySelectDialog.OnClickRight",
+			"tap PnlBuySelectDialog.OnClickRight", "tap PnlBuySelectDialog.OnClickOk");
+		Assert.Equal("1", Drive.Label("BuyCount"));
+		p.neuro = 50;
+		Drive.Do("tap PnlConfirmationDialog.OnClickBuy");
+		Assert.Equal("Error", Drive.Until("Error"));
+		Assert.Equal(50, p.neuro);
+		Assert.Equal(cards, p.cards.Values.Sum());
+	}
+
+	// The first my page of a new day gives the next login bonus, shown in the present dialog; the next my page that day
+	// gives none. The present box's count is the gift badge.
+	[Fact]
+	public void TheLoginBonusIsGivenOnceADay()
+	{
+		PlayerState p = OnMyPage("Nanako", o => {
+			o.loginBonusDay = DateTime.Today.AddDays(-1);
+			o.presents.Add(new Present { item = new Catalogue.Item(3, 1, 1, "ビルドチケット"), title = "お詫び", message = "どうぞ" });
+		});
+		Drive.Do("wait 2");
+		Assert.Equal("1", Drive.Label("GiftNum"));
+		Assert.Equal(Catalogue.LoginBonus[0].name, Drive.Label("lblItemName"));
+		Assert.Equal(Catalogue.LoginBonus[0].num, p.neuro);
+		Drive.Do("tap PnlPresentDialog.OnFinshedTweenDialog", "tap PnlPresentDialog.OnClickOk", "tap MyPageController.OnClickRankingButton", "wait 4",
+			"tap MenuControl.OnClickGotoHome");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext", "wait 2");
+		Assert.Null(Drive.Label("lblItemName"));
+		Assert.Equal(Catalogue.LoginBonus[0].num, p.neuro);
+	}
+
+	// Missions: the day's first my page achieves the login mission, whose reward is received; one not achieved is
+	// refused; a mission's dialog jumps to the page it names.
+	[Fact]
+	public void AMissionsRewardIsReceivedAndItsDialogJumpsToItsPage()
+	{
+		PlayerState p = OnMyPage("Hachiro");
+		Assert.Equal("1", Drive.Label("MissionNum"));
+		Drive.Do("tap MyPageController.OnClickMissionButton", "wait 6");
+		Assert.Equal("達成", Drive.Label("lblBtnText"));
+		Drive.Do("tap WgtMission.OnClickGetReward", "wait 3");
+		Assert.Equal("クリア報酬", Drive.Label("lblTitle"));
+		Assert.Equal(100, p.neuro);
+		Assert.Equal("ショップを見る", Drive.Label("lblMissionName"));
+		Assert.Equal("未達成", Drive.Label("lblBtnText"));
+		Drive.Do("tap WgtMission.OnClickGetReward", "wait 3");
+		Assert.Equal(100, p.neuro);
+		Assert.Equal("未達成", Drive.Label("lblBtnText"));
+		Drive.Do("tap WgtMission.OnClickWidgetArea", "wait 1");
+		Assert.Equal("ショップへ", Drive.Label("lblConfirmButton"));
+		Drive.Do("tap PnlMissionConfirmDialog.OnClickOK", "wait 10");
+		Assert.NotNull(GameObject.Find("PnlShop"));
+	}
+
+	// The ranking: the player's line in the battle point list, the rank table's names, the monthly list's period and rewards.
+	[Fact]
+	public void TheRankingShowsThePlayersRankAndTheMonthlyRewards()
+	{
+		OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
+		Drive.Do("tap MyPageController.OnClickRankingButton", "wait 6");
+		Assert.Equal("Gold Beginner", Drive.Label("lblRankName"));
+		Assert.Equal("Bronze", Drive.Label("lblClass"));
+		Assert.Equal(Catalogue.RpRewards[0].num.ToString(), Drive.Label("lblItemNum"));
+		Drive.Do("tap PnlRankingControl.OnClickChangeRankingList", "wait 1");
+		Assert.StartsWith("集計期間：" + DateTime.Now.ToString("yyyy/MM/01"), Drive.Label("LblTimePeriod"));
 	}
 }
