@@ -1,7 +1,9 @@
 // Stands in for NGUI's UILabel: a text widget whose text and look are kept as values (nothing is drawn).
 public class UILabel : UIWidget
 {
-	public string text = "";
+	[UnityEngine.SerializeField] string mText = "";
+	/// <summary>As NGUI's: null is kept as "".</summary>
+	public string text { get { return mText; } set { mText = value ?? ""; } }
 	public int fontSize = 16;
 	public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
 

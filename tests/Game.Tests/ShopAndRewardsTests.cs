@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -123,6 +124,25 @@ public class ShopAndRewardsTests : IDisposable
 		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext", "wait 2");
 		Assert.Null(Drive.Label("lblItemName"));
 		Assert.Equal(Catalogue.LoginBonus[0].num, p.neuro);
+	}
+
+	// A run's retirement gives the rewards of its wins to the present box, which my page's gift badge counts.
+	[Fact]
+	public void ArenaRewardsGoToThePresentBox()
+	{
+		PlayerState p = OnMyPage("Saburo", o => o.arena = new ArenaRun {
+			country = 2, steps = Catalogue.ArenaDeck, deck = Enumerable.Repeat(101, Catalogue.ArenaDeck).ToList(), history = new List<int> { 1, 1, 2 },
+		});
+		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8");
+		Assert.Equal("3戦 2勝 1負", Drive.Label("lblBattleNum"));
+		Drive.Do("tap PnlArenaEditDeck.OnClickRertire", "wait 2", "tap CommonDialog.OnClickOk", "wait 3");
+		Assert.Equal("報酬はプレゼントボックスへ送られます。", Drive.Label("lblText"));
+		Assert.Null(p.arena);
+		Assert.Equal(Catalogue.ArenaRewards(2).Count, p.presents.Count);
+		Drive.Do("tap PnlPresentDialog.OnFinshedTweenDialog", "tap PnlPresentDialog.OnClickOk");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Drive.Do("wait 3");
+		Assert.Equal(Catalogue.ArenaRewards(2).Count.ToString(), Drive.Label("GiftNum"));
 	}
 
 	// Missions: the day's first my page achieves the login mission, whose reward is received; one not achieved is
