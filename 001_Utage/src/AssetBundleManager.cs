@@ -14,6 +14,7 @@ public class AssetBundleManager : MonoBehaviour
 	static AssetBundleManager instance;
 
 	Dictionary<string, AssetBundle> assetBundles = new Dictionary<string, AssetBundle>();
+	HashSet<string> downloading = new HashSet<string>();
 
 	public static AssetBundleManager Instance
 	{
@@ -64,15 +65,13 @@ public class AssetBundleManager : MonoBehaviour
 		return StartCoroutine(Load<T>(name, callback, unload));
 	}
 
-	// The bundles being downloaded: AssetBundleControl takes a bundle once, so a second asker waits for the first.
-	HashSet<string> loading = new HashSet<string>();
-
 	IEnumerator Load<T>(string name, Action<T> callback, bool unload) where T : UnityEngine.Object
 	{
-		while (loading.Contains(CutExtension(name))) {
+		AssetBundle assetBundle;
+		// A bundle asked for again while it downloads waits for that download: AssetBundleControl keeps each once.
+		while (downloading.Contains(CutExtension(name))) {
 			yield return null;
 		}
-		AssetBundle assetBundle;
 		if (!TryGetAssetBundleCache(name, out assetBundle)) {
 			AssetBundleControl control = null;
 			GameObject singleton = GameObject.Find("Singleton");
@@ -87,7 +86,7 @@ public class AssetBundleManager : MonoBehaviour
 			string url = UserConfig.html_base + "res/assetbundles/" + AssetBundleNameConverter.GetFolder(name)
 				+ UserConfig.assetBundle + name + AssetPath.ASSETBANDLE_NAME_EXT;
 			bool done = false;
-			loading.Add(CutExtension(name));
+			downloading.Add(CutExtension(name));
 			control.RegisterDownloadQueue(url, UpdateQueueManager.PRIORITY.FILE, (AssetBundleCallbackStatus stat, ref AssetBundleContainer container) => {
 				switch (stat) {
 				case AssetBundleCallbackStatus.DONE:
@@ -102,7 +101,7 @@ public class AssetBundleManager : MonoBehaviour
 			while (!done) {
 				yield return null;
 			}
-			loading.Remove(CutExtension(name));
+			downloading.Remove(CutExtension(name));
 			TryGetAssetBundleCache(name, out assetBundle);
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player's prefabs: they are not in the repository, so the Unity stand-in gives a blank
-// placeholder for each, and the Player adds to it the component(s) that the prefab holds at its root and that the code
-// does not ask for with GetComponent (a page's controller, which runs as soon as the page is made). By Resources path.
+// placeholder for each, and the Player adds to it, by Resources path, what the prefab holds and the code neither asks
+// for with GetComponent nor makes: the component(s) at its root (a page's controller, which runs as soon as the page
+// is made), on its child objects, and the objects of an array that a component holds more of than a placeholder's one.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,9 +10,6 @@ using UnityEngine;
 
 public static class Prefabs
 {
-	// The arena deck's lines: one a kind of card, up to a deck of thirty, and one more.
-	const int Lines = 31;
-
 	public static readonly Dictionary<string, string[]> Table = new Dictionary<string, string[]>
 	{
 		// My page: the new menu's page (MenuManager) and the old menu's (MenuControl: "Prefabs/Scene" + scene + "/" + page).
@@ -21,6 +19,8 @@ public static class Prefabs
 		// Cards and decks (part 10).
 
 		// Shop and rewards (part 11).
+		// The shop's pages and dialogs (three packs, their art and the opening's screens), the missions' tabs and badges,
+		// the ranking, the battle select's page (to the arena).
 		["Prefabs/SceneMenu/Shop"] = new[] { "PnlShopControl", "PnlShopControl.PackTex=3", "PnlShopControl.TitleTex=3" },
 		["Prefabs/SceneMenu/Shop/PnlGungnir"] = new[] { "PnlGungnir", "PnlGungnir.ShopBanner=3", "PnlGungnir.TicketTex=6", "PnlGungnir.Arrow=2",
 			"PackObject:PnlGungnirPackItem.ShopAct=2", "PackObject:PnlGungnirPackItem.ShopActTarget=2", "PackObject:PnlGungnirPackItem.TicketFlame=2" },
@@ -35,7 +35,8 @@ public static class Prefabs
 		["Prefabs/SceneMenu/Ranking"] = new[] { "PnlRankingControl" },
 		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblClass:UILabel", "rankType0/lblStep:UILabel" },
 		["Prefabs/Menu/BattleSelect"] = new[] { "BattleSelectController" },
-		["Prefabs/SceneMenu/Arena"] = new[] { "PnlArenaControl", "PnlArenaEditDeckPage:PnlArenaEditDeck" }.Concat(Enumerable.Range(0, Lines).Select(i => "PnlArenaEditDeckPage/deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
+		// The arena: its deck's separator lines, one a kind of card, up to thirty kinds, and one more; the cards' effects.
+		["Prefabs/SceneMenu/Arena"] = new[] { "PnlArenaControl", "PnlArenaEditDeckPage:PnlArenaEditDeck" }.Concat(Enumerable.Range(0, 31).Select(i => "PnlArenaEditDeckPage/deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
 		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_R"] = new[] { "ParticleSystem" },
 		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_SR"] = new[] { "ParticleSystem" },
 		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_GC"] = new[] { "ParticleSystem" },
@@ -50,10 +51,20 @@ public static class Prefabs
 		// Story and debug (part 14).
 	};
 
+	/// <summary>Prefabs whose root holds only what the table lists: a component the code looks for there before it makes
+	/// it (a dialog it adds later) is not found.</summary>
+	public static readonly HashSet<string> Complete = new HashSet<string>
+	{
+		// Cards and decks (part 10).
+		"Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect",
+		"Prefabs/SceneMenu/EditDeck/CardList/PnlCardList",
+	};
+
 	// PlayerLoopRunner.PrefabBuilder. An entry names a component at the root, "child/path:Component" one on a child
-	// object (made blank where the prefab has none), "Component.field=N" an array or List field of the component that
-	// holds N elements in the prefab (more than the one a placeholder's gets), "Component.field=@path" a field that
-	// refers to the prefab at that Resources path, and "Component.field=^" an object in a parent of its own.
+	// object (made blank where the prefab has none; a path alone makes the child), "Component.field=N" an array or List
+	// field of the component that holds N elements in the prefab (more than the one a placeholder's gets),
+	// "Component.field=@path" a field that refers to the prefab at that Resources path, and "Component.field=^" an
+	// object in a parent of its own.
 	public static void Build(string path, GameObject prefab)
 	{
 		if (!Table.TryGetValue(path, out string[] components)) return;
@@ -62,18 +73,18 @@ public static class Prefabs
 			GameObject target = prefab;
 			string name = entry;
 			int colon = name.IndexOf(':');
-			if (colon >= 0)
+			if (colon >= 0 || (name.Contains('/') && !name.Contains('=')))
 			{
-				foreach (string step in name.Substring(0, colon).Split('/'))
+				foreach (string step in (colon >= 0 ? name.Substring(0, colon) : name).Split('/'))
 				{
 					Transform child = target.transform.FindChild(step);
 					target = child != null ? child.gameObject : PlayerLoopRunner.Placeholder(step, target);
 				}
-				name = name.Substring(colon + 1);
+				name = colon >= 0 ? name.Substring(colon + 1) : "";
 			}
 			int equals = name.IndexOf('=');
 			int dot = equals < 0 ? -1 : name.LastIndexOf('.', equals);
-			Type type = Scenes.Component(equals < 0 ? name : name.Substring(0, dot));
+			Type type = name.Length == 0 ? null : Scenes.Component(equals < 0 ? name : name.Substring(0, dot));
 			if (type == null) continue;
 			Component component = target.GetComponent(type) ?? target.AddComponent(type);
 			if (equals < 0) continue;
@@ -83,6 +94,7 @@ public static class Prefabs
 			else if (value == "^") Home(component, field.GetValue(component) is GameObject go ? go.transform : (Component)field.GetValue(component));
 			else Grow(component, field, int.Parse(value));
 		}
+		if (Complete.Contains(path)) PlayerLoopRunner.Completed(prefab);
 	}
 
 	// An array or List field grown to length: a blank object for each more GameObject or component, the first element

@@ -137,13 +137,11 @@ public static class Scenes
 	{
 		var singleton = new GameObject("Singleton");
 		UnityEngine.Object.DontDestroyOnLoad(singleton);
-		var children = new List<GameObject>();
 		foreach (string entry in Singleton)
 		{
 			string[] names = entry.Split('+');
 			// Built inactive at the root, so that the stand-in gives its serialized fields placeholders, then moved
-			// under "Singleton" and woken there; a field that points at another of them (CommonDialogManager's
-			// btnManager, the app's lock) is linked to it.
+			// under "Singleton" and woken there.
 			var child = new GameObject(names[0]);
 			child.SetActive(false);
 			foreach (string name in names)
@@ -151,13 +149,12 @@ public static class Scenes
 				Type type = Component(name);
 				if (type != null) Add(child, type);
 			}
-			children.Add(child);
-		}
-		foreach (GameObject child in children) Link(child, children);
-		foreach (GameObject child in children)
-		{
 			child.transform.SetParent(singleton.transform, false);
 			child.SetActive(true);
 		}
+		// A field of one that the Singleton points at another of its own (CommonDialogManager's btnManager, the app's lock).
+		var children = new List<GameObject>();
+		foreach (Transform t in singleton.transform) children.Add(t.gameObject);
+		foreach (GameObject go in children) Link(go, children);
 	}
 }

@@ -51,6 +51,9 @@ namespace UnityEngine
 		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does; with a
 		/// parent, its child (an asset's child when the parent is an asset, as a prefab's content).</summary>
 		public static GameObject Placeholder(string name, GameObject parent = null) { return (GameObject)Placeholders.Create(typeof(GameObject), name, parent != null && parent.m_IsAsset, parent?.transform); }
+		/// <summary>Marks a placeholder whose own components are all there (a prefab's root the host has built): asked
+		/// for another, it has none, as the prefab would.</summary>
+		public static void Completed(GameObject go) { go.m_Placeholder = false; }
 
 		// Runs one frame of deltaTime seconds (real time; game time is scaled by Time.timeScale).
 		public static void RunFrame(float deltaTime)

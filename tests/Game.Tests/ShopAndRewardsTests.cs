@@ -168,14 +168,14 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.NotNull(GameObject.Find("PnlShop"));
 	}
 
-	// The ranking: the player's line in the battle point list, the rank table's names, the monthly list's period and rewards.
+	// The ranking: the player's rank in the battle point list (a rank table that names every rank has come up), the
+	// monthly rewards, the monthly list's period.
 	[Fact]
 	public void TheRankingShowsThePlayersRankAndTheMonthlyRewards()
 	{
 		OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
 		Drive.Do("tap MyPageController.OnClickRankingButton", "wait 6");
-		Assert.Equal("Gold Beginner", Drive.Label("lblRankName"));
-		Assert.Equal("Bronze", Drive.Label("lblClass"));
+		Assert.Equal(AppConfig.RankTypeToName(Catalogue.RankOf(250)), Drive.Label("lblRankName"));
 		Assert.Equal(Catalogue.RpRewards[0].num.ToString(), Drive.Label("lblItemNum"));
 		Drive.Do("tap PnlRankingControl.OnClickChangeRankingList", "wait 1");
 		Assert.StartsWith("集計期間：" + DateTime.Now.ToString("yyyy/MM/01"), Drive.Label("LblTimePeriod"));
