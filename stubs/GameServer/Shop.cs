@@ -34,12 +34,11 @@ public class ArenaRun
 	public List<int> history = new List<int>();
 }
 
-/// <summary>A present in the player's present box.</summary>
+/// <summary>A present waiting in the player's present box.</summary>
 public class Present
 {
-	public Catalogue.Item item;
+	public int id, category, num;
 	public string title, message;
-	public bool received;
 }
 
 public static partial class GameServer
@@ -52,7 +51,7 @@ public static partial class GameServer
 				Counted(p, "login");
 			}
 			info["unreceivedMissions"] = Catalogue.Missions.Count(m => MissionStatus(p, m) == 1);
-			info["present"] = p.presents.Count(o => !o.received);
+			info["present"] = p.presents.Count;
 			info["loginBonus"] = LoginBonusToday(p).Select(i => new { title = "ログインボーナス", message = LoginBonusText(p, i), i.name, itemId = i.id, itemCategory = i.category, i.num }).ToList();
 		});
 
@@ -124,14 +123,6 @@ public static partial class GameServer
 			return Ok(new { cards });
 		});
 
-		// Presents: the debug tool sends one (id, category, num, title, message).
-		Api("SET_PRESENT", call => {
-			if (call.player == null) return Ng(901, "session timeout");
-			call.player.presents.Add(new Present {
-				item = new Catalogue.Item(call.Int("category"), call.Int("id"), call.Int("num", 1), call["title"]), title = call["title"], message = call["message"],
-			});
-			return Ok();
-		});
 		// The login bonus of the old my page: what today's first visit gives (my page's figures give it the same way).
 		Api("LOGIN_BONUS", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
 			item_list = LoginBonusToday(call.player).Select(i => new {
@@ -216,13 +207,11 @@ public static partial class GameServer
 		// The run's rewards by its wins go to the present box, and the run ends.
 		Api("ARENA_GET_ITEM", call => Arena(call, run => {
 			List<Catalogue.Item> items = Catalogue.ArenaRewards(run.history.Count(h => h == 1));
-			foreach (Catalogue.Item item in items) call.player.presents.Add(new Present { item = item, title = "ビルド戦の報酬", message = "ビルド戦の報酬です。" });
+			foreach (Catalogue.Item i in items) call.player.presents.Add(new Present { id = i.id, category = i.category, num = i.num, title = "ビルド戦の報酬", message = i.name });
 			call.player.arena = null;
 			return Ok(new { item_list = items.Select(i => new { item_id = i.id, item_category = i.category, item_name = i.name, item_num = i.num }).ToList() });
 		}));
 
-		// The monthly ranking's rewards (the battle setting and profile pages).
-		Api("GET_RP_REWARD_LIST", call => Ok(Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList()));
 	}
 
 	// A reward of a mission of those kinds that is achieved and not yet received: given, with the cards it gives (the

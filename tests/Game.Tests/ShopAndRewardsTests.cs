@@ -112,7 +112,7 @@ public class ShopAndRewardsTests : IDisposable
 	{
 		PlayerState p = OnMyPage("Nanako", o => {
 			o.loginBonusDay = DateTime.Today.AddDays(-1);
-			o.presents.Add(new Present { item = new Catalogue.Item(3, 1, 1, "ビルドチケット"), title = "お詫び", message = "どうぞ" });
+			o.presents.Add(new Present { id = 1, category = 3, num = 1, title = "お詫び", message = "どうぞ" });
 		});
 		Drive.Do("wait 2");
 		Assert.Equal("1", Drive.Label("GiftNum"));
