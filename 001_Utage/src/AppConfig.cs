@@ -30,31 +30,28 @@ public static class AppConfig
 	}
 
 	/// <summary>
-	/// ランク (サーバーの rank_id は 1 から). 最後のものが最高ランク. 18 までは段階と級の二語
-	/// (wgtProfileRank が二つのラベルに分ける), その上は一語.
+	/// ランク (サーバーの rank_id は 1 から, WgtWpRankingList の名前の表の逆順). 最後のものが最高ランク.
 	/// </summary>
 	public enum RANK_TYPE
 	{
-		BEGINNER_1, BEGINNER_2, BEGINNER_3,
-		BRONZE_1, BRONZE_2, BRONZE_3,
-		SILVER_1, SILVER_2, SILVER_3,
-		GOLD_1, GOLD_2, GOLD_3,
-		PLATINUM_1, PLATINUM_2, PLATINUM_3,
-		DIAMOND_1, DIAMOND_2, DIAMOND_3,
-		MASTER,
-		GRANDMASTER,
-		LEGEND,
+		BRONZE_BEGINNER, SILVER_BEGINNER, GOLD_BEGINNER,
+		BRONZE_CHALLENGER, SILVER_CHALLENGER, GOLD_CHALLENGER,
+		THIRD_REGULAR, SECOND_REGULAR, FIRST_REGULAR,
+		THIRD_CAPTAIN, SECOND_CAPTAIN, FIRST_CAPTAIN,
+		THIRD_COLONEL, SECOND_COLONEL, FIRST_COLONEL,
+		THIRD_GENERAL, SECOND_GENERAL, FIRST_GENERAL,
+		BRAIN, BRAIN_MASTER, BRAIN_EMPEROR,
 	}
 
 	/// <summary>
-	/// rank_id の名前 ("BRONZE 2"). 範囲外は空.
+	/// rank_id (1 から) の名前: WgtWpRankingList の名前の表 (最高ランクが先頭). 範囲外は空.
 	/// </summary>
 	public static string RankTypeToName(int rankId)
 	{
-		if (rankId < 1 || rankId > System.Enum.GetNames(typeof(RANK_TYPE)).Length) {
+		if (rankId < 1 || rankId > WgtWpRankingList.rankNameArray.Length) {
 			return string.Empty;
 		}
-		return ((RANK_TYPE)(rankId - 1)).ToString().Replace('_', ' ');
+		return WgtWpRankingList.rankNameArray[WgtWpRankingList.rankNameArray.Length - rankId];
 	}
 
 	public enum RANKING_TYPE

@@ -6,16 +6,7 @@ using System.Linq;
 public partial class PlayerState
 {
 	public int storyChapter = -1, storySection = -1;	// the story battle begun (BATTLE_MATCHING_STORY), for the battle
-	public Dictionary<int, int> missionProgress = new Dictionary<int, int>();	// mission id -> progress
-	public List<Present> presents = new List<Present>();
 	public int deliveries;	// live broadcasts the client told of (SET_DELIVERY)
-}
-
-/// <summary>A present waiting in the player's present box.</summary>
-public class Present
-{
-	public int id, category, num;
-	public string title, message;
 }
 
 public static partial class GameServer
@@ -58,14 +49,16 @@ public static partial class GameServer
 		DebugApi("DEBUG_ADD_BP_POINT", (p, call) => p.rankId = Catalogue.RankOf(p.rankPoint += call.Int("n")));
 		DebugApi("DEBUG_COUNTRY_LEVEL_MAX", (p, call) => { foreach (int c in Catalogue.Countries) p.countryExp[c] = (Catalogue.CountryLevelMax - 1) * Catalogue.LevelExp; });
 		DebugApi("DEBUG_COUNTRY_LEVEL_RESET", (p, call) => p.countryExp.Clear());
-		DebugApi("DEBUG_DELETE_LOGIN_DATE", (p, call) => p.lastLogin = "");
-		DebugApi("DEBUG_UPDATE_LOGIN_DATE_TO_PREVIOUS", (p, call) =>
-			p.lastLogin = (DateTime.TryParse(p.lastLogin, out DateTime last) ? last : DateTime.Now).AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss"));
-		DebugApi("DEBUG_RESET_MISSIONS", (p, call) => p.missionProgress.Clear());
+		// The login date, and with it the day of the last login bonus: deleted, or a day earlier.
+		DebugApi("DEBUG_DELETE_LOGIN_DATE", (p, call) => { p.lastLogin = ""; p.loginBonusDay = DateTime.MinValue; });
+		DebugApi("DEBUG_UPDATE_LOGIN_DATE_TO_PREVIOUS", (p, call) => {
+			p.lastLogin = (DateTime.TryParse(p.lastLogin, out DateTime last) ? last : DateTime.Now).AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+			p.loginBonusDay = p.loginBonusDay.AddDays(-1);
+		});
+		DebugApi("DEBUG_RESET_MISSIONS", (p, call) => { p.counts.Clear(); p.todayCounts.Clear(); p.claimed.Clear(); });
 		DebugApi("SET_PRESENT", (p, call) => p.presents.Add(new Present {
 			id = call.Int("id"), category = call.Int("category"), num = call.Int("num"), title = call["title"], message = call["message"],
 		}));
-		MyPageInfo.Add((p, info) => info["present"] = p.presents.Count);
 		// The server switcher's debug page (DebugServerSwitcher's debugURL): this server and its players.
 		Route("debug.php", call => new Page("<html><body><p>server: 127.0.0.1</p>"
 			+ string.Concat(s_Players.Select(p => "<p>" + p.mid + " " + p.nickname + "</p>")) + "</body></html>"));

@@ -33,6 +33,28 @@ public static class Prefabs
 		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblTier:UILabel", "rankType0/lblGrade:UILabel", "rankType1/lblName:UILabel" },
 
 		// Shop and rewards (part 11).
+		// The shop's pages and dialogs (three packs, their art and the opening's screens), the missions' tabs and badges,
+		// the ranking.
+		["Prefabs/SceneMenu/Shop"] = new[] { "PnlShopControl", "PnlShopControl.PackTex=3", "PnlShopControl.TitleTex=3" },
+		["Prefabs/SceneMenu/Shop/PnlGungnir"] = new[] { "PnlGungnir", "PnlGungnir.ShopBanner=3", "PnlGungnir.TicketTex=6", "PnlGungnir.Arrow=2",
+			"PackObject:PnlGungnirPackItem.ShopAct=2", "PackObject:PnlGungnirPackItem.ShopActTarget=2", "PackObject:PnlGungnirPackItem.TicketFlame=2" },
+		["Prefabs/SceneMenu/Shop/PnlPack"] = new[] { "PnlPack", "PnlPack.ItemButton=5", "PnlPack.SpecialObject=2", "PnlPack.PackTween=2",
+			"PnlPack.PackTarget=2", "PnlPack.TexTicketIcon=2", "PnlPack.TicketIcon=6", "PnlPack.NonBoxTicket=^", "PnlPack.BoxLimmitDialog=^",
+			"PnlPack.SelectDialog=@Prefabs/SceneMenu/Shop/PnlBuySelectDialog" },
+		["Prefabs/SceneMenu/Shop/PnlBuySelectDialog"] = new[] { "PnlBuySelectDialog.DialogText=3", "PnlBuySelectDialog.dialog=@Prefabs/SceneMenu/Shop/PnlConfirmationDialog" },
+		["Prefabs/SceneMenu/Shop/PnlConfirmationDialog"] = new[] { "PnlConfirmationDialog.DialogType=2", "PnlConfirmationDialog.Items=2", "PnlConfirmationDialog.MoneyItems=2" },
+		["Prefabs/SceneMenu/Shop/PnlBuyCard"] = new[] { "PnlBuyCard.PackTex=3", "PnlBuyCard.PackLeft=3", "PnlBuyCard.PackLeftEffect=3", "PnlBuyCard.PackRight=3", "PnlBuyCard.PackCountLabel=^" },
+		["Prefabs/SceneMenu/Shop/PnlBuyCardSkipDialog"] = new[] { "PnlBuyCardSkipDialog.ButtonSprite=6", "PnlBuyCardSkipDialog.DetaileObject=^" },
+		["Prefabs/SceneMenu/Missions"] = new[] { "PnlMissionControl", "PnlMissionControl.toggleButton=3", "PnlMissionControl.badgeLabels=3" },
+		["Prefabs/SceneMenu/Ranking"] = new[] { "PnlRankingControl" },
+		// The arena: its deck's separator lines, one a kind of card, up to thirty kinds, and one more; the cards' effects.
+		["Prefabs/SceneMenu/Arena"] = new[] { "PnlArenaControl", "PnlArenaEditDeckPage:PnlArenaEditDeck" }.Concat(Enumerable.Range(0, 31).Select(i => "PnlArenaEditDeckPage/deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_R"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_SR"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_GC"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_R_BG"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_SR_BG"] = new[] { "ParticleSystem" },
+		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_GC_BG"] = new[] { "ParticleSystem" },
 
 		// Battle (part 12).
 
@@ -68,7 +90,7 @@ public static class Prefabs
 			GameObject target = prefab;
 			string name = entry;
 			int colon = name.IndexOf(':');
-			if (colon >= 0 || name.Contains('/'))
+			if (colon >= 0 || (name.Contains('/') && !name.Contains('=')))
 			{
 				foreach (string step in (colon >= 0 ? name.Substring(0, colon) : name).Split('/'))
 				{

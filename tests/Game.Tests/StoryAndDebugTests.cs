@@ -107,7 +107,7 @@ public class StoryAndDebugTests : IDisposable
 	{
 		PlayerState p = ToMyPage("Hachiro");
 		p.lastLogin = "2030-05-02 10:00:00";
-		p.missionProgress[1] = 3;
+		p.counts["shop"] = 3;
 		Drive.Do("tap PnlMyPageDebugDialog.OpenDebugDialog", "tap PnlMyPageDebugDialog.OnClickNeuroGet BtnNeuro_1000", "wait 1",
 			"tap PnlMyPageDebugDialog.OnClickBitGet BtnBit_100000", "wait 1", "tap PnlMyPageDebugDialog.OnClickBattlePointGet BtnBp_100",
 			"tap PnlMyPageDebugDialog.OnClickTicketGet BtnTicket_1", "tap PnlMyPageDebugDialog.OnClickCountryLevel BtnCountry_Max",
@@ -118,7 +118,7 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal((100, Catalogue.RankOf(100), 1), (p.rankPoint, p.rankId, p.arenaTicket));
 		Assert.Equal((Catalogue.CountryLevelMax - 1) * Catalogue.LevelExp, p.countryExp[Catalogue.StarterCountry]);
 		Assert.Equal("2030-05-01 10:00:00", p.lastLogin);
-		Assert.Empty(p.missionProgress);
+		Assert.Empty(p.counts);
 		Assert.Equal(("test name", 1), (p.presents[0].title, p.presents[0].num));
 
 		Drive.Do("tap PnlMyPageDebugDialog.OnClickCloseDebugDialog", "tap MyPageController.OnClickRankingButton");

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shop and packs, presents and the login bonus, missions, ranking and the arena, driven from the Player's start
+/// against the game server's stand-in.
+/// </summary>
+[Collection("PlayerLoopRunner")]
+public class ShopAndRewardsTests : IDisposable
+{
+	public void Dispose()
+	{
+		Drive.Quit();
+	}
+
+	// A returning player on my page (the first guide passed).
+	static PlayerState OnMyPage(string name, Action<PlayerState> arrange = null)
+	{
+		Drive.NewDevice();
+		PlayerState p = Drive.ReturningPlayer(name);
+		arrange?.Invoke(p);
+		Drive.Start();
+		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
+		return p;
+	}
+
+	// The shop's first pack, bought with NEURO: two packs, whose fourteen cards go into the player's cards and are
+	// listed once the opening is skipped.
+	[Fact]
+	public void TwoPacksBoughtWithNeuroAreOpenedIntoThePlayersCards()
+	{
+		PlayerState p = OnMyPage("Goro", o => o.neuro = 250);
+		int cards = p.cards.Values.Sum();
+		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2");
+		Assert.Equal("250", Drive.Label("lblNeuroNum"));
+		Drive.Do("tap PnlPack.OnClick_PackNEURO1", "tap PnlBuySelectDialog.OnClickRight", "tap PnlBuySelectDialog.OnClickOk", "tap PnlConfirmationDialog.OnClickBuy", "wait 5");
+		Assert.Equal(50, p.neuro);
+		Assert.Equal(cards + 2 * Catalogue.PackCards, p.cards.Values.Sum());
+		// The loading overlay's fade ends (its tweens' handler), then the opening is skipped to the list of the cards.
+		Drive.Do("tap PnlLoading.OnFinishedTweenFadeIn", "tap PnlLoading.OnFinishedTweenFadeIn", "tap PnlBuyCard.OnClickSkip", "wait 3");
+		Assert.Equal("Page1/1", Drive.Label("PageNoether"));
+		Drive.Do("tap PnlBuyCardSkipDialog.OnClickClose", "wait 2");
+		Assert.Equal("50", Drive.Label("lblNeuroNum"));
+	}
+
+	// The arena: entry for NEURO draws a country; its cards, one picked a step, make the deck of thirty; the battle's
+	// start hands on to the room scene.
+	[Fact]
+	public void TheArenaIsEnteredTheDeckPickedAndTheBattleStarted()
+	{
+		PlayerState p = OnMyPage("Rokuro", o => o.neuro = 200);
+		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8",
+			"tap PnlArenaTop.OnClickGotoAdmission BtnPlayNeuro", "wait 4",
+			"tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "wait 3",
+			"tap PnlArenaCountrySelect.OnClickScreen", "wait 2");
+		Assert.Equal(50, p.neuro);
+		Assert.Equal(new[] { "LAPIS", "TAOSIN", "SHEDO", "MAGNA", "E.G-UNION" }[p.arena.country - 2], Drive.Label("lblCountryName"));
+		// Going on with no card picked gets the code's message.
+		Drive.Do("tap PnlArenaAdmission.OnClickGotoEditDeck", "wait 8", "tap PnlArenaSelectCard.OnClickNextSelectCard", "wait 1");
+		Assert.Equal("カードを1枚以上選択してください。", Drive.Label("lblText"));
+		Drive.Do("tap CommonDialog.OnClickOk");
+		for (int i = 0; i < Catalogue.ArenaDeck; i++)
+			Drive.Do("tap WgtArenaCard.OnClickSelectCard", "tap PnlArenaSelectCard.OnClickNextSelectCard", "wait 2");
+		Drive.Do("wait 2");
+		Assert.Equal(Catalogue.ArenaDeck, p.arena.deck.Count);
+		Assert.Equal("30/30", Drive.Label("lblDeckCardNum"));
+		Drive.Do("tap PnlArenaEditDeck.OnClickGotoBattle");
+		Assert.Equal("Room", Drive.Until("Room"));
+		Assert.Equal(TCGCommon.GAMETYPE.ARENA, TCGCommon.connectData.GetGame_Id());
+	}
+
+	// Paid packs go to the device's store, which is not here: the purchase is not made and nothing is given.
+	[Fact]
+	public void APaidPackIsNotSold()
+	{
+		PlayerState p = OnMyPage("Kuro");
+		int cards = p.cards.Values.Sum();
+		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackBuy02", "tap PnlConfirmationDialog.OnClickBuy", "wait 2");
+		Assert.Equal("ネットへの接続ができません\n\nマイページへ戻ります", Drive.Label("lblText"));
+		Assert.Equal(cards, p.cards.Values.Sum());
+		Assert.Equal(0, p.packTickets.Values.Sum());
+	}
+
+	// Too little NEURO for the packs asked: the server refuses, the shop leaves for the Error scene, nothing is drawn.
+	[Fact]
+	public void PacksForTooLittleNeuroAreRefused()
+	{
+		PlayerState p = OnMyPage("Juro", o => o.neuro = 150);
+		int cards = p.cards.Values.Sum();
+		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackNEURO1", "tap PnlBuySelectDialog.OnClickRight",
+			"tap PnlBuySelectDialog.OnClickRight", "tap PnlBuySelectDialog.OnClickOk");
+		Assert.Equal("1", Drive.Label("BuyCount"));
+		p.neuro = 50;
+		Drive.Do("tap PnlConfirmationDialog.OnClickBuy");
+		Assert.Equal("Error", Drive.Until("Error"));
+		Assert.Equal(50, p.neuro);
+		Assert.Equal(cards, p.cards.Values.Sum());
+	}
+
+	// The first my page of a new day gives the next login bonus, shown in the present dialog; the next my page that day
+	// gives none. The present box's count is the gift badge.
+	[Fact]
+	public void TheLoginBonusIsGivenOnceADay()
+	{
+		PlayerState p = OnMyPage("Nanako", o => {
+			o.loginBonusDay = DateTime.Today.AddDays(-1);
+			o.presents.Add(new Present { id = 1, category = 3, num = 1, title = "お詫び", message = "どうぞ" });
+		});
+		Drive.Do("wait 2");
+		Assert.Equal("1", Drive.Label("GiftNum"));
+		Assert.Equal(Catalogue.LoginBonus[0].name, Drive.Label("lblItemName"));
+		Assert.Equal(Catalogue.LoginBonus[0].num, p.neuro);
+		Drive.Do("tap PnlPresentDialog.OnFinshedTweenDialog", "tap PnlPresentDialog.OnClickOk", "tap MyPageController.OnClickRankingButton", "wait 4",
+			"tap MenuControl.OnClickGotoHome");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext", "wait 2");
+		Assert.Null(Drive.Label("lblItemName"));
+		Assert.Equal(Catalogue.LoginBonus[0].num, p.neuro);
+	}
+
+	// A run's retirement gives the rewards of its wins to the present box, which my page's gift badge counts.
+	[Fact]
+	public void ArenaRewardsGoToThePresentBox()
+	{
+		PlayerState p = OnMyPage("Saburo", o => o.arena = new ArenaRun {
+			country = 2, steps = Catalogue.ArenaDeck, deck = Enumerable.Repeat(101, Catalogue.ArenaDeck).ToList(), history = new List<int> { 1, 1, 2 },
+		});
+		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8");
+		Assert.Equal("3戦 2勝 1負", Drive.Label("lblBattleNum"));
+		Drive.Do("tap PnlArenaEditDeck.OnClickRertire", "wait 2", "tap CommonDialog.OnClickOk", "wait 3");
+		Assert.Equal("報酬はプレゼントボックスへ送られます。", Drive.Label("lblText"));
+		Assert.Null(p.arena);
+		Assert.Equal(Catalogue.ArenaRewards(2).Count, p.presents.Count);
+		Drive.Do("tap PnlPresentDialog.OnFinshedTweenDialog", "tap PnlPresentDialog.OnClickOk");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Drive.Do("wait 3");
+		Assert.Equal(Catalogue.ArenaRewards(2).Count.ToString(), Drive.Label("GiftNum"));
+	}
+
+	// Missions: the day's first my page achieves the login mission, whose reward is received; one not achieved is
+	// refused; a mission's dialog jumps to the page it names.
+	[Fact]
+	public void AMissionsRewardIsReceivedAndItsDialogJumpsToItsPage()
+	{
+		PlayerState p = OnMyPage("Hachiro");
+		Assert.Equal("1", Drive.Label("MissionNum"));
+		Drive.Do("tap MyPageController.OnClickMissionButton", "wait 6");
+		Assert.Equal("達成", Drive.Label("lblBtnText"));
+		Drive.Do("tap WgtMission.OnClickGetReward", "wait 3");
+		Assert.Equal("クリア報酬", Drive.Label("lblTitle"));
+		Assert.Equal(100, p.neuro);
+		Assert.Equal("ショップを見る", Drive.Label("lblMissionName"));
+		Assert.Equal("未達成", Drive.Label("lblBtnText"));
+		Drive.Do("tap WgtMission.OnClickGetReward", "wait 3");
+		Assert.Equal(100, p.neuro);
+		Assert.Equal("未達成", Drive.Label("lblBtnText"));
+		Drive.Do("tap WgtMission.OnClickWidgetArea", "wait 1");
+		Assert.Equal("ショップへ", Drive.Label("lblConfirmButton"));
+		Drive.Do("tap PnlMissionConfirmDialog.OnClickOK", "wait 10");
+		Assert.NotNull(GameObject.Find("PnlShop"));
+	}
+
+	// The ranking: the player's rank in the battle point list (a rank table that names every rank has come up), the
+	// monthly rewards, the monthly list's period.
+	[Fact]
+	public void TheRankingShowsThePlayersRankAndTheMonthlyRewards()
+	{
+		OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
+		Drive.Do("tap MyPageController.OnClickRankingButton", "wait 6");
+		Assert.Equal(AppConfig.RankTypeToName(Catalogue.RankOf(250)), Drive.Label("lblRankName"));
+		Assert.Equal(Catalogue.RpRewards[0].num.ToString(), Drive.Label("lblItemNum"));
+		Drive.Do("tap PnlRankingControl.OnClickChangeRankingList", "wait 1");
+		Assert.StartsWith("集計期間：" + DateTime.Now.ToString("yyyy/MM/01"), Drive.Label("LblTimePeriod"));
+	}
+}
