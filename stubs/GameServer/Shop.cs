@@ -55,8 +55,9 @@ public static partial class GameServer
 			info["loginBonus"] = LoginBonusToday(p).Select(i => new { title = "ログインボーナス", message = LoginBonusText(p, i), i.name, itemId = i.id, itemCategory = i.category, i.num }).ToList();
 		});
 
-		// The shop: the age limit of payments (none here), the store's items, what the player holds of each pack.
-		Api("GET_PAYMENT_STATUS", call => call.player == null ? Ng(901, "session timeout") : Ok(new { payment = "0" }));
+		// The shop: the age limit of payments ("-1" until the player's birthday is given, which the client then asks
+		// for), the store's items, what the player holds of each pack.
+		Api("GET_PAYMENT_STATUS", call => call.player == null ? Ng(901, "session timeout") : Ok(new { payment = call.player.birthday == null ? "-1" : "0" }));
 		Api("STORES_NATIVE_LIST", call => {
 			Dictionary<string, object> answer = Ok();
 			answer["item_list"] = Catalogue.StoreItems.Select(s => new { store_id = s.storeId, item_code = s.itemCode, icon_name = s.itemCode, s.name, desc = s.name, pay_num = s.payNum, item_num = s.itemNum }).ToList();

@@ -233,4 +233,17 @@ public class CardsAndProfileTests : IDisposable
 		Drive.Do("tap CommonMenuController.OnClickOptionButton", "wait 1");
 		Assert.Equal(0.3f, GameObject.Find("sliderBgm").GetComponent<UISlider>().value);
 	}
+
+	// Paying waits for the birthday: the shop asks for it until it is given; an impossible date gets the code's message.
+	[Fact]
+	public void TheShopAsksTheBirthdayAndAnImpossibleDateIsRefused()
+	{
+		PlayerState p = OnMyPage("Kyuro");
+		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 5", "type inputYear 2030", "type inputMonth 13", "type inputDay 1",
+			"tap PnlAgeCheckDialog.OnClickOk", "wait 2");
+		Assert.Equal("入力できない値が含まれています。\n生年月日が正しいか確認してください。", Drive.Label("lblText"));
+		Assert.Null(p.birthday);
+		Drive.Do("tap CommonDialog.OnClickOk", "type inputYear 1990", "type inputMonth 4", "type inputDay 1", "tap PnlAgeCheckDialog.OnClickOk", "wait 2");
+		Assert.Equal("1990-04-01", p.birthday);
+	}
 }
