@@ -14,6 +14,8 @@ public class AssetBundleManager : MonoBehaviour
 	static AssetBundleManager instance;
 
 	Dictionary<string, AssetBundle> assetBundles = new Dictionary<string, AssetBundle>();
+	// ダウンロード中のアセットバンドル(同じものを二度キューに積まない)
+	HashSet<string> loading = new HashSet<string>();
 
 	public static AssetBundleManager Instance
 	{
@@ -67,6 +69,9 @@ public class AssetBundleManager : MonoBehaviour
 	IEnumerator Load<T>(string name, Action<T> callback, bool unload) where T : UnityEngine.Object
 	{
 		AssetBundle assetBundle;
+		while (loading.Contains(name)) {
+			yield return null;
+		}
 		if (!TryGetAssetBundleCache(name, out assetBundle)) {
 			AssetBundleControl control = null;
 			GameObject singleton = GameObject.Find("Singleton");
@@ -81,6 +86,7 @@ public class AssetBundleManager : MonoBehaviour
 			string url = UserConfig.html_base + "res/assetbundles/" + AssetBundleNameConverter.GetFolder(name)
 				+ UserConfig.assetBundle + name + AssetPath.ASSETBANDLE_NAME_EXT;
 			bool done = false;
+			loading.Add(name);
 			control.RegisterDownloadQueue(url, UpdateQueueManager.PRIORITY.FILE, (AssetBundleCallbackStatus stat, ref AssetBundleContainer container) => {
 				switch (stat) {
 				case AssetBundleCallbackStatus.DONE:
@@ -95,6 +101,7 @@ public class AssetBundleManager : MonoBehaviour
 			while (!done) {
 				yield return null;
 			}
+			loading.Remove(name);
 			TryGetAssetBundleCache(name, out assetBundle);
 		}
 

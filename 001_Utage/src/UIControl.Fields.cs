@@ -80,9 +80,14 @@ public partial class UIControl : MonoBehaviour
 		}
 	}
 
-	//一回の対戦の状態を初めに戻す
+	//一回の対戦の状態を初めに戻し、バトルの画面と盤面操作を初期化する（各 Init はこの UIControl を先に受け取る）
 	void Init()
 	{
+		GetPnlTopUI().Init(this);
+		GetPnlCenterUI().Init(this);
+		GetPnlBottomUI().Init(this);
+		GetPnlUnderLineUI().Init(this);
+		CollControl.self.Init(this);
 		selectList.Clear();
 		selectStart = null;
 		selectLast = null;

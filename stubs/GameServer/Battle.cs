@@ -1,7 +1,311 @@
 // Stand-in for the game's server: the battle part (battle settings, the battle against the computer, practice, tutorial, the result).
+// The battle's rules are plain and computed from the requests and the two decks: each side draws from the top of its
+// deck as the deck lists it; a turn charges the memory to its maximum, draws a card, and (reboot) adds one memory or one
+// more card as the side chooses; a unit costs its cost in memory, goes where the client put it and can attack from its
+// owner's next turn, once a turn; an attack deals the attacker's power to the unit or player attacked; a unit at 0 hp is
+// dusted, a player at 0 hp loses. The computer plays the same rules: the units it can pay for, then an attack with each
+// unit that can, on the weakest unit it can break or else on the player.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public partial class PlayerState
+{
+	public Battle battle;	// the battle being played (or the last one, whose result BATTLE_RESULT answers)
+	public int battles, wins, winStreak;
+	public Dictionary<int, int> countryExp = new Dictionary<int, int>();	// country -> experience of the player's decks
+}
+
+/// <summary>One battle: its game id, the two sides (0 the player, 1 the computer) and whose turn it is.</summary>
+public class Battle
+{
+	public long gid;
+	public int first;	// 1: side 0 (mid1) goes first, 2: side 1
+	public bool tutorial;
+	public int turn, now;	// turns played, the side whose turn it is
+	public int winner = -1;	// the side that won, when over
+	public bool gaveUp;
+	public Side[] sides = new Side[2];
+	public readonly Dictionary<long, int> cards = new Dictionary<long, int>();	// cdid -> card id
+
+	public Side Other(Side s) { return sides[1 - s.index]; }
+	public bool Over { get { return winner >= 0; } }
+}
+
+public class Side
+{
+	public int index;
+	public long mid;
+	public string name;
+	public int country, hp = GameServer.StartHp, memCur, memMax, pon = 1, ponUse;
+	public List<long> deck = new List<long>(), hand = new List<long>(), trash = new List<long>();
+	public List<Unit> field = new List<Unit>();
+	public int damageDealt, unitsBroken;
+}
+
+public class Unit
+{
+	public long cdid;
+	public int pos, power, hp, atk;
+}
+
 public static partial class GameServer
 {
+	public const int StartHp = 20, FirstHand = 5, MemoryLimit = 9, FieldSize = 5;
+	static long s_NextGid = 1000;
+
 	static void RegisterBattle()
 	{
+		Catalogue.NaviLines.AddRange(Catalogue.BattleNaviLines);
+
+		// The battle settings: the player's decks with their countries' levels, rank and the countries unlocked.
+		Api("BATTLE_SETTING_PVP_READY", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
+			deck_list = call.player.decks.Select(d => new {
+				deck_type = 3, deck_no = d.no, country_id = d.country, d.name, card_num = d.cards.Count,
+				country = CountryLevel(call.player, d.country),
+				cost_list = d.cards.GroupBy(c => Catalogue.CardOf(c).cost).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
+			}).ToList(),
+			rank_list = new { rank = call.player.rankId, point = call.player.rankPoint, wins_rank = call.player.winStreak },
+			monthly_ranking = new { ranking = "-", point = call.player.rpPoint },
+			unlock_list = Catalogue.Countries.ToDictionary(c => c.ToString(), c => new { unlock = 1 }),
+		}));
+		Api("SET_BTL_DECK_NO", call => {
+			if (call.player == null) return Ng(901, "session timeout");
+			if (!call.player.decks.Any(d => d.no == call.Int("dno"))) return Ng(2, "no such deck");
+			call.player.battleDeckNo = call.Int("dno");
+			return Ok(new { dno = call.player.battleDeckNo });
+		});
+		// The computer's match: a new game against the computer's deck of the country asked (cid; com_tp 2 the tutorial's).
+		Api("BATTLE_MATCHING_COM", call => {
+			PlayerState p = call.player;
+			if (p == null) return Ng(901, "session timeout");
+			Deck deck = p.decks.FirstOrDefault(d => d.no == p.battleDeckNo) ?? p.decks[0];
+			int cid = Catalogue.Countries.Contains(call.Int("cid")) ? call.Int("cid") : Catalogue.Countries[0];
+			Battle b = NewBattle(p, deck, cid, call.Int("com_tp") == 2);
+			return Ok(new { gid = b.gid, tp = 1, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
+		});
+		Api("BATTLE_GET_INIT", call => OnBattle(call, b => Ok(new { m1 = InitOf(b, b.sides[0]), m2 = InitOf(b, b.sides[1]) })));
+		Api("BATTLE_GET_DECKS", call => OnBattle(call, b => Ok(new {
+			m1 = b.cards.Keys.Where(c => c < 2000).Select(c => CardJson(b, c)).ToList(),
+			m2 = b.cards.Keys.Where(c => c >= 2000).Select(c => CardJson(b, c)).ToList(),
+		})));
+		Api("BATTLE_DRAW_CARD_FIRST", call => OnBattle(call, b => Answer(b, b.sides.Select(s => Draw(b, s, FirstHand)).ToList())));
+		// The redraw: the cards named (rcd, cdids by commas) go back under the deck and as many come from its top.
+		Api("BATTLE_RETLY_CARD", call => OnBattle(call, b => {
+			Side s = SideOf(b, call);
+			List<long> back = (call["rcd"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(long.Parse).Where(s.hand.Contains).ToList();
+			List<long> drawn = s.deck.Take(back.Count).ToList();
+			s.deck.RemoveRange(0, drawn.Count);
+			foreach (long c in back) { s.hand.Remove(c); s.deck.Add(c); }
+			s.hand.AddRange(drawn);
+			return Answer(b, new List<object> { new { type = "mulligan", mid = s.mid, bef_cdid = back.Take(drawn.Count).ToList(), aft_cdid = drawn } });
+		}));
+		// The turn's start: the memory charged to its maximum, each unit's attack charged; then a draw; then the reboot.
+		Api("BATTLE_CHARGE_PHASE", call => OnBattle(call, b => {
+			Side s = SideOf(b, call);
+			s.memCur = s.memMax;
+			foreach (Unit u in s.field) u.atk = 1;
+			var cmd = new List<object> { new { type = "memory_charge", mid = s.mid, mem_cur = s.memCur, reboot_flag = 1 } };
+			if (s.field.Count > 0) cmd.Add(new { type = "attack_charge", mid = s.mid, unit = s.field.Select(u => new { u.atk, atk_st = 1, u.cdid }).ToList() });
+			return Answer(b, cmd, 1);
+		}));
+		Api("BATTLE_DRAW_CARD", call => OnBattle(call, b => Answer(b, new List<object> { Draw(b, SideOf(b, call), 1) }, 1)));
+		// sel 0: one more memory; 1: one more card.
+		Api("BATTLE_REBOOT_PHASE", call => OnBattle(call, b => {
+			Side s = SideOf(b, call);
+			if (call.Int("sel") == 1 || s.memMax >= MemoryLimit) return Answer(b, new List<object> { Draw(b, s, 1) });
+			s.memMax++;
+			s.memCur++;
+			return Answer(b, new List<object> { new { type = "memory_add", mid = s.mid, ad_max = s.memMax, ad_cur = s.memCur } });
+		}));
+		Api("BATTLE_SUMMON_UNIT", call => OnBattle(call, b => Act(b, call, (s, cmd) => Summon(b, s, call.Int("cdid"), call.Int("pos"), cmd))));
+		Api("BATTLE_ATTACK_UNIT", call => OnBattle(call, b => Act(b, call, (s, cmd) => Attack(b, s, call.Int("cdid"), call.Int("sel"), call.Int("target_card_id"), cmd))));
+		Api("BATTLE_TURN_END", call => OnBattle(call, b => {
+			Side s = SideOf(b, call);
+			if (b.now != s.index || b.Over) return Answer(b, new List<object> { new { type = "error_cmd", mid = s.mid } });
+			b.now = 1 - b.now;
+			b.turn++;
+			return Answer(b, new List<object> { new { type = "turn_end", mid = s.mid, next_mid = b.sides[b.now].mid } });
+		}));
+		// The computer's next action, which the client then posts as the computer's (sd 1).
+		Api("BATTLE_COM_ACTION", call => OnBattle(call, b => Answer(b, new List<object> { ComAction(b, b.sides[1]) })));
+		Api("BATTLE_GIVE_UP", call => OnBattle(call, b => {
+			Side s = b.Over ? b.sides[0] : SideOf(b, call);
+			if (!b.Over) { b.gaveUp = true; End(b, b.Other(s)); }
+			return Answer(b, EndCommands(b));
+		}));
+	}
+
+	// The player's battle, by the game id the client sends (when it sends one), else refused.
+	static object OnBattle(Call call, Func<Battle, object> then)
+	{
+		if (call.player == null) return Ng(901, "session timeout");
+		Battle b = call.player.battle;
+		if (b == null || (call["gid"] != null && call["gid"] != b.gid.ToString())) return Ng(2, "no such game");
+		return then(b);
+	}
+
+	static Side SideOf(Battle b, Call call)
+	{
+		return b.sides[call.Int("sd") == 1 ? 1 : 0];
+	}
+
+	// An action of the side whose turn it is; one the rules refuse answers error_cmd, which rolls it back.
+	static object Act(Battle b, Call call, Func<Side, List<object>, bool> action)
+	{
+		Side s = SideOf(b, call);
+		var cmd = new List<object>();
+		if (b.Over || b.now != s.index || !action(s, cmd)) return Answer(b, new List<object> { new { type = "error_cmd", mid = s.mid } });
+		if (b.Over) cmd.AddRange(EndCommands(b));
+		return Answer(b, cmd);
+	}
+
+	static bool Summon(Battle b, Side s, long cdid, int pos, List<object> cmd)
+	{
+		Catalogue.Card card = s.hand.Contains(cdid) ? Catalogue.CardOf(b.cards[cdid]) : null;
+		if (card == null || card.type != 1 || card.cost > s.memCur || pos < 0 || pos >= FieldSize || s.field.Any(u => u.pos == pos)) return false;
+		s.hand.Remove(cdid);
+		s.memCur -= card.cost;
+		s.field.Add(new Unit { cdid = cdid, pos = pos, power = card.power, hp = card.hp });
+		cmd.Add(new { type = "summon_unit", mid = s.mid, cdid, pos, efid = Catalogue.SummonEffect(card), atk = 0, atk_st = 0, fld = s.field.Select(u => u.cdid).ToList() });
+		return true;
+	}
+
+	// sel 0: the unit target; 2: the other player.
+	static bool Attack(Battle b, Side s, long cdid, int sel, long target, List<object> cmd)
+	{
+		Unit a = s.field.FirstOrDefault(u => u.cdid == cdid);
+		Side o = b.Other(s);
+		Unit t = sel == 0 ? o.field.FirstOrDefault(u => u.cdid == target) : null;
+		if (a == null || a.atk <= 0 || (sel == 0 && t == null) || (sel != 0 && sel != 2)) return false;
+		a.atk--;
+		int efid = Catalogue.AttackEffect(Catalogue.CardOf(b.cards[cdid]));
+		cmd.Add(new { type = "attack_unit", mid = s.mid, cdid, sel, sid = t == null ? 0 : t.cdid, efid, a.atk });
+		s.damageDealt += a.power;
+		if (t == null) {
+			o.hp = Math.Max(0, o.hp - a.power);
+			cmd.Add(new { type = "damage_user", mid = o.mid, dmg = a.power, hp_cur = o.hp, efid });
+			if (o.hp == 0) End(b, s);
+			return true;
+		}
+		t.hp = Math.Max(0, t.hp - a.power);
+		cmd.Add(new { type = "damage_unit", mid = o.mid, cdid = t.cdid, dmg = a.power, hp_cur = t.hp, efid });
+		if (t.hp == 0) {
+			o.field.Remove(t);
+			o.trash.Add(t.cdid);
+			s.unitsBroken++;
+			cmd.Add(new { type = "dust_unit", mid = o.mid, cdid = t.cdid });
+		}
+		return true;
+	}
+
+	// The computer: each unit in hand it can pay for (the dearest first) into a free place, then each unit that can
+	// attack on the weakest unit it breaks, else on the player; then the turn's end. One action an answer.
+	static object ComAction(Battle b, Side s)
+	{
+		var post = new Dictionary<string, object> { ["sd"] = 1 };
+		string act = "turn_end";
+		long summon = s.hand.Where(c => Catalogue.CardOf(b.cards[c]).type == 1 && Catalogue.CardOf(b.cards[c]).cost <= s.memCur)
+			.OrderByDescending(c => Catalogue.CardOf(b.cards[c]).cost).FirstOrDefault();
+		int pos = Enumerable.Range(0, FieldSize).FirstOrDefault(i => s.field.All(u => u.pos != i), -1);
+		Unit attacker = s.field.FirstOrDefault(u => u.atk > 0);
+		if (!b.Over && b.now == 1 && summon != 0 && pos >= 0) {
+			act = "summon_unit";
+			post["cdid"] = summon;
+			post["pos"] = pos;
+		} else if (!b.Over && b.now == 1 && attacker != null) {
+			Unit target = b.Other(s).field.Where(u => u.hp <= attacker.power).OrderBy(u => u.hp).FirstOrDefault();
+			act = "attack_unit";
+			post["cdid"] = attacker.cdid;
+			post["sel"] = target == null ? 2 : 0;
+			post["sid"] = target == null ? 0 : target.cdid;
+		}
+		return new { type = "com_act", mid = s.mid, act, post };
+	}
+
+	static void End(Battle b, Side winner)
+	{
+		b.winner = winner.index;
+		PlayerState p = s_Players.FirstOrDefault(o => o.mid == b.sides[0].mid);
+		if (p != null) Catalogue.Reward(p, b);
+	}
+
+	// The end, as each side sees it: result 1 a win, 2 a loss.
+	static List<object> EndCommands(Battle b)
+	{
+		return b.sides.Select(s => (object)new { type = "game_end", mid = s.mid, result = s.index == b.winner ? 1 : 2 }).ToList();
+	}
+
+	static object Draw(Battle b, Side s, int count)
+	{
+		List<long> drawn = s.deck.Take(count).ToList();
+		s.deck.RemoveRange(0, drawn.Count);
+		s.hand.AddRange(drawn);
+		return new { type = "draw", mid = s.mid, hnd_cdid = drawn };
+	}
+
+	// An action's answer: its commands, both players' figures and whether this turn reboots.
+	static Dictionary<string, object> Answer(Battle b, List<object> cmd, int rebootFlag = 0)
+	{
+		return Ok(new Dictionary<string, object> {
+			["cmd"] = cmd, ["reboot_flag"] = rebootFlag,
+			["players"] = new { m1 = Figures(b.sides[0]), m2 = Figures(b.sides[1]) },
+		});
+	}
+
+	static object Figures(Side s)
+	{
+		return new {
+			s.mid, s.hp, pon_cnt = s.pon, pon_use = s.ponUse, mem_cur = s.memCur, mem_max = s.memMax, oh_use = 0,
+			cnt_deck = s.deck.Count, cnt_trush = s.trash.Count, param = 0,
+		};
+	}
+
+	static object InitOf(Battle b, Side s)
+	{
+		PlayerState p = s.index == 0 ? s_Players.FirstOrDefault(o => o.mid == s.mid) : null;
+		return new {
+			s.mid, s.name, country_id = s.country, rank_id = p?.rankId ?? 0, avatar_id = p == null ? 0 : int.Parse(p.avatarId), floor_mat_id = 1, sleeve_id = 1,
+			first = b.first == s.index + 1 ? 1 : 0, s.hp, pon_count = s.pon, pon_count_use = s.ponUse, memory = s.memCur, memory_max = s.memMax,
+			over_heat_use = 0, btl_point = p?.rankPoint ?? 0, title = p == null ? 0 : int.Parse(p.titleId), wins = p?.winStreak ?? 0,
+			pon_explain = new[] { Catalogue.PonExplain },
+		};
+	}
+
+	// A card of the battle as the client's card data reads it (ConnectControl.SetCardData).
+	static object CardJson(Battle b, long cdid)
+	{
+		Catalogue.Card c = Catalogue.CardOf(b.cards[cdid]);
+		return new {
+			cdid, cdmid = c.id, c.name, c.comment, rare_id = c.rare, type_id = c.type, country_id = c.country, kind_id = c.kind, subject_id = c.subject,
+			c.cost, cost_b = c.cost, cost_ms = c.cost, c.power, power_b = c.power, power_ms = c.power, c.hp, hp_b = c.hp, hp_ms = c.hp,
+			us_flag = 0, keyword_ids = c.keywords, voice = new int[0], efid = Catalogue.SummonEffect(c),
+		};
+	}
+
+	/// <summary>A new battle of the player's deck against the computer's deck of that country; the player goes first in
+	/// every other battle, from the first.</summary>
+	public static Battle NewBattle(PlayerState p, Deck deck, int comCountry, bool tutorial)
+	{
+		var b = new Battle { gid = ++s_NextGid, first = p.battles % 2 == 0 ? 1 : 2, tutorial = tutorial };
+		b.sides[0] = new Side { index = 0, mid = p.mid, name = p.nickname, country = deck.country };
+		b.sides[1] = new Side { index = 1, mid = Catalogue.ComMid + comCountry, name = Catalogue.ComName(comCountry), country = comCountry };
+		List<int>[] decks = { deck.cards, Catalogue.ComDeck(comCountry, tutorial) };
+		for (int i = 0; i < 2; i++)
+			for (int j = 0; j < decks[i].Count; j++) {
+				long cdid = (i + 1) * 1000 + j + 1;
+				b.cards[cdid] = decks[i][j];
+				b.sides[i].deck.Add(cdid);
+			}
+		b.now = b.first - 1;
+		p.battle = b;
+		return b;
+	}
+
+	/// <summary>A country's level for the player, from the experience the battles gave: 100 a level.</summary>
+	static object CountryLevel(PlayerState p, int country)
+	{
+		int exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;
+		return new { level = exp / 100 + 1, exp, exp_from = exp / 100 * 100, exp_next = (exp / 100 + 1) * 100 };
 	}
 }

@@ -156,6 +156,59 @@ public static partial class Catalogue
 
 	// ---- Battle (part 12): computer decks, practice, tutorial, rewards.
 
+	/// <summary>The computer's member ids: this plus its country (no player's id comes near).</summary>
+	public const int ComMid = 900000000;
+
+	public static string ComName(int country)
+	{
+		return "COM " + new[] { "LAPIS", "TAOSIN", "SHEDO", "MAGNA", "E.G.UNION" }[country - 2];
+	}
+
+	/// <summary>The computer's deck of a country: its cards in turn, the cheapest first, to 30 (the tutorial's: its units
+	/// of cost 2 and under).</summary>
+	public static List<int> ComDeck(int country, bool tutorial)
+	{
+		List<Card> own = Cards.FindAll(c => c.country == country && (!tutorial || (c.type == 1 && c.cost <= 2)));
+		own.Sort((x, y) => x.cost.CompareTo(y.cost));
+		var deck = new List<int>();
+		for (int i = 0; deck.Count < 30; i++) deck.Add(own[i % own.Count].id);
+		return deck;
+	}
+
+	/// <summary>A card's summon and attack effects (TCGCommon.EFFECT_ID): the game changers' (rarity 103 up) and the others'.</summary>
+	public static int SummonEffect(Card c) { return c.rare >= 103 ? 93 : 86; }
+	public static int AttackEffect(Card c) { return 1; }
+
+	public const string PonExplain = "必殺技：相手プレイヤーに3ダメージ。";
+
+	/// <summary>A battle's reward to the player: battle points (30 a win, 10 a loss), the deck's country experience (50 a
+	/// win, 20 a loss), and the counts.</summary>
+	public static void Reward(PlayerState p, Battle b)
+	{
+		bool won = b.winner == 0;
+		p.battles++;
+		p.wins += won ? 1 : 0;
+		p.winStreak = won ? p.winStreak + 1 : 0;
+		p.rankPoint += won ? 30 : 10;
+		p.rankId = RankOf(p.rankPoint);
+		int country = b.sides[0].country;
+		p.countryExp[country] = (p.countryExp.TryGetValue(country, out int e) ? e : 0) + (won ? 50 : 20);
+	}
+
+	/// <summary>The navi lines of the battle pages: 2 mode, 3 and 4 the PvP and practice deck choice, 5 the country choice.</summary>
+	public static readonly List<NaviLine> BattleNaviLines = new List<NaviLine>
+	{
+		new NaviLine { country = 0, page = 2, category = 1, pose = 1, expression = 1, text = "どのモードで戦いますか？", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 2, pose = 1, expression = 3, text = "ランクを上げましょう！", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 3, pose = 1, expression = 1, text = "気軽に対戦もできます。", asset = "-" },
+		new NaviLine { country = 0, page = 3, category = 1, pose = 1, expression = 1, text = "デッキを選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 3, category = 2, pose = 1, expression = 3, text = "自慢のデッキで挑みましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 4, category = 1, pose = 1, expression = 1, text = "練習に使うデッキを選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 4, category = 2, pose = 1, expression = 3, text = "新しいデッキを試しましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 5, category = 1, pose = 1, expression = 1, text = "相手の国を選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 5, category = 2, pose = 1, expression = 3, text = "どの国と戦いますか？", asset = "-" },
+	};
+
 	// ---- Room and friends (part 13).
 
 	// ---- Story and debug (part 14): story sections.

@@ -18,6 +18,7 @@ public static class Prefabs
 		// Shop and rewards (part 11).
 
 		// Battle (part 12).
+		["Prefabs/SceneMenu/BattleSetting"] = new[] { "PnlBattleSettingControl" },
 
 		// Room and friends (part 13).
 

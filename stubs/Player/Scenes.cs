@@ -52,11 +52,37 @@ public static class Scenes
 	};
 
 	// What a scene's objects hold from the start and the code reads before it sets it, which a blank placeholder
-	// doesn't: the Loading scene's bar starts empty (LoadingControl grows it to the share downloaded).
+	// doesn't: the Loading scene's bar starts empty (LoadingControl grows it to the share downloaded); the battle's
+	// center panel shows each side's hp and memory as numbers ("0", "0/0"), which PnlCenterUI reads back, and the
+	// slots of the hands, the discards, the fields and the traps start empty (the code makes a card in each as it comes).
 	static readonly Dictionary<string, Action> Initial = new Dictionary<string, Action>
 	{
 		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
+		["BattleMain_test"] = BattleStart,
+		["BattleMain"] = BattleStart,
 	};
+
+	static void BattleStart()
+	{
+		UIControl ui = UnityEngine.Object.FindObjectOfType<UIControl>();
+		Empty(ui.GetPnlCenterUI(), "userHand", "enemyHand", "dustCard");
+		Empty(ui.GetPnlBottomUI(), "userField", "enemyField", "UserTrap", "EnemyTrap");
+		foreach (string side in new[] { "0", "1" })
+		{
+			GameObject.Find("lblHp" + side).GetComponent<UILabel>().text = "0";
+			GameObject.Find("lblMemory" + side).GetComponent<UILabel>().text = "0/0";
+		}
+	}
+
+	static void Empty(Component panel, params string[] slots)
+	{
+		foreach (string name in slots)
+		{
+			var slot = (GameObject[])panel.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
+			foreach (GameObject placeholder in slot) UnityEngine.Object.DestroyImmediate(placeholder);
+			Array.Clear(slot, 0, slot.Length);
+		}
+	}
 
 	static KeyValuePair<string, string[]> Scene(string name, params string[] controllers)
 	{
@@ -122,7 +148,8 @@ public static class Scenes
 					GameObject other = roots.Find(r => r != go && r.GetComponent(f.FieldType) != null && r.name == f.FieldType.Name);
 					if (other == null) continue;
 					f.SetValue(c, other.GetComponent(f.FieldType));
-					UnityEngine.Object.Destroy(placeholder.gameObject);
+					// At once, so that the placeholder's own copy of the controller never starts.
+					UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
 				}
 	}
 

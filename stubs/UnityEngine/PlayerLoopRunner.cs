@@ -242,7 +242,8 @@ namespace UnityEngine
 			co.m_Stack.Add(routine);
 			s_Coroutines.Add(co);
 			Step(co);
-			return co;
+			// As in Unity, a coroutine that ends in its first step gives no handle.
+			return co.m_Done ? null : co;
 		}
 
 		// Runs the coroutine until it waits on something that is not yet ready, or ends.

@@ -151,7 +151,17 @@ namespace BattleData
 		public void SetLong(LONG type_, long value_) { longs[(int)type_] = value_; }
 		public int GetInt(INTGER type_) { return ints[(int)type_]; }
 		public void SetInt(INTGER type_, int value_) { ints[(int)type_] = value_; }
-		public string GetString(STRING type_) { return strings[(int)type_]; }
+		//アバター・ランク・称号の絵の名前は番号から（ランクと称号は3桁）
+		public string GetString(STRING type_)
+		{
+			switch (type_)
+			{
+				case STRING.AVATER_NAME: return GetLong(LONG.AVATAR_ID).ToString();
+				case STRING.RANK_NAME: return GetLong(LONG.RANK_ID).ToString("D3");
+				case STRING.TITLE_NAME: return GetInt(INTGER.TITLE).ToString("D3");
+			}
+			return strings[(int)type_];
+		}
 		public void SetString(STRING type_, string value_) { strings[(int)type_] = value_ ?? string.Empty; }
 		public Texture GetTexture(TEXTURE type_) { return textures[(int)type_]; }
 		public void SetTexture(TEXTURE type_, Texture tex_) { textures[(int)type_] = tex_; }
