@@ -335,6 +335,7 @@ public partial class ConnectControl : AppBaseControl {
 					        JsonData  	d	= JsonMapper.ToObject(res);
 
                             cData = SetCardData(d, cData);          // InitApi.cs
+                            uiControl.efIdMap[cData.GetMID()] = long.Parse(d["efid"].ToString());
 
 					        // Card detail and card data are registered under the card id, but
 					        // textures are registered under the card's MID.

@@ -10,7 +10,7 @@ using static TCGCommon;
 public partial class UIControl : MonoBehaviour
 {
     #region state
-    public void SetPhaseF(PHASE phase_, bool f_ = true)
+    public void SetPhaseF(PHASE phase_, bool f_ = false)
     {
         // The array is indexed by the enum value, so it needs one slot for every PHASE value.
         phaseF[(int)phase_] = f_;

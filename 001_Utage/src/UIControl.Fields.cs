@@ -47,8 +47,8 @@ public partial class UIControl : MonoBehaviour
 	CollBase selectLast;
 	//自分で召喚を送ったユニット（サーバーの同じ召喚コマンドは演出しない）
 	public long summonId;
-	//カード（ユニットのMID）ごとの召喚エフェクト
-	Dictionary<long, long> efIdMap = new Dictionary<long, long>();
+	//カード（ユニットのMID）ごとの召喚エフェクト（バトルのデッキ情報の efid）
+	public Dictionary<long, long> efIdMap = new Dictionary<long, long>();
 	long useAbilityCardID;
 	int abilityID;
 	bool isAbilityFieldCard;

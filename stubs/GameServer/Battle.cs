@@ -51,7 +51,7 @@ public class Unit
 
 public static partial class GameServer
 {
-	public const int StartHp = 20, FirstHand = 5, MemoryLimit = 9, FieldSize = 5;
+	public const int StartHp = 20, FirstHand = 5, MemoryLimit = 8, FieldSize = 5;
 	static long s_NextGid = 1000;
 
 	static void RegisterBattle()
@@ -107,9 +107,9 @@ public static partial class GameServer
 			foreach (Unit u in s.field) u.atk = 1;
 			var cmd = new List<object> { new { type = "memory_charge", mid = s.mid, mem_cur = s.memCur, reboot_flag = 1 } };
 			if (s.field.Count > 0) cmd.Add(new { type = "attack_charge", mid = s.mid, unit = s.field.Select(u => new { u.atk, atk_st = 1, u.cdid }).ToList() });
-			return Answer(b, cmd, 1);
+			return Answer(b, cmd);
 		}));
-		Api("BATTLE_DRAW_CARD", call => OnBattle(call, b => Answer(b, new List<object> { Draw(b, SideOf(b, call), 1) }, 1)));
+		Api("BATTLE_DRAW_CARD", call => OnBattle(call, b => Answer(b, new List<object> { Draw(b, SideOf(b, call), 1) })));
 		// sel 0: one more memory; 1: one more card.
 		Api("BATTLE_REBOOT_PHASE", call => OnBattle(call, b => {
 			Side s = SideOf(b, call);
@@ -127,8 +127,8 @@ public static partial class GameServer
 			b.turn++;
 			return Answer(b, new List<object> { new { type = "turn_end", mid = s.mid, next_mid = b.sides[b.now].mid } });
 		}));
-		// The computer's next action, which the client then posts as the computer's (sd 1).
-		Api("BATTLE_COM_ACTION", call => OnBattle(call, b => Answer(b, new List<object> { ComAction(b, b.sides[1]) })));
+		// The computer's next action (one command, not a list), which the client then posts as the computer's (sd 1).
+		Api("BATTLE_COM_ACTION", call => OnBattle(call, b => Answer(b, ComAction(b, b.sides[1]))));
 		Api("BATTLE_GIVE_UP", call => OnBattle(call, b => {
 			Side s = b.Over ? b.sides[0] : SideOf(b, call);
 			if (!b.Over) { b.gaveUp = true; End(b, b.Other(s)); }
@@ -244,11 +244,11 @@ public static partial class GameServer
 		return new { type = "draw", mid = s.mid, hnd_cdid = drawn };
 	}
 
-	// An action's answer: its commands, both players' figures and whether this turn reboots.
-	static Dictionary<string, object> Answer(Battle b, List<object> cmd, int rebootFlag = 0)
+	// An action's answer: its commands, both players' figures and whether this turn reboots (every turn does).
+	static Dictionary<string, object> Answer(Battle b, object cmd)
 	{
 		return Ok(new Dictionary<string, object> {
-			["cmd"] = cmd, ["reboot_flag"] = rebootFlag,
+			["cmd"] = cmd, ["reboot_flag"] = 1,
 			["players"] = new { m1 = Figures(b.sides[0]), m2 = Figures(b.sides[1]) },
 		});
 	}

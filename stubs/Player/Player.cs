@@ -2,12 +2,17 @@
 // builds the first scene (Scenes), runs frames on the Unity stand-in's PlayerLoopRunner, a fixed step of game time
 // each, as fast as the machine goes (waiting while a web request is pending), and reads a person's commands from
 // standard input or a file:
-//   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would
+//   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would (a
+//                                handler without a parameter, given a name, as the button of that name: UIButton.current)
 //   tap NAME                     clicks the active object of that name the NGUI way (UICamera.Click)
 //   type NAME TEXT               fills the input field (UIInput) of that object
+//   drag NAME TARGET             presses that object, drags it up onto TARGET and lets go there, as a touch would: NGUI's
+//                                OnPress and OnDrag to the object, and the enter and exit of the touch's collider (the
+//                                battle's pointer, CollControl's tracker) with each object it passes over
 //   wait SECONDS                 runs that much game time more
 //   show                         prints the active scene, its active objects and the text of its visible labels
 //   quit
+// A NAME may end in #N: the N-th active object of that name (from 1), in the order show lists them.
 // Each command is carried out after one second of game time since the one before (a person's pace). It prints
 // each scene change and each web request; the game's errors and exceptions always, its other log with --log.
 // The Unity stand-in's Debug writes to the console: plain lines to standard output, "[Error]" and the like to
@@ -119,21 +124,61 @@ public static class Player
 			Tap(name.Substring(0, name.IndexOf('.')), name.Substring(name.IndexOf('.') + 1), rest);
 			break;
 		case "tap" when name != null:
-			GameObject target = GameObject.Find(name);
+			GameObject target = Find(name);
 			if (target == null) Print("no active object " + name);
 			else UICamera.Click(target);
 			break;
 		case "type" when name != null:
-			GameObject field = GameObject.Find(name);
+			GameObject field = Find(name);
 			UIInput uiInput = field == null ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
 			if (uiInput == null) Print("no active input " + name);
 			else uiInput.value = rest ?? "";
 			break;
+		case "drag" when rest != null:
+			Drag(Find(name), Find(rest));
+			break;
 		default:
-			Print("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | wait SECONDS | show | quit");
+			Print("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | drag NAME TARGET | wait SECONDS | show | quit");
 			break;
 		}
 		return true;
+	}
+
+	// An active object by its name, or by NAME#N the N-th of that name.
+	static GameObject Find(string name)
+	{
+		int mark = name.LastIndexOf('#');
+		if (mark < 0 || !int.TryParse(name.Substring(mark + 1), out int n)) return GameObject.Find(name);
+		var all = new List<GameObject>();
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null) Collect(go.transform, name.Substring(0, mark), all);
+		return n >= 1 && n <= all.Count ? all[n - 1] : null;
+	}
+
+	static void Collect(Transform t, string name, List<GameObject> found)
+	{
+		if (!t.gameObject.activeSelf) return;
+		if (t.name == name) found.Add(t.gameObject);
+		foreach (Transform child in t) Collect(child, name, found);
+	}
+
+	// A finger's drag: it touches the object (the pointer's collider enters it), presses it, moves up out of it onto
+	// the target (exit, enter) and lifts there; the pointer then leaves the target. A frame's time between the steps.
+	static void Drag(GameObject from, GameObject to)
+	{
+		if (from == null || to == null) { Print("no active object to drag from or onto"); return; }
+		Collider touch = CollControl.self == null ? null : CollControl.self.GetCollBase().GetComponent<BoxCollider>();
+		if (touch == null) { Print("no pointer to drag with"); return; }
+		from.SendMessage("OnTriggerEnter", touch, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		from.SendMessage("OnDrag", new Vector2(0, 10), SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnTriggerExit", touch, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		to.SendMessage("OnTriggerEnter", touch, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		to.SendMessage("OnTriggerExit", touch, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// Calls the public handler of the first active and enabled component of that class, with the argument turned
@@ -146,9 +191,13 @@ public static class Player
 		if (target == null) { Print("no active " + component); return; }
 		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
 			x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+		// A handler without a parameter, given a name: the click of the scene's button of that name (UIButton.current).
+		UIButton button = null;
+		if (m == null && arg != null && (m = type.GetMethod(method, Type.EmptyTypes)) != null)
+			button = (GameObject.Find(arg) ?? PlayerLoopRunner.Placeholder(arg)).GetComponent<UIButton>();
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
 		object[] values = null;
-		if (arg != null)
+		if (arg != null && button == null)
 		{
 			Type pt = m.GetParameters()[0].ParameterType;
 			// An object that the scene would hold and the placeholders don't is made as a blank one of that name.
@@ -158,8 +207,10 @@ public static class Player
 			else if (pt.IsEnum) values = new object[] { Enum.Parse(pt, arg) };
 			else values = new object[] { Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture) };
 		}
+		UIButton.current = button;
 		try { m.Invoke(target, values); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+		finally { UIButton.current = null; }
 	}
 
 	// The active scene's objects, as their roots show them (the Singleton, kept across scenes, in one line).

@@ -53,8 +53,10 @@ public static class Scenes
 
 	// What a scene's objects hold from the start and the code reads before it sets it, which a blank placeholder
 	// doesn't: the Loading scene's bar starts empty (LoadingControl grows it to the share downloaded); the battle's
-	// center panel shows each side's hp and memory as numbers ("0", "0/0"), which PnlCenterUI reads back, and the
-	// slots of the hands, the discards, the fields and the traps start empty (the code makes a card in each as it comes).
+	// center panel shows each side's hp and memory as numbers ("0", "0/0"), which PnlCenterUI reads back, the slots of
+	// the hands, the discards, the fields and the traps start empty (the code makes a card in each as it comes), and
+	// the cards' templates, the fields and the players' cores hold their components, the player's field and the two
+	// cores being touch targets of their kinds (CollBase types).
 	static readonly Dictionary<string, Action> Initial = new Dictionary<string, Action>
 	{
 		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
@@ -65,13 +67,38 @@ public static class Scenes
 	static void BattleStart()
 	{
 		UIControl ui = UnityEngine.Object.FindObjectOfType<UIControl>();
-		Empty(ui.GetPnlCenterUI(), "userHand", "enemyHand", "dustCard");
-		Empty(ui.GetPnlBottomUI(), "userField", "enemyField", "UserTrap", "EnemyTrap");
+		PnlCenterUI center = ui.GetPnlCenterUI();
+		PnlBottomUI bottom = ui.GetPnlBottomUI();
+		Empty(center, "userHand", "enemyHand", "dustCard");
+		Empty(bottom, "userField", "enemyField", "UserTrap", "EnemyTrap");
+		Hold(center, "cardBase", 0, typeof(BattleHandCard), typeof(CollBase), typeof(BoxCollider), typeof(UIWidget));
+		Hold(bottom, "cardBase", 0, typeof(BattleFieldCard), typeof(CollBase), typeof(BoxCollider), typeof(UIWidget));
+		Hold(bottom, "trapBase", 0, typeof(BattleTrapCard), typeof(CollBase), typeof(BoxCollider), typeof(UIWidget));
+		Hold(bottom, "userFieldBase", 0, typeof(UserField), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.FILELD_PLAYER);
+		Hold(bottom, "wgtField", 1, typeof(UserField), typeof(CollBase), typeof(BoxCollider));
+		Hold(bottom, "wgtUserCore", 0, typeof(UserCore), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.USER_PLAYER);
+		Hold(bottom, "wgtUserCore", 1, typeof(UserCore), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.USER_ENEMY);
 		foreach (string side in new[] { "0", "1" })
 		{
 			GameObject.Find("lblHp" + side).GetComponent<UILabel>().text = "0";
 			GameObject.Find("lblMemory" + side).GetComponent<UILabel>().text = "0/0";
 		}
+	}
+
+	// A card template or touch target of the panel (its field, or its element i) as the scene holds it: an object with
+	// its components, not a blank placeholder, which would take any component the code probes it for. Its CollBase.
+	static CollBase Hold(Component panel, string name, int i, params Type[] components)
+	{
+		System.Reflection.FieldInfo f = panel.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		var array = f.GetValue(panel) as GameObject[];
+		GameObject placeholder = array != null ? array[i] : (GameObject)f.GetValue(panel);
+		var held = new GameObject(placeholder.name);
+		foreach (Type t in components) held.AddComponent(t);
+		held.transform.SetParent(placeholder.transform.parent, false);
+		if (array != null) array[i] = held;
+		else f.SetValue(panel, held);
+		UnityEngine.Object.DestroyImmediate(placeholder);
+		return held.GetComponent<CollBase>();
 	}
 
 	static void Empty(Component panel, params string[] slots)

@@ -75,13 +75,23 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		// A placeholder answers with the component it is asked for, adding it when it has none.
+		// A placeholder answers with the component it is asked for, adding it when it has none; not so a class of the
+		// project's that others of its classes derive from, which is asked for as whichever of them the object holds.
 		internal Component OwnOrPlaceholder(Type type)
 		{
 			Component c = Own(type);
 			if (c == null && m_Placeholder && type == typeof(RectTransform)) return UseTransform(type);
-			if (c == null && m_Placeholder && PlayerLoopRunner.CanAdd(type)) c = PlayerLoopRunner.AddComponent(this, type, true);
+			if (c == null && m_Placeholder && PlayerLoopRunner.CanAdd(type) && !IsBase(type)) c = PlayerLoopRunner.AddComponent(this, type, true);
 			return c;
+		}
+
+		static readonly Dictionary<Type, bool> s_Bases = new Dictionary<Type, bool>();
+
+		static bool IsBase(Type type)
+		{
+			if (type.Assembly == typeof(GameObject).Assembly) return false;
+			if (!s_Bases.TryGetValue(type, out bool b)) s_Bases[type] = b = Array.Exists(type.Assembly.GetTypes(), t => t.BaseType == type);
+			return b;
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
