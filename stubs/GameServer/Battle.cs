@@ -25,6 +25,7 @@ public class Battle
 	public int turn, now;	// turns played, the side whose turn it is
 	public int winner = -1;	// the side that won, when over
 	public bool gaveUp;
+	public int rankBefore, pointBefore, expBefore;	// the player's figures before the battle, for its result
 	public Side[] sides = new Side[2];
 	public readonly Dictionary<long, int> cards = new Dictionary<long, int>();	// cdid -> card id
 
@@ -51,7 +52,7 @@ public class Unit
 
 public static partial class GameServer
 {
-	public const int StartHp = 20, FirstHand = 5, MemoryLimit = 8, FieldSize = 5;
+	public const int StartHp = 10, FirstHand = 5, MemoryLimit = 8, FieldSize = 5;
 	static long s_NextGid = 1000;
 
 	static void RegisterBattle()
@@ -134,6 +135,7 @@ public static partial class GameServer
 			if (!b.Over) { b.gaveUp = true; End(b, b.Other(s)); }
 			return Answer(b, EndCommands(b));
 		}));
+		Api("BATTLE_RESULT", Result);
 	}
 
 	// The player's battle, by the game id the client sends (when it sends one), else refused.
@@ -287,7 +289,10 @@ public static partial class GameServer
 	/// every other battle, from the first.</summary>
 	public static Battle NewBattle(PlayerState p, Deck deck, int comCountry, bool tutorial)
 	{
-		var b = new Battle { gid = ++s_NextGid, first = p.battles % 2 == 0 ? 1 : 2, tutorial = tutorial };
+		var b = new Battle {
+			gid = ++s_NextGid, first = p.battles % 2 == 0 ? 1 : 2, tutorial = tutorial,
+			rankBefore = p.rankId, pointBefore = p.rankPoint, expBefore = p.countryExp.TryGetValue(deck.country, out int e) ? e : 0,
+		};
 		b.sides[0] = new Side { index = 0, mid = p.mid, name = p.nickname, country = deck.country };
 		b.sides[1] = new Side { index = 1, mid = Catalogue.ComMid + comCountry, name = Catalogue.ComName(comCountry), country = comCountry };
 		List<int>[] decks = { deck.cards, Catalogue.ComDeck(comCountry, tutorial) };
@@ -302,10 +307,43 @@ public static partial class GameServer
 		return b;
 	}
 
-	/// <summary>A country's level for the player, from the experience the battles gave: 100 a level.</summary>
+	/// <summary>A country's level for the player, from the experience the battles gave (Catalogue.LevelOf).</summary>
 	static object CountryLevel(PlayerState p, int country)
 	{
 		int exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;
-		return new { level = exp / 100 + 1, exp, exp_from = exp / 100 * 100, exp_next = (exp / 100 + 1) * 100 };
+		return new { level = Catalogue.LevelOf(exp), exp, exp_from = Catalogue.ExpFrom(exp), exp_next = Catalogue.ExpFrom(exp) + Catalogue.ExpLevel };
+	}
+
+	// The result of the player's last battle (BattleResultData's fields, strings where it reads strings): the page
+	// asks it in MsgPack with those fields at the top; in JSON they come as Connect's data.
+	static object Result(Call call)
+	{
+		PlayerState p = call.player;
+		if (p == null) return Ng(901, "session timeout");
+		Battle b = p.battle;
+		if (b == null || !b.Over) return Ng(2, "no battle result");
+		int country = b.sides[0].country, exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;
+		var band = Catalogue.Ranks.Find(r => r.rankId == b.rankBefore);
+		var result = new Dictionary<string, object> {
+			["result"] = b.winner == 0 ? "1" : "2", ["btlType"] = "1", ["nickname"] = p.nickname, ["countryId"] = country.ToString(),
+			["winsRank"] = p.winStreak.ToString(), ["maxCountryLevel"] = Catalogue.MaxCountryLevel,
+			["beforeLevel"] = Catalogue.LevelOf(b.expBefore).ToString(), ["nowLevel"] = Catalogue.LevelOf(exp).ToString(),
+			["beforeExp"] = b.expBefore.ToString(), ["nowExp"] = exp.ToString(),
+			["expTableInfo"] = new[] { b.expBefore, exp }.Select(x => new { expFrom = Catalogue.ExpFrom(x).ToString(), expNext = (Catalogue.ExpFrom(x) + Catalogue.ExpLevel).ToString() }).ToList(),
+			["beforeRank"] = b.rankBefore.ToString(), ["nowRank"] = p.rankId.ToString(),
+			["beforeRankName"] = Catalogue.RankName(b.rankBefore), ["nowRankName"] = Catalogue.RankName(p.rankId),
+			["beforePoint"] = b.pointBefore.ToString(), ["nowPoint"] = p.rankPoint.ToString(),
+			["minRankPoint"] = band.fromPoint.ToString(), ["maxRankPoint"] = (band.toPoint + 1).ToString(),
+			["beforeMonthlyRankingPoint"] = "-", ["nowMonthlyRankingPoint"] = "-",
+			["unlockCid"] = "0", ["eventParam"] = "0", ["eventMessage"] = "", ["getMissionReward"] = 0,
+			["nowRewardList"] = new List<object>(), ["storyClearRewardList"] = new List<object>(), ["secretRewardList"] = new List<object>(),
+			["titleList"] = new List<object>(), ["achievementList"] = new List<string>(),
+			["isPreMaintenance"] = false, ["preMaintenanceMessage"] = "",
+		};
+		if (!call.msgPack) return Ok(result);
+		result["status"] = "ok";
+		result["response_code"] = result["responseCode"] = 1;
+		result["asset_version"] = Catalogue.Assets.Max(a => a.version).ToString();
+		return result;
 	}
 }

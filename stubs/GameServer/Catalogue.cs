@@ -181,6 +181,18 @@ public static partial class Catalogue
 
 	public const string PonExplain = "必殺技：相手プレイヤーに3ダメージ。";
 
+	/// <summary>A country's level from its experience: one level every ExpLevel, to MaxCountryLevel.</summary>
+	public const int ExpLevel = 100, MaxCountryLevel = 99;
+	public static int LevelOf(int exp) { return System.Math.Min(exp / ExpLevel + 1, MaxCountryLevel); }
+	public static int ExpFrom(int exp) { return (LevelOf(exp) - 1) * ExpLevel; }
+
+	/// <summary>The rank's name (AppConfig.RANK_TYPE), the last for the ranks past it.</summary>
+	public static string RankName(int rankId)
+	{
+		string[] names = { "BEGINNER", "BRONZE", "SILVER", "GOLD", "PLATINUM", "DIAMOND", "MASTER", "LEGEND" };
+		return names[System.Math.Min(System.Math.Max(rankId, 1), names.Length) - 1];
+	}
+
 	/// <summary>A battle's reward to the player: battle points (30 a win, 10 a loss), the deck's country experience (50 a
 	/// win, 20 a loss), and the counts.</summary>
 	public static void Reward(PlayerState p, Battle b)
@@ -195,9 +207,14 @@ public static partial class Catalogue
 		p.countryExp[country] = (p.countryExp.TryGetValue(country, out int e) ? e : 0) + (won ? 50 : 20);
 	}
 
-	/// <summary>The navi lines of the battle pages: 2 mode, 3 and 4 the PvP and practice deck choice, 5 the country choice.</summary>
+	/// <summary>The navi lines of the battle pages: 2 mode, 3 and 4 the PvP and practice deck choice, 5 the country choice;
+	/// and the result's (7) after the two of a win: two of a loss, a level up, a rank up.</summary>
 	public static readonly List<NaviLine> BattleNaviLines = new List<NaviLine>
 	{
+		new NaviLine { country = 0, page = 7, category = 3, pose = 1, expression = 7, text = "惜しかったですね。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 4, pose = 1, expression = 7, text = "デッキを見直してみましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 5, pose = 1, expression = 3, text = "国のレベルが上がりました！", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 6, pose = 1, expression = 3, text = "ランクアップです！", asset = "-" },
 		new NaviLine { country = 0, page = 2, category = 1, pose = 1, expression = 1, text = "どのモードで戦いますか？", asset = "-" },
 		new NaviLine { country = 0, page = 2, category = 2, pose = 1, expression = 3, text = "ランクを上げましょう！", asset = "-" },
 		new NaviLine { country = 0, page = 2, category = 3, pose = 1, expression = 1, text = "気軽に対戦もできます。", asset = "-" },

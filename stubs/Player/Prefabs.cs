@@ -19,6 +19,7 @@ public static class Prefabs
 
 		// Battle (part 12).
 		["Prefabs/SceneMenu/BattleSetting"] = new[] { "PnlBattleSettingControl" },
+		["Prefabs/SceneMenu/BattleResult"] = new[] { "PnlBattleResultControl" },
 
 		// Room and friends (part 13).
 

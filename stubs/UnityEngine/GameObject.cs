@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal bool m_IsAsset;
 		// A blank placeholder for missing content: GetComponent adds what is asked for.
 		internal bool m_Placeholder;
+		internal bool m_FromBundle;
 		Transform m_Transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -75,23 +76,15 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		// A placeholder answers with the component it is asked for, adding it when it has none; not so a class of the
-		// project's that others of its classes derive from, which is asked for as whichever of them the object holds.
+		// A placeholder answers with the component it is asked for, adding it when it has none; a bundle's asset holds art
+		// and none of the project's scripts, which the code attaches itself.
 		internal Component OwnOrPlaceholder(Type type)
 		{
 			Component c = Own(type);
 			if (c == null && m_Placeholder && type == typeof(RectTransform)) return UseTransform(type);
-			if (c == null && m_Placeholder && PlayerLoopRunner.CanAdd(type) && !IsBase(type)) c = PlayerLoopRunner.AddComponent(this, type, true);
+			if (c == null && m_Placeholder && PlayerLoopRunner.CanAdd(type) && !(m_FromBundle && type.Assembly != typeof(GameObject).Assembly))
+				c = PlayerLoopRunner.AddComponent(this, type, true);
 			return c;
-		}
-
-		static readonly Dictionary<Type, bool> s_Bases = new Dictionary<Type, bool>();
-
-		static bool IsBase(Type type)
-		{
-			if (type.Assembly == typeof(GameObject).Assembly) return false;
-			if (!s_Bases.TryGetValue(type, out bool b)) s_Bases[type] = b = Array.Exists(type.Assembly.GetTypes(), t => t.BaseType == type);
-			return b;
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }

@@ -99,7 +99,12 @@ namespace UnityEngine
 		}
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
-		public Object LoadAsset(string name, Type type) { return Resources.LoadPlaceholder(m_Loaded, name, type); }
+		public Object LoadAsset(string name, Type type)
+		{
+			Object o = Resources.LoadPlaceholder(m_Loaded, name, type);
+			if (o is GameObject go) go.m_FromBundle = true;
+			return o;
+		}
 		// The assets loaded from it so far.
 		public Object[] LoadAllAssets()
 		{
