@@ -2,8 +2,9 @@
 // builds the first scene (Scenes), runs frames on the Unity stand-in's PlayerLoopRunner, a fixed step of game time
 // each, as fast as the machine goes (waiting while a web request is pending), and reads a person's commands from
 // standard input or a file:
-//   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would (a
-//                                handler without a parameter, given a name, as the button of that name: UIButton.current)
+//   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would (its
+//                                optional parameters left to their defaults; a handler without a parameter, given a
+//                                name, as the button of that name: UIButton.current)
 //   tap NAME                     clicks the active object of that name the NGUI way (UICamera.Click)
 //   type NAME TEXT               fills the input field (UIInput) of that object
 //   drag NAME TARGET             presses that object, drags it up onto TARGET and lets go there, as a touch would: NGUI's
@@ -189,8 +190,10 @@ public static class Player
 		if (type == null) return;
 		Behaviour target = Active(type);
 		if (target == null) { Print("no active " + component); return; }
+		// The parameters past the first may be left to their defaults, as the scene's button leaves them.
 		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
-			x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+			x => x.Name == method && Array.FindAll(x.GetParameters(), p => !p.IsOptional || p.Position == 0).Length == (arg == null ? 0 : 1)
+				&& x.GetParameters().Length >= (arg == null ? 0 : 1));
 		// A handler without a parameter, given a name: the click of the scene's button of that name (UIButton.current).
 		UIButton button = null;
 		if (m == null && arg != null && (m = type.GetMethod(method, Type.EmptyTypes)) != null)
@@ -207,6 +210,8 @@ public static class Player
 			else if (pt.IsEnum) values = new object[] { Enum.Parse(pt, arg) };
 			else values = new object[] { Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture) };
 		}
+		ParameterInfo[] ps = m.GetParameters();
+		if (values != null && ps.Length > 1) values = Array.ConvertAll(ps, p => p.Position == 0 ? values[0] : p.DefaultValue);
 		UIButton.current = button;
 		try { m.Invoke(target, values); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }

@@ -47,7 +47,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject source, Transform parent, Dictionary<object, object> map)
 		{
-			var copy = new GameObject(source.name, false, source.m_Placeholder);
+			var copy = new GameObject(source.name, false, source.m_Placeholder) { m_FromBundle = source.m_FromBundle };
 			PlayerLoopRunner.Register(copy);
 			copy.m_ActiveSelf = source.m_ActiveSelf;
 			copy.layer = source.layer;
