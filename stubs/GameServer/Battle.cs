@@ -1,10 +1,10 @@
 // Stand-in for the game's server: the battle part (battle settings, the battle against the computer, practice, tutorial, the result).
 // The battle's rules are plain and computed from the requests and the two decks: each side draws from the top of its
 // deck as the deck lists it; a turn charges the memory to its maximum, draws a card, and (reboot) adds one memory or one
-// more card as the side chooses; a unit costs its cost in memory, goes where the client put it and can attack from its
-// owner's next turn, once a turn; an attack deals the attacker's power to the unit or player attacked; a unit at 0 hp is
-// dusted, a player at 0 hp loses. The computer plays the same rules: the units it can pay for, then an attack with each
-// unit that can, on the weakest unit it can break or else on the player.
+// more card as the side chooses; a unit costs its cost in memory, goes into the row of units where the client put it
+// (seven at most) and can attack from its owner's next turn, once a turn; an attack deals the attacker's power to the
+// unit or player attacked; a unit at 0 hp is dusted, a player at 0 hp loses. The computer plays the same rules: the
+// units it can pay for, then an attack on the player with each unit that can.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,12 +47,12 @@ public class Side
 public class Unit
 {
 	public long cdid;
-	public int pos, power, hp, atk;
+	public int power, hp, atk;
 }
 
 public static partial class GameServer
 {
-	public const int StartHp = 10, FirstHand = 5, MemoryLimit = 8, FieldSize = 5;
+	public const int StartHp = 10, FirstHand = 5, MemoryLimit = 8, FieldSize = 7;
 	static long s_NextGid = 1000;
 
 	static void RegisterBattle()
@@ -165,10 +165,11 @@ public static partial class GameServer
 	static bool Summon(Battle b, Side s, long cdid, int pos, List<object> cmd)
 	{
 		Catalogue.Card card = s.hand.Contains(cdid) ? Catalogue.CardOf(b.cards[cdid]) : null;
-		if (card == null || card.type != 1 || card.cost > s.memCur || pos < 0 || pos >= FieldSize || s.field.Any(u => u.pos == pos)) return false;
+		if (card == null || card.type != 1 || card.cost > s.memCur || pos < 0 || s.field.Count >= FieldSize) return false;
 		s.hand.Remove(cdid);
 		s.memCur -= card.cost;
-		s.field.Add(new Unit { cdid = cdid, pos = pos, power = card.power, hp = card.hp });
+		pos = Math.Min(pos, s.field.Count);
+		s.field.Insert(pos, new Unit { cdid = cdid, power = card.power, hp = card.hp });
 		cmd.Add(new { type = "summon_unit", mid = s.mid, cdid, pos, efid = Catalogue.SummonEffect(card), atk = 0, atk_st = 0, fld = s.field.Select(u => u.cdid).ToList() });
 		return true;
 	}
@@ -201,26 +202,23 @@ public static partial class GameServer
 		return true;
 	}
 
-	// The computer: each unit in hand it can pay for (the dearest first) into a free place, then each unit that can
-	// attack on the weakest unit it breaks, else on the player; then the turn's end. One action an answer.
+	// The computer: each unit in hand it can pay for (the dearest first) at the row's end, then each unit that can attack
+	// on the player; then the turn's end. One action an answer.
 	static object ComAction(Battle b, Side s)
 	{
 		var post = new Dictionary<string, object> { ["sd"] = 1 };
 		string act = "turn_end";
 		long summon = s.hand.Where(c => Catalogue.CardOf(b.cards[c]).type == 1 && Catalogue.CardOf(b.cards[c]).cost <= s.memCur)
 			.OrderByDescending(c => Catalogue.CardOf(b.cards[c]).cost).FirstOrDefault();
-		int pos = Enumerable.Range(0, FieldSize).FirstOrDefault(i => s.field.All(u => u.pos != i), -1);
 		Unit attacker = s.field.FirstOrDefault(u => u.atk > 0);
-		if (!b.Over && b.now == 1 && summon != 0 && pos >= 0) {
+		if (!b.Over && b.now == 1 && summon != 0 && s.field.Count < FieldSize) {
 			act = "summon_unit";
 			post["cdid"] = summon;
-			post["pos"] = pos;
+			post["pos"] = s.field.Count;
 		} else if (!b.Over && b.now == 1 && attacker != null) {
-			Unit target = b.Other(s).field.Where(u => u.hp <= attacker.power).OrderBy(u => u.hp).FirstOrDefault();
 			act = "attack_unit";
 			post["cdid"] = attacker.cdid;
-			post["sel"] = target == null ? 2 : 0;
-			post["sid"] = target == null ? 0 : target.cdid;
+			post["sel"] = 2;
 		}
 		return new { type = "com_act", mid = s.mid, act, post };
 	}

@@ -55,8 +55,8 @@ public static class Scenes
 	// doesn't: the Loading scene's bar starts empty (LoadingControl grows it to the share downloaded); the battle's
 	// center panel shows each side's hp and memory as numbers ("0", "0/0"), which PnlCenterUI reads back, the slots of
 	// the hands, the discards, the fields and the traps start empty (the code makes a card in each as it comes), and
-	// the cards' templates, the fields and the players' cores hold their components, the player's field and the two
-	// cores being touch targets of their kinds (CollBase types).
+	// the fields and the players' cores hold their components, the player's field and the two cores being touch targets
+	// of their kinds (CollBase types).
 	static readonly Dictionary<string, Action> Initial = new Dictionary<string, Action>
 	{
 		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
@@ -71,9 +71,6 @@ public static class Scenes
 		PnlBottomUI bottom = ui.GetPnlBottomUI();
 		Empty(center, "userHand", "enemyHand", "dustCard");
 		Empty(bottom, "userField", "enemyField", "UserTrap", "EnemyTrap");
-		Hold(center, "cardBase", 0, typeof(BattleHandCard), typeof(CollBase), typeof(BoxCollider), typeof(UIWidget));
-		Hold(bottom, "cardBase", 0, typeof(BattleFieldCard), typeof(CollBase), typeof(BoxCollider), typeof(UIWidget));
-		Hold(bottom, "trapBase", 0, typeof(BattleTrapCard), typeof(CollBase), typeof(BoxCollider), typeof(UIWidget));
 		Hold(bottom, "userFieldBase", 0, typeof(UserField), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.FILELD_PLAYER);
 		Hold(bottom, "wgtField", 1, typeof(UserField), typeof(CollBase), typeof(BoxCollider));
 		Hold(bottom, "wgtUserCore", 0, typeof(UserCore), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.USER_PLAYER);
@@ -85,8 +82,8 @@ public static class Scenes
 		}
 	}
 
-	// A card template or touch target of the panel (its field, or its element i) as the scene holds it: an object with
-	// its components, not a blank placeholder, which would take any component the code probes it for. Its CollBase.
+	// A touch target of the panel (its field, or its element i) as the scene holds it: an object with its components, not
+	// a blank placeholder, which would take any component the code probes it for. Its CollBase.
 	static CollBase Hold(Component panel, string name, int i, params Type[] components)
 	{
 		System.Reflection.FieldInfo f = panel.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);

@@ -50,6 +50,8 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }
 		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does.</summary>
 		public static GameObject Placeholder(string name) { return (GameObject)Placeholders.Create(typeof(GameObject), name, false, null); }
+		/// <summary>A placeholder whose components the host has given: from now on it holds just those, as the real one would.</summary>
+		public static void Hold(GameObject placeholder) { placeholder.m_Placeholder = false; }
 
 		// Runs one frame of deltaTime seconds (real time; game time is scaled by Time.timeScale).
 		public static void RunFrame(float deltaTime)
