@@ -111,13 +111,14 @@ public static partial class GameServer
 			return Answer(b, cmd);
 		}));
 		Api("BATTLE_DRAW_CARD", call => OnBattle(call, b => Answer(b, new List<object> { Draw(b, SideOf(b, call), 1) })));
-		// sel 0: one more memory; 1: one more card.
+		// sel 0: one more memory; 1: one more card. (The memory commands carry amounts: added, subtracted; a charge the new
+		// figure.)
 		Api("BATTLE_REBOOT_PHASE", call => OnBattle(call, b => {
 			Side s = SideOf(b, call);
 			if (call.Int("sel") == 1 || s.memMax >= MemoryLimit) return Answer(b, new List<object> { Draw(b, s, 1) });
 			s.memMax++;
 			s.memCur++;
-			return Answer(b, new List<object> { new { type = "memory_add", mid = s.mid, ad_max = s.memMax, ad_cur = s.memCur } });
+			return Answer(b, new List<object> { new { type = "memory_add", mid = s.mid, ad_max = 1, ad_cur = 1 } });
 		}));
 		Api("BATTLE_SUMMON_UNIT", call => OnBattle(call, b => Act(b, call, (s, cmd) => Summon(b, s, call.Int("cdid"), call.Int("pos"), cmd))));
 		Api("BATTLE_ATTACK_UNIT", call => OnBattle(call, b => Act(b, call, (s, cmd) => Attack(b, s, call.Int("cdid"), call.Int("sel"), call.Int("target_card_id"), cmd))));
@@ -170,6 +171,7 @@ public static partial class GameServer
 		s.memCur -= card.cost;
 		pos = Math.Min(pos, s.field.Count);
 		s.field.Insert(pos, new Unit { cdid = cdid, power = card.power, hp = card.hp });
+		cmd.Add(new { type = "memory_subtract", mid = s.mid, sb_cur = card.cost, sb_max = 0 });
 		cmd.Add(new { type = "summon_unit", mid = s.mid, cdid, pos, efid = Catalogue.SummonEffect(card), atk = 0, atk_st = 0, fld = s.field.Select(u => u.cdid).ToList() });
 		return true;
 	}

@@ -1,0 +1,160 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle against the computer, practice, the tutorial and the battle result, driven from the Player's start against
+/// the game server's stand-in.
+/// </summary>
+[Collection("PlayerLoopRunner")]
+public class BattleAgainstTheComputerTests : IDisposable
+{
+	// A battle queues its sounds and effects: their downloads end before the game does.
+	public void Dispose()
+	{
+		Until(() => !MutexTool.IsAnyLock());
+		Drive.Quit();
+	}
+
+	static PlayerState Me { get { return GameServer.Players.Find(p => p.mid == UserConfig.GetMID()); } }
+
+	// Runs game time until the condition holds, or two minutes have passed.
+	static bool Until(Func<bool> done)
+	{
+		for (int i = 0; i < 60 * 120 && !done(); i++) Player.Frame();
+		return done();
+	}
+
+	// A returning player, practice chosen before (the mode stays on the device), opens the battle settings from the
+	// Menu scene, picks the starter deck and the country, and is matched with the computer; the redraw keeps the hand.
+	static PlayerState ToPractice(string name, int country)
+	{
+		Drive.NewDevice();
+		PlayerPrefs.SetInt("BATTLE_SETTING_MODE", UserConfig.BATTLE_MODE.PRACTICE);
+		PlayerState me = Drive.ReturningPlayer(name);
+		Drive.Start();
+		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Drive.Do("wait 3", "tap MyPageController.OnClickGiftButton", "wait 3", "tap MenuControl.gotoPage BattleSetting", "wait 6",
+			"tap BtnPlayerDeck.OnClickPlayerDeck", "wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI",
+			"tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_" + country);
+		return me;
+	}
+
+	static void Match()
+	{
+		Drive.Do("tap WgtPracticeCountrySelect.OnClickGotoMatching");
+		Assert.Equal("BattleMain_test", Drive.Until("BattleMain_test"));
+		Assert.True(Until(() => GameObject.Find("PnlMulligun(Clone)") != null && Me.battle.sides[0].hand.Count == GameServer.FirstHand));
+		Drive.Do("wait 20", "tap PnlMulligun.OnClick_OK");
+	}
+
+	// The player's turn comes: its reboot picks one more memory.
+	static void MyTurn()
+	{
+		Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<UIControl>().GetNowPhase() == TCGCommon.PHASE.REBOOT));
+		Drive.Do("wait 3", "tap PnlTopUI.OnClick_Reboot BtnMemory", "wait 5");
+	}
+
+	// Battle settings, the computer's match, the first draw and redraw, the phases, a summon (a drag onto the field), the
+	// computer's turn, an attack on the computer, then the client's own refusals: a second attack by the same unit and a
+	// summon past the memory send nothing; giving up ends the battle lost.
+	[Fact]
+	public void ABattleAgainstTheComputerIsPlayedAndGivenUp()
+	{
+		int exceptions = Player.Exceptions;
+		PlayerState me = ToPractice("Goro", 3);
+		Match();
+		Battle b = me.battle;
+		MyTurn();
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
+		Assert.Single(b.sides[0].field);
+		Assert.Equal("0/1", Drive.Label("lblMemory0"));
+		Drive.Do("tap PnlTurn.OnClick_Phase");
+		Assert.True(Until(() => b.turn == 2));
+		Assert.NotEmpty(b.sides[1].field);
+
+		MyTurn();
+		Drive.Do("drag FieldCard(Clone)(Clone)#1 wgtUserCore1", "wait 5");
+		int power = b.sides[0].field[0].power;
+		Assert.Equal(GameServer.StartHp - power, b.sides[1].hp);
+		Assert.Equal((GameServer.StartHp - power).ToString(), Drive.Label("lblHp1"));
+		Drive.Do("drag FieldCard(Clone)(Clone)#1 wgtUserCore1", "wait 5");
+		Assert.Equal(GameServer.StartHp - power, b.sides[1].hp);
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5", "drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
+		Assert.Equal(3, b.sides[0].field.Count);
+		Assert.Equal(0, b.sides[0].memCur);
+		int hand = b.sides[0].hand.Count;
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
+		Assert.Equal(3, b.sides[0].field.Count);
+		Assert.Equal(hand, b.sides[0].hand.Count);
+
+		Drive.Do("tap PnlCenterUI.OnClickOption", "tap PnlBattleMenu_Dialog.OnClick_GiveUp");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Assert.Equal(1, b.winner);
+		Assert.Equal(exceptions, Player.Exceptions);
+	}
+
+	// Practice: the country chosen is the computer's, its deck the computer's deck of that country.
+	[Fact]
+	public void PracticeIsAgainstTheCountryChosen()
+	{
+		ToPractice("Rokuro", 5);
+		Assert.Equal("MAGNA", Drive.Label("lblSelectEnemyCountry_Dialog"));
+		Match();
+		Battle b = Me.battle;
+		Assert.Equal(5, b.sides[1].country);
+		Assert.All(b.sides[1].deck.Concat(b.sides[1].hand), c => Assert.Equal(5, Catalogue.CardOf(b.cards[c]).country));
+		Assert.False(b.tutorial);
+	}
+
+	// A new user's tutorial page starts the tutorial's battle: the status is saved done, the battle settings open for
+	// practice, the computer brings its tutorial lineup, and the battle's end goes to my page.
+	[Fact]
+	public void TheTutorialsBattleSavesTheTutorialDoneAndEndsOnMyPage()
+	{
+		Drive.NewDevice();
+		Drive.Start();
+		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton", "tap LoginControl.OnFinishedTweenDialog",
+			"tap LoginControl.OnClickCheckBox CheckBox1", "tap LoginControl.OnClickCheckBox CheckBox2",
+			"tap LoginControl.OnClickAgree", "type lblUserName Nanami", "tap LoginControl.OnClickOkAccountDialog");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Drive.Do("wait 5", "tap TutorialControl.OnClickStart", "wait 6");
+		Assert.Equal(TutorialControl.COMPLETE_STEP, Me.tutorialStatus);
+		Assert.Contains(Drive.Label("lblNaviCharaInfo0").Trim(), Catalogue.NaviLinesFor(2, 4).Select(l => l.text));
+		Drive.Do("tap BtnPlayerDeck.OnClickPlayerDeck", "wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI",
+			"tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_2");
+		Match();
+		Assert.True(Me.battle.tutorial);
+		Assert.All(Me.battle.sides[1].deck, c => Assert.True(Catalogue.CardOf(Me.battle.cards[c]).cost <= 2));
+		MyTurn();
+		Drive.Do("tap PnlCenterUI.OnClickOption", "tap PnlBattleMenu_Dialog.OnClick_GiveUp");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Assert.True(TutorialControl.isCompleteTutorial());
+	}
+
+	// The result page shows the figures of the battle just played, counted up from before it: the country's experience
+	// and the battle points a win gives; its next button goes back to the battle settings.
+	[Fact]
+	public void TheResultShowsTheBattlesFiguresAndGoesBackToTheBattleSettings()
+	{
+		Drive.NewDevice();
+		PlayerPrefs.SetInt("BATTLE_SETTING_MODE", UserConfig.BATTLE_MODE.PRACTICE);
+		PlayerState me = Drive.ReturningPlayer("Hachiro");
+		me.rankPoint = 80;
+		Battle b = GameServer.NewBattle(me, me.decks[0], 3, false);
+		b.sides[1].hp = 0;
+		b.winner = 0;
+		Catalogue.Reward(me, b);
+		Drive.Start();
+		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
+		Drive.Until("NewMenu");
+		Drive.Do("wait 3", "tap MyPageController.OnClickGiftButton", "wait 3", "tap MenuControl.gotoPage BattleResult", "wait 20");
+		Assert.Equal("50", Drive.Label("lblExpNum"));
+		Assert.Equal("110", Drive.Label("lblBpNum"));
+		Assert.Equal("BRONZE", Drive.Label("lblNowRank"));
+		Drive.Do("tap PnlBattleResultControl.OnClickNext", "wait 6");
+		Assert.NotNull(GameObject.Find("PnlBattleSetting"));
+	}
+}
