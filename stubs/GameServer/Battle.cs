@@ -39,7 +39,7 @@ public class Side
 	public long mid;
 	public string name;
 	public int country, hp = GameServer.StartHp, memCur, memMax, pon = 1, ponUse;
-	public List<long> deck = new List<long>(), hand = new List<long>(), trash = new List<long>();
+	public List<long> deck = new List<long>(), hand = new List<long>(), trash = new List<long>(), traps = new List<long>();
 	public List<Unit> field = new List<Unit>();
 	public int damageDealt, unitsBroken;
 }
@@ -122,6 +122,36 @@ public static partial class GameServer
 		}));
 		Api("BATTLE_SUMMON_UNIT", call => OnBattle(call, b => Act(b, call, (s, cmd) => Summon(b, s, call.Int("cdid"), call.Int("pos"), cmd))));
 		Api("BATTLE_ATTACK_UNIT", call => OnBattle(call, b => Act(b, call, (s, cmd) => Attack(b, s, call.Int("cdid"), call.Int("sel"), call.Int("target_card_id"), cmd))));
+		Api("BATTLE_USE_SPELL", call => OnBattle(call, b => Act(b, call, (s, cmd) => Spell(b, s, call.Int("cdid"), call.Int("sel"), call.Int("target_card_id"), cmd))));
+		// A hand unit with the boost keyword onto an own unit: the unit gains the card's power and hp.
+		Api("BATTLE_BOOST_UNIT", call => OnBattle(call, b => Act(b, call, (s, cmd) => {
+			Catalogue.Card card = Pay(b, s, call.Int("cdid"), c => c.type == 1 && c.keywords.Contains(Catalogue.BoostKeyword), cmd);
+			Unit t = s.field.FirstOrDefault(u => u.cdid == call.Int("target_card_id"));
+			if (card == null || t == null) return false;
+			t.power += card.power;
+			t.hp += card.hp;
+			cmd.Add(new { type = "boost_unit", mid = s.mid, cdid = call.Int("cdid"), sid = t.cdid, efid = 0 });
+			cmd.Add(Status(b, s, t));
+			return true;
+		})));
+		// A trap card into the side's trap zone (two at most), face down; it stays set.
+		Api("BATTLE_SET_TRAP", call => OnBattle(call, b => Act(b, call, (s, cmd) => {
+			if (s.traps.Count >= 2 || Pay(b, s, call.Int("cdid"), c => c.type == 3, cmd) == null) return false;
+			s.traps.Add(call.Int("cdid"));
+			cmd.Add(new { type = "set_trap", mid = s.mid, cdid = call.Int("cdid"), pos = s.traps.Count - 1, fld = s.traps });
+			return true;
+		})));
+		// The side's power option, once a battle: three damage to the other player.
+		Api("BATTLE_USE_PON", call => OnBattle(call, b => Act(b, call, (s, cmd) => {
+			if (s.ponUse >= s.pon) return false;
+			s.ponUse++;
+			cmd.Add(new { type = "use_pon", mid = s.mid, count = s.ponUse });
+			Hit(b, b.Other(s), Catalogue.PonDamage, cmd);
+			return true;
+		})));
+		// No card of the catalogue holds an ability or starts a selection: those actions are refused.
+		Api("BATTLE_USE_ABILITY", call => OnBattle(call, b => Act(b, call, (s, cmd) => false)));
+		Api("BATTLE_SELECT_CARD", call => OnBattle(call, b => Act(b, call, (s, cmd) => false)));
 		Api("BATTLE_TURN_END", call => OnBattle(call, b => {
 			Side s = SideOf(b, call);
 			if (b.now != s.index || b.Over) return Answer(b, new List<object> { new { type = "error_cmd", mid = s.mid } });
@@ -176,6 +206,72 @@ public static partial class GameServer
 		return true;
 	}
 
+	// A card of the side's hand of the kind asked, paid from its memory into the trash; null when it can't be.
+	static Catalogue.Card Pay(Battle b, Side s, long cdid, Func<Catalogue.Card, bool> kind, List<object> cmd)
+	{
+		Catalogue.Card card = s.hand.Contains(cdid) ? Catalogue.CardOf(b.cards[cdid]) : null;
+		if (card == null || !kind(card) || card.cost > s.memCur) return null;
+		s.hand.Remove(cdid);
+		s.trash.Add(cdid);
+		s.memCur -= card.cost;
+		cmd.Add(new { type = "memory_subtract", mid = s.mid, sb_cur = card.cost, sb_max = 0 });
+		return card;
+	}
+
+	// A spell (Catalogue.Spells): sel 0 on the unit target, 3 with no target; damage, heal, power, cards drawn.
+	static bool Spell(Battle b, Side s, long cdid, int sel, long target, List<object> cmd)
+	{
+		if (!s.hand.Contains(cdid) || !Catalogue.Spells.TryGetValue(b.cards[cdid], out var e)) return false;
+		Side o = b.Other(s);
+		List<Unit> units = e.target == Catalogue.TargetEnemyUnits ? o.field.ToList()
+			: sel == 0 ? (e.target == Catalogue.TargetMyUnit ? s : o).field.Where(u => u.cdid == target).ToList() : new List<Unit>();
+		if (e.target != 0 && e.target != Catalogue.TargetEnemyUnits && units.Count == 0) return false;
+		if (Pay(b, s, cdid, c => c.type == 2, cmd) == null) return false;
+		cmd.Add(new { type = "use_spell", mid = s.mid, cdid, sid = sel == 0 ? target : 0, sel, oh = 0, efid = 0, s_efid = 0 });
+		foreach (Unit u in units)
+		{
+			Side owner = s.field.Contains(u) ? s : o;
+			if (e.damage > 0) Wound(b, s, owner, u, e.damage, cmd);
+			if (e.heal > 0) {
+				u.hp = Math.Min(u.hp + e.heal, Catalogue.CardOf(b.cards[u.cdid]).hp);
+				cmd.Add(new { type = "recover_unit", mid = owner.mid, u.cdid, recv = e.heal });
+			}
+			if (e.power > 0) {
+				u.power += e.power;
+				cmd.Add(Status(b, owner, u));
+			}
+		}
+		if (e.draw > 0) cmd.Add(Draw(b, s, e.draw));
+		return true;
+	}
+
+	// A unit's new figures (its card's are the base, the rest the bonus).
+	static object Status(Battle b, Side owner, Unit u)
+	{
+		Catalogue.Card c = Catalogue.CardOf(b.cards[u.cdid]);
+		return new { type = "status_add", mid = owner.mid, u.cdid, pow = u.power, pow_b = c.power, pow_bns = u.power - c.power, hp = u.hp, hp_b = c.hp, hp_bns = u.hp - c.hp };
+	}
+
+	// Damage to a unit of owner's, dusted at 0 hp.
+	static void Wound(Battle b, Side by, Side owner, Unit t, int damage, List<object> cmd, int efid = 0)
+	{
+		t.hp = Math.Max(0, t.hp - damage);
+		cmd.Add(new { type = "damage_unit", mid = owner.mid, cdid = t.cdid, dmg = damage, hp_cur = t.hp, efid });
+		if (t.hp > 0) return;
+		owner.field.Remove(t);
+		owner.trash.Add(t.cdid);
+		by.unitsBroken++;
+		cmd.Add(new { type = "dust_unit", mid = owner.mid, cdid = t.cdid });
+	}
+
+	// Damage to a player, who loses at 0 hp.
+	static void Hit(Battle b, Side o, int damage, List<object> cmd, int efid = 0)
+	{
+		o.hp = Math.Max(0, o.hp - damage);
+		cmd.Add(new { type = "damage_user", mid = o.mid, dmg = damage, hp_cur = o.hp, efid });
+		if (o.hp == 0) End(b, b.Other(o));
+	}
+
 	// sel 0: the unit target; 2: the other player.
 	static bool Attack(Battle b, Side s, long cdid, int sel, long target, List<object> cmd)
 	{
@@ -187,20 +283,8 @@ public static partial class GameServer
 		int efid = Catalogue.AttackEffect(Catalogue.CardOf(b.cards[cdid]));
 		cmd.Add(new { type = "attack_unit", mid = s.mid, cdid, sel, sid = t == null ? 0 : t.cdid, efid, a.atk });
 		s.damageDealt += a.power;
-		if (t == null) {
-			o.hp = Math.Max(0, o.hp - a.power);
-			cmd.Add(new { type = "damage_user", mid = o.mid, dmg = a.power, hp_cur = o.hp, efid });
-			if (o.hp == 0) End(b, s);
-			return true;
-		}
-		t.hp = Math.Max(0, t.hp - a.power);
-		cmd.Add(new { type = "damage_unit", mid = o.mid, cdid = t.cdid, dmg = a.power, hp_cur = t.hp, efid });
-		if (t.hp == 0) {
-			o.field.Remove(t);
-			o.trash.Add(t.cdid);
-			s.unitsBroken++;
-			cmd.Add(new { type = "dust_unit", mid = o.mid, cdid = t.cdid });
-		}
+		if (t == null) Hit(b, o, a.power, cmd, efid);
+		else Wound(b, s, o, t, a.power, cmd, efid);
 		return true;
 	}
 
@@ -282,6 +366,7 @@ public static partial class GameServer
 			cdid, cdmid = c.id, c.name, c.comment, rare_id = c.rare, type_id = c.type, country_id = c.country, kind_id = c.kind, subject_id = c.subject,
 			c.cost, cost_b = c.cost, cost_ms = c.cost, c.power, power_b = c.power, power_ms = c.power, c.hp, hp_b = c.hp, hp_ms = c.hp,
 			us_flag = 0, keyword_ids = c.keywords, voice = new int[0], efid = Catalogue.SummonEffect(c),
+			target = Catalogue.Spells.TryGetValue(c.id, out var e) ? e.target : 0,
 		};
 	}
 

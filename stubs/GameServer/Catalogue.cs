@@ -180,6 +180,19 @@ public static partial class Catalogue
 	public static int AttackEffect(Card c) { return 1; }
 
 	public const string PonExplain = "必殺技：相手プレイヤーに3ダメージ。";
+	public const int PonDamage = 3;
+
+	/// <summary>The keyword (TCGCommon.CARDKEYWORD) of a unit that boosts another.</summary>
+	public const int BoostKeyword = 9;
+
+	/// <summary>The spells' plain effects by card id: whom they reach (TCGCommon.CARDTARGET: an own unit, an enemy unit,
+	/// every enemy unit, 0 none), damage, heal, power, cards drawn.</summary>
+	public const int TargetMyUnit = 8, TargetEnemyUnit = 9, TargetEnemyUnits = 16;
+	public static readonly Dictionary<int, (int target, int damage, int heal, int power, int draw)> Spells = new Dictionary<int, (int, int, int, int, int)>
+	{
+		[110] = (TargetEnemyUnit, 2, 0, 0, 0), [204] = (0, 0, 0, 0, 1), [304] = (TargetMyUnit, 0, 2, 0, 0),
+		[404] = (TargetMyUnit, 0, 0, 2, 0), [504] = (TargetEnemyUnits, 1, 0, 0, 0),
+	};
 
 	/// <summary>A country's level from its experience: one level every ExpLevel, to MaxCountryLevel.</summary>
 	public const int ExpLevel = 100, MaxCountryLevel = 99;

@@ -164,7 +164,7 @@ public static class Player
 	}
 
 	// A finger's drag: it touches the object (the pointer's collider enters it), presses it, moves up out of it onto
-	// the target (exit, enter) and lifts there; the pointer then leaves the target. A frame's time between the steps.
+	// the target (exit, enter) and lifts there; the pointer, sent away, then leaves the target. Frames between the steps.
 	static void Drag(GameObject from, GameObject to)
 	{
 		if (from == null || to == null) { Print("no active object to drag from or onto"); return; }
@@ -179,6 +179,7 @@ public static class Player
 		to.SendMessage("OnTriggerEnter", touch, SendMessageOptions.DontRequireReceiver);
 		Run(Step * 2);
 		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
 		to.SendMessage("OnTriggerExit", touch, SendMessageOptions.DontRequireReceiver);
 	}
 

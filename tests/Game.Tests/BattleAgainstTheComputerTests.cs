@@ -28,11 +28,12 @@ public class BattleAgainstTheComputerTests : IDisposable
 
 	// A returning player, practice chosen before (the mode stays on the device), opens the battle settings from the
 	// Menu scene, picks the starter deck and the country, and is matched with the computer; the redraw keeps the hand.
-	static PlayerState ToPractice(string name, int country)
+	static PlayerState ToPractice(string name, int country, Action<PlayerState> arrange = null)
 	{
 		Drive.NewDevice();
 		PlayerPrefs.SetInt("BATTLE_SETTING_MODE", UserConfig.BATTLE_MODE.PRACTICE);
 		PlayerState me = Drive.ReturningPlayer(name);
+		arrange?.Invoke(me);
 		Drive.Start();
 		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
 		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
@@ -94,6 +95,25 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Assert.Equal(1, b.winner);
 		Assert.Equal(exceptions, Player.Exceptions);
+	}
+
+	// A spell played onto the field and then aimed at the computer's unit (a drag onto it) deals its damage there
+	// (Catalogue.Spells), paid from the memory.
+	[Fact]
+	public void ASpellOnTheComputersUnitDamagesIt()
+	{
+		PlayerState me = ToPractice("Kuro", 3, p => { p.battles = 1; p.decks[0].cards.Insert(0, 110); });
+		Match();
+		Battle b = me.battle;
+		MyTurn();
+		Drive.Do("tap PnlTurn.OnClick_Phase");
+		MyTurn();
+		Unit target = b.sides[1].field[0];
+		int hp = target.hp;
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 3", "drag FieldCard(Clone)(Clone)#1 FieldCard(Clone)(Clone)#1", "wait 5");
+		Assert.Equal(Math.Max(0, hp - 2), target.hp);
+		Assert.Equal(0, b.sides[0].memCur);
+		Assert.Contains(b.sides[0].trash, c => b.cards[c] == 110);
 	}
 
 	// Practice: the country chosen is the computer's, its deck the computer's deck of that country.
