@@ -58,9 +58,9 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Drive.Do("wait 3", "tap PnlTopUI.OnClick_Reboot BtnMemory", "wait 5");
 	}
 
-	// Battle settings, the computer's match, the first draw and redraw, the phases, a summon (a drag onto the field), the
-	// computer's turn, an attack on the computer, then the client's own refusals: a second attack by the same unit and a
-	// summon past the memory send nothing; giving up ends the battle lost.
+	// Battle settings, the computer's match, the first draw and redraw, the phases, the power option, a summon (a drag
+	// onto the field), the computer's turn, an attack on the computer, then the client's own refusals: a second attack
+	// by the same unit and a summon past the memory send nothing; giving up ends the battle lost.
 	[Fact]
 	public void ABattleAgainstTheComputerIsPlayedAndGivenUp()
 	{
@@ -69,6 +69,9 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Match();
 		Battle b = me.battle;
 		MyTurn();
+		Drive.Do("tap PnlSoulBurst_UI.OnClick_Pon", "tap PnlSoulBurst_Dialog.OnClickOk", "wait 5");
+		int hp = GameServer.StartHp - Catalogue.PonDamage;
+		Assert.Equal(hp, b.sides[1].hp);
 		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
 		Assert.Single(b.sides[0].field);
 		Assert.Equal("0/1", Drive.Label("lblMemory0"));
@@ -78,11 +81,11 @@ public class BattleAgainstTheComputerTests : IDisposable
 
 		MyTurn();
 		Drive.Do("drag FieldCard(Clone)(Clone)#1 wgtUserCore1", "wait 5");
-		int power = b.sides[0].field[0].power;
-		Assert.Equal(GameServer.StartHp - power, b.sides[1].hp);
-		Assert.Equal((GameServer.StartHp - power).ToString(), Drive.Label("lblHp1"));
+		hp -= b.sides[0].field[0].power;
+		Assert.Equal(hp, b.sides[1].hp);
+		Assert.Equal(hp.ToString(), Drive.Label("lblHp1"));
 		Drive.Do("drag FieldCard(Clone)(Clone)#1 wgtUserCore1", "wait 5");
-		Assert.Equal(GameServer.StartHp - power, b.sides[1].hp);
+		Assert.Equal(hp, b.sides[1].hp);
 		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5", "drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
 		Assert.Equal(3, b.sides[0].field.Count);
 		Assert.Equal(0, b.sides[0].memCur);
