@@ -43,14 +43,15 @@ public static partial class Catalogue
 		public string text, asset;
 	}
 
-	/// <summary>The navi characters' lines by country and page (1 my page, 7 battle result, others as the pages ask);
+	/// <summary>The navi characters' lines by country and page (1 my page, 7 battle result: in category order win, win, lose,
+	/// lose, level up, rank up, as the page reads them by index; others as the pages ask);
 	/// country 0 for every country; "-" for a line with no voice.</summary>
 	public static readonly List<NaviLine> NaviLines = new List<NaviLine>
 	{
 		new NaviLine { country = 0, page = 1, category = 1, pose = 1, expression = 1, text = "お疲れ様です、張り切って行きましょう！", asset = "v_navi_00_001" },
 		new NaviLine { country = 0, page = 1, category = 2, pose = 1, expression = 3, text = "今日も一緒に頑張りましょう。", asset = "v_navi_00_002" },
 		new NaviLine { country = 0, page = 7, category = 1, pose = 1, expression = 3, text = "いい勝負でした！", asset = "-" },
-		new NaviLine { country = 0, page = 7, category = 2, pose = 1, expression = 7, text = "次は勝ちましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 2, pose = 1, expression = 3, text = "この調子で行きましょう！", asset = "-" },
 		new NaviLine { country = 2, page = 1, category = 1, pose = 1, expression = 3, text = "ようこそ、司令官。", asset = "v_navi_02_001" },
 	};
 
