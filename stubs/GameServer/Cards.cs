@@ -140,7 +140,7 @@ public static partial class GameServer
 			if (p == null) return Ng(2, "プレイヤーがいません。");
 			var profile = new Dictionary<string, object> {
 				["id"] = p.mid, ["nickname"] = p.nickname,
-				["rank"] = new { name = Catalogue.RankNames[Math.Min(p.rankId, Catalogue.RankNames.Length) - 1], point = p.rankPoint },
+				["rank"] = new { name = Catalogue.RankName(p.rankId), point = p.rankPoint },
 				["monthly_ranking"] = new { ranking = MonthlyRanking(p), point = p.rpPoint },
 				["country"] = Catalogue.Countries.Select(c => new { lv = Level(p, c) }).ToList(),
 				["pvp"] = new { win = 0 }, ["arena"] = new { total_win = 0 }, ["friend"] = 0,
@@ -213,7 +213,7 @@ public static partial class GameServer
 
 	static int Level(PlayerState p, int country)
 	{
-		return Exp(p, country) / Catalogue.LevelExp + 1;
+		return Catalogue.LevelOf(Exp(p, country));
 	}
 
 	static List<object> Pon(int country)

@@ -44,15 +44,15 @@ public static partial class Catalogue
 		public string text, asset;
 	}
 
-	/// <summary>The navi characters' lines by country and page (1 my page, 7 battle result, 8 arena, 9 arena country,
-	/// others as the pages ask);
+	/// <summary>The navi characters' lines by country and page (1 my page, 7 battle result: in category order win, win, lose,
+	/// lose, level up, rank up, as the page reads them by index; 8 arena, 9 arena country; others as the pages ask);
 	/// country 0 for every country; "-" for a line with no voice.</summary>
 	public static readonly List<NaviLine> NaviLines = new List<NaviLine>
 	{
 		new NaviLine { country = 0, page = 1, category = 1, pose = 1, expression = 1, text = "お疲れ様です、張り切って行きましょう！", asset = "v_navi_00_001" },
 		new NaviLine { country = 0, page = 1, category = 2, pose = 1, expression = 3, text = "今日も一緒に頑張りましょう。", asset = "v_navi_00_002" },
 		new NaviLine { country = 0, page = 7, category = 1, pose = 1, expression = 3, text = "いい勝負でした！", asset = "-" },
-		new NaviLine { country = 0, page = 7, category = 2, pose = 1, expression = 7, text = "次は勝ちましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 2, pose = 1, expression = 3, text = "この調子で行きましょう！", asset = "-" },
 		new NaviLine { country = 2, page = 1, category = 1, pose = 1, expression = 3, text = "ようこそ、司令官。", asset = "v_navi_02_001" },
 		new NaviLine { country = 0, page = 8, category = 1, pose = 1, expression = 1, text = "ビルド戦へようこそ！", asset = "-" },
 		new NaviLine { country = 0, page = 8, category = 2, pose = 1, expression = 3, text = "デッキを組んで5戦に挑みましょう。", asset = "-" },
@@ -183,9 +183,11 @@ public static partial class Catalogue
 		(4, "SUMMON：コスト1のユニットを1体出す。"), (5, "HEAL：自分のユニット全てのHPを2回復。"), (6, "DOWN：相手のユニット全てのパワー-1。"),
 	};
 
-	/// <summary>The ranks' names by rank id from 1: a tier and its grade up to rank 18, then one word.</summary>
-	public static readonly string[] RankNames = new[] { "BEGINNER", "BRONZE", "SILVER", "GOLD", "PLATINUM", "DIAMOND" }
-		.SelectMany(tier => new[] { tier + " 1", tier + " 2", tier + " 3" }).Concat(new[] { "MASTER", "GRANDMASTER", "LEGEND" }).ToArray();
+	/// <summary>The ranks' names by rank id from 1 (the client's rank table's, lowest first): a grade and its tier up to
+	/// rank 18, then one or two words.</summary>
+	public static readonly string[] RankNames = new[] { "Beginner", "Challenger" }.SelectMany(tier => new[] { "Bronze " + tier, "Silver " + tier, "Gold " + tier })
+		.Concat(new[] { "Regular", "Captain", "Colonel", "General" }.SelectMany(tier => new[] { "Third " + tier, "Second " + tier, "First " + tier }))
+		.Concat(new[] { "Brain", "Brain Master", "Brain Emperor" }).ToArray();
 
 	/// <summary>The avatars by id, and those a new player has.</summary>
 	public static readonly Dictionary<string, string> Avatars = new Dictionary<string, string>
@@ -300,6 +302,87 @@ public static partial class Catalogue
 	};
 
 	// ---- Battle (part 12): computer decks, practice, tutorial, rewards.
+
+	/// <summary>The computer's member ids: this plus its country (no player's id comes near).</summary>
+	public const int ComMid = 900000000;
+
+	public static string ComName(int country)
+	{
+		return "COM " + new[] { "LAPIS", "TAOSIN", "SHEDO", "MAGNA", "E.G.UNION" }[country - 2];
+	}
+
+	/// <summary>The computer's deck of a country: its cards in turn, the cheapest first, to 30 (the tutorial's: its units
+	/// of cost 2 and under).</summary>
+	public static List<int> ComDeck(int country, bool tutorial)
+	{
+		List<Card> own = Cards.FindAll(c => c.country == country && (!tutorial || (c.type == 1 && c.cost <= 2)));
+		own.Sort((x, y) => x.cost.CompareTo(y.cost));
+		var deck = new List<int>();
+		for (int i = 0; deck.Count < 30; i++) deck.Add(own[i % own.Count].id);
+		return deck;
+	}
+
+	/// <summary>A card's summon and attack effects (TCGCommon.EFFECT_ID): the game changers' (rarity 103 up) and the others'.</summary>
+	public static int SummonEffect(Card c) { return c.rare >= 103 ? 93 : 86; }
+	public static int AttackEffect(Card c) { return 1; }
+
+	public const string PonExplain = "必殺技：相手プレイヤーに3ダメージ。";
+	public const int PonDamage = 3;
+
+	/// <summary>The keyword (TCGCommon.CARDKEYWORD) of a unit that boosts another.</summary>
+	public const int BoostKeyword = 9;
+
+	/// <summary>The spells' plain effects by card id: whom they reach (TCGCommon.CARDTARGET: an own unit, an enemy unit,
+	/// every enemy unit, 0 none), damage, heal, power, cards drawn.</summary>
+	public const int TargetMyUnit = 8, TargetEnemyUnit = 9, TargetEnemyUnits = 16;
+	public static readonly Dictionary<int, (int target, int damage, int heal, int power, int draw)> Spells = new Dictionary<int, (int, int, int, int, int)>
+	{
+		[110] = (TargetEnemyUnit, 2, 0, 0, 0), [204] = (0, 0, 0, 0, 1), [304] = (TargetMyUnit, 0, 2, 0, 0),
+		[404] = (TargetMyUnit, 0, 0, 2, 0), [504] = (TargetEnemyUnits, 1, 0, 0, 0),
+	};
+
+	/// <summary>A country's level from its experience: one level every LevelExp, to CountryLevelMax.</summary>
+	public static int LevelOf(int exp) { return System.Math.Min(exp / LevelExp + 1, CountryLevelMax); }
+	public static int ExpFrom(int exp) { return (LevelOf(exp) - 1) * LevelExp; }
+
+	/// <summary>The rank's name, the last for the ranks past it.</summary>
+	public static string RankName(int rankId)
+	{
+		return RankNames[System.Math.Min(System.Math.Max(rankId, 1), RankNames.Length) - 1];
+	}
+
+	/// <summary>A battle's reward to the player: battle points (30 a win, 10 a loss), the deck's country experience (50 a
+	/// win, 20 a loss), and the counts.</summary>
+	public static void Reward(PlayerState p, Battle b)
+	{
+		bool won = b.winner == 0;
+		p.battles++;
+		p.wins += won ? 1 : 0;
+		p.winStreak = won ? p.winStreak + 1 : 0;
+		p.rankPoint += won ? 30 : 10;
+		p.rankId = RankOf(p.rankPoint);
+		int country = b.sides[0].country;
+		p.countryExp[country] = (p.countryExp.TryGetValue(country, out int e) ? e : 0) + (won ? 50 : 20);
+	}
+
+	/// <summary>The navi lines of the battle pages: 2 mode, 3 and 4 the PvP and practice deck choice, 5 the country choice;
+	/// and the result's (7) after the two of a win: two of a loss, a level up, a rank up.</summary>
+	public static readonly List<NaviLine> BattleNaviLines = new List<NaviLine>
+	{
+		new NaviLine { country = 0, page = 7, category = 3, pose = 1, expression = 7, text = "惜しかったですね。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 4, pose = 1, expression = 7, text = "デッキを見直してみましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 5, pose = 1, expression = 3, text = "国のレベルが上がりました！", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 6, pose = 1, expression = 3, text = "ランクアップです！", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 1, pose = 1, expression = 1, text = "どのモードで戦いますか？", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 2, pose = 1, expression = 3, text = "ランクを上げましょう！", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 3, pose = 1, expression = 1, text = "気軽に対戦もできます。", asset = "-" },
+		new NaviLine { country = 0, page = 3, category = 1, pose = 1, expression = 1, text = "デッキを選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 3, category = 2, pose = 1, expression = 3, text = "自慢のデッキで挑みましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 4, category = 1, pose = 1, expression = 1, text = "練習に使うデッキを選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 4, category = 2, pose = 1, expression = 3, text = "新しいデッキを試しましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 5, category = 1, pose = 1, expression = 1, text = "相手の国を選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 5, category = 2, pose = 1, expression = 3, text = "どの国と戦いますか？", asset = "-" },
+	};
 
 	// ---- Room and friends (part 13).
 

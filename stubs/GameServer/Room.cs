@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the room and friends part (room match by number, the random match's entry, the
-// game that a full room starts, the battle settings' figures and decks, a player's profile).
+// game that a full room starts).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -77,22 +77,6 @@ public static partial class GameServer
 		// The game of a full room (the master asks): its id, type, the two players and who goes first.
 		Api("BATTLE_MATCHING_SUCCESS", call => Game(call, r => r.host.mid, r => r.guest.mid));
 		Api("BATTLE_MATCHING_ROOM", call => Game(call, r => call.Int("mid1"), r => call.Int("mid2")));
-
-		// The battle settings: the player's rank, monthly ranking and decks.
-		Api("BATTLE_SETTING_PVP_READY", call => {
-			if (call.player == null) return Ng(901, "session timeout");
-			PlayerState p = call.player;
-			int ranking = MonthlyRanking(p);
-			return Ok(new {
-				rank_list = new { rank = p.rankId, point = p.rankPoint },
-				monthly_ranking = new { ranking = ranking > 0 ? ranking.ToString() : "-", point = p.rpPoint },
-				deck_list = p.decks.Select(d => new {
-					deck_no = d.no, deck_type = 3, country_id = d.country, d.name, card_num = d.cards.Count,
-					country = new { level = Level(p, d.country), exp = Exp(p, d.country), exp_from = (Level(p, d.country) - 1) * Catalogue.LevelExp, exp_next = Level(p, d.country) * Catalogue.LevelExp },
-					cost_list = d.cards.GroupBy(c => Catalogue.CardOf(c).cost).OrderBy(g => g.Key).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
-				}).ToList(),
-			});
-		});
 	}
 
 	// A new room with its own game id, made by the player (who leaves any other).

@@ -3,12 +3,19 @@
 // each, as fast as the machine goes (waiting while a web request is pending), and reads a person's commands from
 // standard input or a file:
 //   tap Component.Method [arg]   calls that public handler of the active component, as the scene's button would
-//                                (several arguments for a handler of several parameters, a plain class as JSON)
+//                                (several arguments for a handler of several parameters, a plain class as JSON;
+//                                its optional parameters left to their defaults; a handler without a parameter,
+//                                given a name, as the click of that object: its own handler when it holds the
+//                                component, an item of a list, else with UIButton.current its button)
 //   tap NAME                     clicks the active object of that name the NGUI way (UICamera.Click)
 //   type NAME TEXT               fills the input field (UIInput) of that object
+//   drag NAME TARGET             presses that object, drags it up onto TARGET and lets go there, as a touch would: NGUI's
+//                                OnPress and OnDrag to the object, and the enter and exit of the touch's collider (the
+//                                battle's pointer, CollControl's tracker) with each object it passes over
 //   wait SECONDS                 runs that much game time more
 //   show                         prints the active scene, its active objects and the text of its visible labels
 //   quit
+// A NAME may end in #N: the N-th active object of that name (from 1), in the order show lists them.
 // Each command is carried out after one second of game time since the one before (a person's pace). It prints
 // each scene change and each web request; the game's errors and exceptions always, its other log with --log.
 // The Unity stand-in's Debug writes to the console: plain lines to standard output, "[Error]" and the like to
@@ -121,12 +128,12 @@ public static class Player
 			Tap(name.Substring(0, name.IndexOf('.')), name.Substring(name.IndexOf('.') + 1), rest);
 			break;
 		case "tap" when name != null:
-			GameObject target = GameObject.Find(name);
+			GameObject target = Find(name);
 			if (target == null) Print("no active object " + name);
 			else UICamera.Click(target);
 			break;
 		case "type" when name != null:
-			GameObject field = GameObject.Find(name);
+			GameObject field = Find(name);
 			// A slider (the option dialog's volumes) takes the number typed.
 			UISlider[] slider = field == null ? new UISlider[0] : field.GetComponents<UISlider>();
 			UIInput uiInput = field == null || slider.Length > 0 ? null : field.GetComponent<UIInput>() ?? field.GetComponentInChildren<UIInput>();
@@ -134,8 +141,11 @@ public static class Player
 			else if (uiInput == null) Print("no active input " + name);
 			else uiInput.value = rest ?? "";
 			break;
+		case "drag" when rest != null:
+			Drag(Find(name), Find(rest));
+			break;
 		default:
-			Print("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | wait SECONDS | show | quit");
+			Print("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | drag NAME TARGET | wait SECONDS | show | quit");
 			break;
 		}
 		return true;
@@ -155,6 +165,44 @@ public static class Player
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 	}
 
+	// An active object by its name, or by NAME#N the N-th of that name.
+	static GameObject Find(string name)
+	{
+		int mark = name.LastIndexOf('#');
+		if (mark < 0 || !int.TryParse(name.Substring(mark + 1), out int n)) return GameObject.Find(name);
+		var all = new List<GameObject>();
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null) Collect(go.transform, name.Substring(0, mark), all);
+		return n >= 1 && n <= all.Count ? all[n - 1] : null;
+	}
+
+	static void Collect(Transform t, string name, List<GameObject> found)
+	{
+		if (!t.gameObject.activeSelf) return;
+		if (t.name == name) found.Add(t.gameObject);
+		foreach (Transform child in t) Collect(child, name, found);
+	}
+
+	// A finger's drag: it touches the object (the pointer's collider enters it), presses it, moves up out of it onto
+	// the target (exit, enter) and lifts there; the pointer, sent away, then leaves the target. Frames between the steps.
+	static void Drag(GameObject from, GameObject to)
+	{
+		if (from == null || to == null) { Print("no active object to drag from or onto"); return; }
+		Collider touch = CollControl.self == null ? null : CollControl.self.GetCollBase().GetComponent<BoxCollider>();
+		if (touch == null) { Print("no pointer to drag with"); return; }
+		from.SendMessage("OnTriggerEnter", touch, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		from.SendMessage("OnDrag", new Vector2(0, 10), SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnTriggerExit", touch, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		to.SendMessage("OnTriggerEnter", touch, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		to.SendMessage("OnTriggerExit", touch, SendMessageOptions.DontRequireReceiver);
+	}
+
 	// Calls the public handler of the first active and enabled component of that class, with the argument turned
 	// into the handler's parameter (a GameObject or component by the name of its object); a handler of several
 	// parameters takes as many words, one each.
@@ -167,25 +215,32 @@ public static class Player
 		if (target == null) { Print("no active " + component); return; }
 		string[] args = arg == null ? new string[0] : new[] { arg };
 		MethodInfo m = Handler(type, method, args.Length);
-		// A handler without a parameter, given an object's name, is that object's (an item of a list).
+		// A handler without a parameter, given a name: the click of that object, its own component's handler when it
+		// holds one (an item of a list), else the active one's with the object as the button clicked (UIButton.current).
+		UIButton button = null;
 		if (m == null && arg != null && (m = Handler(type, method, 0)) != null)
 		{
-			GameObject item = GameObject.Find(arg);
-			target = item == null ? null : item.GetComponent(type) as Behaviour;
-			if (target == null) { Print("no " + component + " on an active " + arg); return; }
+			GameObject named = Find(arg) ?? PlayerLoopRunner.Placeholder(arg);
+			Component own = Array.Find(named.GetComponents<Component>(), c => type.IsInstanceOfType(c));
+			if (own is Behaviour item) target = item;
+			else button = named.GetComponent<UIButton>();
 			args = new string[0];
 		}
 		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length);
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
-		object[] values = new object[args.Length];
-		for (int i = 0; i < args.Length; i++) values[i] = Value(m.GetParameters()[i].ParameterType, args[i]);
+		// The parameters past those given keep their defaults, as the scene's button leaves them.
+		object[] values = Array.ConvertAll(m.GetParameters(), p => p.Position < args.Length ? Value(p.ParameterType, args[p.Position]) : p.DefaultValue);
+		UIButton.current = button;
 		try { m.Invoke(target, values); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+		finally { UIButton.current = null; }
 	}
 
+	// A public handler that takes count arguments, its optional parameters past them left out.
 	static MethodInfo Handler(Type type, string method, int count)
 	{
-		return Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == method && x.GetParameters().Length == count);
+		return Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
+			x => x.Name == method && x.GetParameters().Length >= count && x.GetParameters().Count(p => !p.IsOptional) <= count);
 	}
 
 	static object Value(Type pt, string arg)

@@ -57,11 +57,16 @@ public static class Prefabs
 		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_GC_BG"] = new[] { "ParticleSystem" },
 
 		// Battle (part 12).
+		["Prefabs/SceneMenu/BattleSetting"] = new[] { "PnlBattleSettingControl" },
+		["Prefabs/SceneMenu/BattleResult"] = new[] { "PnlBattleResultControl" },
+		["Prefabs/SceneBattle/Effect/BattleEffectDamage"] = new[] { "lblDamage:" },
+		["Prefabs/SceneBattle/new/CenterObj/HandCard"] = new[] { "BattleHandCard", "CollBase", "BoxCollider", "UIWidget" },
+		["Prefabs/SceneBattle/new/BottomObj/FieldCard"] = new[] { "BattleFieldCard", "CollBase", "BoxCollider", "UIWidget" },
+		["Prefabs/SceneBattle/new/BottomObj/TrapCard"] = new[] { "BattleTrapCard", "CollBase", "BoxCollider", "UIWidget" },
 
 		// Room and friends (part 13): the friend's profile has a level label and a flag for each of the five countries.
 		["Prefabs/Menu/BattleSelect"] = new[] { "BattleSelectController" },
 		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend", "friendProfile:FriendProfile.CountryLebel=5", "friendProfile:FriendProfile.CountryFlag=5" },
-		["Prefabs/SceneMenu/BattleSetting"] = new[] { "PnlBattleSettingControl" },
 
 		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
 		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },
@@ -75,6 +80,8 @@ public static class Prefabs
 		// Cards and decks (part 10).
 		"Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect",
 		"Prefabs/SceneMenu/EditDeck/CardList/PnlCardList",
+		// Battle (part 12): the cards (the code tells a hand card from a field card by asking for their components).
+		"Prefabs/SceneBattle/new/CenterObj/HandCard", "Prefabs/SceneBattle/new/BottomObj/FieldCard", "Prefabs/SceneBattle/new/BottomObj/TrapCard",
 	};
 
 	// PlayerLoopRunner.PrefabBuilder. An entry names a component at the root, "child/path:Component" one on a child

@@ -52,7 +52,11 @@ public static class Scenes
 	};
 
 	// What a scene's objects hold from the start and the code reads before it sets it, which a blank placeholder
-	// doesn't: the Loading scene's bar starts empty (LoadingControl grows it to the share downloaded).
+	// doesn't: the Loading scene's bar starts empty (LoadingControl grows it to the share downloaded); the battle's
+	// center panel shows each side's hp and memory as numbers ("0", "0/0"), which PnlCenterUI reads back, the slots of
+	// the hands, the discards, the fields and the traps start empty (the code makes a card in each as it comes), and
+	// the fields and the players' cores hold their components, the player's field and the two cores being touch targets
+	// of their kinds (CollBase types).
 	static readonly Dictionary<string, Action> Initial = new Dictionary<string, Action>
 	{
 		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
@@ -78,7 +82,53 @@ public static class Scenes
 				anchors.Add(anchor.transform);
 			}
 		},
+		["BattleMain_test"] = BattleStart,
+		["BattleMain"] = BattleStart,
 	};
+
+	static void BattleStart()
+	{
+		UIControl ui = UnityEngine.Object.FindObjectOfType<UIControl>();
+		PnlCenterUI center = ui.GetPnlCenterUI();
+		PnlBottomUI bottom = ui.GetPnlBottomUI();
+		Empty(center, "userHand", "enemyHand", "dustCard");
+		Empty(bottom, "userField", "enemyField", "UserTrap", "EnemyTrap");
+		Hold(bottom, "userFieldBase", 0, typeof(UserField), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.FILELD_PLAYER);
+		Hold(bottom, "wgtField", 1, typeof(UserField), typeof(CollBase), typeof(BoxCollider));
+		Hold(bottom, "wgtUserCore", 0, typeof(UserCore), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.USER_PLAYER);
+		Hold(bottom, "wgtUserCore", 1, typeof(UserCore), typeof(CollBase), typeof(BoxCollider)).SetCollType(CollControl.COLLTYPE.USER_ENEMY);
+		foreach (string side in new[] { "0", "1" })
+		{
+			GameObject.Find("lblHp" + side).GetComponent<UILabel>().text = "0";
+			GameObject.Find("lblMemory" + side).GetComponent<UILabel>().text = "0/0";
+		}
+	}
+
+	// A touch target of the panel (its field, or its element i) as the scene holds it: an object with its components, not
+	// a blank placeholder, which would take any component the code probes it for. Its CollBase.
+	static CollBase Hold(Component panel, string name, int i, params Type[] components)
+	{
+		System.Reflection.FieldInfo f = panel.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		var array = f.GetValue(panel) as GameObject[];
+		GameObject placeholder = array != null ? array[i] : (GameObject)f.GetValue(panel);
+		var held = new GameObject(placeholder.name);
+		foreach (Type t in components) held.AddComponent(t);
+		held.transform.SetParent(placeholder.transform.parent, false);
+		if (array != null) array[i] = held;
+		else f.SetValue(panel, held);
+		UnityEngine.Object.DestroyImmediate(placeholder);
+		return held.GetComponent<CollBase>();
+	}
+
+	static void Empty(Component panel, params string[] slots)
+	{
+		foreach (string name in slots)
+		{
+			var slot = (GameObject[])panel.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
+			foreach (GameObject placeholder in slot) UnityEngine.Object.DestroyImmediate(placeholder);
+			Array.Clear(slot, 0, slot.Length);
+		}
+	}
 
 	static KeyValuePair<string, string[]> Scene(string name, params string[] controllers)
 	{
@@ -144,7 +194,8 @@ public static class Scenes
 					GameObject other = roots.Find(r => r != go && r.GetComponent(f.FieldType) != null && r.name == f.FieldType.Name);
 					if (other == null) continue;
 					f.SetValue(c, other.GetComponent(f.FieldType));
-					UnityEngine.Object.Destroy(placeholder.gameObject);
+					// At once, so that the placeholder's own copy of the controller never starts.
+					UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
 				}
 	}
 

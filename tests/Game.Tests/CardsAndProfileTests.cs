@@ -194,7 +194,7 @@ public class CardsAndProfileTests : IDisposable
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 4");
 		Assert.Equal("USER ID:" + p.mid, Drive.Label("lblUserID"));
-		Assert.Equal("BEGINNER 1", Drive.Label("lblUserRank"));
+		Assert.Equal("Bronze Beginner", Drive.Label("lblUserRank"));
 
 		Drive.Do("type lblUserName", "tap PnlProfileControl.OnSubmitUserName", "wait 1");
 		Assert.Equal("名前が未入力です。", Drive.Label("lblText"));

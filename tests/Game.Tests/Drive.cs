@@ -96,6 +96,11 @@ static class Drive
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 			if (go.transform.parent == null) UnityEngine.Object.Destroy(go);
 		PlayerLoopRunner.RunFrame(Player.Step);
+		// What the quit game leaves in the process (a lock of an object now gone, a scene change cut off) goes with it, as
+		// it would with the process.
+		foreach (MutexTool.Type t in Enum.GetValues(typeof(MutexTool.Type)))
+			while (t != MutexTool.Type.MAX && MutexTool.IsLock(t)) MutexTool.Release(t);
+		typeof(LoadTransition).GetField("isLoadTransition", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		UserConfig.html_base = s_Base;
 	}
 }
