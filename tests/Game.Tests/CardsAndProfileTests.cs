@@ -17,17 +17,6 @@ public class CardsAndProfileTests : IDisposable
 		Drive.Quit();
 	}
 
-	// A player of this device, past the tutorial, on my page.
-	static PlayerState OnMyPage(string name)
-	{
-		Drive.NewDevice();
-		PlayerState p = Drive.ReturningPlayer(name);
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
-		return p;
-	}
 
 	// The label of an item of a list, whose labels have the same names as the other items'.
 	static string Child(string item, string label)
@@ -47,7 +36,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void ADeckShortOfFortyIsSavedAfterTheCodeAsks()
 	{
-		PlayerState p = OnMyPage("Goro");
+		PlayerState p = Drive.OnMyPage("Goro");
 		DeckPage();
 		Assert.Equal("40/40", Drive.Label("lblCardNum"));
 		Drive.Do("tap BtnEditSelectDeck.OnClickDeck BtnDeckName1_0", "tap WgtEditDeckSelect.OnFinishedDeckDespDialog",
@@ -67,7 +56,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void ANewDeckIsFilledAutomaticallyRenamedAndDeleted()
 	{
-		PlayerState p = OnMyPage("Rokuro");
+		PlayerState p = Drive.OnMyPage("Rokuro");
 		DeckPage();
 		Drive.Do("tap BtnEditSelectDeck.OnClickDeck BtnDeckName2_1", "wait 3", "tap PnlEditDeckCountrySelect.OnClickCreateDeck BtnOriginal", "wait 5");
 		Assert.Equal("0/40", Drive.Label("lblDeckCardNum"));
@@ -90,7 +79,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void CardsAreBrokenAndMadeForBitsAndTooFewBitsAreRefused()
 	{
-		PlayerState p = OnMyPage("Shichiro");
+		PlayerState p = Drive.OnMyPage("Shichiro");
 		p.powder = 30;
 		DeckPage();
 		Drive.Do("tap WgtEditDeckSelect.OnClickGotoCraft", "wait 4", "tap PnlCardList.OpenCraftCardDialog WgtCraftCard_c2_cid104", "wait 2",
@@ -118,7 +107,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void TheBulkBreakTurnsTheCopiesPastTheMostToBits()
 	{
-		PlayerState p = OnMyPage("Hachiro");
+		PlayerState p = Drive.OnMyPage("Hachiro");
 		p.cards[201] = 5;
 		p.cards[104] = 4;
 		DeckPage();
@@ -189,7 +178,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void TheProfileSetsNameAvatarAndDegree()
 	{
-		PlayerState p = OnMyPage("Ichiro");
+		PlayerState p = Drive.OnMyPage("Ichiro");
 		Drive.Do("tap MyPageController.OnClickProfile");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 4");
@@ -218,7 +207,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void TheVolumesAreKeptForTheNextStartAndTheTransferPasswordIsRecorded()
 	{
-		PlayerState p = OnMyPage("Jiro");
+		PlayerState p = Drive.OnMyPage("Jiro");
 		Drive.Do("tap CommonMenuController.OnClickOptionButton", "wait 1", "type sliderBgm 0.3", "tap PnlMenuDialog.OnValueChangeBgmVol",
 			"tap PnlMenuDialog.OnClick_WindowClose", "tap PnlMenuDialog.OnClick_OpenPanel SprCodeBG",
 			"type inpPass secret1", "type inpPassConf secret2", "tap PnlMenuDialog.OnClick_PassRecord", "wait 1");
@@ -238,7 +227,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void TheShopAsksTheBirthdayAndAnImpossibleDateIsRefused()
 	{
-		PlayerState p = OnMyPage("Kyuro");
+		PlayerState p = Drive.OnMyPage("Kyuro");
 		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 5", "type inputYear 2030", "type inputMonth 13", "type inputDay 1",
 			"tap PnlAgeCheckDialog.OnClickOk", "wait 2");
 		Assert.Equal("入力できない値が含まれています。\n生年月日が正しいか確認してください。", Drive.Label("lblText"));

@@ -58,6 +58,19 @@ static class Drive
 		return p;
 	}
 
+	/// <summary>A returning player of a new device, arranged as given, on my page (its first guide passed).</summary>
+	public static PlayerState OnMyPage(string name, Action<PlayerState> arrange = null)
+	{
+		NewDevice();
+		PlayerState p = ReturningPlayer(name);
+		arrange?.Invoke(p);
+		Start();
+		Do("wait 6", "tap LoginControl.OnClickStartButton");
+		Xunit.Assert.Equal("NewMenu", Until("NewMenu"));
+		Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
+		return p;
+	}
+
 	/// <summary>Starts the game and runs it up to the title.</summary>
 	public static void Start()
 	{

@@ -17,23 +17,13 @@ public class RoomAndFriendsTests : IDisposable
 		PlayerLoopRunner.RunFrame(Player.Step);
 	}
 
-	static PlayerState AtMyPage(string name)
-	{
-		Drive.NewDevice();
-		PlayerState p = Drive.ReturningPlayer(name);
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
-		return p;
-	}
 
 	// A room made from the battle page gets the stand-in's number; the Room Match scene makes the Photon room of its
 	// name and waits for the opponent until the cancel button closes it and goes back to the menu.
 	[Fact]
 	public void AMadeRoomWaitsForTheOpponentUntilItIsCancelled()
 	{
-		PlayerState p = AtMyPage("Hanako");
+		PlayerState p = Drive.OnMyPage("Hanako");
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
 			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
@@ -56,7 +46,7 @@ public class RoomAndFriendsTests : IDisposable
 		PlayerState other = GameServer.NewPlayer("another-device", "Jiro");
 		var room = new MatchRoom { no = 54321, name = "room_of_jiro", host = other };
 		other.room = room;
-		PlayerState p = AtMyPage("Hanako");
+		PlayerState p = Drive.OnMyPage("Hanako");
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
 			"tap BattleSelectController.OnClickRoomMatch BtnRoomJoin", "tap PnlRoomMatchInput.OnClickNumBer BtnNumber_9",
 			"tap PnlRoomMatchInput.OnClickOK", "wait 2");
@@ -79,7 +69,7 @@ public class RoomAndFriendsTests : IDisposable
 	[Fact]
 	public void ARandomMatchWithNobodyElseTimesOutAndIsCancelled()
 	{
-		PlayerState p = AtMyPage("Hanako");
+		PlayerState p = Drive.OnMyPage("Hanako");
 		Drive.Do("tap CommonMenuController.OnClickFriendButton");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 2", "tap PageBaseControl.gotoPage Room");
@@ -104,7 +94,7 @@ public class RoomAndFriendsTests : IDisposable
 		friend.rankPoint = 1234;
 		friend.rpPoint = 50;
 		friend.countryExp[3] = 250;
-		AtMyPage("Hanako");
+		Drive.OnMyPage("Hanako");
 		Drive.Do("tap CommonMenuController.OnClickFriendButton");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 2", "tap PnlFriend.FriendProfileInit {\"id\":" + friend.mid + ",\"name\":\"Jiro\",\"avatarId\":\"1\",\"rankId\":\"1\",\"title\":\"1\"} Friend", "wait 2");

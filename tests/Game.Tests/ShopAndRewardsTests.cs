@@ -16,25 +16,13 @@ public class ShopAndRewardsTests : IDisposable
 		Drive.Quit();
 	}
 
-	// A returning player on my page (the first guide passed).
-	static PlayerState OnMyPage(string name, Action<PlayerState> arrange = null)
-	{
-		Drive.NewDevice();
-		PlayerState p = Drive.ReturningPlayer(name);
-		arrange?.Invoke(p);
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
-		return p;
-	}
 
 	// The shop's first pack, bought with NEURO: two packs, whose fourteen cards go into the player's cards and are
 	// listed once the opening is skipped.
 	[Fact]
 	public void TwoPacksBoughtWithNeuroAreOpenedIntoThePlayersCards()
 	{
-		PlayerState p = OnMyPage("Goro", o => o.neuro = 250);
+		PlayerState p = Drive.OnMyPage("Goro", o => o.neuro = 250);
 		int cards = p.cards.Values.Sum();
 		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
 			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2");
@@ -54,7 +42,7 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void TheArenaIsEnteredTheDeckPickedAndTheBattleStarted()
 	{
-		PlayerState p = OnMyPage("Rokuro", o => o.neuro = 200);
+		PlayerState p = Drive.OnMyPage("Rokuro", o => o.neuro = 200);
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8",
 			"tap PnlArenaTop.OnClickGotoAdmission BtnPlayNeuro", "wait 4",
 			"tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "tap PnlArenaCountrySelect.OnFinishedTweenTargetMove", "wait 3",
@@ -79,7 +67,7 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void APaidPackIsNotSold()
 	{
-		PlayerState p = OnMyPage("Kuro");
+		PlayerState p = Drive.OnMyPage("Kuro");
 		int cards = p.cards.Values.Sum();
 		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
 			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackBuy02", "tap PnlConfirmationDialog.OnClickBuy", "wait 2");
@@ -92,7 +80,7 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void PacksForTooLittleNeuroAreRefused()
 	{
-		PlayerState p = OnMyPage("Juro", o => o.neuro = 150);
+		PlayerState p = Drive.OnMyPage("Juro", o => o.neuro = 150);
 		int cards = p.cards.Values.Sum();
 		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
 			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackNEURO1", "tap PnlBuySelectDialog.OnClickRight",
@@ -110,7 +98,7 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void TheLoginBonusIsGivenOnceADay()
 	{
-		PlayerState p = OnMyPage("Nanako", o => {
+		PlayerState p = Drive.OnMyPage("Nanako", o => {
 			o.loginBonusDay = DateTime.Today.AddDays(-1);
 			o.presents.Add(new Present { id = 1, category = 3, num = 1, title = "お詫び", message = "どうぞ" });
 		});
@@ -130,7 +118,7 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void ArenaRewardsGoToThePresentBox()
 	{
-		PlayerState p = OnMyPage("Saburo", o => o.arena = new ArenaRun {
+		PlayerState p = Drive.OnMyPage("Saburo", o => o.arena = new ArenaRun {
 			country = 2, steps = Catalogue.ArenaDeck, deck = Enumerable.Repeat(101, Catalogue.ArenaDeck).ToList(), history = new List<int> { 1, 1, 2 },
 		});
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8");
@@ -150,7 +138,7 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void AMissionsRewardIsReceivedAndItsDialogJumpsToItsPage()
 	{
-		PlayerState p = OnMyPage("Hachiro");
+		PlayerState p = Drive.OnMyPage("Hachiro");
 		Assert.Equal("1", Drive.Label("MissionNum"));
 		Drive.Do("tap MyPageController.OnClickMissionButton", "wait 6");
 		Assert.Equal("達成", Drive.Label("lblBtnText"));
@@ -173,7 +161,7 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void TheRankingShowsThePlayersRankAndTheMonthlyRewards()
 	{
-		OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
+		Drive.OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
 		Drive.Do("tap MyPageController.OnClickRankingButton", "wait 6");
 		Assert.Equal(AppConfig.RankTypeToName(Catalogue.RankOf(250)), Drive.Label("lblRankName"));
 		Assert.Equal(Catalogue.RpRewards[0].num.ToString(), Drive.Label("lblItemNum"));

@@ -14,16 +14,6 @@ public class StoryAndDebugTests : IDisposable
 		TCGCommon.connectData = new BattleData.CONNECTDATA();
 	}
 
-	static PlayerState ToMyPage(string name)
-	{
-		Drive.NewDevice();
-		PlayerState p = Drive.ReturningPlayer(name);
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
-		return p;
-	}
 
 	// The story's top makes a button a section; the second section's scenario puts its characters on the anchors it
 	// names and waits at its text page; the tap goes on to StoryToBeContinued, whose tap comes back to the top; the
@@ -32,7 +22,7 @@ public class StoryAndDebugTests : IDisposable
 	public void AStorySectionPlaysItsScenarioToBeContinuedAndHome()
 	{
 		int exceptions = Player.Exceptions;
-		ToMyPage("Goro");
+		Drive.OnMyPage("Goro");
 		Drive.Do("tap PageManager.LoadPage StoryTop");
 		Assert.Equal("Story", Drive.Until("Story"));
 		Drive.Do("wait 2");
@@ -63,7 +53,7 @@ public class StoryAndDebugTests : IDisposable
 	[Fact]
 	public void TheStoryBattleHandsOnToTheBattleSettingsAndItsMatchingToTheBattle()
 	{
-		PlayerState p = ToMyPage("Rokuro");
+		PlayerState p = Drive.OnMyPage("Rokuro");
 		Drive.Do("tap PageManager.LoadPage StoryTop", "wait 2", "tap sectionBtnControl", "tap MainStoryControl.OnClickStart");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2", "tap AdvUiManager.OnInput");
@@ -88,7 +78,7 @@ public class StoryAndDebugTests : IDisposable
 	[Fact]
 	public void TheBroadcastButtonStartsNothingWhileTheServiceCannotBeReached()
 	{
-		PlayerState p = ToMyPage("Nanako");
+		PlayerState p = Drive.OnMyPage("Nanako");
 		Drive.Do("tap CommonMenuController.OnClickNicoButton", "tap PnlNicoMenu.OnClickCheckBox btnRulesCheck1",
 			"tap PnlNicoMenu.OnClickCheckBox btnRulesCheck2", "tap PnlNicoMenu.OnClickAgree", "wait 1",
 			"tap PnlNicoMenu.OnClickNicoLiveMode btnNicoStart", "tap PnlNicoMenu.OnClickNicoDispOk", "wait 1");
@@ -105,7 +95,7 @@ public class StoryAndDebugTests : IDisposable
 	[Fact]
 	public void MyPagesDebugDialogChangesThePlayerAndTheScreenShowsIt()
 	{
-		PlayerState p = ToMyPage("Hachiro");
+		PlayerState p = Drive.OnMyPage("Hachiro");
 		p.lastLogin = "2030-05-02 10:00:00";
 		p.counts["shop"] = 3;
 		Drive.Do("tap PnlMyPageDebugDialog.OpenDebugDialog", "tap PnlMyPageDebugDialog.OnClickNeuroGet BtnNeuro_1000", "wait 1",
@@ -134,7 +124,7 @@ public class StoryAndDebugTests : IDisposable
 	[Fact]
 	public void TheMenusDebugPanelCreatesBits()
 	{
-		PlayerState p = ToMyPage("Kuro");
+		PlayerState p = Drive.OnMyPage("Kuro");
 		Drive.Do("tap MyPageController.OnClickRankingButton");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 2", "tap PnlDebug.WindowState OPEN");

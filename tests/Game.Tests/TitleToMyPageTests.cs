@@ -100,15 +100,8 @@ public class TitleToMyPageTests : IDisposable
 	[Fact]
 	public void MyPageShowsThePlayerAndItsButtonsSwitchPages()
 	{
-		Drive.NewDevice();
-		PlayerState p = Drive.ReturningPlayer("Shiro");
-		p.rankPoint = 120;
-		p.neuro = 3000;
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
 		// The first guide waits to be passed before the navi character speaks.
-		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
+		PlayerState p = Drive.OnMyPage("Shiro", o => { o.rankPoint = 120; o.neuro = 3000; });
 		Assert.Equal("Shiro", Drive.Label("UserNameLabel"));
 		Assert.Equal("120", Drive.Label("BPLabel"));
 		Assert.Equal("3,000", Drive.Label("NeuroLabel"));
