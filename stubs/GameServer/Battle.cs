@@ -55,8 +55,6 @@ public static partial class GameServer
 
 	static void RegisterBattle()
 	{
-		Catalogue.NaviLines.AddRange(Catalogue.BattleNaviLines);
-
 		// The battle settings: the player's decks with their countries' levels, rank and the countries unlocked.
 		Api("BATTLE_SETTING_PVP_READY", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
 			deck_list = call.player.decks.Select(d => new {

@@ -44,8 +44,8 @@ public static partial class Catalogue
 		public string text, asset;
 	}
 
-	/// <summary>The navi characters' lines by country and page (1 my page, 7 battle result: in category order win, win, lose,
-	/// lose, level up, rank up, as the page reads them by index; 8 arena, 9 arena country; others as the pages ask);
+	/// <summary>The navi characters' lines by country and page (1 my page, 2 to 5 the battle settings, 7 battle result: in
+	/// category order win, win, lose, lose, level up, rank up, as the page reads them by index; 8 arena, 9 arena country);
 	/// country 0 for every country; "-" for a line with no voice.</summary>
 	public static readonly List<NaviLine> NaviLines = new List<NaviLine>
 	{
@@ -58,6 +58,21 @@ public static partial class Catalogue
 		new NaviLine { country = 0, page = 8, category = 2, pose = 1, expression = 3, text = "デッキを組んで5戦に挑みましょう。", asset = "-" },
 		new NaviLine { country = 0, page = 9, category = 1, pose = 1, expression = 3, text = "この国のカードで戦います。", asset = "-" },
 		new NaviLine { country = 0, page = 9, category = 2, pose = 1, expression = 1, text = "カードを選んでデッキを作りましょう。", asset = "-" },
+		// The battle pages: 2 mode, 3 and 4 the PvP and practice deck choice, 5 the country choice; the result's (7) after
+		// the two of a win: two of a loss, a level up, a rank up.
+		new NaviLine { country = 0, page = 7, category = 3, pose = 1, expression = 7, text = "惜しかったですね。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 4, pose = 1, expression = 7, text = "デッキを見直してみましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 5, pose = 1, expression = 3, text = "国のレベルが上がりました！", asset = "-" },
+		new NaviLine { country = 0, page = 7, category = 6, pose = 1, expression = 3, text = "ランクアップです！", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 1, pose = 1, expression = 1, text = "どのモードで戦いますか？", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 2, pose = 1, expression = 3, text = "ランクを上げましょう！", asset = "-" },
+		new NaviLine { country = 0, page = 2, category = 3, pose = 1, expression = 1, text = "気軽に対戦もできます。", asset = "-" },
+		new NaviLine { country = 0, page = 3, category = 1, pose = 1, expression = 1, text = "デッキを選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 3, category = 2, pose = 1, expression = 3, text = "自慢のデッキで挑みましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 4, category = 1, pose = 1, expression = 1, text = "練習に使うデッキを選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 4, category = 2, pose = 1, expression = 3, text = "新しいデッキを試しましょう。", asset = "-" },
+		new NaviLine { country = 0, page = 5, category = 1, pose = 1, expression = 1, text = "相手の国を選んでください。", asset = "-" },
+		new NaviLine { country = 0, page = 5, category = 2, pose = 1, expression = 3, text = "どの国と戦いますか？", asset = "-" },
 	};
 
 	/// <summary>A navi character's lines for a page: the country's own, else every country's.</summary>
@@ -364,25 +379,6 @@ public static partial class Catalogue
 		int country = b.sides[0].country;
 		p.countryExp[country] = (p.countryExp.TryGetValue(country, out int e) ? e : 0) + (won ? 50 : 20);
 	}
-
-	/// <summary>The navi lines of the battle pages: 2 mode, 3 and 4 the PvP and practice deck choice, 5 the country choice;
-	/// and the result's (7) after the two of a win: two of a loss, a level up, a rank up.</summary>
-	public static readonly List<NaviLine> BattleNaviLines = new List<NaviLine>
-	{
-		new NaviLine { country = 0, page = 7, category = 3, pose = 1, expression = 7, text = "惜しかったですね。", asset = "-" },
-		new NaviLine { country = 0, page = 7, category = 4, pose = 1, expression = 7, text = "デッキを見直してみましょう。", asset = "-" },
-		new NaviLine { country = 0, page = 7, category = 5, pose = 1, expression = 3, text = "国のレベルが上がりました！", asset = "-" },
-		new NaviLine { country = 0, page = 7, category = 6, pose = 1, expression = 3, text = "ランクアップです！", asset = "-" },
-		new NaviLine { country = 0, page = 2, category = 1, pose = 1, expression = 1, text = "どのモードで戦いますか？", asset = "-" },
-		new NaviLine { country = 0, page = 2, category = 2, pose = 1, expression = 3, text = "ランクを上げましょう！", asset = "-" },
-		new NaviLine { country = 0, page = 2, category = 3, pose = 1, expression = 1, text = "気軽に対戦もできます。", asset = "-" },
-		new NaviLine { country = 0, page = 3, category = 1, pose = 1, expression = 1, text = "デッキを選んでください。", asset = "-" },
-		new NaviLine { country = 0, page = 3, category = 2, pose = 1, expression = 3, text = "自慢のデッキで挑みましょう。", asset = "-" },
-		new NaviLine { country = 0, page = 4, category = 1, pose = 1, expression = 1, text = "練習に使うデッキを選んでください。", asset = "-" },
-		new NaviLine { country = 0, page = 4, category = 2, pose = 1, expression = 3, text = "新しいデッキを試しましょう。", asset = "-" },
-		new NaviLine { country = 0, page = 5, category = 1, pose = 1, expression = 1, text = "相手の国を選んでください。", asset = "-" },
-		new NaviLine { country = 0, page = 5, category = 2, pose = 1, expression = 3, text = "どの国と戦いますか？", asset = "-" },
-	};
 
 	// ---- Room and friends (part 13).
 
