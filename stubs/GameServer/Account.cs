@@ -32,13 +32,13 @@ public static partial class GameServer
 			if (p == null) return Login(Ng(703, "new user"));
 			p.lastLogin = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 			return Login(Ok(Ids(p)));
-		});
+		}, true);
 		Api("UESR_CREATE", call => {
 			string name = (call["nickname"] ?? "").Trim();
 			if (name.Length == 0) return Login(Ng(701, "名前を入力してください。"));
 			if (name.Length > 12) return Login(Ng(710, "名前は12文字以内で入力してください。"));
 			return Login(Ok(Ids(NewPlayer(call["udid"], name))));
-		});
+		}, true);
 		// The code and password that SET_USER_CODE saved move that player to this device.
 		Api("USER_TRANSFER", call => {
 			PlayerState p = s_Players.FirstOrDefault(o => o.userCode == call["code"] && o.transferPass != null && o.transferPass == call["pass"]);
@@ -46,23 +46,21 @@ public static partial class GameServer
 			p.udid = call["udid"];
 			p.sid = Guid.NewGuid().ToString("N");
 			return Ok(Ids(p));
-		});
+		}, true);
 		Api("SET_USER_CODE", call => {
-			if (call.player == null || call["code"] != call.player.userCode) return Ng(715, "not your code");
+			if (call["code"] != call.player.userCode) return Ng(715, "not your code");
 			if (string.IsNullOrEmpty(call["pass"])) return Ng(716, "no password");
 			call.player.transferPass = call["pass"];
 			return Ok();
 		});
 		Api("SET_TUTORIAL_STATUS", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			call.player.tutorialStatus = call.Int("status", call.player.tutorialStatus);
 			return Ok();
 		});
-		Api("GET_PLAYER_DATA", call => call.player == null ? Ng(901, "session timeout") : Ok(PlayerData(call.player)));
+		Api("GET_PLAYER_DATA", call => Ok(PlayerData(call.player)));
 
 		// My page: its figures, banners, countries and navi line (MyPageInitDataPack); each part adds its own figures.
 		Api("MYPAGE_GET_INFO", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			Catalogue.NaviLine line = Catalogue.NaviLinesFor(call.Int("cid", 2), call.Int("pid", 1))[0];
 			var info = new Dictionary<string, object> {
 				["present"] = 0, ["requestFriend"] = 0, ["onlineFriend"] = 0, ["friendBattle"] = 0, ["arena"] = true,
@@ -89,7 +87,6 @@ public static partial class GameServer
 		Api("MISSION_SET_PLAYER", call => Ok());
 		// The battle point ranking and the monthly one, with the rank borders: the same keys in JSON and MsgPack.
 		Api("GET_RANK_LIST", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			Dictionary<string, object> answer = Ok();
 			answer["fromTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).ToString("yyyy/MM/dd");
 			answer["toTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddDays(-1).ToString("yyyy/MM/dd");

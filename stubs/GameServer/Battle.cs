@@ -56,7 +56,7 @@ public static partial class GameServer
 	static void RegisterBattle()
 	{
 		// The battle settings: the player's decks with their countries' levels, rank and the countries unlocked.
-		Api("BATTLE_SETTING_PVP_READY", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
+		Api("BATTLE_SETTING_PVP_READY", call => Ok(new {
 			deck_list = call.player.decks.Select(d => new {
 				deck_type = 3, deck_no = d.no, country_id = d.country, d.name, card_num = d.cards.Count,
 				country = CountryLevel(call.player, d.country),
@@ -67,7 +67,6 @@ public static partial class GameServer
 			unlock_list = Catalogue.Countries.ToDictionary(c => c.ToString(), c => new { unlock = 1 }),
 		}));
 		Api("SET_BTL_DECK_NO", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			if (!call.player.decks.Any(d => d.no == call.Int("dno"))) return Ng(2, "no such deck");
 			call.player.battleDeckNo = call.Int("dno");
 			return Ok(new { dno = call.player.battleDeckNo });
@@ -75,7 +74,6 @@ public static partial class GameServer
 		// The computer's match: a new game against the computer's deck of the country asked (cid; com_tp 2 the tutorial's).
 		Api("BATTLE_MATCHING_COM", call => {
 			PlayerState p = call.player;
-			if (p == null) return Ng(901, "session timeout");
 			Deck deck = p.decks.FirstOrDefault(d => d.no == p.battleDeckNo) ?? p.decks[0];
 			int cid = Catalogue.Countries.Contains(call.Int("cid")) ? call.Int("cid") : Catalogue.Countries[0];
 			Battle b = NewBattle(p, deck, cid, call.Int("com_tp") == 2);
@@ -168,7 +166,6 @@ public static partial class GameServer
 	// The player's battle, by the game id the client sends (when it sends one), else refused.
 	static object OnBattle(Call call, Func<Battle, object> then)
 	{
-		if (call.player == null) return Ng(901, "session timeout");
 		Battle b = call.player.battle;
 		if (b == null || (call["gid"] != null && call["gid"] != b.gid.ToString())) return Ng(2, "no such game");
 		return then(b);
@@ -400,7 +397,6 @@ public static partial class GameServer
 	static object Result(Call call)
 	{
 		PlayerState p = call.player;
-		if (p == null) return Ng(901, "session timeout");
 		Battle b = p.battle;
 		if (b == null || !b.Over) return Ng(2, "no battle result");
 		int country = b.sides[0].country, exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;

@@ -33,14 +33,14 @@ public static partial class GameServer
 	static void RegisterCards()
 	{
 		// Deck edit: the deck slots, a new deck, one deck, the countries, the cards a deck may take.
-		Api("EDIT_DECK_GET_DECK_MANAGE", call => Signed(call, p => Ok(Enumerable.Range(1, Catalogue.DeckSlots).Select(no => Slot(p, no)).ToList())));
-		Api("EDIT_DECK_SET_DECK_MANAGE", call => Signed(call, p => {
+		Api("EDIT_DECK_GET_DECK_MANAGE", (call, p) => Ok(Enumerable.Range(1, Catalogue.DeckSlots).Select(no => Slot(p, no)).ToList()));
+		Api("EDIT_DECK_SET_DECK_MANAGE", (call, p) => {
 			int no = call.Int("dno"), country = call.Int("cid");
 			if (no < 1 || no > Catalogue.DeckSlots || DeckOf(p, no) != null || !Catalogue.Countries.Contains(country)) return Ng(2, "デッキを作成できません。");
 			p.decks.Add(new Deck { no = no, name = "デッキ" + no, country = country });
 			return Ok(Slot(p, no));
-		}));
-		Api("EDIT_DECK_GET_DECK", call => Signed(call, p => {
+		});
+		Api("EDIT_DECK_GET_DECK", (call, p) => {
 			Deck deck = DeckOf(p, call.Int("dno"));
 			if (deck == null) return Ng(2, "デッキがありません。");
 			List<int> cards = call["bs"] == "1" ? AutoFill(p, deck.country, new List<int>()) : deck.cards;
@@ -48,15 +48,15 @@ public static partial class GameServer
 				["deck_no"] = deck.no, ["deck_name"] = deck.name, ["country_id"] = deck.country, ["pon"] = Pon(deck.country),
 				["card_list"] = cards.Select((id, i) => CardLine(p, Catalogue.CardOf(id), deck.no, OwnId(cards, i), i)).ToList(),
 			});
-		}));
+		});
 		// The countries in the order the country page shows them, and the closed group it leaves out last.
-		Api("EDIT_DECK_GET_COUNTRY", call => Signed(call, p => Ok(new[] { 2, 3, 5, 6, 4, 1 }.Select(c => new Dictionary<string, object> {
+		Api("EDIT_DECK_GET_COUNTRY", (call, p) => Ok(new[] { 2, 3, 5, 6, 4, 1 }.Select(c => new Dictionary<string, object> {
 			["id"] = c, ["level"] = Level(p, c), ["unlock"] = Catalogue.Countries.Contains(c) ? 1 : 0, ["pon"] = Pon(c),
 			["exp"] = new { now = Exp(p, c), from = (Level(p, c) - 1) * Catalogue.LevelExp, next = Level(p, c) * Catalogue.LevelExp },
-		}).ToList())));
-		Api("EDIT_DECK_GET_CARD_LIST", call => Signed(call, p => Ok(CardPage(p, call, DeckHolderLimit, c => c.country == call.Int("cid")))));
+		}).ToList()));
+		Api("EDIT_DECK_GET_CARD_LIST", (call, p) => Ok(CardPage(p, call, DeckHolderLimit, c => c.country == call.Int("cid"))));
 		// The changed slots: "slot,own id,..." (own id 0 empties the slot); a deck the rules refuse is kept as it was.
-		Api("EDIT_DECK_SET_DECK", call => Signed(call, p => {
+		Api("EDIT_DECK_SET_DECK", (call, p) => {
 			Deck deck = DeckOf(p, call.Int("dno"));
 			if (deck == null) return Ng(2, "デッキがありません。");
 			var slots = new SortedDictionary<int, int>();
@@ -70,8 +70,8 @@ public static partial class GameServer
 			if (refusal != null) return Ng(3, refusal);
 			deck.cards = slots.Values.Select(o => o / 100).ToList();
 			return Ok(Slot(p, deck.no));
-		}));
-		Api("EDIT_DECK_SET_DECK_NAME", call => Signed(call, p => {
+		});
+		Api("EDIT_DECK_SET_DECK_NAME", (call, p) => {
 			Deck deck = DeckOf(p, call.Int("dno"));
 			string name = (call["name"] ?? "").Trim();
 			if (deck == null) return Ng(2, "デッキがありません。");
@@ -79,24 +79,24 @@ public static partial class GameServer
 			if (name.Length > 12) return Ng(710, "デッキ名は12文字以内で入力してください。");
 			deck.name = name;
 			return Ok(Slot(p, deck.no));
-		}));
+		});
 		// The emptied slot; the battle deck passes to the first deck left.
-		Api("EDIT_DECK_DELETE_DECK", call => Signed(call, p => {
+		Api("EDIT_DECK_DELETE_DECK", (call, p) => {
 			Deck deck = DeckOf(p, call.Int("dno"));
 			if (deck == null) return Ng(2, "デッキがありません。");
 			p.decks.Remove(deck);
 			if (p.battleDeckNo == deck.no) p.battleDeckNo = p.decks.Count > 0 ? p.decks.Min(d => d.no) : 0;
 			return Ok(Slot(p, deck.no));
-		}));
+		});
 		// The copies that fill the deck's free places (the own ids it holds are sent), one entry a copy.
-		Api("EDIT_DECK_GET_AUTO_DECK", call => Signed(call, p => {
+		Api("EDIT_DECK_GET_AUTO_DECK", (call, p) => {
 			List<int> held = (call["deck"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(o => int.Parse(o) / 100).ToList();
 			List<int> filled = AutoFill(p, call.Int("cid"), held);
 			return Ok(filled.Skip(held.Count).Select((id, i) => CardLine(p, Catalogue.CardOf(id), 0, OwnId(filled, held.Count + i), held.Count + i)).ToList());
-		}));
+		});
 
 		// Craft and break: a card for bits, cards to bits; the decks keep no more copies than are left.
-		Api("EDIT_DECK_CREATE_CARD", call => Signed(call, p => {
+		Api("EDIT_DECK_CREATE_CARD", (call, p) => {
 			Catalogue.Card c = Catalogue.CardOf(call.Int("cid"));
 			if (c == null) return Ng(2, "カードがありません。");
 			int have = Have(p, c.id);
@@ -106,36 +106,36 @@ public static partial class GameServer
 			p.cards[c.id] = have + 1;
 			History(p, "「" + c.name + "」をクリエイトしました");
 			return Ok(new { oid = c.id * 100 + have + 1 });
-		}));
-		Api("EDIT_DECK_DEL_CARD", call => Signed(call, p => {
+		});
+		Api("EDIT_DECK_DEL_CARD", (call, p) => {
 			Catalogue.Card c = Catalogue.CardOf(call.Int("cid"));
 			int n = call.Int("n");
 			if (c == null || n < 1 || n > Have(p, c.id)) return Ng(2, "ブレイクできません。");
 			Break(p, c, n);
 			return Ok();
-		}));
-		Api("CARD_LIST_GET_CARD", call => Signed(call, p => Ok(CardPage(p, call, CardListLimit, c => true))));
+		});
+		Api("CARD_LIST_GET_CARD", (call, p) => Ok(CardPage(p, call, CardListLimit, c => true)));
 		// The copies past the most a deck takes, by rarity (common, rare, super rare, game changer, promo), each as
 		// those of cards no deck holds and those of cards a deck holds.
-		Api("CARD_LIST_GET_DELETE_DATA", call => Signed(call, p => Ok(Catalogue.Rarities.Select(r => new[] { false, true }.Select(inDeck => {
+		Api("CARD_LIST_GET_DELETE_DATA", (call, p) => Ok(Catalogue.Rarities.Select(r => new[] { false, true }.Select(inDeck => {
 			List<Catalogue.Card> cards = Surplus(p).Where(c => c.rare == r && p.decks.Any(d => d.cards.Contains(c.id)) == inDeck).ToList();
 			return new { card_num = cards.Sum(c => Have(p, c.id) - MaxCopies(c)), kona_num = cards.Sum(c => (Have(p, c.id) - MaxCopies(c)) * Catalogue.CraftBits[c.rare].dust) };
-		}).ToList()).ToList())));
-		Api("CARD_LIST_DELETE", call => Signed(call, p => {
+		}).ToList()).ToList()));
+		Api("CARD_LIST_DELETE", (call, p) => {
 			foreach (Catalogue.Card c in Surplus(p).ToList()) Break(p, c, Have(p, c.id) - MaxCopies(c));
 			return Ok();
-		}));
-		Api("GET_CARD_HISTORY", call => Signed(call, p => new {
+		});
+		Api("GET_CARD_HISTORY", (call, p) => new {
 			limit = HistoryLimit, allCount = p.cardHistory.Count,
 			list = p.cardHistory.Skip(call.Int("offset")).Take(HistoryLimit).Select(h => new { h.title, h.date }).ToList(),
-		}));
-		Api("PAY_HISTORY", call => Signed(call, p => Ok(new {
+		});
+		Api("PAY_HISTORY", (call, p) => Ok(new {
 			limit = HistoryLimit, allCount = p.payHistory.Count,
 			list = p.payHistory.Skip(call.Int("offset")).Take(HistoryLimit).Select(h => new { h.name, h.price, h.itemId, h.itemCategory, h.date }).ToList(),
-		})));
+		}));
 
 		// Profile: the player's (or, by id, another player's) figures, name, avatar, degree, birthday.
-		Api("GET_PROFILE", call => Signed(call, me => {
+		Api("GET_PROFILE", (call, me) => {
 			PlayerState p = call["id"] == null ? me : s_Players.FirstOrDefault(o => o.mid == call.Int("id"));
 			if (p == null) return Ng(2, "プレイヤーがいません。");
 			var profile = new Dictionary<string, object> {
@@ -147,34 +147,34 @@ public static partial class GameServer
 			};
 			foreach (Action<PlayerState, Dictionary<string, object>> part in ProfileInfo) part(p, profile);
 			return Ok(profile);
-		}));
+		});
 		Api("GET_RP_REWARD_LIST", call => Ok(Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList()));
-		Api("CREATE_NICKNAME", call => Signed(call, p => {
+		Api("CREATE_NICKNAME", (call, p) => {
 			string name = (call["nickname"] ?? "").Trim();
 			if (name.Length == 0) return Ng(701, "名前を入力してください。");
 			if (name.Length > 12) return Ng(710, "名前は12文字以内で入力してください。");
 			p.nickname = name;
 			return Ok();
-		}));
-		Api("GET_AVATAR", call => Signed(call, p => Ok(new {
+		});
+		Api("GET_AVATAR", (call, p) => Ok(new {
 			limit = IconLimit, all_count = p.avatars.Count,
 			list = p.avatars.Select(a => new { avatar_id = a, name = Catalogue.Avatars[a] }).ToList(),
-		})));
-		Api("SET_AVATAR", call => Signed(call, p => {
+		}));
+		Api("SET_AVATAR", (call, p) => {
 			if (!p.avatars.Contains(call["avatar"])) return Ng(2, "アバターを持っていません。");
 			p.avatarId = call["avatar"];
 			return Ok();
-		}));
-		Api("GET_DEGREE", call => Signed(call, p => Ok(new {
+		});
+		Api("GET_DEGREE", (call, p) => Ok(new {
 			limit = IconLimit,
 			list = Catalogue.Degrees.Skip(call.Int("off")).Take(IconLimit).Select(d => new { d.id, d.name, d.description, own_title = p.degrees.Contains(d.id) ? 1 : 0 }).ToList(),
-		})));
-		Api("SET_DEGREE", call => Signed(call, p => {
+		}));
+		Api("SET_DEGREE", (call, p) => {
 			if (!p.degrees.Contains(call.Int("title"))) return Ng(2, "称号を持っていません。");
 			p.titleId = call.Int("title").ToString();
 			return Ok();
-		}));
-		Api("SET_BIRTHDAY", call => Signed(call, p => {
+		});
+		Api("SET_BIRTHDAY", (call, p) => {
 			string[] parts = { call["year"], call["month"], call["day"] };
 			if (parts.Any(string.IsNullOrWhiteSpace)) return Ng(712, "未入力の項目があります");
 			if (parts.Any(s => !s.Trim().All(char.IsAsciiDigit))) return Ng(713, "入力できない文字が含まれています。");
@@ -182,12 +182,7 @@ public static partial class GameServer
 				|| day > DateTime.Today || day.Year < 1900) return Ng(714, "入力できない値が含まれています。");
 			p.birthday = day.ToString("yyyy-MM-dd");
 			return Ok();
-		}));
-	}
-
-	static object Signed(Call call, Func<PlayerState, object> answer)
-	{
-		return call.player == null ? Ng(901, "session timeout") : answer(call.player);
+		});
 	}
 
 	static Deck DeckOf(PlayerState p, int no)

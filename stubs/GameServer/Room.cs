@@ -29,13 +29,11 @@ public static partial class GameServer
 	{
 		// A room match: a new room's number (five digits, as the client's keypad takes) and its Photon room's name.
 		Api("ROOM_MATCH_CREATE", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			MatchRoom r = Open(call.player, ++s_LastNo, 0);
 			return Ok(new { room_no = r.no, room_name = r.name });
 		});
 		// A number that no open room has answers 720, a room that has its second player 721.
 		Api("ROOM_MATCH_JOIN", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			MatchRoom r = Rooms().FirstOrDefault(o => o.no != 0 && o.no.ToString() == call["no"]);
 			if (r == null) return Ng(720, "room not found");
 			if (r.host != call.player && r.guest != call.player)
@@ -50,7 +48,6 @@ public static partial class GameServer
 		// The matching's entry: the room the player made or joined, else a random match's room of the same type that waits
 		// for its second player, else a new one (make_rm 1: this player makes the Photon room and waits).
 		Api("BATTLE_MATCHING_ENTRY", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			PlayerState p = call.player;
 			MatchRoom r = p.room ?? Rooms().FirstOrDefault(o => o.no == 0 && o.tp == call.Int("tp") && o.guest == null && o.host != p);
 			if (r == null) r = Open(p, 0, call.Int("tp"));
@@ -62,14 +59,12 @@ public static partial class GameServer
 		});
 		// Leaving before the game: the room's maker closes it, a guest leaves it.
 		Api("BATTLE_MATCHING_CANCEL", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			string name = call.player.room == null ? "" : call.player.room.name;
 			Leave(call.player);
 			return Ok(new { room_name = name });
 		});
 		// The room's master reports a match that could not start (the other player went): the room is closed.
 		Api("BATTLE_MATCHING_NG", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			MatchRoom r = Rooms().FirstOrDefault(o => o.name == call["rn"]);
 			if (r != null) Leave(r.host);
 			return Ok(new { gid = call.Int("gid") });
@@ -107,7 +102,6 @@ public static partial class GameServer
 	// A full room's game (the room by its name): the room is done with once the game starts.
 	static object Game(Call call, System.Func<MatchRoom, int> mid1, System.Func<MatchRoom, int> mid2)
 	{
-		if (call.player == null) return Ng(901, "session timeout");
 		MatchRoom r = Rooms().FirstOrDefault(o => o.name == call["rn"]);
 		if (r == null || r.guest == null) return Ng(722, "no opponent");
 		Leave(r.host);

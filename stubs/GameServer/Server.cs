@@ -92,14 +92,21 @@ public static partial class GameServer
 		RegisterStory();
 	}
 
-	/// <summary>An API of ConnectConfig.ApiType by its name: the path is the name lower-cased, its first '_' a '/'.</summary>
-	public static void Api(string apiType, Handler handler)
+	/// <summary>An API of ConnectConfig.ApiType by its name: the path is the name lower-cased, its first '_' a '/'. Unless
+	/// it is open (the title's, before a session), a call from no known player answers 901, the session's timeout.</summary>
+	public static void Api(string apiType, Handler handler, bool open = false)
 	{
 		string name = apiType.ToLowerInvariant();
 		int sep = name.IndexOf('_');
 		string path = sep < 0 ? name : name.Substring(0, sep) + "/" + name.Substring(sep + 1);
-		s_Routes[path] = handler;
+		s_Routes[path] = open ? handler : call => call.player == null ? Ng(901, "session timeout") : handler(call);
 		s_Apis.Add(path);
+	}
+
+	/// <summary>An API that the player's call is handed to with the player.</summary>
+	public static void Api(string apiType, Func<Call, PlayerState, object> handler)
+	{
+		Api(apiType, call => handler(call, call.player));
 	}
 
 	/// <summary>A path that is no API (assets, pages); one ending in '/' answers every path under it.</summary>
@@ -203,7 +210,7 @@ public static partial class GameServer
 	{
 		Api("GetAssetBundleVersion", call => new Dictionary<string, object> {
 			["status"] = "ok", ["response_code"] = 1, ["version_data"] = Catalogue.Assets.ToDictionary(a => a.key, a => a.version),
-		});
+		}, true);
 		Api("GET_ASSET_SIZE", call => {
 			Dictionary<string, object> answer = Ok();
 			answer["version_data"] = new Dictionary<string, object> {
@@ -212,7 +219,7 @@ public static partial class GameServer
 				["zip"] = Catalogue.Assets.Where(a => a.zip != null).Select(a => a.zip).Distinct().ToDictionary(z => z, z => Checksum(Zip(z))),
 			};
 			return answer;
-		});
+		}, true);
 		Route("res/assetbundles/", call => Bundle(call.path.Substring("res/assetbundles/".Length)));
 		Route("res/zip/", call => {
 			string name = call.path.Substring(call.path.LastIndexOf('/') + 1);

@@ -57,7 +57,7 @@ public static partial class GameServer
 
 		// The shop: the age limit of payments ("-1" until the player's birthday is given, which the client then asks
 		// for), the store's items, what the player holds of each pack.
-		Api("GET_PAYMENT_STATUS", call => call.player == null ? Ng(901, "session timeout") : Ok(new { payment = call.player.birthday == null ? "-1" : "0" }));
+		Api("GET_PAYMENT_STATUS", call => Ok(new { payment = call.player.birthday == null ? "-1" : "0" }));
 		Api("STORES_NATIVE_LIST", call => {
 			Dictionary<string, object> answer = Ok();
 			answer["item_list"] = Catalogue.StoreItems.Select(s => new { store_id = s.storeId, item_code = s.itemCode, icon_name = s.itemCode, s.name, desc = s.name, pay_num = s.payNum, item_num = s.itemNum }).ToList();
@@ -65,7 +65,6 @@ public static partial class GameServer
 		});
 		Api("ShopList", call => {
 			PlayerState p = call.player;
-			if (p == null) return Ng(901, "session timeout");
 			p.shopSince = p.shopSince ?? DateTime.Now;
 			Counted(p, "shop");
 			long sale = (long)(p.shopSince.Value.AddHours(Catalogue.TimeSaleHours) - DateTime.Now).TotalSeconds;
@@ -82,7 +81,6 @@ public static partial class GameServer
 		// ticket, else the packs left in the opened one; n packs) pays for them; SHOP_PACK_OPEN draws their cards.
 		Api("SHOP_PACK_BUY", call => {
 			PlayerState p = call.player;
-			if (p == null) return Ng(901, "session timeout");
 			int pack = call.Int("p", 1), n = call.Int("n", 1);
 			if (!Catalogue.Packs.Any(k => k.no == pack) || n < 1) return Ng(2, "no such pack");
 			switch (call.Int("t"))
@@ -110,7 +108,6 @@ public static partial class GameServer
 		});
 		Api("SHOP_PACK_OPEN", call => {
 			PlayerState p = call.player;
-			if (p == null) return Ng(901, "session timeout");
 			int pack = call.Int("p", 1);
 			List<Catalogue.Card> pool = Catalogue.Cards.FindAll(c => Catalogue.Packs.Find(k => k.no == pack).countries?.Contains(c.country) == true);
 			var cards = new List<object>();
@@ -125,7 +122,7 @@ public static partial class GameServer
 		});
 
 		// The login bonus of the old my page: what today's first visit gives (my page's figures give it the same way).
-		Api("LOGIN_BONUS", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
+		Api("LOGIN_BONUS", call => Ok(new {
 			item_list = LoginBonusToday(call.player).Select(i => new {
 				title = "ログインボーナス", item_name = i.name, item_num = i.num, item_id = i.id, item_category = i.category, description = LoginBonusText(call.player, i),
 			}).ToList(),
@@ -135,7 +132,6 @@ public static partial class GameServer
 		// as the old mission list reads them.
 		Api("MISSION_GET_LIST", call => {
 			PlayerState p = call.player;
-			if (p == null) return Ng(901, "session timeout");
 			NewDay(p);
 			if (!call.msgPack) return Ok(p.dailies.Select(id => OldMissionRow(p, Catalogue.Missions.Find(m => m.id == id))).ToList());
 			List<Catalogue.Mission> achievements = Catalogue.Missions.FindAll(m => m.kind == 1);
@@ -148,7 +144,6 @@ public static partial class GameServer
 		// A daily mission not yet achieved is swapped for the next one, once a day.
 		Api("MISSION_CANSEL", call => {
 			PlayerState p = call.player;
-			if (p == null) return Ng(901, "session timeout");
 			NewDay(p);
 			int at = p.dailies.IndexOf(call.Int("id"));
 			Catalogue.Mission next = Catalogue.Missions.Find(m => m.kind == 0 && !p.dailies.Contains(m.id));
@@ -161,14 +156,13 @@ public static partial class GameServer
 		Api("PLAYER_ACHIEVEMENTS_GET_REWARD", call => MissionReward(call, 1, 1));
 
 		// The arena: 0 no run, 1 entered, 2 picking the deck, 3 deck made, 4 its battles done.
-		Api("ARENA_GET_PARAM", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
+		Api("ARENA_GET_PARAM", call => Ok(new {
 			param = call.player.arena == null ? 0 : call.player.arena.deck.Count == 0 ? 1 : call.player.arena.deck.Count < Catalogue.ArenaDeck ? 2
 				: call.player.arena.history.Count < Catalogue.ArenaBattles ? 3 : 4,
 		}));
 		// Entry (payment 1 NEURO, 2 a build ticket; a paid entry is the store's, which is not here) draws the country.
 		Api("ARENA_ENTRY", call => {
 			PlayerState p = call.player;
-			if (p == null) return Ng(901, "session timeout");
 			if (p.arena != null) return Ng(2, "エントリー済みです。");
 			if (call["payment"] == "1" && p.neuro >= Catalogue.ArenaNeuro) p.neuro -= Catalogue.ArenaNeuro;
 			else if (call["payment"] == "2" && p.arenaTicket > 0) p.arenaTicket--;
@@ -220,7 +214,6 @@ public static partial class GameServer
 	static object MissionReward(Call call, int kind, int otherKind)
 	{
 		PlayerState p = call.player;
-		if (p == null) return Ng(901, "session timeout");
 		NewDay(p);
 		Catalogue.Mission mission = Catalogue.Missions.Find(m => m.id == call.Int("id") && (m.kind == kind || m.kind == otherKind) && (m.kind != 0 || p.dailies.Contains(m.id)));
 		if (mission == null || MissionStatus(p, mission) != 1) return Ng(2, "まだ達成していません。");
@@ -291,7 +284,6 @@ public static partial class GameServer
 	// An arena API of the player's run; refused without one.
 	static object Arena(Call call, Func<ArenaRun, object> answer)
 	{
-		if (call.player == null) return Ng(901, "session timeout");
 		return call.player.arena == null ? Ng(2, "エントリーしていません。") : answer(call.player.arena);
 	}
 

@@ -15,7 +15,7 @@ public static partial class GameServer
 	static void RegisterStory()
 	{
 		// The story: its country and its chapters' sections, with each section's enemy and scenario (StoryInfoItemDataPack).
-		Api("STORY_GET_INFO", call => call.player == null ? Ng(901, "session timeout") : Ok(new {
+		Api("STORY_GET_INFO", call => Ok(new {
 			story = new {
 				countryId = Catalogue.StoryCountry,
 				chapters = Catalogue.StoryChapters.Select(sections => new {
@@ -27,7 +27,6 @@ public static partial class GameServer
 		}));
 		// A story section's battle against the computer: the client sends the story's country less one.
 		Api("BATTLE_MATCHING_STORY", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			int chapter = call.Int("chapterId", -1), section = call.Int("sectionId", -1);
 			if (call.Int("countryId") + 1 != Catalogue.StoryCountry || chapter < 0 || chapter >= Catalogue.StoryChapters.Count
 				|| section < 0 || section >= Catalogue.StoryChapters[chapter].Count) return Ng(2, "no such story section");
@@ -39,7 +38,6 @@ public static partial class GameServer
 		});
 		// The live broadcast's start, which the client tells once.
 		Api("SET_DELIVERY", call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			call.player.deliveries++;
 			return Ok();
 		});
@@ -69,7 +67,6 @@ public static partial class GameServer
 	static void DebugApi(string apiType, Action<PlayerState, Call> change)
 	{
 		Api(apiType, call => {
-			if (call.player == null) return Ng(901, "session timeout");
 			change(call.player, call);
 			return Ok(PlayerData(call.player));
 		});
