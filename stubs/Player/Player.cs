@@ -151,20 +151,6 @@ public static class Player
 		return true;
 	}
 
-	// A class that is no component: its public static method, as a button of a scene that isn't here calls it (the solo
-	// top's story button: tap PageManager.LoadPage StoryTop); the parameters after the first keep their defaults.
-	static void TapStatic(Type type, string method, string arg)
-	{
-		MethodInfo m = Array.Find(type.GetMethods(BindingFlags.Static | BindingFlags.Public),
-			x => x.Name == method && x.GetParameters().Count(p => !p.IsOptional) == (arg == null ? 0 : 1));
-		if (m == null) { Print(type.Name + " has no public static " + method + (arg == null ? "()" : "(arg)")); return; }
-		object[] values = Array.ConvertAll(m.GetParameters(), p => p.DefaultValue);
-		Type pt = arg == null ? null : m.GetParameters()[0].ParameterType;
-		if (arg != null) values[0] = pt.IsEnum ? Enum.Parse(pt, arg) : Convert.ChangeType(arg, pt, System.Globalization.CultureInfo.InvariantCulture);
-		try { m.Invoke(null, values); }
-		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-	}
-
 	// An active object by its name, or by NAME#N the N-th of that name.
 	static GameObject Find(string name)
 	{
@@ -210,15 +196,17 @@ public static class Player
 	{
 		Type type = Scenes.Component(component);
 		if (type == null) return;
-		if (!typeof(Component).IsAssignableFrom(type)) { TapStatic(type, method, arg); return; }
-		Behaviour target = Active(type);
-		if (target == null) { Print("no active " + component); return; }
+		// A class that is no component: its public static method, as a button of a scene that isn't here calls it (the
+		// solo top's story button: tap PageManager.LoadPage StoryTop).
+		bool isStatic = !typeof(Component).IsAssignableFrom(type);
+		Behaviour target = isStatic ? null : Active(type);
+		if (!isStatic && target == null) { Print("no active " + component); return; }
 		string[] args = arg == null ? new string[0] : new[] { arg };
-		MethodInfo m = Handler(type, method, args.Length);
+		MethodInfo m = Handler(type, method, args.Length, isStatic);
 		// A handler without a parameter, given a name: the click of that object, its own component's handler when it
 		// holds one (an item of a list), else the active one's with the object as the button clicked (UIButton.current).
 		UIButton button = null;
-		if (m == null && arg != null && (m = Handler(type, method, 0)) != null)
+		if (m == null && arg != null && !isStatic && (m = Handler(type, method, 0, false)) != null)
 		{
 			GameObject named = Find(arg) ?? PlayerLoopRunner.Placeholder(arg);
 			Component own = Array.Find(named.GetComponents<Component>(), c => type.IsInstanceOfType(c));
@@ -226,7 +214,7 @@ public static class Player
 			else button = named.GetComponent<UIButton>();
 			args = new string[0];
 		}
-		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length);
+		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length, isStatic);
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
 		// The parameters past those given keep their defaults, as the scene's button leaves them.
 		object[] values = Array.ConvertAll(m.GetParameters(), p => p.Position < args.Length ? Value(p.ParameterType, args[p.Position]) : p.DefaultValue);
@@ -236,17 +224,17 @@ public static class Player
 		finally { UIButton.current = null; }
 	}
 
-	// A public handler that takes count arguments, its optional parameters past them left out.
-	static MethodInfo Handler(Type type, string method, int count)
+	// A public handler (or static method) that takes count arguments, its optional parameters past them left out.
+	static MethodInfo Handler(Type type, string method, int count, bool isStatic)
 	{
-		return Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
+		return Array.Find(type.GetMethods(BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance)),
 			x => x.Name == method && x.GetParameters().Length >= count && x.GetParameters().Count(p => !p.IsOptional) <= count);
 	}
 
 	static object Value(Type pt, string arg)
 	{
 		// An object that the scene would hold and the placeholders don't is made as a blank one of that name.
-		GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? GameObject.Find(arg) ?? PlayerLoopRunner.Placeholder(arg) : null;
+		GameObject named = typeof(UnityEngine.Object).IsAssignableFrom(pt) ? Find(arg) ?? PlayerLoopRunner.Placeholder(arg) : null;
 		if (pt == typeof(GameObject)) return named;
 		if (typeof(Component).IsAssignableFrom(pt)) return named == null ? null : named.GetComponent(pt);
 		if (pt.IsEnum) return Enum.Parse(pt, arg);

@@ -126,10 +126,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void TheCardHistoryPagesByFifty()
 	{
-		Drive.NewDevice();
-		PlayerState p = Drive.ReturningPlayer("Kuro");
-		for (int i = 1; i <= 51; i++) GameServer.History(p, "line " + i);
-		OnMyPageAgain();
+		Drive.OnMyPage("Kuro", o => { for (int i = 1; i <= 51; i++) GameServer.History(o, "line " + i); });
 		Drive.Do("tap PnlMenuDialog.OnClick_GotoCardHistory");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 3");
@@ -146,10 +143,7 @@ public class CardsAndProfileTests : IDisposable
 	[Fact]
 	public void ThePayHistoryShowsThePurchases()
 	{
-		Drive.NewDevice();
-		PlayerState p = Drive.ReturningPlayer("Juro");
-		p.payHistory.Add(new PayRecord { name = "チップ100個", price = "¥120", itemId = 1, itemCategory = 1, date = "2026/12/01" });
-		OnMyPageAgain();
+		PlayerState p = Drive.OnMyPage("Juro", o => o.payHistory.Add(new PayRecord { name = "チップ100個", price = "¥120", itemId = 1, itemCategory = 1, date = "2026/12/01" }));
 		Drive.Do("tap PnlMenuDialog.OnClick_GotoPayHistory");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 3");
@@ -163,14 +157,6 @@ public class CardsAndProfileTests : IDisposable
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 3");
 		Assert.NotNull(GameObject.Find("lblNoneItem"));
-	}
-
-	static void OnMyPageAgain()
-	{
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
 	}
 
 	// The profile: an empty name gets the code's message, a new one is kept; an avatar and a degree held are set, a
@@ -217,7 +203,11 @@ public class CardsAndProfileTests : IDisposable
 		Assert.Equal("secret1", p.transferPass);
 		Drive.Quit();
 
-		OnMyPageAgain();
+		// The same device's next start.
+		Drive.Start();
+		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
 		Assert.Equal(0.3f, SoundManager.Instance.bgmVol);
 		Drive.Do("tap CommonMenuController.OnClickOptionButton", "wait 1");
 		Assert.Equal(0.3f, GameObject.Find("sliderBgm").GetComponent<UISlider>().value);
