@@ -132,11 +132,8 @@ public static partial class GameServer
 		var call = new Call();
 		call.path = ctx.Request.Path.Value.TrimStart('/');
 		foreach (KeyValuePair<string, Microsoft.Extensions.Primitives.StringValues> q in ctx.Request.Query) call.query[q.Key] = q.Value.ToString();
-		if (ctx.Request.HasFormContentType) {
+		if (ctx.Request.HasFormContentType)
 			foreach (KeyValuePair<string, Microsoft.Extensions.Primitives.StringValues> f in await ctx.Request.ReadFormAsync()) call.form[f.Key] = f.Value.ToString();
-		} else if (ctx.Request.ContentLength > 0 || ctx.Request.Method == "POST") {
-			using (var reader = new StreamReader(ctx.Request.Body)) call.body = await reader.ReadToEndAsync();
-		}
 		call.msgPack = call.query.TryGetValue("msgpack", out string mp) && mp == "1";
 		string sid = ctx.Request.Headers["X-Alternate-Cookie-Sid"].ToString();
 
@@ -263,13 +260,12 @@ public static partial class GameServer
 	}
 }
 
-/// <summary>One request: its path after the host, query, form fields (or body), and the player it comes from.</summary>
+/// <summary>One request: its path after the host, query, form fields, and the player it comes from.</summary>
 public class Call
 {
 	public string path;
 	public readonly Dictionary<string, string> query = new Dictionary<string, string>();
 	public readonly Dictionary<string, string> form = new Dictionary<string, string>();
-	public string body;
 	public bool msgPack;
 	public PlayerState player;
 
