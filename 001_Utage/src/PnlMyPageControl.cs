@@ -1292,6 +1292,7 @@ public class PnlMyPageControl : PageBaseControl
 		UserConfig.SetRoomMatchNo( roomNo );
 		UserConfig.SetRoomMatchName( roomName );
 		UserConfig.SetRoomMatchParentType( AppConfig.ROOM_MATCH_PARENT );
+		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
 
 		// ルームマッチシーンへ
 		LoadTransition.Load("RoomMatch",0.2f);
@@ -1387,6 +1388,7 @@ public class PnlMyPageControl : PageBaseControl
 				UserConfig.SetRoomMatchNo( room_no );
 				UserConfig.SetRoomMatchName( room_name );
 				UserConfig.SetRoomMatchParentType( AppConfig.ROOM_MATCH_CHILD );
+				TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
 
 				// ルームマッチシーンへ
 				LoadTransition.Load("RoomMatch",0.2f);

@@ -61,6 +61,7 @@ public static class PhotonNetwork
 	static readonly Queue<Action> queue = new Queue<Action>();
 	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static PhotonHandler handler;
+	static int lastView;
 
 	public static bool connected
 	{
@@ -289,6 +290,7 @@ public static class PhotonNetwork
 			view = obj.AddComponent<PhotonView>();
 		}
 		view.ownerId = player.ID;
+		view.viewID = player.ID * 1000 + ++lastView;
 		instantiated.Add(obj);
 		return obj;
 	}

@@ -1,6 +1,7 @@
 // Stand-in for Photon Unity Networking's PhotonView, PhotonPlayer and PunRPC (the room-match service's client).
 // An RPC to All runs the view's [PunRPC] methods on this client; the other players of a room are
-// not in this process, so what is sent to Others reaches no one here.
+// not in this process, so what is sent to them (to All or Others) is kept in Sent, in order, and
+// reaches no one here.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -20,6 +21,13 @@ public class PhotonPlayer
 public class PhotonView : MonoBehaviour
 {
 	public int ownerId;
+	// The view's id in the room: its owner's actor number times 1000 plus a number of its own.
+	public int viewID;
+
+	// What this client has sent to the other players of its room: the view, the method and its
+	// arguments.
+	public static readonly System.Collections.Generic.List<Tuple<PhotonView, string, object[]>> Sent =
+		new System.Collections.Generic.List<Tuple<PhotonView, string, object[]>>();
 
 	public bool isMine
 	{
@@ -33,6 +41,7 @@ public class PhotonView : MonoBehaviour
 			Debug.LogWarning("RPC " + methodName + " not sent: not in a room");
 			return;
 		}
+		Sent.Add(Tuple.Create(this, methodName, parameters));
 		if (target != PhotonTargets.All)
 		{
 			return;

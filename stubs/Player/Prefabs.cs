@@ -67,6 +67,9 @@ public static class Prefabs
 		// Room and friends (part 13): the friend's profile has a level label and a flag for each of the five countries.
 		["Prefabs/Menu/BattleSelect"] = new[] { "BattleSelectController" },
 		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend", "friendProfile:FriendProfile.CountryLebel=5", "friendProfile:FriendProfile.CountryFlag=5" },
+		// The room screen (part 15): each player's Photon object, the friend request after a battle.
+		["Prefabs/SceneRoomMatch/PhotonRoomMatchObj"] = new[] { "PhotonView", "PhotonRoomMatchRPC" },
+		["Prefabs/SceneRoomMatch/PnlFriendRequestDialog"] = new[] { "PnlFriendRequestDialog" },
 
 		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
 		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },

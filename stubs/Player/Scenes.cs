@@ -41,7 +41,7 @@ public static class Scenes
 		Scene("BattleMain_test", Battle),
 		Scene("BattleMain", Battle),
 		Scene("Room", "PnlRoomMathing"),
-		Scene("RoomMatch", "PnlRoomMathing"),
+		Scene("RoomMatch", "PnlRoomMatchControl"),
 		Scene("DeckSelect", "PnlDeckSelectControl"),
 		Scene("Solo"),
 		Scene("Story", "MainStoryControl", "StoryBtnCreator"),
@@ -81,6 +81,17 @@ public static class Scenes
 				anchor.transform.SetParent(adv.transform, false);
 				anchors.Add(anchor.transform);
 			}
+		},
+		// The room screen's message dialog: in its window, closed at first, its buttons of set messages, each on its label
+		// (PnlMessageDialog.OnClickMessage).
+		["RoomMatch"] = () =>
+		{
+			PnlMessageDialog dialog = UnityEngine.Object.FindObjectOfType<PnlMessageDialog>();
+			var window = (Component)typeof(PnlMessageDialog).GetField("tweenDialog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+			string[] messages = { "よろしくお願いします", "準備OKです", "少し待ってください" };
+			for (int i = 0; i < messages.Length; i++)
+				PlayerLoopRunner.Placeholder("Label", PlayerLoopRunner.Placeholder("BtnMessage" + (i + 1), window.gameObject)).AddComponent<UILabel>().text = messages[i];
+			window.gameObject.SetActive(false);
 		},
 		["BattleMain_test"] = BattleStart,
 		["BattleMain"] = BattleStart,

@@ -15,31 +15,50 @@ public class RoomAndFriendsTests : IDisposable
 		Drive.Quit();
 		PhotonNetwork.Disconnect();
 		PlayerLoopRunner.RunFrame(Player.Step);
+		TCGCommon.connectData = new BattleData.CONNECTDATA();
 	}
 
 
-	// A room made from the battle page gets the stand-in's number; the Room Match scene makes the Photon room of its
-	// name and waits for the opponent until the cancel button closes it and goes back to the menu.
+	// A room made from the battle page: the room screen makes the Photon room that the stand-in named and shows the
+	// room's number, the player and the messages sent; the opponent's data, delivered as Photon does, shows the
+	// opponent, who is sent this player's data back; both ready, the maker starts the battle: the "Room" scene's room
+	// match of the two players, never a battle against the computer.
 	[Fact]
-	public void AMadeRoomWaitsForTheOpponentUntilItIsCancelled()
+	public void AMadeRoomShowsItsNumberThePlayersAndMessagesAndStartsTheRoomMatch()
 	{
+		PlayerState other = GameServer.NewPlayer("another-device", "Jiro");
 		PlayerState p = Drive.OnMyPage("Hanako");
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
 			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
-		Drive.Do("wait 6");
-		Assert.Equal("マッチング中…", Drive.Label("LblMatching"));
-		Assert.Equal(p.room.no.ToString(), UserConfig.GetRoomMatchNo());
+		Drive.Do("wait 2");
+		Assert.Equal(p.room.no.ToString(), Drive.Label("lblRoomNo"));
+		Assert.Equal("Hanako", Drive.Label("lblPlayerName"));
 		Assert.Equal(p.room.name, PhotonNetwork.room.name);
+		Drive.Do("tap PnlRoomMatchControl.OnClickMessage", "tap PnlMessageDialog.OnFinishedMessageDialog",
+			"tap PnlMessageDialog.OnClickMessage BtnMessage2");
+		Assert.Equal("準備OKです", Drive.Label("lblMessage"));
 
-		Drive.Do("tap PnlRoomMathing.OnClickCancel");
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Assert.Null(p.room);
-		Assert.False(PhotonNetwork.connected);
+		p.room.guest = other;
+		other.room = p.room;
+		PhotonView view = PnlRoomMatchControl.self.photonObjList[0].GetComponent<PhotonView>();
+		PhotonView.Sent.Clear();
+		view.RPC("SendUserDataRPC", PhotonTargets.All, other.mid, "1", 1, "1", "Jiro", 2001, 0);
+		view.RPC("SendChangePhaseRPC", PhotonTargets.All, 1);
+		Drive.Do("wait 2");
+		Assert.Equal("Jiro", Drive.Label("lblEnemyName"));
+		Assert.Equal("準備OK", Drive.Label("lblEnemyPhase"));
+		object[] back = PhotonView.Sent.Last(s => s.Item2 == "SendUserDataRPC").Item3;
+		Assert.Equal(new object[] { p.mid, 1 }, new[] { back[0], back[6] });
+		Drive.Do("tap PnlRoomMatchControl.OnClickReady", "tap PnlRoomMatchControl.OnClickStart");
+		Assert.Equal("Room", Drive.Until("Room"));
+		Assert.Equal(TCGCommon.GAMETYPE.ROOM_MATCHING, TCGCommon.connectData.GetGame_Id());
+		Assert.Equal(new long[] { p.mid, other.mid }, new[] { TCGCommon.connectData.GetMID01(), TCGCommon.connectData.GetMID02() });
 	}
 
 	// A number that no room has gets the code's message; another player's room number lets this player in, and the
-	// Room Match scene, finding the player is not the room's maker, leaves it again.
+	// room screen, finding no such Photon room here (the other device is not in this process), says so and goes back to
+	// my page.
 	[Fact]
 	public void AWrongNumberIsRefusedAndAnotherPlayersRoomIsJoined()
 	{
@@ -59,9 +78,12 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
 		Assert.Equal("room_of_jiro", UserConfig.GetRoomMatchName());
 		Assert.Same(room, p.room);
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Assert.Null(p.room);
-		Assert.Same(room, other.room);
+		Drive.Do("wait 2");
+		Assert.Equal("ルームに入れませんでした。", Drive.Label("lblText"));
+		Drive.Do("tap CommonDialog.OnClickOk");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Assert.False(PhotonNetwork.inRoom);
+		Assert.Equal("", UserConfig.GetRoomMatchNo());
 	}
 
 	// A random match's entry with nobody else here: the player makes the room and waits; after the code's minute the
