@@ -55,6 +55,8 @@ public partial class ConnectControl : AppBaseControl
 	Coroutine connectCor;
 	Coroutine commondCor;
 	Coroutine mainCor;
+	//相手から届いた応答（SendDataRPC_Byte）をまだコマンドにしていない
+	bool updataByteF;
 	int mainConnectWaitCount;
 	bool checkDialogF;
 	CONNECT connectState = CONNECT.END;
@@ -131,9 +133,10 @@ public partial class ConnectControl : AppBaseControl
 		gameData = new GAMEDATA(connectData.GetGameData());
 	}
 
-	//通信エラーの見張りはバトルの間ずっと動く
+	//通信エラーの見張りはバトルの間ずっと動く。バトルを読み込む間止めてあった Photon の受信（PnlRoomMathing）を再開する
 	void Start()
 	{
+		PhotonNetwork.isMessageQueueRunning = true;
 		StartErrorConnect();
 	}
 
@@ -177,8 +180,10 @@ public partial class ConnectControl : AppBaseControl
 	void SetConnectState(CONNECT state_) { connectState = state_; }
 	public MAIN_CONNECT GetMainConnectState() { return mainConnectState; }
 	void SetMainConnectState(MAIN_CONNECT state_) { mainConnectState = state_; }
-	void SetUpdataCmdF(bool f_) { }
-	void SetUpdataByteF(bool f_, bool normal_, bool change_) { }
+	//応答をコマンドにした：届いていた応答は読んだ
+	void SetUpdataCmdF(bool f_) { if (f_) updataByteF = false; }
+	//相手の応答が届いた。今のものと同じ応答（change_）は、読んだものならもう一度は読まない
+	void SetUpdataByteF(bool f_, bool normal_, bool change_) { updataByteF = f_ && (!change_ || updataByteF); }
 	public int GetDataCount() { return dataCount; }
 	public int GetEnemyDataCount() { return enemyDataCount; }
 	void SetEnemyDataCount(int count_) { enemyDataCount = count_; }
@@ -203,20 +208,58 @@ public partial class ConnectControl : AppBaseControl
 	public void SetGameEndWait(SYNCHRO_STATE state_) { gameEndWait = state_; }
 
 	//------< 通信の流れ >------
-	//行動を一つ積む（APIと送る内容）
-	public void UpdataMainCor(ApiData api_, ReciveData recive_)
+	//相手とRPCで同期する対戦か
+	bool GetRpcF()
+	{
+		return uiControl != null && uiControl.ConnectRpc() >= 2;
+	}
+
+	//行動を一つ積む（APIと送る内容）。相手と同期する対戦では相手にも積ませる（send_：相手から来たものは false）
+	public void UpdataMainCor(ApiData api_, ReciveData recive_, bool send_ = true)
 	{
 		AddApiList(api_);
 		AddReciveList(recive_, api_.GetApi());
+		if (send_ && GetRpcF())
+		{
+			SendRpc("UpdataMainCor", api_);
+		}
 	}
 
-	//積んだ行動を順にサーバーへ送り、返ってきたコマンドを処理する
-	public void StartMainCor()
+	//積んだ行動を順にサーバーへ送り、返ってきたコマンドを処理する。相手と同期する対戦では、
+	//こちらの行動の中身（SelectRPC）より先に届くよう、始める前に相手にも始めさせる
+	public void StartMainCor(bool send_ = true)
 	{
+		if (send_ && GetRpcF())
+		{
+			SendRpc("StartMainCor");
+		}
 		if (mainCor == null)
 		{
 			mainCor = StartCoroutine(MainCor());
 		}
+	}
+
+	//通信エラーから戻った：積んである行動があれば、相手もこちらも通信を始め直す
+	void ReturnMainCor()
+	{
+		if (GetApiCount() != 0)
+		{
+			SendRpc("ReturnMainCor");
+			StartMainCor(false);
+		}
+	}
+
+	//相手にRPCを送る（api_：その行動のAPIと送り主）
+	void SendRpc(string rpcName_, ApiData api_ = null)
+	{
+		SaveRpc rpc_ = new SaveRpc();
+		rpc_.SetRpcName(rpcName_);
+		if (api_ != null)
+		{
+			rpc_.SetApiType((int)api_.GetApi());
+			rpc_.SetApiMid(api_.GetMid().ToString());
+		}
+		photonControl.StartRpc(rpc_);
 	}
 
 	public bool GetMainCorEnd()
@@ -264,13 +307,19 @@ public partial class ConnectControl : AppBaseControl
 
 	//API一つ分の通信。相手とRPCで同期する対戦では、マスターがサーバーに送り（相手の行動はそのRPCを待ってから）、
 	//もう一方は行動をRPCで渡して結果を待つ。同期しない対戦はすぐにサーバーに送る
+	//送らない側は応答を待つ（connectWait）。先に届いていた応答は消さない
 	void StartConnect(ConnectConfig.ApiType api_)
 	{
 		api = api_;
-		connectStr = string.Empty;
-		bool rpcF_ = uiControl != null && uiControl.ConnectRpc() >= 2;
+		if (!updataByteF)
+		{
+			connectStr = string.Empty;
+		}
+		bool rpcF_ = GetRpcF();
+		bool apiF_ = !rpcF_ || PhotonNetwork.isMasterClient;
+		SetConenctWait(apiF_ ? SYNCHRO_STATE.END : SYNCHRO_STATE.WAIT);
 		SetConnectState(rpcF_ ? CONNECT.RPC_START : CONNECT.API_START);
-		connectCor = StartCoroutine(ConnectCor(!rpcF_ || PhotonNetwork.isMasterClient));
+		connectCor = StartCoroutine(ConnectCor(apiF_));
 	}
 
 	IEnumerator ConnectCor(bool apiF_)
@@ -283,7 +332,7 @@ public partial class ConnectControl : AppBaseControl
 				case CONNECT.RPC_WAIT: RpcWait(apiF_); break;
 				case CONNECT.API_START: ApiStart(apiF_); break;
 				case CONNECT.API_WAIT: ApiWait(apiF_); break;
-				case CONNECT.API_END: ApiEnd(apiF_); dataCount++; break;
+				case CONNECT.API_END: ApiEnd(apiF_); dataCount++; ConnectEnd(apiF_); break;
 			}
 			CONNECT state_ = GetConnectState();
 			if (state_ == CONNECT.END || state_ == CONNECT.ERROR || state_ == CONNECT.GAME_END)
@@ -293,6 +342,23 @@ public partial class ConnectControl : AppBaseControl
 			yield return null;
 		}
 		connectCor = null;
+	}
+
+	//APIの応答を送った側は、相手の待つ応答を送ったことを知らせる（ConnectRPC）。受けた側は待ちを終える
+	void ConnectEnd(bool apiF_)
+	{
+		if (!GetRpcF())
+		{
+			return;
+		}
+		if (apiF_)
+		{
+			SendRpc("ConnectRPC", GetApiList(0));
+		}
+		else
+		{
+			SetConenctWait(SYNCHRO_STATE.END);
+		}
 	}
 
 	//送信中の通信が終わるまで待つ
@@ -305,10 +371,11 @@ public partial class ConnectControl : AppBaseControl
 	}
 
 	//相手と同期する：RPCを送り、相手から同じRPCが届いたら（RECIVE）同期を終える（END）。Photonを使わない対戦はすぐ終わる
+	//相手がまだ待っていなかった（届いたRPCを待ち始めで消した）時のため、待つ間は一秒ごとに送り直す（Retly…Rpc、何度目か）
 	//待っている間は GetMainConnectWaitCount が奇数になる
 	public IEnumerator MainConnectWaitCor(string rpcName_)
 	{
-		if (uiControl == null || uiControl.ConnectRpc() < 2)
+		if (!GetRpcF())
 		{
 			yield break;
 		}
@@ -323,12 +390,22 @@ public partial class ConnectControl : AppBaseControl
 		rpc_.SetRpcName(rpcName_);
 		rpc_.SetTurnMID(GetMiD());
 		photonControl.StartRpc(rpc_);
+		float sendTime_ = Time.realtimeSinceStartup;
 		while (true)
 		{
 			SYNCHRO_STATE state_ = rpcName_ == "PhaseRPC" ? phaseWait : (rpcName_ == "TurnChangeRPC" ? turnChangeWait : startWait);
 			if (state_ != SYNCHRO_STATE.WAIT)
 			{
 				break;
+			}
+			if (Time.realtimeSinceStartup - sendTime_ >= 1f)
+			{
+				sendTime_ = Time.realtimeSinceStartup;
+				SaveRpc retly_ = new SaveRpc();
+				retly_.SetRpcName("Retly" + rpcName_.Replace("RPC", "Rpc"));
+				retly_.SetRpcCount(rpc_.GetRpcCount() + 1);
+				rpc_ = retly_;
+				photonControl.StartRpc(retly_);
 			}
 			yield return null;
 		}

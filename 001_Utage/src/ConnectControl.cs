@@ -324,6 +324,8 @@ public partial class ConnectControl:AppBaseControl
                 {
                     gameData.SetStopTimeF(false);
                 }
+                // The actions still queued go on, on both sides.
+                ReturnMainCor();
                 // Each recovery ends by starting a fresh Error_Connect, so monitoring begins again
                 // in CHECK with a new start time and a cleared ConnectErrorData.
                 StartErrorConnect();

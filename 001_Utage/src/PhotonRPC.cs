@@ -78,14 +78,14 @@ public class PhotonRPC : MonoBehaviour
 	[PunRPC] private void RetlyGameStartRpc( int count ) { GameStartRPC(); }
 
 	// 行動の列: 相手の行動(APIと送り主)を積む、通信を始める(やり直す)
-	[PunRPC] private void UpdataMainCor( int api, string mid ) { Battle.UpdataMainCor( new ApiData( (ConnectConfig.ApiType)api, long.Parse( mid ) ), new ReciveData() ); }
-	[PunRPC] private void StartMainCor() { Battle.StartMainCor(); }
-	[PunRPC] private void ReturnMainCor() { Battle.StartMainCor(); }
-	[PunRPC] private void RetlyMainCorRPC( int api, string mid ) { UpdataMainCor( api, mid ); Battle.StartMainCor(); }
+	[PunRPC] private void UpdataMainCor( int api, string mid ) { Battle.UpdataMainCor( new ApiData( (ConnectConfig.ApiType)api, long.Parse( mid ) ), new ReciveData(), false ); }
+	[PunRPC] private void StartMainCor() { Battle.StartMainCor( false ); }
+	[PunRPC] private void ReturnMainCor() { Battle.StartMainCor( false ); }
+	[PunRPC] private void RetlyMainCorRPC( int api, string mid ) { UpdataMainCor( api, mid ); Battle.StartMainCor( false ); }
 	// マスターが受けたサーバーの応答. こちらはこれを自分の応答として使う
 	[PunRPC] private void SendDataRPC_Byte( byte[] data ) { Battle.SetConnectByte( data ); }
 
-	// 相手の行動の中身: マスターが送るため、積んである先頭の行動に入れて待ちを終える
+	// 相手の行動の中身: マスターが送るため、積んである相手の最初の行動に入れて待ちを終える
 	[PunRPC] private void SendRpcF() { Relayed(); }
 	[PunRPC] private void SendRetryRPC( string cards ) { Relayed().mulligun = new ReciveData.MULLIGUN( cards ); }
 	[PunRPC] private void SendRebootRPC( int type ) { Relayed().reboot = new ReciveData.REBOOT( type ); }
@@ -100,7 +100,12 @@ public class PhotonRPC : MonoBehaviour
 	private ReciveData Relayed()
 	{
 		Battle.SetRpcWait( SYNCHRO_STATE.RECIVE );
-		return Battle.GetReciveList( 0 );
+		int i = 0;
+		while( i < Battle.GetApiCount() - 1 && Battle.GetApiList( i ).GetMid() == Battle.GetMiD() )
+		{
+			i++;
+		}
+		return Battle.GetReciveList( i );
 	}
 
 	// 通信エラーからの復帰: 相手のターンのMID、相手が落ちた側か残った側か、エラー処理の開始

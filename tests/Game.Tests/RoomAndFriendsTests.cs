@@ -86,6 +86,99 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("", UserConfig.GetRoomMatchNo());
 	}
 
+	// An action played on one side of a room match reaches the other as Photon delivers it: the side that plays it (2P,
+	// not the room's master) has the other queue it and start its connection, then sends what it played; the master,
+	// given those, posts it to the server, whose battle plays it, and sends the answer back; given the answer, the
+	// first side plays it as well. (Two devices: this one as each side in turn, the other's part on the server the
+	// battle's second side.)
+	[Fact]
+	public void ARoomBattlesActionIsRelayedToTheOtherSide()
+	{
+		PlayerState me = Drive.OnMyPage("Hanako");
+		Battle game = GameServer.NewBattle(me, me.decks[0], 3, false);
+		Side other = game.sides[1];
+		long card = other.deck.First(c => Catalogue.CardOf(game.cards[c]).type == 1);
+		other.deck.Remove(card);
+		other.hand.Add(card);
+		other.memCur = GameServer.MemoryLimit;
+		game.now = 1;
+		var data = new BattleData.GAMEDATA();
+		data.SetGID(game.gid);
+		data.SetMID01(me.mid);
+		data.SetMID02(other.mid);
+		TCGCommon.connectData.SetGameData(data);
+		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
+		PhotonNetwork.ConnectUsingSettings("1.0");
+		Drive.Do("wait 1");
+		PhotonNetwork.CreateRoom("battle", new RoomOptions(), null);
+		Drive.Do("wait 1");
+		var remote = new PhotonPlayer { ID = 2 };
+		((System.Collections.Generic.List<PhotonPlayer>)RoomField("players").GetValue(PhotonNetwork.room)).Add(remote);
+		PhotonRPC receiver = new GameObject("PhotonObj(Clone)").AddComponent<PhotonRPC>();
+		receiver.gameObject.AddComponent<PhotonView>();
+
+		ConnectControl two = BattleSide(other.mid, remote);
+		PhotonView.Sent.Clear();
+		var summon = new BattleData.ReciveData { summon = new BattleData.ReciveData.SUMMON(card, 2, 0, 0, 0, 0) };
+		two.UpdataMainCor(new BattleData.ApiData(ConnectConfig.ApiType.BATTLE_SUMMON_UNIT, other.mid), summon);
+		two.StartMainCor();
+		var played = PhotonView.Sent.ToList();
+		Assert.Equal(new[] { "UpdataMainCor", "StartMainCor", "SendSummonRPC" }, played.Select(r => r.Item2));
+		Assert.Equal(new object[] { (int)ConnectConfig.ApiType.BATTLE_SUMMON_UNIT, other.mid.ToString() }, played[0].Item3);
+		Assert.Equal(new object[] { card, 2, 0L, 0, 0, 0 }, played[2].Item3);
+
+		ConnectControl one = BattleSide(me.mid, PhotonNetwork.player);
+		PhotonView.Sent.Clear();
+		Deliver(receiver, played);
+		for (int i = 0; i < 600 && !PhotonView.Sent.Any(r => r.Item2 == "ConnectRPC"); i++) Player.Frame();
+		Assert.Equal(card, other.field.Single().cdid);
+		Assert.Contains(Commands(one), c => c.GetCommond() == ConnectControl.COMMOND.SUMMON_UNIT && c.GetUSERID() == other.mid);
+		var answer = PhotonView.Sent.ToList();
+		Assert.Equal(new[] { "SendDataRPC_Byte", "ConnectRPC" }, answer.Select(r => r.Item2));
+
+		ConnectControl.self = two;
+		UserConfig.SetMID((int)other.mid);
+		Deliver(receiver, answer);
+		for (int i = 0; i < 60 && two.GetCommondCount() == 0; i++) Player.Frame();
+		Assert.Equal(Commands(one).Select(c => c.GetCommond()), Commands(two).Select(c => c.GetCommond()));
+		Assert.True(two.GetConnectWait(ConnectControl.SYNCHRO_STATE.END));
+	}
+
+	static System.Collections.Generic.IEnumerable<BattleData.CommondData> Commands(ConnectControl side)
+	{
+		return Enumerable.Range(0, side.GetCommondCount()).Select(i => side.GetCommondList(i)).ToList();
+	}
+
+	static System.Reflection.FieldInfo RoomField(string name)
+	{
+		return typeof(Room).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+	}
+
+	// One side of the battle: its player, the room's master, its ConnectControl (its UIControl not started: no battle
+	// screen is here).
+	static ConnectControl BattleSide(long mid, PhotonPlayer master)
+	{
+		UserConfig.SetMID((int)mid);
+		RoomField("master").SetValue(PhotonNetwork.room, master);
+		var go = new GameObject("ConnectControl");
+		go.SetActive(false);
+		ConnectControl control = go.AddComponent<ConnectControl>();
+		var ui = new GameObject("UIControl");
+		ui.SetActive(false);
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		typeof(ConnectControl).GetField("uiControl", flags).SetValue(control, ui.AddComponent<UIControl>());
+		typeof(ConnectControl).GetField("photonControl", flags).SetValue(control, go.AddComponent<PhotonControl>());
+		go.SetActive(true);
+		return control;
+	}
+
+	// What one side sent, delivered to the other's receivers in order, as Photon does.
+	static void Deliver(PhotonRPC receiver, System.Collections.Generic.List<Tuple<PhotonView, string, object[]>> sent)
+	{
+		foreach (var rpc in sent)
+			typeof(PhotonRPC).GetMethod(rpc.Item2, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(receiver, rpc.Item3);
+	}
+
 	// A random match's entry with nobody else here: the player makes the room and waits; after the code's minute the
 	// wait times out, the entry is cancelled and the menu comes back.
 	[Fact]
