@@ -196,8 +196,7 @@ public static class Player
 	{
 		Type type = Scenes.Component(component);
 		if (type == null) return;
-		// A class that is no component: its public static method, as a button of a scene that isn't here calls it (the
-		// solo top's story button: tap PageManager.LoadPage StoryTop).
+		// A class that is no component: its public static method, as a button of a scene calls it.
 		bool isStatic = !typeof(Component).IsAssignableFrom(type);
 		Behaviour target = isStatic ? null : Active(type);
 		if (!isStatic && target == null) { Print("no active " + component); return; }

@@ -29,8 +29,8 @@ public static class Scenes
 	static readonly string[] Battle = { "ConnectControl", "UIControl", "EffectControl", "CollControl", "PhotonControl" };
 
 	// Each scene that the code loads by name (LevelNames, PageManager, LoadTransition.Load, SceneManager.LoadScene),
-	// in build order, with its root controller component(s). Solo and StoryEyeCatch are loaded by name, but no
-	// class of the code is their controller.
+	// in build order, with its root controller component(s). StoryEyeCatch is loaded by name, but no class of the
+	// code is its controller.
 	public static readonly List<KeyValuePair<string, string[]>> Table = new List<KeyValuePair<string, string[]>>
 	{
 		Scene(First, "InitPlatform"),
@@ -43,7 +43,7 @@ public static class Scenes
 		Scene("Room", "PnlRoomMathing"),
 		Scene("RoomMatch", "PnlRoomMathing"),
 		Scene("DeckSelect", "PnlDeckSelectControl"),
-		Scene("Solo"),
+		Scene("Solo", "SoloTopControl"),
 		Scene("Story", "MainStoryControl", "StoryBtnCreator"),
 		Scene("StoryAdv", "StoryAdvControl", "UtageResieveMessage", "AdvEngine", "HeaderButtonControl"),
 		Scene("StoryEyeCatch"),

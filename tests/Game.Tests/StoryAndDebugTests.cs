@@ -15,6 +15,22 @@ public class StoryAndDebugTests : IDisposable
 	}
 
 
+	// My page's solo button opens the solo top, whose practice button opens the battle settings in practice mode; their
+	// return comes back to the solo top.
+	[Fact]
+	public void TheSoloTopsPracticeOpensTheBattleSettingsInPracticeMode()
+	{
+		Drive.OnMyPage("Ichiro");
+		Drive.Do("tap CommonMenuController.OnClickSoloButton");
+		Assert.Equal("Solo", Drive.Until("Solo"));
+		Drive.Do("tap SoloTopControl.OnClickPractice");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Drive.Do("wait 6");
+		Assert.Equal(("BattleSetting", UserConfig.BATTLE_MODE.PRACTICE), (AppConfig.gotoPageName, UserConfig.GetBattleSettingMode()));
+		Drive.Do("tap PnlBattleSettingControl.OnClickReturn");
+		Assert.Equal("Solo", Drive.Until("Solo"));
+	}
+
 	// The story's top makes a button a section; the second section's scenario puts its characters on the anchors it
 	// names and waits at its text page; the tap goes on to StoryToBeContinued, whose tap comes back to the top; the
 	// header's home button goes back to my page.
@@ -23,7 +39,7 @@ public class StoryAndDebugTests : IDisposable
 	{
 		int exceptions = Player.Exceptions;
 		Drive.OnMyPage("Goro");
-		Drive.Do("tap PageManager.LoadPage StoryTop");
+		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickStory");
 		Assert.Equal("Story", Drive.Until("Story"));
 		Drive.Do("wait 2");
 		Assert.Equal(Catalogue.StoryChapters[0][1].title, GameObject.Find("btnStory(Clone)").transform.GetChild(0).GetComponent<UILabel>().text);
@@ -54,7 +70,7 @@ public class StoryAndDebugTests : IDisposable
 	public void TheStoryBattleHandsOnToTheBattleSettingsAndItsMatchingToTheBattle()
 	{
 		PlayerState p = Drive.OnMyPage("Rokuro");
-		Drive.Do("tap PageManager.LoadPage StoryTop", "wait 2", "tap sectionBtnControl", "tap MainStoryControl.OnClickStart");
+		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickStory", "wait 2", "tap sectionBtnControl", "tap MainStoryControl.OnClickStart");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2", "tap AdvUiManager.OnInput");
 		Assert.Equal("Menu", Drive.Until("Menu"));
