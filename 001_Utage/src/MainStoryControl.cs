@@ -32,12 +32,13 @@ public class MainStoryControl : MonoBehaviour
 			www => ErrorSceneManager.GotoErrorScene());
 	}
 
-	/// <summary>The start button: the chosen section's story, from its first part.</summary>
+	/// <summary>The start button: the chosen section's story, from its first part, once the deck for its battle
+	/// is picked (DeckSelect).</summary>
 	public void OnClickStart()
 	{
 		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.OK);
 		StoryGlobal.selectedStoryPart = StoryEnum.StoryPart.A;
 		StoryGlobal.isExistBPart = false;
-		PageManager.LoadPage(PageManager.Pages.StoryAdv);
+		PageManager.LoadPage(PageManager.Pages.DeckSelect);
 	}
 }

@@ -31,7 +31,7 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal("Solo", Drive.Until("Solo"));
 	}
 
-	// The story's top makes a button a section; the second section's scenario puts its characters on the anchors it
+	// The story's top makes a button a section; the second section's scenario, its deck picked, puts its characters on the anchors it
 	// names and waits at its text page; the tap goes on to StoryToBeContinued, whose tap comes back to the top; the
 	// header's home button goes back to my page.
 	[Fact]
@@ -46,7 +46,7 @@ public class StoryAndDebugTests : IDisposable
 		Drive.Do("tap btnStory(Clone)");
 		Assert.Equal(Catalogue.StoryChapters[0][1].enemy, Drive.Label("lblEnemyName"));
 
-		Drive.Do("tap MainStoryControl.OnClickStart");
+		Drive.Do("tap MainStoryControl.OnClickStart", "wait 2", "tap btnDeck(Clone)");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2");
 		Assert.Equal("SHINO(Clone)", GameObject.Find("Center").transform.GetChild(0).name);
@@ -56,29 +56,36 @@ public class StoryAndDebugTests : IDisposable
 		Drive.Do("wait 2", "tap StoryToBeContinuedControl.OnClickGoNext");
 		Assert.Equal("Story", Drive.Until("Story"));
 
-		Drive.Do("wait 2", "tap btnStory(Clone)", "tap MainStoryControl.OnClickStart");
+		Drive.Do("wait 2", "tap btnStory(Clone)", "tap MainStoryControl.OnClickStart", "wait 2", "tap btnDeck(Clone)");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2", "tap HeaderButtonControl.OnClickHomeButton", "tap UGUICommonDialogManager.OnClickOk");
 		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
 		Assert.Equal(exceptions, Player.Exceptions);
 	}
 
-	// The first section's scenario hands on to the battle settings in story mode (mode 2); the Room scene (here by the
-	// title's debug switcher, whose room label follows the game type) then asks BATTLE_MATCHING_STORY for that section
-	// and loads the battle.
+	// The first section's start opens the deck choice, a button for each of the player's decks; the section's scenario
+	// hands on to the battle settings in story mode (mode 2), which set the deck picked, and the Room scene asks
+	// BATTLE_MATCHING_STORY for that section and loads the battle. The title's debug switcher (its room label following
+	// the game type) goes through the Room to the story's battle too.
 	[Fact]
-	public void TheStoryBattleHandsOnToTheBattleSettingsAndItsMatchingToTheBattle()
+	public void TheStoryBattleIsFoughtWithTheDeckPickedOnDeckSelect()
 	{
-		PlayerState p = Drive.OnMyPage("Rokuro");
+		int exceptions = Player.Exceptions;
+		PlayerState p = Drive.OnMyPage("Rokuro", me => me.decks.Add(new Deck { no = 2, name = "TAOSIN", country = 3, cards = Catalogue.ComDeck(3, false) }));
 		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickStory", "wait 2", "tap sectionBtnControl", "tap MainStoryControl.OnClickStart");
+		Assert.Equal("DeckSelect", Drive.Until("DeckSelect"));
+		Drive.Do("wait 2", "tap btnDeck(Clone)#2");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2", "tap AdvUiManager.OnInput");
 		Assert.Equal("Menu", Drive.Until("Menu"));
-		Assert.Equal("BattleSetting", AppConfig.gotoPageName);
 		Assert.Equal(2, UserConfig.GetBattleSettingMode());
 		Assert.True(StoryGlobal.isExistBPart);
+		Assert.Equal("BattleMain_test", Drive.Until("BattleMain_test"));
+		Assert.Equal((2, 3, 0, 0), (p.battleDeckNo, p.battle.sides[0].country, p.storyChapter, p.storySection));
+		Assert.Equal(exceptions, Player.Exceptions);
 		Drive.Quit();
 
+		p.storyChapter = p.storySection = -1;
 		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.PRACTICE, false);
 		Drive.Start();
 		Drive.Do("wait 6", "tap DebugServerSwitcher.OnClickRoomDebug", "wait 1");
