@@ -67,6 +67,8 @@ public class PnlDebug : AppBaseControl {
     #region 継承メソッド
     public override void Awake()
     {
+        //シングルトン
+        self = this;
     }
     #endregion
 

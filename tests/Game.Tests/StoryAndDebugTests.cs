@@ -143,14 +143,18 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal("1", Drive.Label("GiftNum"));
 	}
 
-	// The Menu scene's debug panel builds its buttons; its bit button adds 100000 bits, which my page then shows.
+	// The Menu scene's my page (where a cancelled room match comes back to) opens the options, whose debug button opens
+	// the debug panel with its buttons; its bit button adds 100000 bits, which my page then shows.
 	[Fact]
-	public void TheMenusDebugPanelCreatesBits()
+	public void TheOptionsDebugButtonOpensTheDebugPanelWhoseBitButtonCreatesBits()
 	{
 		PlayerState p = Drive.OnMyPage("Kuro");
-		Drive.Do("tap MyPageController.OnClickRankingButton");
+		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
+			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
+		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
+		Drive.Do("wait 6", "tap PnlRoomMathing.OnClickCancel");
 		Assert.Equal("Menu", Drive.Until("Menu"));
-		Drive.Do("wait 2", "tap PnlDebug.WindowState OPEN");
+		Drive.Do("wait 6", "tap PnlMyPageControl.OnClickMenuDialog", "tap PnlMyPageControl.OnFinishedMenuWindow", "tap PnlMenuDialog.OnClick_DebugButton", "wait 1");
 		Assert.Equal("粉を生成します（100000）", Drive.Label("BtnCreateDust_100000"));
 		Drive.Do("tap BtnCreateDust_100000", "wait 1", "tap PnlDebug.OnClick_Back", "tap MenuControl.OnClickGotoHome");
 		Assert.Equal(100000, p.powder);
