@@ -98,6 +98,29 @@ public class DebugControl : MonoBehaviour
 	{
     }
 
+    // The panel SwitchONGUI chose; none for MAX.
+    void OnGUI()
+    {
+        switch (debugGui)
+        {
+            case DEBUG.RES_TEX:
+                Resource_Tex();
+                break;
+            case DEBUG.EFFECT_RES:
+                Effect_Res();
+                break;
+            case DEBUG.EFFECT_UICHANGE:
+                Effect_Uichange();
+                break;
+            case DEBUG.DRAW_API:
+                Debug_DrawApi();
+                break;
+            case DEBUG.USER_API:
+                Debug_StatusApi();
+                break;
+        }
+    }
+
     //--------------------------------------------------------------------
     // 何か情報を出したいとき
     //--------------------------------------------------------------------

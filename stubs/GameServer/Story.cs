@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the story and debug part (story, live broadcast, the debug tools).
+// Stand-in for the game's server: the story and debug part (story, live broadcast, the debug tools, the battle's debug
+// panels).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,6 +59,41 @@ public static partial class GameServer
 		DebugApi("DEBUG_RESET_MISSIONS", (p, call) => { p.counts.Clear(); p.todayCounts.Clear(); p.claimed.Clear(); });
 		DebugApi("SET_PRESENT", (p, call) => p.presents.Add(new Present {
 			id = call.Int("id"), category = call.Int("category"), num = call.Int("num"), title = call["title"], message = call["message"],
+		}));
+		// The battle's debug panels, for the player's side: the cards asked for (card ids by commas) drawn from its deck into
+		// its hand; its memory added to (up to the limit) or charged, its power option counts, its hp set (0: unchanged).
+		Api("DEBUG_BATTLE_DRAW", call => OnBattle(call, b => {
+			Side s = b.sides[0];
+			var drawn = new List<long>();
+			foreach (string id in (call["cds"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+			{
+				long cdid = s.deck.FirstOrDefault(c => b.cards[c].ToString() == id);
+				if (cdid == 0) continue;
+				s.deck.Remove(cdid);
+				s.hand.Add(cdid);
+				drawn.Add(cdid);
+			}
+			return Answer(b, new List<object> { new { type = "draw", mid = s.mid, hnd_cdid = drawn } });
+		}));
+		Api("DEBUG_BATTLE_STATUS", call => OnBattle(call, b => {
+			Side s = b.sides[0];
+			var cmd = new List<object>();
+			int add = Math.Min(call.Int("ad_mem"), MemoryLimit - s.memMax), hp = call.Int("st_hp");
+			if (add > 0) {
+				s.memMax += add;
+				s.memCur += add;
+				cmd.Add(new { type = "memory_add", mid = s.mid, ad_max = add, ad_cur = add });
+			}
+			if (call.Int("ch_mem") == 1) {
+				s.memCur = s.memMax;
+				cmd.Add(new { type = "memory_charge", mid = s.mid, mem_cur = s.memCur });
+			}
+			s.pon += call.Int("ad_pon");
+			if (call.Int("re_pon") == 1) s.ponUse = 0;
+			if (hp > 0 && hp < s.hp) cmd.Add(new { type = "damage_user", mid = s.mid, dmg = s.hp - hp, hp_cur = hp, efid = 0 });
+			if (hp > s.hp) cmd.Add(new { type = "recover_user", mid = s.mid, recv = hp - s.hp });
+			if (hp > 0) s.hp = hp;
+			return Answer(b, cmd);
 		}));
 		// The server switcher's debug page (DebugServerSwitcher's debugURL): this server and its players.
 		Route("debug.php", call => new Page("<html><body><p>server: 127.0.0.1</p>"

@@ -8,14 +8,16 @@
 //                                given a name, as the click of that object: its own handler when it holds the
 //                                component, an item of a list, else with UIButton.current its button)
 //   tap NAME                     clicks the active object of that name the NGUI way (UICamera.Click)
+//   press TEXT                   presses the immediate-mode GUI's button of that text (OnGUI's GUI.Button)
 //   type NAME TEXT               fills the input field (UIInput) of that object
 //   drag NAME TARGET             presses that object, drags it up onto TARGET and lets go there, as a touch would: NGUI's
 //                                OnPress and OnDrag to the object, and the enter and exit of the touch's collider (the
 //                                battle's pointer, CollControl's tracker) with each object it passes over
 //   wait SECONDS                 runs that much game time more
-//   show                         prints the active scene, its active objects and the text of its visible labels
+//   show                         prints the active scene, its active objects, the text of its visible labels and the GUI's
+//                                buttons
 //   quit
-// A NAME may end in #N: the N-th active object of that name (from 1), in the order show lists them.
+// A NAME (or TEXT) may end in #N: the N-th active object (or button) of that name (from 1), in the order show lists them.
 // Each command is carried out after one second of game time since the one before (a person's pace). It prints
 // each scene change and each web request; the game's errors and exceptions always, its other log with --log.
 // The Unity stand-in's Debug writes to the console: plain lines to standard output, "[Error]" and the like to
@@ -141,11 +143,19 @@ public static class Player
 			else if (uiInput == null) Print("no active input " + name);
 			else uiInput.value = rest ?? "";
 			break;
+		case "press" when name != null:
+			string text = line.Substring(verb.Length).Trim();
+			int mark = text.LastIndexOf('#'), nth = 1;
+			if (mark > 0 && int.TryParse(text.Substring(mark + 1), out nth)) text = text.Substring(0, mark);
+			else nth = 1;
+			if (!PlayerLoopRunner.GuiButtons.Any(b => b.Trim() == text)) Print("no button " + text);
+			else PlayerLoopRunner.PressButton(text, nth);
+			break;
 		case "drag" when rest != null:
 			Drag(Find(name), Find(rest));
 			break;
 		default:
-			Print("commands: tap Component.Method [arg] | tap NAME | type NAME TEXT | drag NAME TARGET | wait SECONDS | show | quit");
+			Print("commands: tap Component.Method [arg] | tap NAME | press TEXT | type NAME TEXT | drag NAME TARGET | wait SECONDS | show | quit");
 			break;
 		}
 		return true;
@@ -203,14 +213,16 @@ public static class Player
 		string[] args = arg == null ? new string[0] : new[] { arg };
 		MethodInfo m = Handler(type, method, args.Length, isStatic);
 		// A handler without a parameter, given a name: the click of that object, its own component's handler when it
-		// holds one (an item of a list), else the active one's with the object as the button clicked (UIButton.current).
+		// holds one (an item of a list), else the active one's with the object as the button clicked (UIButton.current)
+		// or the trigger that calls it (UIEventTrigger.current).
 		UIButton button = null;
+		UIEventTrigger trigger = null;
 		if (m == null && arg != null && !isStatic && (m = Handler(type, method, 0, false)) != null)
 		{
 			GameObject named = Find(arg) ?? PlayerLoopRunner.Placeholder(arg);
 			Component own = Array.Find(named.GetComponents<Component>(), c => type.IsInstanceOfType(c));
 			if (own is Behaviour item) target = item;
-			else button = named.GetComponent<UIButton>();
+			else { button = named.GetComponent<UIButton>(); trigger = named.GetComponent<UIEventTrigger>(); }
 			args = new string[0];
 		}
 		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length, isStatic);
@@ -218,9 +230,10 @@ public static class Player
 		// The parameters past those given keep their defaults, as the scene's button leaves them.
 		object[] values = Array.ConvertAll(m.GetParameters(), p => p.Position < args.Length ? Value(p.ParameterType, args[p.Position]) : p.DefaultValue);
 		UIButton.current = button;
+		UIEventTrigger.current = trigger;
 		try { m.Invoke(target, values); }
 		catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-		finally { UIButton.current = null; }
+		finally { UIButton.current = null; UIEventTrigger.current = null; }
 	}
 
 	// A public handler (or static method) that takes count arguments, its optional parameters past them left out.
@@ -263,6 +276,7 @@ public static class Player
 				else ShowObject(go.transform, "  ", labels);
 			}
 		foreach (string label in labels) Print(label);
+		foreach (string button in PlayerLoopRunner.GuiButtons) Print("button " + button.Trim());
 	}
 
 	static void ShowObject(Transform t, string indent, List<string> labels)

@@ -26,7 +26,7 @@ public static class Scenes
 
 	static readonly string[] UIRoot = { "UIRoot", "UIPanel", "NGUIUtilScalableUIRoot" };
 
-	static readonly string[] Battle = { "ConnectControl", "UIControl", "EffectControl", "CollControl", "PhotonControl" };
+	static readonly string[] Battle = { "ConnectControl", "UIControl", "EffectControl", "CollControl", "PhotonControl", "DebugControl" };
 
 	// Each scene that the code loads by name (LevelNames, PageManager, LoadTransition.Load, SceneManager.LoadScene),
 	// in build order, with its root controller component(s). StoryEyeCatch is loaded by name, but no class of the

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: blank placeholders for the scenes', prefabs' and other assets' missing content.
 // A placeholder GameObject answers GetComponent<T>() with a T it adds when it has none. When a placeholder's component,
 // or a component on a scene's root object, is created, each serialized reference field of the project's classes that
-// is empty gets a placeholder named after the field (a child object for a GameObject or component). The placeholders'
-// own fields are filled the same way; one object stands for each type and field name, so the chain ends.
+// is empty gets a placeholder named after the field (a child object for a GameObject or component), and a serialized
+// string that is null is empty, as Unity's serializer leaves it. The placeholders' own fields are filled the same way;
+// one object stands for each type and field name, so the chain ends.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,7 +55,9 @@ namespace UnityEngine
 		{
 			Type ft = f.FieldType;
 			object value = f.GetValue(owner);
-			if (typeof(Object).IsAssignableFrom(ft))
+			// Unity's serializer leaves no string null.
+			if (ft == typeof(string) && value == null) f.SetValue(owner, "");
+			else if (typeof(Object).IsAssignableFrom(ft))
 			{
 				if (value == null) f.SetValue(owner, Make(owner, ft, f.Name));
 			}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. The host (stubs/Player) calls RunFrame once a frame;
-// it runs the life cycle (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines,
+// it runs the life cycle (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), coroutines,
 // destroys, scene loads and time. Scenes are built by the callback the host sets in SceneBuilder.
 using System;
 using System.Collections;
@@ -48,6 +48,10 @@ namespace UnityEngine
 
 		// Input, as the host sees it; read by Input from the next frame on.
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }
+		/// <summary>The texts of the immediate-mode GUI's buttons that the last frame's OnGUI calls drew.</summary>
+		public static IReadOnlyList<string> GuiButtons { get { return GUI.s_Drawn; } }
+		/// <summary>A person's press of the n-th GUI button of that text: GUI.Button answers true for it in the next frame.</summary>
+		public static void PressButton(string text, int n = 1) { GUI.Press(text, n); }
 		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does; with a
 		/// parent, its child (an asset's child when the parent is an asset, as a prefab's content).</summary>
 		public static GameObject Placeholder(string name, GameObject parent = null) { return (GameObject)Placeholders.Create(typeof(GameObject), name, parent != null && parent.m_IsAsset, parent?.transform); }
@@ -77,6 +81,8 @@ namespace UnityEngine
 			ForEachRunning("Update");
 			ResumeCoroutines(false);
 			ForEachRunning("LateUpdate");
+			ForEachRunning("OnGUI");
+			GUI.EndFrame();
 			ResumeCoroutines(true);
 			RunDestroys();
 			s_Scripts.RemoveAll(mb => mb.m_Destroyed);
