@@ -1,6 +1,8 @@
 // Stand-in for the niconico SDK (NicoSdk, a live-broadcast service).
-// Nothing connects: the service cannot be reached, so no view opens and no broadcast starts,
-// and none of the events is raised.
+// The service is not here: its views show nothing and nothing is streamed, but they raise the SDK's events, so that
+// the game's handlers run. The portal view opens, goes on to its broadcast (the publish menu) and closes; the publish
+// menu makes a publisher ready (ReadyForPublishing), or, while it publishes, stops it (StoppedPublishing); the
+// publisher's start raises StartedPublishing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,19 +22,34 @@ namespace NicoSdk
 		public event Action PausedPublishing;
 		public event Action StoppedPublishing;
 
-		// No broadcast is set up, so there is neither publisher nor camera.
+		// The publisher of the broadcast set up, if any; nothing is filmed, so there is no camera.
 		public NicoNicoPublisher Publisher { get; private set; }
 		public Camera Camera { get; private set; }
 
 		public void ShowPortalView(List<string> pickupContents, string title, string description, List<string> tags)
 		{
-			Debug.LogWarning("niconico: the service cannot be reached; the portal view is not shown");
+			Debug.Log("niconico: the portal view opens");
+			WillOpenView?.Invoke();
+			OpenedView?.Invoke();
+			ShowPublishMenu();
+			WillCloseView?.Invoke();
+			ClosedView?.Invoke();
 		}
 
 		public void ShowPublishMenu()
 		{
-			Debug.LogWarning("niconico: the service cannot be reached; the publish menu is not shown");
+			if (Publisher != null && Publisher.m_Publishing)
+			{
+				Debug.Log("niconico: the broadcast stops");
+				Publisher = null;
+				StoppedPublishing?.Invoke();
+				return;
+			}
+			Publisher = new NicoNicoPublisher(this);
+			ReadyForPublishing?.Invoke(Publisher);
 		}
+
+		internal void RaiseStartedPublishing() { StartedPublishing?.Invoke(); }
 
 		public class User
 		{
@@ -44,10 +61,16 @@ namespace NicoSdk
 	public class NicoNicoPublisher
 	{
 		public Rect CommentStageRect;
+		readonly NicoNico m_Owner;
+		internal bool m_Publishing;
+
+		internal NicoNicoPublisher(NicoNico owner) { m_Owner = owner; }
 
 		public void StartPublishing()
 		{
-			Debug.LogWarning("niconico: the service cannot be reached; publishing does not start");
+			Debug.Log("niconico: the broadcast starts (nothing is streamed)");
+			m_Publishing = true;
+			m_Owner.RaiseStartedPublishing();
 		}
 
 		public class Comment

@@ -97,21 +97,25 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal(p.mid, TCGCommon.connectData.GetGameData().GetMID01());
 	}
 
-	// The live broadcast: the agreement, live mode on, then the broadcast button; the service can't be reached, so no
-	// broadcast starts and the server is told of none.
+	// The live broadcast: the agreement, live mode on, then the broadcast button: the portal view goes on to the publish
+	// menu, whose publisher starts the broadcast (on air; the server is told once); the on-air button's publish menu
+	// stops it, and the broadcast button is back.
 	[Fact]
-	public void TheBroadcastButtonStartsNothingWhileTheServiceCannotBeReached()
+	public void ALiveBroadcastIsStartedAndStopped()
 	{
 		PlayerState p = Drive.OnMyPage("Nanako");
 		Drive.Do("tap CommonMenuController.OnClickNicoButton", "tap PnlNicoMenu.OnClickCheckBox btnRulesCheck1",
 			"tap PnlNicoMenu.OnClickCheckBox btnRulesCheck2", "tap PnlNicoMenu.OnClickAgree", "wait 1",
 			"tap PnlNicoMenu.OnClickNicoLiveMode btnNicoStart", "tap PnlNicoMenu.OnClickNicoDispOk", "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("NICO_MODE"));
-		Assert.NotNull(GameObject.Find("btnStart"));
 		Drive.Do("tap PnlNiconico.OnClickStart", "wait 1");
+		Assert.True(NicoNicoControl.self.getPublishingFlag());
+		Assert.NotNull(GameObject.Find("sprOnAir"));
+		Assert.Equal(1, p.deliveries);
+		Drive.Do("tap PnlNiconico.OnClickTVChan", "wait 1");
 		Assert.False(NicoNicoControl.self.getPublishingFlag());
 		Assert.Null(GameObject.Find("sprOnAir"));
-		Assert.Equal(0, p.deliveries);
+		Assert.NotNull(GameObject.Find("btnStart"));
 	}
 
 	// My page's debug dialog: each button changes the player on the server, the header shows the new neuro and bits,
