@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +16,23 @@ public class StoryAndDebugTests : IDisposable
 	}
 
 
-	// The story's top makes a button a section; the second section's scenario puts its characters on the anchors it
+	// My page's solo button opens the solo top, whose practice button opens the battle settings in practice mode; their
+	// return comes back to the solo top.
+	[Fact]
+	public void TheSoloTopsPracticeOpensTheBattleSettingsInPracticeMode()
+	{
+		Drive.OnMyPage("Ichiro");
+		Drive.Do("tap CommonMenuController.OnClickSoloButton");
+		Assert.Equal("Solo", Drive.Until("Solo"));
+		Drive.Do("tap SoloTopControl.OnClickPractice");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Drive.Do("wait 6");
+		Assert.Equal(("BattleSetting", UserConfig.BATTLE_MODE.PRACTICE), (AppConfig.gotoPageName, UserConfig.GetBattleSettingMode()));
+		Drive.Do("tap PnlBattleSettingControl.OnClickReturn");
+		Assert.Equal("Solo", Drive.Until("Solo"));
+	}
+
+	// The story's top makes a button a section; the second section's scenario, its deck picked, puts its characters on the anchors it
 	// names and waits at its text page; the tap goes on to StoryToBeContinued, whose tap comes back to the top; the
 	// header's home button goes back to my page.
 	[Fact]
@@ -23,14 +40,14 @@ public class StoryAndDebugTests : IDisposable
 	{
 		int exceptions = Player.Exceptions;
 		Drive.OnMyPage("Goro");
-		Drive.Do("tap PageManager.LoadPage StoryTop");
+		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickStory");
 		Assert.Equal("Story", Drive.Until("Story"));
 		Drive.Do("wait 2");
 		Assert.Equal(Catalogue.StoryChapters[0][1].title, GameObject.Find("btnStory(Clone)").transform.GetChild(0).GetComponent<UILabel>().text);
 		Drive.Do("tap btnStory(Clone)");
 		Assert.Equal(Catalogue.StoryChapters[0][1].enemy, Drive.Label("lblEnemyName"));
 
-		Drive.Do("tap MainStoryControl.OnClickStart");
+		Drive.Do("tap MainStoryControl.OnClickStart", "wait 2", "tap btnDeck(Clone)");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2");
 		Assert.Equal("SHINO(Clone)", GameObject.Find("Center").transform.GetChild(0).name);
@@ -40,29 +57,36 @@ public class StoryAndDebugTests : IDisposable
 		Drive.Do("wait 2", "tap StoryToBeContinuedControl.OnClickGoNext");
 		Assert.Equal("Story", Drive.Until("Story"));
 
-		Drive.Do("wait 2", "tap btnStory(Clone)", "tap MainStoryControl.OnClickStart");
+		Drive.Do("wait 2", "tap btnStory(Clone)", "tap MainStoryControl.OnClickStart", "wait 2", "tap btnDeck(Clone)");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2", "tap HeaderButtonControl.OnClickHomeButton", "tap UGUICommonDialogManager.OnClickOk");
 		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
 		Assert.Equal(exceptions, Player.Exceptions);
 	}
 
-	// The first section's scenario hands on to the battle settings in story mode (mode 2); the Room scene (here by the
-	// title's debug switcher, whose room label follows the game type) then asks BATTLE_MATCHING_STORY for that section
-	// and loads the battle.
+	// The first section's start opens the deck choice, a button for each of the player's decks; the section's scenario
+	// hands on to the battle settings in story mode (mode 2), which set the deck picked, and the Room scene asks
+	// BATTLE_MATCHING_STORY for that section and loads the battle. The title's debug switcher (its room label following
+	// the game type) goes through the Room to the story's battle too.
 	[Fact]
-	public void TheStoryBattleHandsOnToTheBattleSettingsAndItsMatchingToTheBattle()
+	public void TheStoryBattleIsFoughtWithTheDeckPickedOnDeckSelect()
 	{
-		PlayerState p = Drive.OnMyPage("Rokuro");
-		Drive.Do("tap PageManager.LoadPage StoryTop", "wait 2", "tap sectionBtnControl", "tap MainStoryControl.OnClickStart");
+		int exceptions = Player.Exceptions;
+		PlayerState p = Drive.OnMyPage("Rokuro", me => me.decks.Add(new Deck { no = 2, name = "TAOSIN", country = 3, cards = Catalogue.ComDeck(3, false) }));
+		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickStory", "wait 2", "tap sectionBtnControl", "tap MainStoryControl.OnClickStart");
+		Assert.Equal("DeckSelect", Drive.Until("DeckSelect"));
+		Drive.Do("wait 2", "tap btnDeck(Clone)#2");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2", "tap AdvUiManager.OnInput");
 		Assert.Equal("Menu", Drive.Until("Menu"));
-		Assert.Equal("BattleSetting", AppConfig.gotoPageName);
 		Assert.Equal(2, UserConfig.GetBattleSettingMode());
 		Assert.True(StoryGlobal.isExistBPart);
+		Assert.Equal("BattleMain_test", Drive.Until("BattleMain_test"));
+		Assert.Equal((2, 3, 0, 0), (p.battleDeckNo, p.battle.sides[0].country, p.storyChapter, p.storySection));
+		Assert.Equal(exceptions, Player.Exceptions);
 		Drive.Quit();
 
+		p.storyChapter = p.storySection = -1;
 		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.PRACTICE, false);
 		Drive.Start();
 		Drive.Do("wait 6", "tap DebugServerSwitcher.OnClickRoomDebug", "wait 1");
@@ -73,21 +97,25 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal(p.mid, TCGCommon.connectData.GetGameData().GetMID01());
 	}
 
-	// The live broadcast: the agreement, live mode on, then the broadcast button; the service can't be reached, so no
-	// broadcast starts and the server is told of none.
+	// The live broadcast: the agreement, live mode on, then the broadcast button: the portal view goes on to the publish
+	// menu, whose publisher starts the broadcast (on air; the server is told once); the on-air button's publish menu
+	// stops it, and the broadcast button is back.
 	[Fact]
-	public void TheBroadcastButtonStartsNothingWhileTheServiceCannotBeReached()
+	public void ALiveBroadcastIsStartedAndStopped()
 	{
 		PlayerState p = Drive.OnMyPage("Nanako");
 		Drive.Do("tap CommonMenuController.OnClickNicoButton", "tap PnlNicoMenu.OnClickCheckBox btnRulesCheck1",
 			"tap PnlNicoMenu.OnClickCheckBox btnRulesCheck2", "tap PnlNicoMenu.OnClickAgree", "wait 1",
 			"tap PnlNicoMenu.OnClickNicoLiveMode btnNicoStart", "tap PnlNicoMenu.OnClickNicoDispOk", "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("NICO_MODE"));
-		Assert.NotNull(GameObject.Find("btnStart"));
 		Drive.Do("tap PnlNiconico.OnClickStart", "wait 1");
+		Assert.True(NicoNicoControl.self.getPublishingFlag());
+		Assert.NotNull(GameObject.Find("sprOnAir"));
+		Assert.Equal(1, p.deliveries);
+		Drive.Do("tap PnlNiconico.OnClickTVChan", "wait 1");
 		Assert.False(NicoNicoControl.self.getPublishingFlag());
 		Assert.Null(GameObject.Find("sprOnAir"));
-		Assert.Equal(0, p.deliveries);
+		Assert.NotNull(GameObject.Find("btnStart"));
 	}
 
 	// My page's debug dialog: each button changes the player on the server, the header shows the new neuro and bits,
@@ -120,20 +148,46 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal("1", Drive.Label("GiftNum"));
 	}
 
-	// The Menu scene's debug panel builds its buttons; its bit button adds 100000 bits, which my page then shows.
+	// The Menu scene's my page (where a cancelled room match comes back to) opens the options, whose debug button opens
+	// the debug panel with its buttons; its bit button adds 100000 bits, which my page then shows.
 	[Fact]
-	public void TheMenusDebugPanelCreatesBits()
+	public void TheOptionsDebugButtonOpensTheDebugPanelWhoseBitButtonCreatesBits()
 	{
 		PlayerState p = Drive.OnMyPage("Kuro");
-		Drive.Do("tap MyPageController.OnClickRankingButton");
+		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
+			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
+		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
+		Drive.Do("wait 6", "tap PnlRoomMathing.OnClickCancel");
 		Assert.Equal("Menu", Drive.Until("Menu"));
-		Drive.Do("wait 2", "tap PnlDebug.WindowState OPEN");
+		Drive.Do("wait 6", "tap PnlMyPageControl.OnClickMenuDialog", "tap PnlMyPageControl.OnFinishedMenuWindow", "tap PnlMenuDialog.OnClick_DebugButton", "wait 1");
 		Assert.Equal("粉を生成します（100000）", Drive.Label("BtnCreateDust_100000"));
 		Drive.Do("tap BtnCreateDust_100000", "wait 1", "tap PnlDebug.OnClick_Back", "tap MenuControl.OnClickGotoHome");
 		Assert.Equal(100000, p.powder);
 		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
 		Drive.Do("wait 3");
 		Assert.Equal("100,000", Drive.Label("BitLabel"));
+	}
+
+	// In a practice battle (from the solo top), the player's plate's debug opener shows the draw panel: its digit buttons
+	// make the id of a card of the deck, which its send button draws (DEBUG_BATTLE_DRAW) into the hand; the next panel's
+	// memory buttons send DEBUG_BATTLE_STATUS, and the memory shows the two added.
+	[Fact]
+	public void TheBattlesDebugPanelsDrawACardIntoTheHandAndAddMemory()
+	{
+		int exceptions = Player.Exceptions;
+		PlayerState p = Drive.OnMyPage("Shiro");
+		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickPractice", "wait 8", "tap BtnPlayerDeck.OnClickPlayerDeck",
+			"wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI", "tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_3",
+			"tap WgtPracticeCountrySelect.OnClickGotoMatching", "wait 40", "tap PnlMulligun.OnClick_OK", "wait 10",
+			"tap PnlCenterUI.OnHoverOut_UserInfo SprPlate_User", "wait 1");
+		Assert.Contains("カード追加", PlayerLoopRunner.GuiButtons);
+		Drive.Do("press DOWN#1", "press UP#4", "press UP#5", "press カード追加", "press 今のID::110", "wait 5");
+		long drawn = p.battle.sides[0].hand.Last();
+		Assert.Equal(110, p.battle.cards[drawn]);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<BattleHandCard>(), c => c.GetCdid() == drawn);
+		Drive.Do("press 変更", "press +#1", "press +#1", "press +#2", "press 以上のデータを送ります", "wait 5");
+		Assert.Equal("2/2", Drive.Label("lblMemory0"));
+		Assert.Equal(exceptions, Player.Exceptions);
 	}
 
 	// The title's tutorial reset sends the player back to the tutorial (the Menu scene's Tutorial page); the skip
