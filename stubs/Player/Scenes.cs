@@ -37,7 +37,7 @@ public static class Scenes
 		Scene("Login", "LoginControl", "DebugTutorial", "DebugServerSwitcher"),
 		Scene("Loading", "LoadingControl"),
 		Scene("Menu", "MenuControl", "PnlDebug"),
-		Scene("NewMenu", "MenuManager"),
+		Scene("NewMenu", "MenuManager", "PnlDebug"),
 		Scene("BattleMain_test", Battle),
 		Scene("BattleMain", Battle),
 		Scene("Room", "PnlRoomMathing"),
@@ -61,14 +61,18 @@ public static class Scenes
 	{
 		["Loading"] = () => GameObject.Find("sprLoadingBar").transform.localScale = new Vector3(0, 1, 1),
 		// The new menu's header is the object "CommonMenu" (CommonMenuController.FindCommonMenuController finds it).
-		["NewMenu"] = () => GameObject.Find("CommonMenuController").name = "CommonMenu",
-		// The Menu scene's controller is the object "Controller" (PnlDebug finds it), and the debug panel's button
-		// template runs the panel's click handler.
+		// PnlDebug finds the object "Controller", which holds no MenuControl here.
+		["NewMenu"] = () =>
+		{
+			GameObject.Find("CommonMenuController").name = "CommonMenu";
+			PlayerLoopRunner.Placeholder("Controller");
+			DebugPanel();
+		},
+		// The Menu scene's controller is the object "Controller" (PnlDebug finds it).
 		["Menu"] = () =>
 		{
 			GameObject.Find("MenuControl").name = "Controller";
-			PnlDebug debug = UnityEngine.Object.FindObjectOfType<PnlDebug>();
-			GameObject.Find("btnBase").AddComponent<UIButton>().onClick.Add(new EventDelegate(debug.OnClick_Debug));
+			DebugPanel();
 		},
 		// The story engine's scene: the standing pictures' anchors, Left, Right and Center (StoryAdvControl.Anchor).
 		["StoryAdv"] = () =>
@@ -139,6 +143,13 @@ public static class Scenes
 			foreach (GameObject placeholder in slot) UnityEngine.Object.DestroyImmediate(placeholder);
 			Array.Clear(slot, 0, slot.Length);
 		}
+	}
+
+	// The debug panel's button template runs the panel's click handler.
+	static void DebugPanel()
+	{
+		PnlDebug debug = UnityEngine.Object.FindObjectOfType<PnlDebug>();
+		GameObject.Find("btnBase").AddComponent<UIButton>().onClick.Add(new EventDelegate(debug.OnClick_Debug));
 	}
 
 	static KeyValuePair<string, string[]> Scene(string name, params string[] controllers)

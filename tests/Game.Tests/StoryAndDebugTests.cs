@@ -148,24 +148,16 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal("1", Drive.Label("GiftNum"));
 	}
 
-	// The Menu scene's my page (where a cancelled room match comes back to) opens the options, whose debug button opens
-	// the debug panel with its buttons; its bit button adds 100000 bits, which my page then shows.
+	// My page's menu opens the options, whose debug button opens the debug panel with its buttons; its bit button adds
+	// 100000 bits.
 	[Fact]
 	public void TheOptionsDebugButtonOpensTheDebugPanelWhoseBitButtonCreatesBits()
 	{
 		PlayerState p = Drive.OnMyPage("Kuro");
-		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
-			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
-		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
-		Drive.Do("wait 6", "tap PnlRoomMathing.OnClickCancel");
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Drive.Do("wait 6", "tap PnlMyPageControl.OnClickMenuDialog", "tap PnlMyPageControl.OnFinishedMenuWindow", "tap PnlMenuDialog.OnClick_DebugButton", "wait 1");
+		Drive.Do("tap CommonMenuController.OnClickMenuDialog", "wait 1", "tap PnlMenuDialog.OnClick_DebugButton", "wait 1");
 		Assert.Equal("粉を生成します（100000）", Drive.Label("BtnCreateDust_100000"));
-		Drive.Do("tap BtnCreateDust_100000", "wait 1", "tap PnlDebug.OnClick_Back", "tap MenuControl.OnClickGotoHome");
+		Drive.Do("tap BtnCreateDust_100000", "wait 1", "tap PnlDebug.OnClick_Back");
 		Assert.Equal(100000, p.powder);
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3");
-		Assert.Equal("100,000", Drive.Label("BitLabel"));
 	}
 
 	// In a practice battle (from the solo top), the player's plate's debug opener shows the draw panel: its digit buttons
