@@ -2,7 +2,8 @@
 // A placeholder GameObject answers GetComponent<T>() with a T it adds when it has none. When a placeholder's component,
 // or a component on a scene's root object, is created, each serialized reference field of the project's classes that
 // is empty gets a placeholder named after the field (a child object for a GameObject or component). The placeholders'
-// own fields are filled the same way; one object stands for each type and field name, so the chain ends.
+// own fields are filled the same way. A placeholder belongs to the component whose field it fills; the chain ends where a
+// type and field name would come again inside its own placeholder.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,8 +13,7 @@ namespace UnityEngine
 {
 	static class Placeholders
 	{
-		// While a component's fields are filled: the placeholders made so far, and those being made.
-		static Dictionary<(Type, string), Object> s_Made;
+		// While a component's fields are filled: the placeholders being made.
 		static HashSet<(Type, string)> s_InProgress;
 
 		// A blank object of the type named name; GameObjects and components are assets (outside the scene) when asset is true.
@@ -39,7 +39,7 @@ namespace UnityEngine
 		internal static void Fill(Component owner)
 		{
 			bool outer = s_InProgress == null;
-			if (outer) { s_InProgress = new HashSet<(Type, string)>(); s_Made = new Dictionary<(Type, string), Object>(); }
+			if (outer) s_InProgress = new HashSet<(Type, string)>();
 			try
 			{
 				// The project's own classes only: the stand-ins' fields are their own business.
@@ -47,7 +47,7 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						if (!f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) FillField(owner, f);
 			}
-			finally { if (outer) { s_InProgress = null; s_Made = null; } }
+			finally { if (outer) s_InProgress = null; }
 		}
 
 		static void FillField(Component owner, FieldInfo f)
@@ -80,9 +80,8 @@ namespace UnityEngine
 		static Object Make(Component owner, Type type, string name)
 		{
 			var key = (type, name);
-			if (s_Made.TryGetValue(key, out Object made)) return made;
 			if (!s_InProgress.Add(key)) return null;
-			try { return s_Made[key] = Create(type, name, owner.gameObject.m_IsAsset, owner.transform); }
+			try { return Create(type, name, owner.gameObject.m_IsAsset, owner.transform); }
 			finally { s_InProgress.Remove(key); }
 		}
 	}

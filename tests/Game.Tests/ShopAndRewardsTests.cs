@@ -156,16 +156,18 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.NotNull(GameObject.Find("PnlShop"));
 	}
 
-	// The ranking: the player's rank in the battle point list (a rank table that names every rank has come up), the
-	// monthly rewards, the monthly list's period.
+	// The ranking: the player's rank and points in the battle point list (a rank table that names every rank has come
+	// up), the monthly rewards, the monthly list's period and points, each list with its own labels.
 	[Fact]
 	public void TheRankingShowsThePlayersRankAndTheMonthlyRewards()
 	{
 		Drive.OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
 		Drive.Do("tap MyPageController.OnClickRankingButton", "wait 6");
 		Assert.Equal(AppConfig.RankTypeToName(Catalogue.RankOf(250)), Drive.Label("lblRankName"));
+		Assert.Equal("250", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtBpRankingList/lblRankPoint"));
 		Assert.Equal(Catalogue.RpRewards[0].num.ToString(), Drive.Label("lblItemNum"));
 		Drive.Do("tap PnlRankingControl.OnClickChangeRankingList", "wait 1");
 		Assert.StartsWith("集計期間：" + DateTime.Now.ToString("yyyy/MM/01"), Drive.Label("LblTimePeriod"));
+		Assert.Equal("40", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtRpRankingList/lblRankPoint"));
 	}
 }
