@@ -11,6 +11,7 @@ public partial class PlayerState
 	public Dictionary<int, int> sealedBox = new Dictionary<int, int>();	// pack no -> packs left in the opened box
 	public Dictionary<int, int> unopened = new Dictionary<int, int>();	// pack no -> packs bought and not yet opened
 	public DateTime? shopSince;	// the first visit to the shop, from which the one-time sale runs
+	public bool shopOpening;	// the store's list asked, as the shop asks it on opening: the next ShopList is a visit
 	public List<Present> presents = new List<Present>();
 	public DateTime loginBonusDay = DateTime.Today;	// the day of the last login bonus (the first day has none)
 	public int loginBonusCount;
@@ -50,7 +51,7 @@ public static partial class GameServer
 				p.visitedDay = DateTime.Today;
 				Counted(p, "login");
 			}
-			info["unreceivedMissions"] = Catalogue.Missions.Count(m => MissionStatus(p, m) == 1);
+			info["unreceivedMissions"] = Catalogue.Missions.Count(m => (m.kind != 0 || p.dailies.Contains(m.id)) && MissionStatus(p, m) == 1);
 			info["present"] = p.presents.Count;
 			info["loginBonus"] = LoginBonusToday(p).Select(i => new { title = "ログインボーナス", message = LoginBonusText(p, i), i.name, itemId = i.id, itemCategory = i.category, i.num }).ToList();
 		});
@@ -59,6 +60,7 @@ public static partial class GameServer
 		// for), the store's items, what the player holds of each pack.
 		Api("GET_PAYMENT_STATUS", call => Ok(new { payment = call.player.birthday == null ? "-1" : "0" }));
 		Api("STORES_NATIVE_LIST", call => {
+			call.player.shopOpening = true;
 			Dictionary<string, object> answer = Ok();
 			answer["item_list"] = Catalogue.StoreItems.Select(s => new { store_id = s.storeId, item_code = s.itemCode, icon_name = s.itemCode, s.name, desc = s.name, pay_num = s.payNum, item_num = s.itemNum }).ToList();
 			return answer;
@@ -66,7 +68,9 @@ public static partial class GameServer
 		Api("ShopList", call => {
 			PlayerState p = call.player;
 			p.shopSince = p.shopSince ?? DateTime.Now;
-			Counted(p, "shop");
+			// A visit counts once: the shop asks its list again after a purchase or a payment.
+			if (p.shopOpening) Counted(p, "shop");
+			p.shopOpening = false;
 			long sale = (long)(p.shopSince.Value.AddHours(Catalogue.TimeSaleHours) - DateTime.Now).TotalSeconds;
 			return Ok(new {
 				packs = Catalogue.Packs.Select(k => new { ticket = Count(p.packTickets, k.no), seel_pack_in_box = Count(p.sealedBox, k.no), can_buy_box = Count(p.sealedBox, k.no) == 0 ? 1 : 0 }).ToList(),

@@ -35,6 +35,7 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.Equal("Page1/1", Drive.Label("PageNoether"));
 		Drive.Do("tap PnlBuyCardSkipDialog.OnClickClose", "wait 2");
 		Assert.Equal("50", Drive.Label("lblNeuroNum"));
+		Assert.Equal(1, p.counts["shop"]);
 	}
 
 	// The arena: entry for NEURO draws a country; its cards, one picked a step, make the deck of thirty; the battle's
@@ -133,12 +134,12 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.Equal(Catalogue.ArenaRewards(2).Count.ToString(), Drive.Label("GiftNum"));
 	}
 
-	// Missions: the day's first my page achieves the login mission, whose reward is received; one not achieved is
-	// refused; a mission's dialog jumps to the page it names.
+	// Missions: the day's first my page achieves the login mission, whose reward is received (a daily that is not one
+	// of the day's is not counted); one not achieved is refused; a mission's dialog jumps to the page it names.
 	[Fact]
 	public void AMissionsRewardIsReceivedAndItsDialogJumpsToItsPage()
 	{
-		PlayerState p = Drive.OnMyPage("Hachiro");
+		PlayerState p = Drive.OnMyPage("Hachiro", o => o.todayCounts["arena"] = 1);
 		Assert.Equal("1", Drive.Label("MissionNum"));
 		Drive.Do("tap MyPageController.OnClickMissionButton", "wait 6");
 		Assert.Equal("達成", Drive.Label("lblBtnText"));
