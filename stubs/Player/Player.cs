@@ -175,7 +175,7 @@ public static class Player
 	{
 		if (from == null || to == null) { Print("no active object to drag from or onto"); return; }
 		Collider touch = CollControl.self == null ? null : CollControl.self.GetCollBase().GetComponent<BoxCollider>();
-		if (touch == null) { Print("no pointer to drag with"); return; }
+		if (touch == null) { DragUI(from, to); return; }
 		from.SendMessage("OnTriggerEnter", touch, SendMessageOptions.DontRequireReceiver);
 		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Run(Step * 2);
@@ -187,6 +187,33 @@ public static class Player
 		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		Run(Step * 2);
 		to.SendMessage("OnTriggerExit", touch, SendMessageOptions.DontRequireReceiver);
+	}
+
+	// NGUI's drag, where there is no battle pointer: the finger (mouse button 0) presses the object, starts the drag,
+	// moves onto the target in two moves (OnDrag's move in the object's parent's space, which its UIDragDropItem follows),
+	// ends the drag there and lifts. Frames between the steps.
+	static void DragUI(GameObject from, GameObject to)
+	{
+		PlayerLoopRunner.SetMouseButton(0, true);
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		from.SendMessage("OnDragStart", SendMessageOptions.DontRequireReceiver);
+		Run(Step * 2);
+		for (int moves = 2; moves > 0 && from != null && to != null; moves--)
+		{
+			Transform parent = from.transform.parent;
+			Vector3 onto = parent == null ? to.transform.position : parent.InverseTransformPoint(to.transform.position);
+			Vector3 move = (onto - from.transform.localPosition) / moves;
+			from.SendMessage("OnDrag", new Vector2(move.x, move.y), SendMessageOptions.DontRequireReceiver);
+			Run(Step * 2);
+		}
+		if (from != null)
+		{
+			from.SendMessage("OnDragEnd", SendMessageOptions.DontRequireReceiver);
+			from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		}
+		PlayerLoopRunner.SetMouseButton(0, false);
+		Run(Step * 2);
 	}
 
 	// Calls the public handler of the first active and enabled component of that class, with the argument turned

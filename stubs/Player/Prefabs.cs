@@ -25,8 +25,11 @@ public static class Prefabs
 			"PnlAvaterSelectDialog/SprWindow", "PnlDegreeSelectDialog:PnlDegreeSelectDialog", "PnlDegreeSelectDialog/sprWindow" },
 		["Prefabs/SceneMenu/CardHistory"] = new[] { "PnlCardHistory" },
 		["Prefabs/SceneMenu/PayHistory"] = new[] { "PnlPayHistoryControl" },
-		// The deck's card page: its separator lines, one more than the most kinds of cards a deck shows.
-		["Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect"] = new[] { "PnlEditDeckCardSelect" }
+		// The deck's card page: its separator lines, one more than the most kinds of cards a deck shows; the owned cards'
+		// list above the deck's (a card dropped below y -70 goes into the deck, one dropped above 5 out of it), the cards
+		// draggable.
+		["Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect"] = new[] { "PnlEditDeckCardSelect", "selectCardGrid@0,100", "deckCardGrid@0,-200",
+			"holderCard:UIDragDropItem", "deckCard:UIDragDropItem" }
 			.Concat(Enumerable.Range(0, 61).Select(i => "deckCardLineGrid/line" + i + ":UISprite")).ToArray(),
 		["Prefabs/SceneMenu/EditDeck/CardList/PnlCardList"] = new[] { "PnlCardList" },
 		// A rank of the rank list: a tier and its grade on two labels, or one name.
@@ -87,13 +90,20 @@ public static class Prefabs
 	// PlayerLoopRunner.PrefabBuilder. An entry names a component at the root, "child/path:Component" one on a child
 	// object (made blank where the prefab has none; a path alone makes the child), "Component.field=N" an array or List
 	// field of the component that holds N elements in the prefab (more than the one a placeholder's gets),
-	// "Component.field=@path" a field that refers to the prefab at that Resources path, and "Component.field=^" an
-	// object in a parent of its own.
+	// "Component.field=@path" a field that refers to the prefab at that Resources path, "Component.field=^" an
+	// object in a parent of its own, and "child@x,y" where a child object is placed.
 	public static void Build(string path, GameObject prefab)
 	{
 		if (!Table.TryGetValue(path, out string[] components)) return;
 		foreach (string entry in components)
 		{
+			if (entry.Contains('@') && !entry.Contains('='))
+			{
+				string[] place = entry.Split('@'), xy = place[1].Split(',');
+				Transform child = prefab.transform.FindChild(place[0]) ?? PlayerLoopRunner.Placeholder(place[0], prefab).transform;
+				child.localPosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+				continue;
+			}
 			GameObject target = prefab;
 			string name = entry;
 			int colon = name.IndexOf(':');

@@ -19,6 +19,7 @@ namespace UnityEngine
 		static Touch[] s_TouchesRaw = new Touch[0], s_Touches = new Touch[0];
 
 		internal static void SetKey(KeyCode key, bool pressed) { if (pressed) s_KeysRaw.Add(key); else s_KeysRaw.Remove(key); }
+		internal static void SetMouseButton(int button, bool pressed) { s_MouseRaw[button] = pressed; }
 
 		// Takes the host's input as this frame's; Down/Up compare it with the last frame's.
 		internal static void BeginFrame()

@@ -48,6 +48,7 @@ namespace UnityEngine
 
 		// Input, as the host sees it; read by Input from the next frame on.
 		public static void SetKey(KeyCode key, bool pressed) { Input.SetKey(key, pressed); }
+		public static void SetMouseButton(int button, bool pressed) { Input.SetMouseButton(button, pressed); }
 		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does; with a
 		/// parent, its child (an asset's child when the parent is an asset, as a prefab's content).</summary>
 		public static GameObject Placeholder(string name, GameObject parent = null) { return (GameObject)Placeholders.Create(typeof(GameObject), name, parent != null && parent.m_IsAsset, parent?.transform); }

@@ -11,6 +11,7 @@ using Xunit;
 public class CardsAndProfileTests : IDisposable
 {
 	const string DeckCards = "Controller/m_UIRoot/PnlEditDeck/PnlCardSelect(Clone)/deckCardGrid/WgtEditDeckCard_";
+	const string HolderCards = "Controller/m_UIRoot/PnlEditDeck/PnlCardSelect(Clone)/selectCardGrid/WgtEditDeckCard_";
 
 	public void Dispose()
 	{
@@ -31,8 +32,9 @@ public class CardsAndProfileTests : IDisposable
 		Drive.Do("wait 5");
 	}
 
-	// A card taken out of the starter deck: the deck is short of forty, which the code asks about before saving; the
-	// deck list then shows what the server kept. A card whose three copies are in the deck can't be dragged in again.
+	// Cards dragged out of the starter deck and one dragged back in: the deck is short of forty, which the code asks
+	// about before saving; the deck list then shows what the server kept. A card whose three copies are in the deck
+	// can't be dragged in again.
 	[Fact]
 	public void ADeckShortOfFortyIsSavedAfterTheCodeAsks()
 	{
@@ -40,16 +42,19 @@ public class CardsAndProfileTests : IDisposable
 		DeckPage();
 		Assert.Equal("40/40", Drive.Label("lblCardNum"));
 		Drive.Do("tap BtnEditSelectDeck.OnClickDeck BtnDeckName1_0", "tap WgtEditDeckSelect.OnFinishedDeckDespDialog",
-			"tap WgtEditDeckSelect.OnClickOkDeckDespDialog", "wait 5", "tap PnlEditDeckCardSelect.AddHolderCard " + DeckCards + "cost01_ver01_cid101");
+			"tap WgtEditDeckSelect.OnClickOkDeckDespDialog", "wait 5", "drag " + DeckCards + "cost01_ver01_cid101 selectCardGrid",
+			"drag " + DeckCards + "cost01_ver01_cid102 selectCardGrid");
+		Assert.Equal("38/40", Drive.Label("lblDeckCardNum"));
+		Drive.Do("drag " + HolderCards + "cost01_ver01_cid101 deckCardGrid");
 		Assert.Equal("39/40", Drive.Label("lblDeckCardNum"));
-		Assert.False(GameObject.Find("WgtEditDeckCard_cost01_ver01_cid102").GetComponent<UIDragDropItem>().enabled);
-		Assert.True(GameObject.Find("WgtEditDeckCard_cost01_ver01_cid101").GetComponent<UIDragDropItem>().enabled);
+		Assert.False(GameObject.Find(HolderCards + "cost01_ver01_cid101").GetComponent<UIDragDropItem>().enabled);
+		Assert.True(GameObject.Find(HolderCards + "cost01_ver01_cid102").GetComponent<UIDragDropItem>().enabled);
 
 		Drive.Do("tap PnlEditDeckCardSelect.OnClickOpenEditOKDialog");
 		Assert.Equal("カード枚数が足りていません\n一旦保存しますか？", Drive.Label("lblText"));
 		Drive.Do("wait 1", "tap CommonDialog.OnClickOk", "wait 5");
 		Assert.Equal("39/40", Drive.Label("lblCardNum"));
-		Assert.Equal(2, p.decks[0].cards.Count(id => id == 101));
+		Assert.Equal((3, 2), (p.decks[0].cards.Count(id => id == 101), p.decks[0].cards.Count(id => id == 102)));
 	}
 
 	// A new deck in a free slot, filled by the automatic deck and saved, renamed, then deleted: the slot is free again.
