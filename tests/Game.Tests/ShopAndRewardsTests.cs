@@ -64,15 +64,24 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.Equal(TCGCommon.GAMETYPE.ARENA, TCGCommon.connectData.GetGame_Id());
 	}
 
-	// Paid packs go to the device's store, which is not here: the purchase is not made and nothing is given.
+	// Paid packs (eight, or one through the money dialog) go to the device's store, which is not here: the purchase is
+	// not made and nothing is given; the error leads back to my page.
 	[Fact]
 	public void APaidPackIsNotSold()
 	{
 		PlayerState p = Drive.OnMyPage("Kuro");
 		int cards = p.cards.Values.Sum();
-		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
-			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackBuy02", "tap PnlConfirmationDialog.OnClickBuy", "wait 2");
-		Assert.Equal("ネットへの接続ができません\n\nマイページへ戻ります", Drive.Label("lblText"));
+		foreach (string[] buy in new[] { new[] { "tap PnlPack.OnClick_PackBuy02" }, new[] { "tap PnlPack.OnClick_PackBuy01", "tap PnlMoneySelectDialog.OnClick240" } })
+		{
+			Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+				"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2");
+			Drive.Do(buy);
+			Drive.Do("tap PnlConfirmationDialog.OnClickBuy", "wait 2");
+			Assert.Equal("ネットへの接続ができません\n\nマイページへ戻ります", Drive.Label("lblText"));
+			Drive.Do("tap CommonDialog.OnClickOk");
+			Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+			Drive.Do("wait 3");
+		}
 		Assert.Equal(cards, p.cards.Values.Sum());
 		Assert.Equal(0, p.packTickets.Values.Sum());
 	}
