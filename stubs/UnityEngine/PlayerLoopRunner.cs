@@ -273,7 +273,9 @@ namespace UnityEngine
 					return;
 				}
 				object y = top.Current;
-				if (y is IEnumerator nested) { co.m_Stack.Add(nested); continue; }
+				// As in Unity, a yielded enumerator runs as a coroutine of its own that this one waits on: stopping this
+				// one leaves it running.
+				if (y is IEnumerator nested && (y = StartCoroutine(co.m_Owner, nested, null)) == null) continue;
 				if (y is Coroutine other && other.m_Done) continue;
 				co.m_Waiting = y;
 				co.m_YieldFrame = Time.frameCount;
