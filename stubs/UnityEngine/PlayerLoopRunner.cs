@@ -52,6 +52,7 @@ namespace UnityEngine
 		public static IReadOnlyList<string> GuiButtons { get { return GUI.s_Drawn; } }
 		/// <summary>A person's press of the n-th GUI button of that text: GUI.Button answers true for it in the next frame.</summary>
 		public static void PressButton(string text, int n = 1) { GUI.Press(text, n); }
+		public static void SetMouseButton(int button, bool pressed) { Input.SetMouseButton(button, pressed); }
 		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does; with a
 		/// parent, its child (an asset's child when the parent is an asset, as a prefab's content).</summary>
 		public static GameObject Placeholder(string name, GameObject parent = null) { return (GameObject)Placeholders.Create(typeof(GameObject), name, parent != null && parent.m_IsAsset, parent?.transform); }
@@ -278,7 +279,9 @@ namespace UnityEngine
 					return;
 				}
 				object y = top.Current;
-				if (y is IEnumerator nested) { co.m_Stack.Add(nested); continue; }
+				// As in Unity, a yielded enumerator runs as a coroutine of its own that this one waits on: stopping this
+				// one leaves it running.
+				if (y is IEnumerator nested && (y = StartCoroutine(co.m_Owner, nested, null)) == null) continue;
 				if (y is Coroutine other && other.m_Done) continue;
 				co.m_Waiting = y;
 				co.m_YieldFrame = Time.frameCount;

@@ -35,6 +35,7 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.Equal("Page1/1", Drive.Label("PageNoether"));
 		Drive.Do("tap PnlBuyCardSkipDialog.OnClickClose", "wait 2");
 		Assert.Equal("50", Drive.Label("lblNeuroNum"));
+		Assert.Equal(1, p.counts["shop"]);
 	}
 
 	// The arena: entry for NEURO draws a country; its cards, one picked a step, make the deck of thirty; the battle's
@@ -63,15 +64,24 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.Equal(TCGCommon.GAMETYPE.ARENA, TCGCommon.connectData.GetGame_Id());
 	}
 
-	// Paid packs go to the device's store, which is not here: the purchase is not made and nothing is given.
+	// Paid packs (eight, or one through the money dialog) go to the device's store, which is not here: the purchase is
+	// not made and nothing is given; the error leads back to my page.
 	[Fact]
 	public void APaidPackIsNotSold()
 	{
 		PlayerState p = Drive.OnMyPage("Kuro");
 		int cards = p.cards.Values.Sum();
-		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
-			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackBuy02", "tap PnlConfirmationDialog.OnClickBuy", "wait 2");
-		Assert.Equal("ネットへの接続ができません\n\nマイページへ戻ります", Drive.Label("lblText"));
+		foreach (string[] buy in new[] { new[] { "tap PnlPack.OnClick_PackBuy02" }, new[] { "tap PnlPack.OnClick_PackBuy01", "tap PnlMoneySelectDialog.OnClick240" } })
+		{
+			Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+				"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2");
+			Drive.Do(buy);
+			Drive.Do("tap PnlConfirmationDialog.OnClickBuy", "wait 2");
+			Assert.Equal("ネットへの接続ができません\n\nマイページへ戻ります", Drive.Label("lblText"));
+			Drive.Do("tap CommonDialog.OnClickOk");
+			Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+			Drive.Do("wait 3");
+		}
 		Assert.Equal(cards, p.cards.Values.Sum());
 		Assert.Equal(0, p.packTickets.Values.Sum());
 	}
@@ -133,12 +143,12 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.Equal(Catalogue.ArenaRewards(2).Count.ToString(), Drive.Label("GiftNum"));
 	}
 
-	// Missions: the day's first my page achieves the login mission, whose reward is received; one not achieved is
-	// refused; a mission's dialog jumps to the page it names.
+	// Missions: the day's first my page achieves the login mission, whose reward is received (a daily that is not one
+	// of the day's is not counted); one not achieved is refused; a mission's dialog jumps to the page it names.
 	[Fact]
 	public void AMissionsRewardIsReceivedAndItsDialogJumpsToItsPage()
 	{
-		PlayerState p = Drive.OnMyPage("Hachiro");
+		PlayerState p = Drive.OnMyPage("Hachiro", o => o.todayCounts["arena"] = 1);
 		Assert.Equal("1", Drive.Label("MissionNum"));
 		Drive.Do("tap MyPageController.OnClickMissionButton", "wait 6");
 		Assert.Equal("達成", Drive.Label("lblBtnText"));
@@ -156,16 +166,18 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.NotNull(GameObject.Find("PnlShop"));
 	}
 
-	// The ranking: the player's rank in the battle point list (a rank table that names every rank has come up), the
-	// monthly rewards, the monthly list's period.
+	// The ranking: the player's rank and points in the battle point list (a rank table that names every rank has come
+	// up), the monthly rewards, the monthly list's period and points, each list with its own labels.
 	[Fact]
 	public void TheRankingShowsThePlayersRankAndTheMonthlyRewards()
 	{
 		Drive.OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
 		Drive.Do("tap MyPageController.OnClickRankingButton", "wait 6");
 		Assert.Equal(AppConfig.RankTypeToName(Catalogue.RankOf(250)), Drive.Label("lblRankName"));
+		Assert.Equal("250", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtBpRankingList/lblRankPoint"));
 		Assert.Equal(Catalogue.RpRewards[0].num.ToString(), Drive.Label("lblItemNum"));
 		Drive.Do("tap PnlRankingControl.OnClickChangeRankingList", "wait 1");
 		Assert.StartsWith("集計期間：" + DateTime.Now.ToString("yyyy/MM/01"), Drive.Label("LblTimePeriod"));
+		Assert.Equal("40", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtRpRankingList/lblRankPoint"));
 	}
 }
