@@ -190,6 +190,14 @@ public class FriendProfile : MonoBehaviour {
         OpenDialog(PnlFriend.DialogType.Rambling);
     }
 
+    /// <summary>
+    /// The search page's request button
+    /// </summary>
+    public void OnClickSearch()
+    {
+        OpenDialog(PnlFriend.DialogType.Search);
+    }
+
     private void OpenDialog(PnlFriend.DialogType dt)
     {
         friend.setTex(AvatarIcon.mainTexture, RankIcon.mainTexture, DegreeIcon.mainTexture, UserName.text, data.id.ToString());

@@ -4,8 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// The friend page: its lists (FriendListItem rows), a friend's profile (FriendProfile) and the
-/// dialog that a row or the profile opens on a friend.
+/// The friend page: its lists (FriendListItem rows: friends, requests sent, requests received, the
+/// search by user id), a friend's profile (FriendProfile) and the dialog that a row or the profile
+/// opens on a friend, whose OK button does what its kind says through the server.
 /// </summary>
 public class PnlFriend : PageBaseControl
 {
@@ -41,17 +42,100 @@ public class PnlFriend : PageBaseControl
 	[SerializeField] private UILabel dialogUserId;
 	// The dialog's buttons for each DialogType, in its order.
 	[SerializeField] private GameObject[] dialogButtons;
+	// The page's rows, made from the row's prefab.
+	[SerializeField] private UIGrid listGrid;
+	[SerializeField] private GameObject friendListItem;
+	// The user id that the search page looks for.
+	[SerializeField] private UIInput searchInput;
+
+	// Each page's list, by PageStatus.
+	private static readonly ConnectConfig.ApiType[] listApi = {
+		ConnectConfig.ApiType.FRIEND_GET_LIST, ConnectConfig.ApiType.FRIEND_GET_APPLYING,
+		ConnectConfig.ApiType.FRIEND_GET_APPLICANT, ConnectConfig.ApiType.FRIEND_SEARCH,
+	};
+	// What each dialog's OK asks of the server, by DialogType: cancel one's request, approve or refuse
+	// a request, remove a friend, send a request.
+	private static readonly ConnectConfig.ApiType[] dialogApi = {
+		ConnectConfig.ApiType.FRIEND_CANCEL, ConnectConfig.ApiType.FRIEND_APPROVAL, ConnectConfig.ApiType.FRIEND_REFUSE,
+		ConnectConfig.ApiType.FRIEND_REMOVE, ConnectConfig.ApiType.FRIEND_REQUEST,
+	};
 
 	private BtnManager btnManager;
 	private JsonData jsonData;
+	private PageStatus pageStatus;
+	private DialogType dialogType;
+	private FriendData dialogData;
 
-	// Whether the icons of the last row or profile shown have loaded.
+	// Set while the list waits for a row's icons (the row clears it once they have loaded); the
+	// profile sets it once its own have.
 	public bool LoadF { get; set; }
 
 	void Start()
 	{
 		init();
 		btnManager = GetBtnManager();
+		StartCoroutine(OpenPage(PageStatus.Friend));
+	}
+
+	/// <summary>A page's tab (BtnFriend, BtnApplying, BtnApplicant, BtnSearch) and the search button
+	/// (BtnSearch): shows that page's rows.</summary>
+	public void OnClickPage(GameObject btn_obj)
+	{
+		if (btnManager.GetUsedBtn()) return;
+		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.OK);
+		StartCoroutine(OpenPage((PageStatus)System.Enum.Parse(typeof(PageStatus), btn_obj.name.Substring(3))));
+	}
+
+	private IEnumerator OpenPage(PageStatus status)
+	{
+		btnManager.SetUsedBtn(true);
+		yield return LoadList(status);
+		btnManager.SetUsedBtn(false);
+		PnlLoading.self.LoadEnd();
+	}
+
+	// The page's rows from the server (the search's by its user id), each made once the one before
+	// has its icons.
+	private IEnumerator LoadList(PageStatus status)
+	{
+		pageStatus = status;
+		for (int i = listGrid.transform.childCount - 1; i >= 0; i--)
+		{
+			Destroy(listGrid.transform.GetChild(i).gameObject);
+		}
+		if (status == PageStatus.Search && searchInput.value == "") yield break;
+		yield return Post(listApi[(int)status], status == PageStatus.Search ? searchInput.value : null);
+		if (jsonData == null || jsonData["status"].ToString() != "ok") yield break;
+		for (int i = 0; i < jsonData["data"].Count; i++)
+		{
+			LoadF = true;
+			GameObject row = NGUITools.AddChild(listGrid.gameObject, friendListItem);
+			row.GetComponent<FriendListItem>().Init(this, JsonMapper.ToObject<FriendData>(jsonData["data"][i].ToJson()), status);
+			while (LoadF) yield return null;
+		}
+		listGrid.Reposition();
+	}
+
+	// Posts to the server, with the user id given; a refusal shows the server's message.
+	private IEnumerator Post(ConnectConfig.ApiType api, string userId)
+	{
+		jsonData = null;
+		Connect.WaitForPost post = new Connect.WaitForPost(api, Connect.ResultType.JSON, true, false, CB_USER, userId);
+		yield return post;
+		if (post.con.errorType != Connect.ErrorType.SUCCESS || jsonData == null)
+		{
+			jsonData = null;
+			ErrorSceneManager.GotoErrorScene();
+			yield break;
+		}
+		if (jsonData["status"].ToString() != "ok")
+		{
+			CommonDialogData dialog = new CommonDialogData();
+			dialog.title = "エラー";
+			dialog.text = jsonData["data"]["msg"].ToString();
+			dialog.buttonNumType = CommonDialogData.BUTTON_NUM_TYPE.ONE;
+			GetCommonDialogManager().CreateCommonDialog(dialog, AppConfig.DIALOG_TYPE.COMMON);
+		}
 	}
 
 	void OnDestroy()
@@ -78,6 +162,8 @@ public class PnlFriend : PageBaseControl
 	/// <summary>Shows the dialog's buttons for dt, on data's friend.</summary>
 	public void CommonDialogInit(DialogType dt, FriendData data)
 	{
+		dialogType = dt;
+		dialogData = data;
 		for (int i = 0; i < dialogButtons.Length; i++)
 		{
 			dialogButtons[i].SetActive(i == (int)dt);
@@ -88,6 +174,25 @@ public class PnlFriend : PageBaseControl
 	{
 		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.WINDOW_CLOSE);
 		friendDialog.SetActive(false);
+	}
+
+	/// <summary>The dialog's OK: asks the server for what the dialog's kind says, on its player, and
+	/// shows the page again.</summary>
+	public void OnClickDialogOk()
+	{
+		if (btnManager.GetUsedBtn()) return;
+		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.OK);
+		StartCoroutine(DialogOk());
+	}
+
+	private IEnumerator DialogOk()
+	{
+		btnManager.SetUsedBtn(true);
+		yield return Post(dialogApi[(int)dialogType], dialogData.id.ToString());
+		friendDialog.SetActive(false);
+		if (friendProfile.gameObject.activeSelf) OnClickProfile();
+		if (jsonData != null) yield return LoadList(pageStatus);
+		btnManager.SetUsedBtn(false);
 	}
 
 	/// <summary>Opens data's profile, with what the server tells of the player (GET_PROFILE).</summary>
@@ -101,16 +206,9 @@ public class PnlFriend : PageBaseControl
 
 	private IEnumerator LoadProfile(FriendData data, PageStatus status)
 	{
-		jsonData = null;
-		object userId = data.id;
-		Connect.WaitForPost post = new Connect.WaitForPost(ConnectConfig.ApiType.GET_PROFILE, Connect.ResultType.JSON, true, false, CB_PROFILE, userId);
-		yield return post;
+		yield return Post(ConnectConfig.ApiType.GET_PROFILE, data.id.ToString());
 		btnManager.SetUsedBtn(false);
-		if (post.con.errorType != Connect.ErrorType.SUCCESS || jsonData == null || jsonData["status"].ToString() != "ok")
-		{
-			ErrorSceneManager.GotoErrorScene();
-			yield break;
-		}
+		if (jsonData == null || jsonData["status"].ToString() != "ok") yield break;
 		JsonData profile = jsonData["data"];
 		List<string> country = new List<string>();
 		for (int i = 0; i < profile["country"].Count; i++)
@@ -129,12 +227,12 @@ public class PnlFriend : PageBaseControl
 		friendProfile.Init(this, data, status, country, pdata);
 	}
 
-	private void CB_PROFILE(ConnectStatus stat, ref ConnectContainer container)
+	private void CB_USER(ConnectStatus stat, ref ConnectContainer container)
 	{
 		switch (stat)
 		{
 		case ConnectStatus.INIT:
-			container.post.Add("id", container.userObject.ToString());
+			if (container.userObject is string) container.post.Add("id", container.userObject.ToString());
 			break;
 		case ConnectStatus.FINISH:
 			jsonData = JsonMapper.ToObject(container.text);

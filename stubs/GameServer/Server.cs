@@ -80,7 +80,7 @@ public static partial class GameServer
 	}
 
 	// Each part's paths: core (assets, pages), account and my page, cards and decks, shop and rewards, battle,
-	// room and friends, story and debug.
+	// room, friends, story and debug.
 	static void Register()
 	{
 		RegisterCore();
@@ -89,6 +89,7 @@ public static partial class GameServer
 		RegisterShop();
 		RegisterBattle();
 		RegisterRoom();
+		RegisterFriends();
 		RegisterStory();
 	}
 

@@ -66,7 +66,10 @@ public static class Prefabs
 
 		// Room and friends (part 13): the friend's profile has a level label and a flag for each of the five countries.
 		["Prefabs/Menu/BattleSelect"] = new[] { "BattleSelectController" },
-		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend", "friendProfile:FriendProfile.CountryLebel=5", "friendProfile:FriendProfile.CountryFlag=5" },
+		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend", "friendProfile:FriendProfile.CountryLebel=5", "friendProfile:FriendProfile.CountryFlag=5",
+			"PnlFriend.dialogButtons=7", "PnlFriend.friendListItem=@Prefabs/SceneMenu/Friend/FriendListItem" },
+		// Friends (part 16): a row of the friend page's lists.
+		["Prefabs/SceneMenu/Friend/FriendListItem"] = new[] { "FriendListItem" },
 
 		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
 		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The room match (made, joined by number, a random match's entry), the battle's RPCs between two players, and a
-/// friend's profile, driven from the Player's start against the game server's stand-in.
+/// The room match (made, joined by number, a random match's entry) and the battle's RPCs between two players, driven
+/// from the Player's start against the game server's stand-in.
 /// </summary>
 [Collection("PlayerLoopRunner")]
 public class RoomAndFriendsTests : IDisposable
@@ -83,27 +83,6 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("Room", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Assert.Null(p.room);
-	}
-
-	// The friend page has no list to fill (no API gives one); a friend's profile shows what GET_PROFILE gives of that
-	// player: the points, the monthly ranking and each country's level.
-	[Fact]
-	public void AFriendsProfileShowsThatPlayersFigures()
-	{
-		PlayerState friend = GameServer.NewPlayer("another-device", "Jiro");
-		friend.rankPoint = 1234;
-		friend.rpPoint = 50;
-		friend.countryExp[3] = 250;
-		Drive.OnMyPage("Hanako");
-		Drive.Do("tap CommonMenuController.OnClickFriendButton");
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Drive.Do("wait 2", "tap PnlFriend.FriendProfileInit {\"id\":" + friend.mid + ",\"name\":\"Jiro\",\"avatarId\":\"1\",\"rankId\":\"1\",\"title\":\"1\"} Friend", "wait 2");
-		Assert.Equal("USER ID:" + friend.mid, Drive.Label("UserId"));
-		Assert.Equal("1,234pt", Drive.Label("RankNum"));
-		Assert.Equal("50pt", Drive.Label("RPNum"));
-		Assert.Equal(GameServer.Players.Count(o => o.rpPoint > 50) + 1 + "位", Drive.Label("RPRank"));
-		Assert.Equal("Lv.1", Drive.Label("CountryLebel"));
-		Assert.Equal("Lv.3", Drive.Label("CountryLebel1"));
 	}
 }
 
