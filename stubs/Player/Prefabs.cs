@@ -70,6 +70,9 @@ public static class Prefabs
 			"PnlFriend.dialogButtons=7", "PnlFriend.friendListItem=@Prefabs/SceneMenu/Friend/FriendListItem" },
 		// Friends (part 16): a row of the friend page's lists.
 		["Prefabs/SceneMenu/Friend/FriendListItem"] = new[] { "FriendListItem" },
+		// The room screen (part 15): each player's Photon object, the friend request after a battle.
+		["Prefabs/SceneRoomMatch/PhotonRoomMatchObj"] = new[] { "PhotonView", "PhotonRoomMatchRPC" },
+		["Prefabs/SceneRoomMatch/PnlFriendRequestDialog"] = new[] { "PnlFriendRequestDialog" },
 
 		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
 		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },

@@ -15,31 +15,50 @@ public class RoomAndFriendsTests : IDisposable
 		Drive.Quit();
 		PhotonNetwork.Disconnect();
 		PlayerLoopRunner.RunFrame(Player.Step);
+		TCGCommon.connectData = new BattleData.CONNECTDATA();
 	}
 
 
-	// A room made from the battle page gets the stand-in's number; the Room Match scene makes the Photon room of its
-	// name and waits for the opponent until the cancel button closes it and goes back to the menu.
+	// A room made from the battle page: the room screen makes the Photon room that the stand-in named and shows the
+	// room's number, the player and the messages sent; the opponent's data, delivered as Photon does, shows the
+	// opponent, who is sent this player's data back; both ready, the maker starts the battle: the "Room" scene's room
+	// match of the two players, never a battle against the computer.
 	[Fact]
-	public void AMadeRoomWaitsForTheOpponentUntilItIsCancelled()
+	public void AMadeRoomShowsItsNumberThePlayersAndMessagesAndStartsTheRoomMatch()
 	{
+		PlayerState other = GameServer.NewPlayer("another-device", "Jiro");
 		PlayerState p = Drive.OnMyPage("Hanako");
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
 			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
-		Drive.Do("wait 6");
-		Assert.Equal("マッチング中…", Drive.Label("LblMatching"));
-		Assert.Equal(p.room.no.ToString(), UserConfig.GetRoomMatchNo());
+		Drive.Do("wait 2");
+		Assert.Equal(p.room.no.ToString(), Drive.Label("lblRoomNo"));
+		Assert.Equal("Hanako", Drive.Label("lblPlayerName"));
 		Assert.Equal(p.room.name, PhotonNetwork.room.name);
+		Drive.Do("tap PnlRoomMatchControl.OnClickMessage", "tap PnlMessageDialog.OnFinishedMessageDialog",
+			"tap PnlMessageDialog.OnClickMessage BtnMessage2");
+		Assert.Equal("準備OKです", Drive.Label("lblMessage"));
 
-		Drive.Do("tap PnlRoomMathing.OnClickCancel");
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Assert.Null(p.room);
-		Assert.False(PhotonNetwork.connected);
+		p.room.guest = other;
+		other.room = p.room;
+		PhotonView view = PnlRoomMatchControl.self.photonObjList[0].GetComponent<PhotonView>();
+		PhotonView.Sent.Clear();
+		view.RPC("SendUserDataRPC", PhotonTargets.All, other.mid, "1", 1, "1", "Jiro", 2001, 0);
+		view.RPC("SendChangePhaseRPC", PhotonTargets.All, 1);
+		Drive.Do("wait 2");
+		Assert.Equal("Jiro", Drive.Label("lblEnemyName"));
+		Assert.Equal("準備OK", Drive.Label("lblEnemyPhase"));
+		object[] back = PhotonView.Sent.Last(s => s.Item2 == "SendUserDataRPC").Item3;
+		Assert.Equal(new object[] { p.mid, 1 }, new[] { back[0], back[6] });
+		Drive.Do("tap PnlRoomMatchControl.OnClickReady", "tap PnlRoomMatchControl.OnClickStart");
+		Assert.Equal("Room", Drive.Until("Room"));
+		Assert.Equal(TCGCommon.GAMETYPE.ROOM_MATCHING, TCGCommon.connectData.GetGame_Id());
+		Assert.Equal(new long[] { p.mid, other.mid }, new[] { TCGCommon.connectData.GetMID01(), TCGCommon.connectData.GetMID02() });
 	}
 
 	// A number that no room has gets the code's message; another player's room number lets this player in, and the
-	// Room Match scene, finding the player is not the room's maker, leaves it again.
+	// room screen, finding no such Photon room here (the other device is not in this process), says so and goes back to
+	// my page.
 	[Fact]
 	public void AWrongNumberIsRefusedAndAnotherPlayersRoomIsJoined()
 	{
@@ -59,9 +78,105 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
 		Assert.Equal("room_of_jiro", UserConfig.GetRoomMatchName());
 		Assert.Same(room, p.room);
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Assert.Null(p.room);
-		Assert.Same(room, other.room);
+		Drive.Do("wait 2");
+		Assert.Equal("ルームに入れませんでした。", Drive.Label("lblText"));
+		Drive.Do("tap CommonDialog.OnClickOk");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Assert.False(PhotonNetwork.inRoom);
+		Assert.Equal("", UserConfig.GetRoomMatchNo());
+	}
+
+	// An action played on one side of a room match reaches the other as Photon delivers it: the side that plays it (2P,
+	// not the room's master) has the other queue it and start its connection, then sends what it played; the master,
+	// given those, posts it to the server, whose battle plays it, and sends the answer back; given the answer, the
+	// first side plays it as well. (Two devices: this one as each side in turn, the other's part on the server the
+	// battle's second side.)
+	[Fact]
+	public void ARoomBattlesActionIsRelayedToTheOtherSide()
+	{
+		PlayerState me = Drive.OnMyPage("Hanako");
+		Battle game = GameServer.NewBattle(me, me.decks[0], 3, false);
+		Side other = game.sides[1];
+		long card = other.deck.First(c => Catalogue.CardOf(game.cards[c]).type == 1);
+		other.deck.Remove(card);
+		other.hand.Add(card);
+		other.memCur = GameServer.MemoryLimit;
+		game.now = 1;
+		var data = new BattleData.GAMEDATA();
+		data.SetGID(game.gid);
+		data.SetMID01(me.mid);
+		data.SetMID02(other.mid);
+		TCGCommon.connectData.SetGameData(data);
+		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
+		PhotonNetwork.ConnectUsingSettings("1.0");
+		Drive.Do("wait 1");
+		PhotonNetwork.CreateRoom("battle", new RoomOptions(), null);
+		Drive.Do("wait 1");
+		var remote = new PhotonPlayer { ID = 2 };
+		((System.Collections.Generic.List<PhotonPlayer>)RoomField("players").GetValue(PhotonNetwork.room)).Add(remote);
+		PhotonRPC receiver = new GameObject("PhotonObj(Clone)").AddComponent<PhotonRPC>();
+		receiver.gameObject.AddComponent<PhotonView>();
+
+		ConnectControl two = BattleSide(other.mid, remote);
+		PhotonView.Sent.Clear();
+		var summon = new BattleData.ReciveData { summon = new BattleData.ReciveData.SUMMON(card, 2, 0, 0, 0, 0) };
+		two.UpdataMainCor(new BattleData.ApiData(ConnectConfig.ApiType.BATTLE_SUMMON_UNIT, other.mid), summon);
+		two.StartMainCor();
+		var played = PhotonView.Sent.ToList();
+		Assert.Equal(new[] { "UpdataMainCor", "StartMainCor", "SendSummonRPC" }, played.Select(r => r.Item2));
+		Assert.Equal(new object[] { (int)ConnectConfig.ApiType.BATTLE_SUMMON_UNIT, other.mid.ToString() }, played[0].Item3);
+		Assert.Equal(new object[] { card, 2, 0L, 0, 0, 0 }, played[2].Item3);
+
+		ConnectControl one = BattleSide(me.mid, PhotonNetwork.player);
+		PhotonView.Sent.Clear();
+		Deliver(receiver, played);
+		for (int i = 0; i < 600 && !PhotonView.Sent.Any(r => r.Item2 == "ConnectRPC"); i++) Player.Frame();
+		Assert.Equal(card, other.field.Single().cdid);
+		Assert.Contains(Commands(one), c => c.GetCommond() == ConnectControl.COMMOND.SUMMON_UNIT && c.GetUSERID() == other.mid);
+		var answer = PhotonView.Sent.ToList();
+		Assert.Equal(new[] { "SendDataRPC_Byte", "ConnectRPC" }, answer.Select(r => r.Item2));
+
+		ConnectControl.self = two;
+		UserConfig.SetMID((int)other.mid);
+		Deliver(receiver, answer);
+		for (int i = 0; i < 60 && two.GetCommondCount() == 0; i++) Player.Frame();
+		Assert.Equal(Commands(one).Select(c => c.GetCommond()), Commands(two).Select(c => c.GetCommond()));
+		Assert.True(two.GetConnectWait(ConnectControl.SYNCHRO_STATE.END));
+	}
+
+	static System.Collections.Generic.IEnumerable<BattleData.CommondData> Commands(ConnectControl side)
+	{
+		return Enumerable.Range(0, side.GetCommondCount()).Select(i => side.GetCommondList(i)).ToList();
+	}
+
+	static System.Reflection.FieldInfo RoomField(string name)
+	{
+		return typeof(Room).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+	}
+
+	// One side of the battle: its player, the room's master, its ConnectControl (its UIControl not started: no battle
+	// screen is here).
+	static ConnectControl BattleSide(long mid, PhotonPlayer master)
+	{
+		UserConfig.SetMID((int)mid);
+		RoomField("master").SetValue(PhotonNetwork.room, master);
+		var go = new GameObject("ConnectControl");
+		go.SetActive(false);
+		ConnectControl control = go.AddComponent<ConnectControl>();
+		var ui = new GameObject("UIControl");
+		ui.SetActive(false);
+		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		typeof(ConnectControl).GetField("uiControl", flags).SetValue(control, ui.AddComponent<UIControl>());
+		typeof(ConnectControl).GetField("photonControl", flags).SetValue(control, go.AddComponent<PhotonControl>());
+		go.SetActive(true);
+		return control;
+	}
+
+	// What one side sent, delivered to the other's receivers in order, as Photon does.
+	static void Deliver(PhotonRPC receiver, System.Collections.Generic.List<Tuple<PhotonView, string, object[]>> sent)
+	{
+		foreach (var rpc in sent)
+			typeof(PhotonRPC).GetMethod(rpc.Item2, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(receiver, rpc.Item3);
 	}
 
 	// A random match's entry with nobody else here: the player makes the room and waits; after the code's minute the
