@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// <summary>
 /// The friend page: its lists (FriendListItem rows: friends, requests sent, requests received, the
 /// search by user id), a friend's profile (FriendProfile) and the dialog that a row or the profile
-/// opens on a friend, whose OK button does what its kind says through the server.
+/// opens on a friend, whose OK button does what its kind says through the server (an invitation to
+/// a room match's room, sent or taken, goes on to the room's screen).
 /// </summary>
 public class PnlFriend : PageBaseControl
 {
@@ -54,10 +55,12 @@ public class PnlFriend : PageBaseControl
 		ConnectConfig.ApiType.FRIEND_GET_APPLICANT, ConnectConfig.ApiType.FRIEND_SEARCH,
 	};
 	// What each dialog's OK asks of the server, by DialogType: cancel one's request, approve or refuse
-	// a request, remove a friend, send a request.
+	// a request, remove a friend, send a request, invite a friend to a room match's room, take a
+	// friend's invitation.
 	private static readonly ConnectConfig.ApiType[] dialogApi = {
 		ConnectConfig.ApiType.FRIEND_CANCEL, ConnectConfig.ApiType.FRIEND_APPROVAL, ConnectConfig.ApiType.FRIEND_REFUSE,
-		ConnectConfig.ApiType.FRIEND_REMOVE, ConnectConfig.ApiType.FRIEND_REQUEST,
+		ConnectConfig.ApiType.FRIEND_REMOVE, ConnectConfig.ApiType.FRIEND_REQUEST, ConnectConfig.ApiType.FRIEND_INVITE,
+		ConnectConfig.ApiType.FRIEND_RECEIVE,
 	};
 
 	private BtnManager btnManager;
@@ -104,8 +107,8 @@ public class PnlFriend : PageBaseControl
 			Destroy(listGrid.transform.GetChild(i).gameObject);
 		}
 		if (status == PageStatus.Search && searchInput.value == "") yield break;
-		yield return Post(listApi[(int)status], status == PageStatus.Search ? searchInput.value : null);
-		if (jsonData == null || jsonData["status"].ToString() != "ok") yield break;
+		yield return status == PageStatus.Search ? Post(listApi[(int)status], "id", searchInput.value) : Post(listApi[(int)status]);
+		if (!Answered()) yield break;
 		for (int i = 0; i < jsonData["data"].Count; i++)
 		{
 			LoadF = true;
@@ -116,11 +119,11 @@ public class PnlFriend : PageBaseControl
 		listGrid.Reposition();
 	}
 
-	// Posts to the server, with the user id given; a refusal shows the server's message.
-	private IEnumerator Post(ConnectConfig.ApiType api, string userId)
+	// Posts the form's fields (name, value, ...) to the server; a refusal shows the server's message.
+	private IEnumerator Post(ConnectConfig.ApiType api, params string[] form)
 	{
 		jsonData = null;
-		Connect.WaitForPost post = new Connect.WaitForPost(api, Connect.ResultType.JSON, true, false, CB_USER, userId);
+		Connect.WaitForPost post = new Connect.WaitForPost(api, Connect.ResultType.JSON, true, false, CB_FORM, form);
 		yield return post;
 		if (post.con.errorType != Connect.ErrorType.SUCCESS || jsonData == null)
 		{
@@ -136,6 +139,12 @@ public class PnlFriend : PageBaseControl
 			dialog.buttonNumType = CommonDialogData.BUTTON_NUM_TYPE.ONE;
 			GetCommonDialogManager().CreateCommonDialog(dialog, AppConfig.DIALOG_TYPE.COMMON);
 		}
+	}
+
+	// Whether the last post was answered "ok".
+	private bool Answered()
+	{
+		return jsonData != null && jsonData["status"].ToString() == "ok";
 	}
 
 	void OnDestroy()
@@ -188,11 +197,35 @@ public class PnlFriend : PageBaseControl
 	private IEnumerator DialogOk()
 	{
 		btnManager.SetUsedBtn(true);
-		yield return Post(dialogApi[(int)dialogType], dialogData.id.ToString());
+		yield return Post(dialogApi[(int)dialogType], "id", dialogData.id.ToString());
+		if (dialogType >= DialogType.Invite && Answered())
+		{
+			yield return EnterRoom();
+			if (Answered()) yield break;
+		}
 		friendDialog.SetActive(false);
 		if (friendProfile.gameObject.activeSelf) OnClickProfile();
 		if (jsonData != null) yield return LoadList(pageStatus);
 		btnManager.SetUsedBtn(false);
+	}
+
+	// The room match's room: the one that the invitation made, or the one that the friend's invitation
+	// names, joined by its number.
+	private IEnumerator EnterRoom()
+	{
+		bool parent = dialogType == DialogType.Invite;
+		string roomNo = jsonData["data"]["room_no"].ToString();
+		if (!parent)
+		{
+			yield return Post(ConnectConfig.ApiType.ROOM_MATCH_JOIN, "no", roomNo);
+			if (!Answered()) yield break;
+		}
+		UserConfig.SetRoomMatchNo(roomNo);
+		UserConfig.SetRoomMatchName(jsonData["data"]["room_name"].ToString());
+		UserConfig.SetRoomMatchParentType(parent ? AppConfig.ROOM_MATCH_PARENT : AppConfig.ROOM_MATCH_CHILD);
+		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
+		btnManager.SetUsedBtn(false);
+		LoadTransition.Load("RoomMatch", 0.2f, Color.black);
 	}
 
 	/// <summary>Opens data's profile, with what the server tells of the player (GET_PROFILE).</summary>
@@ -206,9 +239,9 @@ public class PnlFriend : PageBaseControl
 
 	private IEnumerator LoadProfile(FriendData data, PageStatus status)
 	{
-		yield return Post(ConnectConfig.ApiType.GET_PROFILE, data.id.ToString());
+		yield return Post(ConnectConfig.ApiType.GET_PROFILE, "id", data.id.ToString());
 		btnManager.SetUsedBtn(false);
-		if (jsonData == null || jsonData["status"].ToString() != "ok") yield break;
+		if (!Answered()) yield break;
 		JsonData profile = jsonData["data"];
 		List<string> country = new List<string>();
 		for (int i = 0; i < profile["country"].Count; i++)
@@ -227,12 +260,16 @@ public class PnlFriend : PageBaseControl
 		friendProfile.Init(this, data, status, country, pdata);
 	}
 
-	private void CB_USER(ConnectStatus stat, ref ConnectContainer container)
+	private void CB_FORM(ConnectStatus stat, ref ConnectContainer container)
 	{
 		switch (stat)
 		{
 		case ConnectStatus.INIT:
-			if (container.userObject is string) container.post.Add("id", container.userObject.ToString());
+			string[] form = (string[])container.userObject;
+			for (int i = 0; i < form.Length; i += 2)
+			{
+				container.post.Add(form[i], form[i + 1]);
+			}
 			break;
 		case ConnectStatus.FINISH:
 			jsonData = JsonMapper.ToObject(container.text);

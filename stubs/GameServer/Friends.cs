@@ -1,5 +1,6 @@
-// Stand-in for the game's server: the friends part (the friend page's lists, the search by user id, friend requests
-// and friendships). A player is known to the others by its user id, the member id that the profile shows.
+// Stand-in for the game's server: the friends part (the friend page's lists, the search by user id, friend requests,
+// friendships and invitations to a room match). A player is known to the others by its user id, the member id that the
+// profile shows.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,6 +8,7 @@ public partial class PlayerState
 {
 	public readonly HashSet<PlayerState> friends = new HashSet<PlayerState>();
 	public readonly HashSet<PlayerState> requests = new HashSet<PlayerState>();	// the players this one asked to be friends
+	public PlayerState invited;	// the friend whom this player's room invites
 }
 
 public static partial class GameServer
@@ -45,7 +47,23 @@ public static partial class GameServer
 			o.friends.Remove(p);
 			return Ok();
 		});
-		MyPageInfo.Add((p, info) => info["requestFriend"] = Applicants(p).Count());
+		// An invitation makes the player's room (as ROOM_MATCH_CREATE does); the friend invited is given its number while
+		// it waits for its second player, and joins it by that number.
+		Api("FRIEND_INVITE", (call, p) => {
+			PlayerState o = Other(call);
+			if (o == null || !p.friends.Contains(o)) return Ng(733, "フレンドではありません。");
+			MatchRoom r = Open(p, ++s_LastNo, 0);
+			p.invited = o;
+			return Ok(new { room_no = r.no, room_name = r.name });
+		});
+		Api("FRIEND_RECEIVE", (call, p) => {
+			PlayerState o = Other(call);
+			return o != null && Inviting(o, p) ? Ok(new { room_no = o.room.no }) : Ng(720, "ルームが見つかりませんでした。");
+		});
+		MyPageInfo.Add((p, info) => {
+			info["requestFriend"] = Applicants(p).Count();
+			info["friendBattle"] = p.friends.Count(o => Inviting(o, p));
+		});
 		ProfileInfo.Add((p, profile) => profile["friend"] = p.friends.Count);
 	}
 
@@ -60,17 +78,24 @@ public static partial class GameServer
 		return s_Players.Where(o => o.requests.Contains(p));
 	}
 
+	// Whether the player's open room, still waiting for its second player, invites the friend.
+	static bool Inviting(PlayerState p, PlayerState friend)
+	{
+		return p.invited == friend && p.room != null && p.room.host == p && p.room.guest == null;
+	}
+
 	static Dictionary<string, object> NoRequest()
 	{
 		return Ng(732, "申請がありません。");
 	}
 
-	// The rows of a player's list, as the client's FriendData reads them; friendStatus 1 is a friend.
+	// The rows of a player's list, as the client's FriendData reads them; friendStatus 1 is a friend, 2 a friend who
+	// invites the player.
 	static List<object> Rows(PlayerState me, IEnumerable<PlayerState> players)
 	{
 		return players.Select(o => (object)new {
 			id = o.mid, name = o.nickname, o.avatarId, rankId = o.rankId.ToString(), degreeId = o.titleId, title = o.titleId,
-			rankName = Catalogue.RankName(o.rankId), friendStatus = me.friends.Contains(o) ? 1 : 0, status = 0, status_ward = "最終ログイン " + o.lastLogin,
+			rankName = Catalogue.RankName(o.rankId), friendStatus = !me.friends.Contains(o) ? 0 : Inviting(o, me) ? 2 : 1, status = 0, status_ward = "最終ログイン " + o.lastLogin,
 		}).ToList();
 	}
 }

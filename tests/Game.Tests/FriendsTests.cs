@@ -3,14 +3,16 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The friend page (its lists, the search by user id, requests and friendships), driven from the Player's start
-/// against the game server's stand-in, with the other players there.</summary>
+/// <summary>The friend page (its lists, the search by user id, requests, friendships and invitations to a room match),
+/// driven from the Player's start against the game server's stand-in, with the other players there.</summary>
 [Collection("PlayerLoopRunner")]
 public class FriendsTests : IDisposable
 {
 	public void Dispose()
 	{
 		Drive.Quit();
+		PhotonNetwork.Disconnect();
+		PlayerLoopRunner.RunFrame(Player.Step);
 	}
 
 	// The names on the rows of the page's list.
@@ -59,5 +61,34 @@ public class FriendsTests : IDisposable
 		Drive.Do("tap FriendProfile.OnClickRemove", "tap PnlFriend.OnClickDialogOk", "wait 1");
 		Assert.Empty(Rows());
 		Assert.Empty(jiro.friends);
+	}
+
+	// A friend's row invites to a room match: the room is made and its screen shows the number; on the friend's device
+	// the inviter's row has the battle badge, and taking the invitation joins that room by its number.
+	[Fact]
+	public void AFriendIsInvitedToARoomAndJoinsItByItsNumber()
+	{
+		PlayerState jiro = GameServer.NewPlayer("device-c", "Jiro");
+		jiro.tutorialStatus = 99;
+		PlayerState taro = Drive.OnMyPage("Taro", p => { p.friends.Add(jiro); jiro.friends.Add(p); });
+		Drive.Do("tap CommonMenuController.OnClickFriendButton");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Drive.Do("wait 2", "tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
+		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
+		Drive.Do("wait 1");
+		Assert.Equal(taro.room.no.ToString(), Drive.Label("lblRoomNo"));
+		Assert.Same(jiro, taro.invited);
+
+		Drive.Quit();
+		Drive.OnMyPage("device of Jiro", p => { jiro.udid = p.udid; p.udid = null; });
+		Drive.Do("tap CommonMenuController.OnClickFriendButton");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Drive.Do("wait 2");
+		Assert.NotNull(GameObject.Find("BattleBadge"));
+		Drive.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
+		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
+		Assert.Same(taro.room, jiro.room);
+		Assert.Equal(taro.room.no.ToString(), UserConfig.GetRoomMatchNo());
+		Assert.Equal(AppConfig.ROOM_MATCH_CHILD, UserConfig.GetRoomMatchParentType());
 	}
 }
