@@ -2159,7 +2159,8 @@ public class BattleHandCard : BattleBaseCard
             type = coll.GetCollType();
             switch (type)
             {
-                case CollControl.COLLTYPE.BASE:
+                // The last selected is the card the pointer entered (OnEnter_BASE_SELECT_CARD): one of the player's own.
+                case CollControl.COLLTYPE.HAND_PLAYER:
                     this.uiControl.SetSelectObj(base.GetComponent<CollBase>(), true);
                     //２０１６／１２／０８　こう！
                     this.uiControl.SwitchSendCor(UIControl.SEND_STATE.SELECT_CARD);

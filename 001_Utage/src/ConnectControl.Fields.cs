@@ -246,7 +246,8 @@ public partial class ConnectControl : AppBaseControl
 			SetMainConnectState(MAIN_CONNECT.COMMOND_START);
 			StartCommondCor();
 			SetMainConnectState(MAIN_CONNECT.COMMOND_WAIT);
-			while (!GetCommondEnd())
+			// A selection (SELECT_CARD_START) waits for the player's pick, whose API (queued after this one) goes on meanwhile.
+			while (!GetCommondEnd() && !(GetApiCount() > 1 && GetCommondCount() != 0 && GetCommondList(0).GetCommond() == COMMOND.SELECT_CARD_START))
 			{
 				yield return null;
 			}

@@ -272,6 +272,8 @@ namespace UnityEngine
 					return;
 				}
 				object y = top.Current;
+				// A custom yield instruction is first asked in the next frame, as Unity asks keepWaiting each frame after Update.
+				if (y is CustomYieldInstruction custom) { co.m_Stack.Add(custom); co.m_Waiting = null; co.m_YieldFrame = Time.frameCount; return; }
 				if (y is IEnumerator nested) { co.m_Stack.Add(nested); continue; }
 				if (y is Coroutine other && other.m_Done) continue;
 				co.m_Waiting = y;
