@@ -1,10 +1,12 @@
 // Stand-in for the game's server: the battle part (battle settings, the battle against the computer, practice, tutorial, the result).
 // The battle's rules are plain and computed from the requests and the two decks: each side draws from the top of its
-// deck as the deck lists it; a turn charges the memory to its maximum, draws a card, and (reboot) adds one memory or one
+// deck, shuffled as the battle starts; a turn charges the memory to its maximum, draws a card, and (reboot) adds one memory or one
 // more card as the side chooses; a unit costs its cost in memory, goes into the row of units where the client put it
 // (seven at most) and can attack from its owner's next turn, once a turn; an attack deals the attacker's power to the
-// unit or player attacked; a unit at 0 hp is dusted, a player at 0 hp loses. The computer plays the same rules: the
-// units it can pay for, then an attack on the player with each unit that can.
+// unit or player attacked; a unit at 0 hp is dusted, a player at 0 hp loses. Some units have an ability, once a turn, or
+// offer the top cards of the deck to choose from as they are summoned (Catalogue.Abilities, .Selections). The computer
+// plays the same rules: the units it can pay for, the spells it can aim, then an attack on the player with each unit
+// that can.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +15,7 @@ public partial class PlayerState
 {
 	public Battle battle;	// the battle being played (or the last one, whose result BATTLE_RESULT answers)
 	public int battles, wins, winStreak;
+	public int seed;	// the seed of the decks' shuffle in the player's battles; 0: a new one each battle
 }
 
 /// <summary>One battle: its game id, the two sides (0 the player, 1 the computer) and whose turn it is.</summary>
@@ -39,6 +42,7 @@ public class Side
 	public string name;
 	public int country, hp = GameServer.StartHp, memCur, memMax, pon = 1, ponUse;
 	public List<long> deck = new List<long>(), hand = new List<long>(), trash = new List<long>(), traps = new List<long>();
+	public List<long> offered = new List<long>();	// the cards offered to choose from, until one is chosen
 	public List<Unit> field = new List<Unit>();
 	public int damageDealt, unitsBroken;
 }
@@ -47,6 +51,7 @@ public class Unit
 {
 	public long cdid;
 	public int power, hp, atk;
+	public int ability;	// the uses of its ability left this turn
 }
 
 public static partial class GameServer
@@ -102,6 +107,9 @@ public static partial class GameServer
 			foreach (Unit u in s.field) u.atk = 1;
 			var cmd = new List<object> { new { type = "memory_charge", mid = s.mid, mem_cur = s.memCur, reboot_flag = 1 } };
 			if (s.field.Count > 0) cmd.Add(new { type = "attack_charge", mid = s.mid, unit = s.field.Select(u => new { u.atk, atk_st = 1, u.cdid }).ToList() });
+			List<Unit> able = s.field.Where(u => Catalogue.Abilities.ContainsKey(b.cards[u.cdid])).ToList();
+			foreach (Unit u in able) u.ability = 1;
+			if (able.Count > 0) cmd.Add(AbilityCharge(s, able));
 			return Answer(b, cmd);
 		}));
 		Api("BATTLE_DRAW_CARD", call => OnBattle(call, b => Answer(b, new List<object> { Draw(b, SideOf(b, call), 1) })));
@@ -143,9 +151,14 @@ public static partial class GameServer
 			Hit(b, b.Other(s), Catalogue.PonDamage, cmd);
 			return true;
 		})));
-		// No card of the catalogue holds an ability or starts a selection: those actions are refused.
-		Api("BATTLE_USE_ABILITY", call => OnBattle(call, b => Act(b, call, (s, cmd) => false)));
-		Api("BATTLE_SELECT_CARD", call => OnBattle(call, b => Act(b, call, (s, cmd) => false)));
+		Api("BATTLE_USE_ABILITY", call => OnBattle(call, b => Act(b, call, (s, cmd) => Ability(b, s, call.Int("cdid"), call.Int("ability_id"), cmd))));
+		// The card chosen of those offered (cdid) goes to the hand, the others to the trash.
+		Api("BATTLE_SELECT_CARD", call => OnBattle(call, b => Act(b, call, (s, cmd) => {
+			long cdid = call.Int("cdid");
+			if (!s.offered.Contains(cdid)) return false;
+			cmd.Add(new { type = "select_card", mid = s.mid, hnd_cdid = new[] { cdid }, dst_cdid = Choose(s, cdid) });
+			return true;
+		})));
 		Api("BATTLE_TURN_END", call => OnBattle(call, b => {
 			Side s = SideOf(b, call);
 			if (b.now != s.index || b.Over) return Answer(b, new List<object> { new { type = "error_cmd", mid = s.mid } });
@@ -193,10 +206,54 @@ public static partial class GameServer
 		s.hand.Remove(cdid);
 		s.memCur -= card.cost;
 		pos = Math.Min(pos, s.field.Count);
-		s.field.Insert(pos, new Unit { cdid = cdid, power = card.power, hp = card.hp });
+		s.field.Insert(pos, new Unit { cdid = cdid, power = card.power, hp = card.hp, ability = Catalogue.Abilities.ContainsKey(card.id) ? 1 : 0 });
 		cmd.Add(new { type = "memory_subtract", mid = s.mid, sb_cur = card.cost, sb_max = 0 });
 		cmd.Add(new { type = "summon_unit", mid = s.mid, cdid, pos, efid = Catalogue.SummonEffect(card), atk = 0, atk_st = 0, fld = s.field.Select(u => u.cdid).ToList() });
+		if (Catalogue.Selections.TryGetValue(card.id, out int count) && s.deck.Count > 0) Offer(b, s, count, cmd);
 		return true;
+	}
+
+	// The top cards of the deck offered to the side: the player chooses one (BATTLE_SELECT_CARD), the computer takes the
+	// first at once.
+	static void Offer(Battle b, Side s, int count, List<object> cmd)
+	{
+		s.offered = s.deck.Take(count).ToList();
+		s.deck.RemoveRange(0, s.offered.Count);
+		if (s.index == 0) cmd.Add(new { type = "select_card_start", mid = s.mid, select_text = Catalogue.SelectText, hnd_cdid = s.offered });
+		else {
+			cmd.Add(new { type = "draw", mid = s.mid, hnd_cdid = new[] { s.offered[0] } });
+			Choose(s, s.offered[0]);
+		}
+	}
+
+	// The card chosen of those offered to the hand, the others to the trash (which it gives).
+	static List<long> Choose(Side s, long cdid)
+	{
+		List<long> rest = s.offered.Where(c => c != cdid).ToList();
+		s.hand.Add(cdid);
+		s.trash.AddRange(rest);
+		s.offered.Clear();
+		return rest;
+	}
+
+	// A unit's ability (Catalogue.Abilities) by the id its card gives, paid from the memory, once a turn.
+	static bool Ability(Battle b, Side s, long cdid, int id, List<object> cmd)
+	{
+		Unit u = s.field.FirstOrDefault(x => x.cdid == cdid);
+		if (u == null || u.ability <= 0 || !Catalogue.Abilities.TryGetValue(b.cards[cdid], out var a) || a.id != id || a.cost > s.memCur) return false;
+		u.ability--;
+		s.memCur -= a.cost;
+		cmd.Add(new { type = "memory_subtract", mid = s.mid, sb_cur = a.cost, sb_max = 0 });
+		cmd.Add(new { type = "use_ability", mid = s.mid, cdid, sid = 0, sel = a.damage > 0 ? 2 : 3, oh = 0, efid = 0, s_efid = 0 });
+		cmd.Add(AbilityCharge(s, new List<Unit> { u }));
+		if (a.draw > 0) cmd.Add(Draw(b, s, a.draw));
+		if (a.damage > 0) Hit(b, b.Other(s), a.damage, cmd);
+		return true;
+	}
+
+	static object AbilityCharge(Side s, List<Unit> units)
+	{
+		return new { type = "ability_charge", mid = s.mid, unit = units.Select(u => new { u.cdid, ability_count = u.ability }).ToList() };
 	}
 
 	// A card of the side's hand of the kind asked, paid from its memory into the trash; null when it can't be.
@@ -254,7 +311,7 @@ public static partial class GameServer
 		owner.field.Remove(t);
 		owner.trash.Add(t.cdid);
 		by.unitsBroken++;
-		cmd.Add(new { type = "dust_unit", mid = owner.mid, cdid = t.cdid });
+		cmd.Add(new { type = "dust_unit", mid = owner.mid, cdid = t.cdid, efid = Catalogue.DustEffect });
 	}
 
 	// Damage to a player, who loses at 0 hp.
@@ -281,8 +338,9 @@ public static partial class GameServer
 		return true;
 	}
 
-	// The computer: each unit in hand it can pay for (the dearest first) at the row's end, then each unit that can attack
-	// on the player; then the turn's end. One action an answer.
+	// The computer: each unit in hand it can pay for (the dearest first) at the row's end, then each spell it can pay for
+	// and aim (at the player's first unit, or its own), then each unit that can attack on the player; then the turn's
+	// end. One action an answer.
 	static object ComAction(Battle b, Side s)
 	{
 		var post = new Dictionary<string, object> { ["sd"] = 1 };
@@ -290,10 +348,18 @@ public static partial class GameServer
 		long summon = s.hand.Where(c => Catalogue.CardOf(b.cards[c]).type == 1 && Catalogue.CardOf(b.cards[c]).cost <= s.memCur)
 			.OrderByDescending(c => Catalogue.CardOf(b.cards[c]).cost).FirstOrDefault();
 		Unit attacker = s.field.FirstOrDefault(u => u.atk > 0);
+		long spell = s.hand.FirstOrDefault(c => Catalogue.Spells.TryGetValue(b.cards[c], out var e) && Catalogue.CardOf(b.cards[c]).cost <= s.memCur
+			&& (e.target != Catalogue.TargetEnemyUnit || b.Other(s).field.Count > 0) && (e.target != Catalogue.TargetMyUnit || s.field.Count > 0));
 		if (!b.Over && b.now == 1 && summon != 0 && s.field.Count < FieldSize) {
 			act = "summon_unit";
 			post["cdid"] = summon;
 			post["pos"] = s.field.Count;
+		} else if (!b.Over && b.now == 1 && spell != 0) {
+			int target = Catalogue.Spells[b.cards[spell]].target;
+			act = "use_spell";
+			post["cdid"] = spell;
+			post["sel"] = target == Catalogue.TargetMyUnit || target == Catalogue.TargetEnemyUnit ? 0 : 3;
+			post["sid"] = target == Catalogue.TargetMyUnit ? s.field[0].cdid : target == Catalogue.TargetEnemyUnit ? b.Other(s).field[0].cdid : 0;
 		} else if (!b.Over && b.now == 1 && attacker != null) {
 			act = "attack_unit";
 			post["cdid"] = attacker.cdid;
@@ -360,6 +426,8 @@ public static partial class GameServer
 			c.cost, cost_b = c.cost, cost_ms = c.cost, c.power, power_b = c.power, power_ms = c.power, c.hp, hp_b = c.hp, hp_ms = c.hp,
 			us_flag = 0, keyword_ids = c.keywords, voice = new int[0], efid = Catalogue.SummonEffect(c),
 			target = Catalogue.Spells.TryGetValue(c.id, out var e) ? e.target : 0,
+			is_ability = Catalogue.Abilities.TryGetValue(c.id, out var a), ability_id = a.id, ability_cost = a.cost, ability_kind = 1, ability_target = 0,
+			ability_count = a.id == 0 ? 0 : 1,
 		};
 	}
 
@@ -374,12 +442,20 @@ public static partial class GameServer
 		b.sides[0] = new Side { index = 0, mid = p.mid, name = p.nickname, country = deck.country };
 		b.sides[1] = new Side { index = 1, mid = Catalogue.ComMid + comCountry, name = Catalogue.ComName(comCountry), country = comCountry };
 		List<int>[] decks = { deck.cards, Catalogue.ComDeck(comCountry, tutorial) };
-		for (int i = 0; i < 2; i++)
+		Random shuffle = p.seed != 0 ? new Random(p.seed) : new Random();
+		for (int i = 0; i < 2; i++) {
 			for (int j = 0; j < decks[i].Count; j++) {
 				long cdid = (i + 1) * 1000 + j + 1;
 				b.cards[cdid] = decks[i][j];
 				b.sides[i].deck.Add(cdid);
 			}
+			// A card game's shuffle: each place from the last takes a card from those up to it.
+			List<long> d = b.sides[i].deck;
+			for (int j = d.Count - 1; j > 0; j--) {
+				int k = shuffle.Next(j + 1);
+				(d[j], d[k]) = (d[k], d[j]);
+			}
+		}
 		b.now = b.first - 1;
 		p.battle = b;
 		return b;

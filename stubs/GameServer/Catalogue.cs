@@ -127,11 +127,12 @@ public static partial class Catalogue
 	/// (TCGCommon.CARDTYPE: 1 unit, 2 spell), kind (TCGCommon.CARDKIND).</summary>
 	public static readonly List<Card> Cards = new List<Card>
 	{
-		Unit(101, 2, 1, 1, 2, 101, "足軽"), Unit(102, 2, 1, 2, 1, 101, "忍者見習い"), Unit(103, 2, 2, 2, 3, 101, "侍"),
+		Unit(101, 2, 1, 1, 2, 101, "足軽"), Unit(102, 2, 1, 2, 1, 101, "忍者見習い", "能力(1メモリー)：相手プレイヤーに1ダメージ。"), Unit(103, 2, 2, 2, 3, 101, "侍"),
 		Unit(104, 2, 2, 3, 2, 102, "弓兵"), Unit(105, 2, 3, 3, 4, 101, "騎馬武者"), Unit(106, 2, 3, 4, 3, 102, "鉄砲隊"),
 		Unit(107, 2, 4, 5, 4, 103, "剣豪"), Unit(108, 2, 5, 6, 5, 103, "大将軍"), Unit(109, 2, 6, 7, 7, 104, "天下人"),
 		Spell(110, 2, 2, 101, "奇襲", "相手ユニット1体に2ダメージ。"),
-		Unit(111, 2, 1, 1, 1, 101, "伝令"), Unit(112, 2, 2, 1, 4, 101, "足軽大将"), Unit(113, 2, 4, 4, 4, 101, "槍衾"),
+		Unit(111, 2, 1, 1, 1, 101, "伝令", "登場時：山札の上から3枚のうち1枚を選んで手札に加え、残りを捨てる。"), Unit(112, 2, 2, 1, 4, 101, "足軽大将"),
+		Unit(113, 2, 4, 4, 4, 101, "槍衾", "能力(2メモリー)：カードを1枚引く。"),
 		Spell(114, 2, 1, 101, "鼓舞", "自分のユニット1体のパワー+1。"),
 		Unit(201, 3, 1, 1, 2, 101, "農民兵"), Unit(202, 3, 2, 2, 3, 101, "槍兵"), Unit(203, 3, 4, 4, 5, 102, "将軍"),
 		Spell(204, 3, 3, 102, "兵法", "カードを1枚引く。"),
@@ -353,8 +354,23 @@ public static partial class Catalogue
 	public static readonly Dictionary<int, (int target, int damage, int heal, int power, int draw)> Spells = new Dictionary<int, (int, int, int, int, int)>
 	{
 		[110] = (TargetEnemyUnit, 2, 0, 0, 0), [204] = (0, 0, 0, 0, 1), [304] = (TargetMyUnit, 0, 2, 0, 0),
-		[404] = (TargetMyUnit, 0, 0, 2, 0), [504] = (TargetEnemyUnits, 1, 0, 0, 0),
+		[404] = (TargetMyUnit, 0, 0, 2, 0), [504] = (TargetEnemyUnits, 1, 0, 0, 0), [114] = (TargetMyUnit, 0, 0, 1, 0),
 	};
+
+	/// <summary>The effect id (TCGCommon.EFFECT_ID) of a unit's dust, without which the client keeps the unit on the field.</summary>
+	public const int DustEffect = 71;
+
+	/// <summary>The units' abilities by card id (none aims at a card: used by dragging the unit onto its own player):
+	/// the ability id, its memory cost, damage to the other player, cards drawn. Each unit may use it once a turn.</summary>
+	public static readonly Dictionary<int, (int id, int cost, int damage, int draw)> Abilities = new Dictionary<int, (int, int, int, int)>
+	{
+		[102] = (1, 1, 1, 0), [113] = (2, 2, 0, 1),
+	};
+
+	/// <summary>The units whose summon offers the top cards of the deck, by card id: how many; the one chosen goes to the
+	/// hand, the others to the trash.</summary>
+	public static readonly Dictionary<int, int> Selections = new Dictionary<int, int> { [111] = 3 };
+	public const string SelectText = "手札に加えるカードを1枚選んでください。";
 
 	/// <summary>A country's level from its experience: one level every LevelExp, to CountryLevelMax.</summary>
 	public static int LevelOf(int exp) { return System.Math.Min(exp / LevelExp + 1, CountryLevelMax); }

@@ -65,7 +65,7 @@ public class BattleAgainstTheComputerTests : IDisposable
 	public void ABattleAgainstTheComputerIsPlayedAndGivenUp()
 	{
 		int exceptions = Player.Exceptions;
-		PlayerState me = ToPractice("Goro", 3);
+		PlayerState me = ToPractice("Goro", 3, p => p.seed = 2028);
 		Match();
 		Battle b = me.battle;
 		MyTurn();
@@ -101,11 +101,11 @@ public class BattleAgainstTheComputerTests : IDisposable
 	}
 
 	// A spell played onto the field and then aimed at the computer's unit (a drag onto it) deals its damage there
-	// (Catalogue.Spells), paid from the memory.
+	// (Catalogue.Spells), paid from the memory; the unit it kills leaves the field.
 	[Fact]
 	public void ASpellOnTheComputersUnitDamagesIt()
 	{
-		PlayerState me = ToPractice("Kuro", 3, p => { p.battles = 1; p.decks[0].cards.Insert(0, 110); });
+		PlayerState me = ToPractice("Kuro", 3, p => { p.battles = 1; p.seed = 1; p.decks[0].cards.Insert(0, 110); });
 		Match();
 		Battle b = me.battle;
 		MyTurn();
@@ -117,6 +117,70 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Equal(Math.Max(0, hp - 2), target.hp);
 		Assert.Equal(0, b.sides[0].memCur);
 		Assert.Contains(b.sides[0].trash, c => b.cards[c] == 110);
+		Assert.Equal(0, target.hp);
+		Assert.DoesNotContain(b.sides[1].field, u => u == target);
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BattleFieldCard>(), c => c.GetCdid() == target.cdid);
+	}
+
+	// A unit's ability, used by dragging the unit onto one's own player, is paid from the memory and deals its damage to
+	// the computer, once a turn; spell 114 raises one's own unit's power, and the computer's unit that the unit then
+	// kills leaves the field.
+	[Fact]
+	public void AnAbilityOnceATurnAndSpell114ThenAKillByAttack()
+	{
+		PlayerState me = ToPractice("Shiro", 3, p => { p.battles = 1; p.seed = 154; });
+		Match();
+		Battle b = me.battle;
+		MyTurn();
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 3", "tap PnlTurn.OnClick_Phase");
+		MyTurn();
+		Unit mine = b.sides[0].field[0], target = b.sides[1].field[0];
+		Assert.Equal(102, b.cards[mine.cdid]);
+		Drive.Do("drag FieldCard(Clone)(Clone)#1 wgtUserCore0", "wait 5");
+		Assert.Equal(GameServer.StartHp - 1, b.sides[1].hp);
+		Assert.Equal(1, b.sides[0].memCur);
+		Drive.Do("drag FieldCard(Clone)(Clone)#1 wgtUserCore0", "wait 5");
+		Assert.Equal(GameServer.StartHp - 1, b.sides[1].hp);
+
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 3", "drag FieldCard(Clone)(Clone)#1 FieldCard(Clone)(Clone)#1", "wait 5");
+		Assert.Equal(3, mine.power);
+		Drive.Do("drag FieldCard(Clone)(Clone)#1 FieldCard(Clone)(Clone)#2", "wait 5");
+		Assert.DoesNotContain(b.sides[1].field, u => u == target);
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BattleFieldCard>(), c => c.GetCdid() == target.cdid);
+	}
+
+	// The messenger's summon offers the deck's top three cards (select_card_start); the one the player picks comes to
+	// the hand, the others go to the trash.
+	[Fact]
+	public void TheMessengersSummonOffersTheTopCardsAndThePickComesToHand()
+	{
+		PlayerState me = ToPractice("Kinta", 3, p => p.seed = 9);
+		Match();
+		Battle b = me.battle;
+		MyTurn();
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
+		Assert.Equal(Catalogue.SelectText, Drive.Label("labelTitle"));
+		var offered = b.sides[0].offered.ToList();
+		Assert.Equal(3, offered.Count);
+		Drive.Do("drag HandCard(Clone)(Clone)#12 HandCard(Clone)(Clone)#12", "wait 5");
+		Assert.Contains(offered[1], b.sides[0].hand);
+		Assert.Equal(new[] { offered[0], offered[2] }, b.sides[0].trash);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<BattleHandCard>(), c => c.GetCdid() == offered[1]);
+		Assert.Null(GameObject.Find("PnlSelectCard(Clone)"));
+	}
+
+	// The decks are shuffled as the battle starts, by the player's seed when one is fixed: the same seed gives the same
+	// order, and every card of the deck is there.
+	[Fact]
+	public void TheDecksAreShuffled()
+	{
+		PlayerState me = GameServer.NewPlayer("shuffle", "Ichiro");
+		me.seed = 5;
+		Battle b = GameServer.NewBattle(me, me.decks[0], 3, false), again = GameServer.NewBattle(me, me.decks[0], 3, false);
+		Assert.Equal(b.sides[0].deck, again.sides[0].deck);
+		Assert.NotEqual(b.sides[0].deck.OrderBy(c => c), b.sides[0].deck);
+		Assert.NotEqual(b.sides[1].deck.OrderBy(c => c), b.sides[1].deck);
+		Assert.Equal(me.decks[0].cards.OrderBy(c => c), b.sides[0].deck.Select(c => b.cards[c]).OrderBy(c => c));
 	}
 
 	// Practice: the country chosen is the computer's, its deck the computer's deck of that country.
