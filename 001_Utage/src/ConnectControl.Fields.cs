@@ -361,6 +361,8 @@ public partial class ConnectControl : AppBaseControl
 		if (efid_ != 0)
 		{
 			TCGCommon.SetLoadEffect((EFFECT_ID)efid_);
+			// An effect whose template is not held yet is loaded too (GetLoadEffect keeps it).
+			load_ |= EffectControl.self.effect_Resources.TryGetValue((EFFECT_ID)efid_, out GameObject held_) && held_ == null;
 			load_ |= SetLoadSE((EFFECT_ID)efid_);
 		}
 		foreach (long cdid in CardIds(cmid_, cdid_))

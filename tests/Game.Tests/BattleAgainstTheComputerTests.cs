@@ -169,6 +169,25 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Null(GameObject.Find("PnlSelectCard(Clone)"));
 	}
 
+	// A game changer's summon plays its own effect, loaded as the summon comes.
+	[Fact]
+	public void AGameChangerIsSummoned()
+	{
+		PlayerState me = ToPractice("Goemon", 3, p => { p.seed = 1; p.decks[0].cards = Enumerable.Repeat(107, Catalogue.DeckSize).ToList(); });
+		Match();
+		Battle b = me.battle;
+		int exceptions = Player.Exceptions;
+		for (int i = 0; i < 3; i++) {
+			MyTurn();
+			Drive.Do("tap PnlTurn.OnClick_Phase");
+		}
+		MyTurn();
+		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
+		Assert.Single(b.sides[0].field);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<BattleFieldCard>(), c => c.GetCdid() == b.sides[0].field[0].cdid);
+		Assert.Equal(exceptions, Player.Exceptions);
+	}
+
 	// The decks are shuffled as the battle starts, by the player's seed when one is fixed: the same seed gives the same
 	// order, and every card of the deck is there.
 	[Fact]
