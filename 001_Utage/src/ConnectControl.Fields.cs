@@ -289,7 +289,8 @@ public partial class ConnectControl : AppBaseControl
 			SetMainConnectState(MAIN_CONNECT.COMMOND_START);
 			StartCommondCor();
 			SetMainConnectState(MAIN_CONNECT.COMMOND_WAIT);
-			while (!GetCommondEnd())
+			// A selection (SELECT_CARD_START) waits for the player's pick, whose API (queued after this one) goes on meanwhile.
+			while (!GetCommondEnd() && !(GetApiCount() > 1 && GetCommondCount() != 0 && GetCommondList(0).GetCommond() == COMMOND.SELECT_CARD_START))
 			{
 				yield return null;
 			}
@@ -437,6 +438,8 @@ public partial class ConnectControl : AppBaseControl
 		if (efid_ != 0)
 		{
 			TCGCommon.SetLoadEffect((EFFECT_ID)efid_);
+			// An effect whose template is not held yet is loaded too (GetLoadEffect keeps it).
+			load_ |= EffectControl.self.effect_Resources.TryGetValue((EFFECT_ID)efid_, out GameObject held_) && held_ == null;
 			load_ |= SetLoadSE((EFFECT_ID)efid_);
 		}
 		foreach (long cdid in CardIds(cmid_, cdid_))

@@ -279,6 +279,8 @@ namespace UnityEngine
 					return;
 				}
 				object y = top.Current;
+				// A custom yield instruction is first asked in the next frame, as Unity asks keepWaiting each frame after Update.
+				if (y is CustomYieldInstruction custom) { co.m_Stack.Add(custom); co.m_Waiting = null; co.m_YieldFrame = Time.frameCount; return; }
 				// As in Unity, a yielded enumerator runs as a coroutine of its own that this one waits on: stopping this
 				// one leaves it running.
 				if (y is IEnumerator nested && (y = StartCoroutine(co.m_Owner, nested, null)) == null) continue;
