@@ -167,7 +167,7 @@ public class StoryAndDebugTests : IDisposable
 	public void TheBattlesDebugPanelsDrawACardIntoTheHandAndAddMemory()
 	{
 		int exceptions = Player.Exceptions;
-		PlayerState p = Drive.OnMyPage("Shiro");
+		PlayerState p = Drive.OnMyPage("Shiro", me => me.seed = 1);
 		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickPractice", "wait 8", "tap BtnPlayerDeck.OnClickPlayerDeck",
 			"wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI", "tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_3",
 			"tap WgtPracticeCountrySelect.OnClickGotoMatching", "wait 40", "tap PnlMulligun.OnClick_OK", "wait 10",
