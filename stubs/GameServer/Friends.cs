@@ -52,9 +52,8 @@ public static partial class GameServer
 		Api("FRIEND_INVITE", (call, p) => {
 			PlayerState o = Other(call);
 			if (o == null || !p.friends.Contains(o)) return Ng(733, "フレンドではありません。");
-			MatchRoom r = Open(p, ++s_LastNo, 0);
 			p.invited = o;
-			return Ok(new { room_no = r.no, room_name = r.name });
+			return RoomMatch(p);
 		});
 		Api("FRIEND_RECEIVE", (call, p) => {
 			PlayerState o = Other(call);

@@ -28,10 +28,7 @@ public static partial class GameServer
 	static void RegisterRoom()
 	{
 		// A room match: a new room's number (five digits, as the client's keypad takes) and its Photon room's name.
-		Api("ROOM_MATCH_CREATE", call => {
-			MatchRoom r = Open(call.player, ++s_LastNo, 0);
-			return Ok(new { room_no = r.no, room_name = r.name });
-		});
+		Api("ROOM_MATCH_CREATE", call => RoomMatch(call.player));
 		// A number that no open room has answers 720, a room that has its second player 721.
 		Api("ROOM_MATCH_JOIN", call => {
 			MatchRoom r = Rooms().FirstOrDefault(o => o.no != 0 && o.no.ToString() == call["no"]);
@@ -72,6 +69,13 @@ public static partial class GameServer
 		// The game of a full room (the master asks): its id, type, the two players and who goes first.
 		Api("BATTLE_MATCHING_SUCCESS", call => Game(call, r => r.host.mid, r => r.guest.mid));
 		Api("BATTLE_MATCHING_ROOM", call => Game(call, r => call.Int("mid1"), r => call.Int("mid2")));
+	}
+
+	// A room match's new room, made by the player: its number and name.
+	static Dictionary<string, object> RoomMatch(PlayerState p)
+	{
+		MatchRoom r = Open(p, ++s_LastNo, 0);
+		return Ok(new { room_no = r.no, room_name = r.name });
 	}
 
 	// A new room with its own game id, made by the player (who leaves any other).
