@@ -25,9 +25,6 @@ public class PayRecord
 
 public static partial class GameServer
 {
-	/// <summary>What the other parts add to a profile's figures: "pvp" {win}, "arena" {total_win}, "friend".</summary>
-	public static readonly List<Action<PlayerState, Dictionary<string, object>>> ProfileInfo = new List<Action<PlayerState, Dictionary<string, object>>>();
-
 	const int DeckHolderLimit = 8, CardListLimit = 16, HistoryLimit = 50, IconLimit = 12;
 
 	static void RegisterCards()
@@ -136,17 +133,15 @@ public static partial class GameServer
 
 		// Profile: the player's (or, by id, another player's) figures, name, avatar, degree, birthday.
 		Api("GET_PROFILE", (call, me) => {
-			PlayerState p = call["id"] == null ? me : s_Players.FirstOrDefault(o => o.mid == call.Int("id"));
+			PlayerState p = call["id"] == null ? me : Other(call);
 			if (p == null) return Ng(2, "プレイヤーがいません。");
-			var profile = new Dictionary<string, object> {
+			return Ok(new Dictionary<string, object> {
 				["id"] = p.mid, ["nickname"] = p.nickname,
 				["rank"] = new { name = Catalogue.RankName(p.rankId), point = p.rankPoint },
 				["monthly_ranking"] = new { ranking = MonthlyRanking(p), point = p.rpPoint },
 				["country"] = Catalogue.Countries.Select(c => new { lv = Level(p, c) }).ToList(),
-				["pvp"] = new { win = 0 }, ["arena"] = new { total_win = 0 }, ["friend"] = 0,
-			};
-			foreach (Action<PlayerState, Dictionary<string, object>> part in ProfileInfo) part(p, profile);
-			return Ok(profile);
+				["pvp"] = new { win = 0 }, ["arena"] = new { total_win = 0 }, ["friend"] = p.friends.Count,
+			});
 		});
 		Api("GET_RP_REWARD_LIST", call => Ok(Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList()));
 		Api("CREATE_NICKNAME", (call, p) => {

@@ -63,7 +63,6 @@ public static partial class GameServer
 			info["requestFriend"] = Applicants(p).Count();
 			info["friendBattle"] = p.friends.Count(o => Inviting(o, p));
 		});
-		ProfileInfo.Add((p, profile) => profile["friend"] = p.friends.Count);
 	}
 
 	// The player of the user id posted.
