@@ -62,11 +62,7 @@ public static partial class GameServer
 	{
 		// The battle settings: the player's decks with their countries' levels, rank and the countries unlocked.
 		Api("BATTLE_SETTING_PVP_READY", call => Ok(new {
-			deck_list = call.player.decks.Select(d => new {
-				deck_type = 3, deck_no = d.no, country_id = d.country, d.name, card_num = d.cards.Count,
-				country = CountryLevel(call.player, d.country),
-				cost_list = d.cards.GroupBy(c => Catalogue.CardOf(c).cost).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
-			}).ToList(),
+			deck_list = call.player.decks.Select(d => Slot(call.player, d.no)).ToList(),
 			rank_list = new { rank = call.player.rankId, point = call.player.rankPoint, wins_rank = call.player.winStreak },
 			monthly_ranking = new { ranking = MonthlyRanking(call.player) > 0 ? MonthlyRanking(call.player).ToString() : "-", point = call.player.rpPoint },
 			unlock_list = Catalogue.Countries.ToDictionary(c => c.ToString(), c => new { unlock = 1 }),
@@ -437,7 +433,7 @@ public static partial class GameServer
 	{
 		var b = new Battle {
 			gid = ++s_LastGame, first = p.battles % 2 == 0 ? 1 : 2, tutorial = tutorial,
-			rankBefore = p.rankId, pointBefore = p.rankPoint, expBefore = p.countryExp.TryGetValue(deck.country, out int e) ? e : 0,
+			rankBefore = p.rankId, pointBefore = p.rankPoint, expBefore = Exp(p, deck.country),
 		};
 		b.sides[0] = new Side { index = 0, mid = p.mid, name = p.nickname, country = deck.country };
 		b.sides[1] = new Side { index = 1, mid = Catalogue.ComMid + comCountry, name = Catalogue.ComName(comCountry), country = comCountry };
@@ -461,13 +457,6 @@ public static partial class GameServer
 		return b;
 	}
 
-	/// <summary>A country's level for the player, from the experience the battles gave (Catalogue.LevelOf).</summary>
-	static object CountryLevel(PlayerState p, int country)
-	{
-		int exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;
-		return new { level = Catalogue.LevelOf(exp), exp, exp_from = Catalogue.ExpFrom(exp), exp_next = Catalogue.ExpFrom(exp) + Catalogue.LevelExp };
-	}
-
 	// The result of the player's last battle (BattleResultData's fields, strings where it reads strings): the page
 	// asks it in MsgPack with those fields at the top; in JSON they come as Connect's data.
 	static object Result(Call call)
@@ -475,7 +464,7 @@ public static partial class GameServer
 		PlayerState p = call.player;
 		Battle b = p.battle;
 		if (b == null || !b.Over) return Ng(2, "no battle result");
-		int country = b.sides[0].country, exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;
+		int country = b.sides[0].country, exp = Exp(p, country);
 		var band = Catalogue.Ranks.Find(r => r.rankId == b.rankBefore);
 		var result = new Dictionary<string, object> {
 			["result"] = b.winner == 0 ? "1" : "2", ["btlType"] = "1", ["nickname"] = p.nickname, ["countryId"] = country.ToString(),

@@ -206,6 +206,13 @@ public static partial class GameServer
 		return Catalogue.LevelOf(Exp(p, country));
 	}
 
+	/// <summary>A country's level for the player, from the experience the battles gave (Catalogue.LevelOf).</summary>
+	static object CountryLevel(PlayerState p, int country)
+	{
+		int exp = Exp(p, country);
+		return new { level = Catalogue.LevelOf(exp), exp, exp_from = Catalogue.ExpFrom(exp), exp_next = Catalogue.ExpFrom(exp) + Catalogue.LevelExp };
+	}
+
 	static List<object> Pon(int country)
 	{
 		return Catalogue.Pons.Where(n => n.country == country).Select(n => (object)new { n.message }).ToList();
@@ -226,7 +233,7 @@ public static partial class GameServer
 		return new Dictionary<string, object> {
 			["deck_no"] = no, ["deck_type"] = d == null ? 1 : 3, ["country_id"] = country, ["name"] = d == null ? "" : d.name,
 			["card_num"] = cards.Count, ["pon"] = Pon(country),
-			["country"] = new { level = Level(p, country), exp = Exp(p, country), exp_from = (Level(p, country) - 1) * Catalogue.LevelExp, exp_next = Level(p, country) * Catalogue.LevelExp },
+			["country"] = CountryLevel(p, country),
 			["cost_list"] = cards.GroupBy(id => Catalogue.CardOf(id).cost).OrderBy(g => g.Key).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
 		};
 	}
