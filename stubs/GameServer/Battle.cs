@@ -68,17 +68,14 @@ public static partial class GameServer
 			unlock_list = Catalogue.Countries.ToDictionary(c => c.ToString(), c => new { unlock = 1 }),
 		}));
 		Api("SET_BTL_DECK_NO", call => {
-			if (!call.player.decks.Any(d => d.no == call.Int("dno"))) return Ng(2, "no such deck");
+			if (DeckOf(call.player, call.Int("dno")) == null) return Ng(2, "no such deck");
 			call.player.battleDeckNo = call.Int("dno");
 			return Ok(new { dno = call.player.battleDeckNo });
 		});
 		// The computer's match: a new game against the computer's deck of the country asked (cid; com_tp 2 the tutorial's).
 		Api("BATTLE_MATCHING_COM", call => {
-			PlayerState p = call.player;
-			Deck deck = p.decks.FirstOrDefault(d => d.no == p.battleDeckNo) ?? p.decks[0];
 			int cid = Catalogue.Countries.Contains(call.Int("cid")) ? call.Int("cid") : Catalogue.Countries[0];
-			Battle b = NewBattle(p, deck, cid, call.Int("com_tp") == 2);
-			return Ok(new { gid = b.gid, tp = 1, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
+			return ComMatch(call.player, cid, call.Int("com_tp") == 2);
 		});
 		Api("BATTLE_GET_INIT", call => OnBattle(call, b => Ok(new { m1 = InitOf(b, b.sides[0]), m2 = InitOf(b, b.sides[1]) })));
 		Api("BATTLE_GET_DECKS", call => OnBattle(call, b => Ok(new {
@@ -170,6 +167,13 @@ public static partial class GameServer
 			return Answer(b, EndCommands(b));
 		}));
 		Api("BATTLE_RESULT", Result);
+	}
+
+	// A match against the computer's deck of that country, with the player's battle deck (else its first): the new game.
+	static Dictionary<string, object> ComMatch(PlayerState p, int country, bool tutorial)
+	{
+		Battle b = NewBattle(p, DeckOf(p, p.battleDeckNo) ?? p.decks[0], country, tutorial);
+		return Ok(new { gid = b.gid, tp = 1, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
 	}
 
 	// The player's battle, by the game id the client sends (when it sends one), else refused.

@@ -33,9 +33,7 @@ public static partial class GameServer
 				|| section < 0 || section >= Catalogue.StoryChapters[chapter].Count) return Ng(2, "no such story section");
 			call.player.storyChapter = chapter;
 			call.player.storySection = section;
-			PlayerState p = call.player;
-			Battle b = NewBattle(p, p.decks.FirstOrDefault(d => d.no == p.battleDeckNo) ?? p.decks[0], Catalogue.StoryChapters[chapter][section].enemyCountry, false);
-			return Ok(new { gid = b.gid, tp = 1, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
+			return ComMatch(call.player, Catalogue.StoryChapters[chapter][section].enemyCountry, false);
 		});
 		// The live broadcast's start, which the client tells once.
 		Api("SET_DELIVERY", call => {
