@@ -26,7 +26,6 @@ public class Battle
 	public bool tutorial;
 	public int turn, now;	// turns played, the side whose turn it is
 	public int winner = -1;	// the side that won, when over
-	public bool gaveUp;
 	public int rankBefore, pointBefore, expBefore;	// the player's figures before the battle, for its result
 	public Side[] sides = new Side[2];
 	public readonly Dictionary<long, int> cards = new Dictionary<long, int>();	// cdid -> card id
@@ -44,7 +43,6 @@ public class Side
 	public List<long> deck = new List<long>(), hand = new List<long>(), trash = new List<long>(), traps = new List<long>();
 	public List<long> offered = new List<long>();	// the cards offered to choose from, until one is chosen
 	public List<Unit> field = new List<Unit>();
-	public int damageDealt, unitsBroken;
 }
 
 public class Unit
@@ -163,7 +161,7 @@ public static partial class GameServer
 		Api("BATTLE_COM_ACTION", call => OnBattle(call, b => Answer(b, ComAction(b, b.sides[1]))));
 		Api("BATTLE_GIVE_UP", call => OnBattle(call, b => {
 			Side s = b.Over ? b.sides[0] : SideOf(b, call);
-			if (!b.Over) { b.gaveUp = true; End(b, b.Other(s)); }
+			if (!b.Over) End(b, b.Other(s));
 			return Answer(b, EndCommands(b));
 		}));
 		Api("BATTLE_RESULT", Result);
@@ -281,7 +279,7 @@ public static partial class GameServer
 		foreach (Unit u in units)
 		{
 			Side owner = s.field.Contains(u) ? s : o;
-			if (e.damage > 0) Wound(b, s, owner, u, e.damage, cmd);
+			if (e.damage > 0) Wound(owner, u, e.damage, cmd);
 			if (e.heal > 0) {
 				u.hp = Math.Min(u.hp + e.heal, Catalogue.CardOf(b.cards[u.cdid]).hp);
 				cmd.Add(new { type = "recover_unit", mid = owner.mid, u.cdid, recv = e.heal });
@@ -303,14 +301,13 @@ public static partial class GameServer
 	}
 
 	// Damage to a unit of owner's, dusted at 0 hp.
-	static void Wound(Battle b, Side by, Side owner, Unit t, int damage, List<object> cmd, int efid = 0)
+	static void Wound(Side owner, Unit t, int damage, List<object> cmd, int efid = 0)
 	{
 		t.hp = Math.Max(0, t.hp - damage);
 		cmd.Add(new { type = "damage_unit", mid = owner.mid, cdid = t.cdid, dmg = damage, hp_cur = t.hp, efid });
 		if (t.hp > 0) return;
 		owner.field.Remove(t);
 		owner.trash.Add(t.cdid);
-		by.unitsBroken++;
 		cmd.Add(new { type = "dust_unit", mid = owner.mid, cdid = t.cdid, efid = Catalogue.DustEffect });
 	}
 
@@ -332,9 +329,8 @@ public static partial class GameServer
 		a.atk--;
 		int efid = Catalogue.AttackEffect(Catalogue.CardOf(b.cards[cdid]));
 		cmd.Add(new { type = "attack_unit", mid = s.mid, cdid, sel, sid = t == null ? 0 : t.cdid, efid, a.atk });
-		s.damageDealt += a.power;
 		if (t == null) Hit(b, o, a.power, cmd, efid);
-		else Wound(b, s, o, t, a.power, cmd, efid);
+		else Wound(o, t, a.power, cmd, efid);
 		return true;
 	}
 
