@@ -35,9 +35,7 @@ public static partial class GameServer
 		}, true);
 		Api("UESR_CREATE", call => {
 			string name = (call["nickname"] ?? "").Trim();
-			if (name.Length == 0) return Login(Ng(701, "名前を入力してください。"));
-			if (name.Length > 12) return Login(Ng(710, "名前は12文字以内で入力してください。"));
-			return Login(Ok(Ids(NewPlayer(call["udid"], name))));
+			return Login(NameRefusal(name, "名前") ?? Ok(Ids(NewPlayer(call["udid"], name))));
 		}, true);
 		// The code and password that SET_USER_CODE saved move that player to this device.
 		Api("USER_TRANSFER", call => {
@@ -122,6 +120,13 @@ public static partial class GameServer
 		foreach (PlayerState other in s_Players.Where(o => o.udid == udid)) other.udid = null;
 		s_Players.Add(p);
 		return p;
+	}
+
+	// A name's refusal, or null: none given, or past 12 letters (what: the name asked for, in the message).
+	static Dictionary<string, object> NameRefusal(string name, string what)
+	{
+		if (name.Length == 0) return Ng(701, what + "を入力してください。");
+		return name.Length > 12 ? Ng(710, what + "は12文字以内で入力してください。") : null;
 	}
 
 	// The login answers carry the asset version beside the status.

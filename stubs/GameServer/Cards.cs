@@ -72,8 +72,7 @@ public static partial class GameServer
 			Deck deck = DeckOf(p, call.Int("dno"));
 			string name = (call["name"] ?? "").Trim();
 			if (deck == null) return Ng(2, "デッキがありません。");
-			if (name.Length == 0) return Ng(701, "デッキ名を入力してください。");
-			if (name.Length > 12) return Ng(710, "デッキ名は12文字以内で入力してください。");
+			if (NameRefusal(name, "デッキ名") is { } refusal) return refusal;
 			deck.name = name;
 			return Ok(Slot(p, deck.no));
 		});
@@ -146,8 +145,7 @@ public static partial class GameServer
 		Api("GET_RP_REWARD_LIST", call => Ok(Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList()));
 		Api("CREATE_NICKNAME", (call, p) => {
 			string name = (call["nickname"] ?? "").Trim();
-			if (name.Length == 0) return Ng(701, "名前を入力してください。");
-			if (name.Length > 12) return Ng(710, "名前は12文字以内で入力してください。");
+			if (NameRefusal(name, "名前") is { } refusal) return refusal;
 			p.nickname = name;
 			return Ok();
 		});
