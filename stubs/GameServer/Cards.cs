@@ -185,7 +185,7 @@ public static partial class GameServer
 
 	static int Have(PlayerState p, int id)
 	{
-		return p.cards.TryGetValue(id, out int n) ? n : 0;
+		return Count(p.cards, id);
 	}
 
 	/// <summary>The most copies of a card a deck takes, and a player may craft to.</summary>
@@ -196,7 +196,7 @@ public static partial class GameServer
 
 	static int Exp(PlayerState p, int country)
 	{
-		return p.countryExp.TryGetValue(country, out int e) ? e : 0;
+		return Count(p.countryExp, country);
 	}
 
 	static int Level(PlayerState p, int country)

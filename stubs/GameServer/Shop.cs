@@ -117,8 +117,8 @@ public static partial class GameServer
 			var cards = new List<object>();
 			for (int i = Count(p.unopened, pack) * Catalogue.PackCards; i > 0; i--) {
 				Catalogue.Card card = pool[s_Random.Next(pool.Count)];
-				cards.Add(new { id = card.id, rare = card.rare - 101, @new = Count(p.cards, card.id) == 0 ? 1 : 0 });
-				p.cards[card.id] = Count(p.cards, card.id) + 1;
+				cards.Add(new { id = card.id, rare = card.rare - 101, @new = Have(p, card.id) == 0 ? 1 : 0 });
+				p.cards[card.id] = Have(p, card.id) + 1;
 			}
 			Counted(p, "packs", Count(p.unopened, pack));
 			p.unopened[pack] = 0;
@@ -305,7 +305,7 @@ public static partial class GameServer
 				if (item.id == 1) p.neuro += item.num;
 				else p.powder += item.num;
 				break;
-			case 1: p.cards[item.id] = Count(p.cards, item.id) + item.num; break;
+			case 1: p.cards[item.id] = Have(p, item.id) + item.num; break;
 			case 2: p.packTickets[item.id] = Count(p.packTickets, item.id) + item.num; break;
 			case 3: p.arenaTicket += item.num; break;
 			case 4: p.boxTickets[item.id] = Count(p.boxTickets, item.id) + item.num; break;
