@@ -90,7 +90,7 @@ public static partial class GameServer
 			answer["toTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddDays(-1).ToString("yyyy/MM/dd");
 			answer["bpRankingData"] = Ranking(call.player, p => p.rankPoint);
 			answer["rpRankingData"] = Ranking(call.player, p => p.rpPoint);
-			answer["rpRewardList"] = Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList();
+			answer["rpRewardList"] = RpRewardRows();
 			answer["borderList"] = Catalogue.Ranks.Select(r => new { r.rankId, r.fromPoint, r.toPoint }).ToList();
 			return answer;
 		});

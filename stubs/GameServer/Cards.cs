@@ -142,7 +142,7 @@ public static partial class GameServer
 				["pvp"] = new { win = 0 }, ["arena"] = new { total_win = 0 }, ["friend"] = p.friends.Count,
 			});
 		});
-		Api("GET_RP_REWARD_LIST", call => Ok(Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList()));
+		Api("GET_RP_REWARD_LIST", call => Ok(RpRewardRows()));
 		Api("CREATE_NICKNAME", (call, p) => {
 			string name = (call["nickname"] ?? "").Trim();
 			if (NameRefusal(name, "名前") is { } refusal) return refusal;
@@ -176,6 +176,12 @@ public static partial class GameServer
 			p.birthday = day.ToString("yyyy-MM-dd");
 			return Ok();
 		});
+	}
+
+	// The monthly ranking's rewards, as the profile and the ranking list read them.
+	static object RpRewardRows()
+	{
+		return Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList();
 	}
 
 	static Deck DeckOf(PlayerState p, int no)
