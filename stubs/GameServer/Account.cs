@@ -109,6 +109,12 @@ public static partial class GameServer
 		return new { player = line(me), list = order.Take(100).Select(line).ToList() };
 	}
 
+	// The place in this month's ranking by regal points; 0 for a player with none.
+	static int MonthlyRanking(PlayerState p)
+	{
+		return p.rpPoint <= 0 ? 0 : s_Players.Count(o => o.rpPoint > p.rpPoint) + 1;
+	}
+
 	/// <summary>A new player of the device, with the starter cards and deck; the device's earlier player is let go.</summary>
 	public static PlayerState NewPlayer(string udid, string name)
 	{

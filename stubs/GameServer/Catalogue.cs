@@ -396,8 +396,6 @@ public static partial class Catalogue
 		p.countryExp[country] = (p.countryExp.TryGetValue(country, out int e) ? e : 0) + (won ? 50 : 20);
 	}
 
-	// ---- Room and friends (part 13).
-
 	// ---- Story and debug (part 14): story sections.
 
 	public class StorySection

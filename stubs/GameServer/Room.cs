@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the room and friends part (room match by number, the random match's entry, the
+// Stand-in for the game's server: the room part (room match by number, the random match's entry, the
 // game that a full room starts).
 using System.Collections.Generic;
 using System.Linq;
@@ -110,11 +110,5 @@ public static partial class GameServer
 		if (r == null || r.guest == null) return Ng(722, "no opponent");
 		Leave(r.host);
 		return Ok(new { gid = r.gid, r.tp, mid1 = mid1(r), mid2 = mid2(r), fst = s_Random.Next(1, 3) });
-	}
-
-	// The place in this month's ranking by regal points; 0 for a player with none.
-	static int MonthlyRanking(PlayerState p)
-	{
-		return p.rpPoint <= 0 ? 0 : s_Players.Count(o => o.rpPoint > p.rpPoint) + 1;
 	}
 }
