@@ -35,9 +35,7 @@ public static partial class GameServer
 		}, true);
 		Api("UESR_CREATE", call => {
 			string name = (call["nickname"] ?? "").Trim();
-			if (name.Length == 0) return Login(Ng(701, "名前を入力してください。"));
-			if (name.Length > 12) return Login(Ng(710, "名前は12文字以内で入力してください。"));
-			return Login(Ok(Ids(NewPlayer(call["udid"], name))));
+			return Login(NameRefusal(name, "名前") ?? Ok(Ids(NewPlayer(call["udid"], name))));
 		}, true);
 		// The code and password that SET_USER_CODE saved move that player to this device.
 		Api("USER_TRANSFER", call => {
@@ -92,7 +90,7 @@ public static partial class GameServer
 			answer["toTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddDays(-1).ToString("yyyy/MM/dd");
 			answer["bpRankingData"] = Ranking(call.player, p => p.rankPoint);
 			answer["rpRankingData"] = Ranking(call.player, p => p.rpPoint);
-			answer["rpRewardList"] = Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList();
+			answer["rpRewardList"] = RpRewardRows();
 			answer["borderList"] = Catalogue.Ranks.Select(r => new { r.rankId, r.fromPoint, r.toPoint }).ToList();
 			return answer;
 		});
@@ -111,6 +109,12 @@ public static partial class GameServer
 		return new { player = line(me), list = order.Take(100).Select(line).ToList() };
 	}
 
+	// The place in this month's ranking by regal points; 0 for a player with none.
+	static int MonthlyRanking(PlayerState p)
+	{
+		return p.rpPoint <= 0 ? 0 : s_Players.Count(o => o.rpPoint > p.rpPoint) + 1;
+	}
+
 	/// <summary>A new player of the device, with the starter cards and deck; the device's earlier player is let go.</summary>
 	public static PlayerState NewPlayer(string udid, string name)
 	{
@@ -122,6 +126,13 @@ public static partial class GameServer
 		foreach (PlayerState other in s_Players.Where(o => o.udid == udid)) other.udid = null;
 		s_Players.Add(p);
 		return p;
+	}
+
+	// A name's refusal, or null: none given, or past 12 letters (what: the name asked for, in the message).
+	static Dictionary<string, object> NameRefusal(string name, string what)
+	{
+		if (name.Length == 0) return Ng(701, what + "を入力してください。");
+		return name.Length > 12 ? Ng(710, what + "は12文字以内で入力してください。") : null;
 	}
 
 	// The login answers carry the asset version beside the status.

@@ -26,7 +26,6 @@ public class Battle
 	public bool tutorial;
 	public int turn, now;	// turns played, the side whose turn it is
 	public int winner = -1;	// the side that won, when over
-	public bool gaveUp;
 	public int rankBefore, pointBefore, expBefore;	// the player's figures before the battle, for its result
 	public Side[] sides = new Side[2];
 	public readonly Dictionary<long, int> cards = new Dictionary<long, int>();	// cdid -> card id
@@ -44,7 +43,6 @@ public class Side
 	public List<long> deck = new List<long>(), hand = new List<long>(), trash = new List<long>(), traps = new List<long>();
 	public List<long> offered = new List<long>();	// the cards offered to choose from, until one is chosen
 	public List<Unit> field = new List<Unit>();
-	public int damageDealt, unitsBroken;
 }
 
 public class Unit
@@ -62,27 +60,20 @@ public static partial class GameServer
 	{
 		// The battle settings: the player's decks with their countries' levels, rank and the countries unlocked.
 		Api("BATTLE_SETTING_PVP_READY", call => Ok(new {
-			deck_list = call.player.decks.Select(d => new {
-				deck_type = 3, deck_no = d.no, country_id = d.country, d.name, card_num = d.cards.Count,
-				country = CountryLevel(call.player, d.country),
-				cost_list = d.cards.GroupBy(c => Catalogue.CardOf(c).cost).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
-			}).ToList(),
+			deck_list = call.player.decks.Select(d => Slot(call.player, d.no)).ToList(),
 			rank_list = new { rank = call.player.rankId, point = call.player.rankPoint, wins_rank = call.player.winStreak },
 			monthly_ranking = new { ranking = MonthlyRanking(call.player) > 0 ? MonthlyRanking(call.player).ToString() : "-", point = call.player.rpPoint },
 			unlock_list = Catalogue.Countries.ToDictionary(c => c.ToString(), c => new { unlock = 1 }),
 		}));
 		Api("SET_BTL_DECK_NO", call => {
-			if (!call.player.decks.Any(d => d.no == call.Int("dno"))) return Ng(2, "no such deck");
+			if (DeckOf(call.player, call.Int("dno")) == null) return Ng(2, "no such deck");
 			call.player.battleDeckNo = call.Int("dno");
 			return Ok(new { dno = call.player.battleDeckNo });
 		});
 		// The computer's match: a new game against the computer's deck of the country asked (cid; com_tp 2 the tutorial's).
 		Api("BATTLE_MATCHING_COM", call => {
-			PlayerState p = call.player;
-			Deck deck = p.decks.FirstOrDefault(d => d.no == p.battleDeckNo) ?? p.decks[0];
 			int cid = Catalogue.Countries.Contains(call.Int("cid")) ? call.Int("cid") : Catalogue.Countries[0];
-			Battle b = NewBattle(p, deck, cid, call.Int("com_tp") == 2);
-			return Ok(new { gid = b.gid, tp = 1, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
+			return ComMatch(call.player, cid, call.Int("com_tp") == 2);
 		});
 		Api("BATTLE_GET_INIT", call => OnBattle(call, b => Ok(new { m1 = InitOf(b, b.sides[0]), m2 = InitOf(b, b.sides[1]) })));
 		Api("BATTLE_GET_DECKS", call => OnBattle(call, b => Ok(new {
@@ -170,10 +161,17 @@ public static partial class GameServer
 		Api("BATTLE_COM_ACTION", call => OnBattle(call, b => Answer(b, ComAction(b, b.sides[1]))));
 		Api("BATTLE_GIVE_UP", call => OnBattle(call, b => {
 			Side s = b.Over ? b.sides[0] : SideOf(b, call);
-			if (!b.Over) { b.gaveUp = true; End(b, b.Other(s)); }
+			if (!b.Over) End(b, b.Other(s));
 			return Answer(b, EndCommands(b));
 		}));
 		Api("BATTLE_RESULT", Result);
+	}
+
+	// A match against the computer's deck of that country, with the player's battle deck (else its first): the new game.
+	static Dictionary<string, object> ComMatch(PlayerState p, int country, bool tutorial)
+	{
+		Battle b = NewBattle(p, DeckOf(p, p.battleDeckNo) ?? p.decks[0], country, tutorial);
+		return Ok(new { gid = b.gid, tp = 1, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
 	}
 
 	// The player's battle, by the game id the client sends (when it sends one), else refused.
@@ -281,7 +279,7 @@ public static partial class GameServer
 		foreach (Unit u in units)
 		{
 			Side owner = s.field.Contains(u) ? s : o;
-			if (e.damage > 0) Wound(b, s, owner, u, e.damage, cmd);
+			if (e.damage > 0) Wound(owner, u, e.damage, cmd);
 			if (e.heal > 0) {
 				u.hp = Math.Min(u.hp + e.heal, Catalogue.CardOf(b.cards[u.cdid]).hp);
 				cmd.Add(new { type = "recover_unit", mid = owner.mid, u.cdid, recv = e.heal });
@@ -303,14 +301,13 @@ public static partial class GameServer
 	}
 
 	// Damage to a unit of owner's, dusted at 0 hp.
-	static void Wound(Battle b, Side by, Side owner, Unit t, int damage, List<object> cmd, int efid = 0)
+	static void Wound(Side owner, Unit t, int damage, List<object> cmd, int efid = 0)
 	{
 		t.hp = Math.Max(0, t.hp - damage);
 		cmd.Add(new { type = "damage_unit", mid = owner.mid, cdid = t.cdid, dmg = damage, hp_cur = t.hp, efid });
 		if (t.hp > 0) return;
 		owner.field.Remove(t);
 		owner.trash.Add(t.cdid);
-		by.unitsBroken++;
 		cmd.Add(new { type = "dust_unit", mid = owner.mid, cdid = t.cdid, efid = Catalogue.DustEffect });
 	}
 
@@ -332,9 +329,8 @@ public static partial class GameServer
 		a.atk--;
 		int efid = Catalogue.AttackEffect(Catalogue.CardOf(b.cards[cdid]));
 		cmd.Add(new { type = "attack_unit", mid = s.mid, cdid, sel, sid = t == null ? 0 : t.cdid, efid, a.atk });
-		s.damageDealt += a.power;
 		if (t == null) Hit(b, o, a.power, cmd, efid);
-		else Wound(b, s, o, t, a.power, cmd, efid);
+		else Wound(o, t, a.power, cmd, efid);
 		return true;
 	}
 
@@ -437,7 +433,7 @@ public static partial class GameServer
 	{
 		var b = new Battle {
 			gid = ++s_LastGame, first = p.battles % 2 == 0 ? 1 : 2, tutorial = tutorial,
-			rankBefore = p.rankId, pointBefore = p.rankPoint, expBefore = p.countryExp.TryGetValue(deck.country, out int e) ? e : 0,
+			rankBefore = p.rankId, pointBefore = p.rankPoint, expBefore = Exp(p, deck.country),
 		};
 		b.sides[0] = new Side { index = 0, mid = p.mid, name = p.nickname, country = deck.country };
 		b.sides[1] = new Side { index = 1, mid = Catalogue.ComMid + comCountry, name = Catalogue.ComName(comCountry), country = comCountry };
@@ -461,13 +457,6 @@ public static partial class GameServer
 		return b;
 	}
 
-	/// <summary>A country's level for the player, from the experience the battles gave (Catalogue.LevelOf).</summary>
-	static object CountryLevel(PlayerState p, int country)
-	{
-		int exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;
-		return new { level = Catalogue.LevelOf(exp), exp, exp_from = Catalogue.ExpFrom(exp), exp_next = Catalogue.ExpFrom(exp) + Catalogue.LevelExp };
-	}
-
 	// The result of the player's last battle (BattleResultData's fields, strings where it reads strings): the page
 	// asks it in MsgPack with those fields at the top; in JSON they come as Connect's data.
 	static object Result(Call call)
@@ -475,7 +464,7 @@ public static partial class GameServer
 		PlayerState p = call.player;
 		Battle b = p.battle;
 		if (b == null || !b.Over) return Ng(2, "no battle result");
-		int country = b.sides[0].country, exp = p.countryExp.TryGetValue(country, out int e) ? e : 0;
+		int country = b.sides[0].country, exp = Exp(p, country);
 		var band = Catalogue.Ranks.Find(r => r.rankId == b.rankBefore);
 		var result = new Dictionary<string, object> {
 			["result"] = b.winner == 0 ? "1" : "2", ["btlType"] = "1", ["nickname"] = p.nickname, ["countryId"] = country.ToString(),

@@ -25,9 +25,6 @@ public class PayRecord
 
 public static partial class GameServer
 {
-	/// <summary>What the other parts add to a profile's figures: "pvp" {win}, "arena" {total_win}, "friend".</summary>
-	public static readonly List<Action<PlayerState, Dictionary<string, object>>> ProfileInfo = new List<Action<PlayerState, Dictionary<string, object>>>();
-
 	const int DeckHolderLimit = 8, CardListLimit = 16, HistoryLimit = 50, IconLimit = 12;
 
 	static void RegisterCards()
@@ -75,8 +72,7 @@ public static partial class GameServer
 			Deck deck = DeckOf(p, call.Int("dno"));
 			string name = (call["name"] ?? "").Trim();
 			if (deck == null) return Ng(2, "デッキがありません。");
-			if (name.Length == 0) return Ng(701, "デッキ名を入力してください。");
-			if (name.Length > 12) return Ng(710, "デッキ名は12文字以内で入力してください。");
+			if (NameRefusal(name, "デッキ名") is { } refusal) return refusal;
 			deck.name = name;
 			return Ok(Slot(p, deck.no));
 		});
@@ -136,23 +132,20 @@ public static partial class GameServer
 
 		// Profile: the player's (or, by id, another player's) figures, name, avatar, degree, birthday.
 		Api("GET_PROFILE", (call, me) => {
-			PlayerState p = call["id"] == null ? me : s_Players.FirstOrDefault(o => o.mid == call.Int("id"));
+			PlayerState p = call["id"] == null ? me : Other(call);
 			if (p == null) return Ng(2, "プレイヤーがいません。");
-			var profile = new Dictionary<string, object> {
+			return Ok(new Dictionary<string, object> {
 				["id"] = p.mid, ["nickname"] = p.nickname,
 				["rank"] = new { name = Catalogue.RankName(p.rankId), point = p.rankPoint },
 				["monthly_ranking"] = new { ranking = MonthlyRanking(p), point = p.rpPoint },
 				["country"] = Catalogue.Countries.Select(c => new { lv = Level(p, c) }).ToList(),
-				["pvp"] = new { win = 0 }, ["arena"] = new { total_win = 0 }, ["friend"] = 0,
-			};
-			foreach (Action<PlayerState, Dictionary<string, object>> part in ProfileInfo) part(p, profile);
-			return Ok(profile);
+				["pvp"] = new { win = 0 }, ["arena"] = new { total_win = 0 }, ["friend"] = p.friends.Count,
+			});
 		});
-		Api("GET_RP_REWARD_LIST", call => Ok(Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList()));
+		Api("GET_RP_REWARD_LIST", call => Ok(RpRewardRows()));
 		Api("CREATE_NICKNAME", (call, p) => {
 			string name = (call["nickname"] ?? "").Trim();
-			if (name.Length == 0) return Ng(701, "名前を入力してください。");
-			if (name.Length > 12) return Ng(710, "名前は12文字以内で入力してください。");
+			if (NameRefusal(name, "名前") is { } refusal) return refusal;
 			p.nickname = name;
 			return Ok();
 		});
@@ -185,6 +178,12 @@ public static partial class GameServer
 		});
 	}
 
+	// The monthly ranking's rewards, as the profile and the ranking list read them.
+	static object RpRewardRows()
+	{
+		return Catalogue.RpRewards.Select(r => new { r.fromRank, r.toRank, r.itemId, r.itemCategory, r.num }).ToList();
+	}
+
 	static Deck DeckOf(PlayerState p, int no)
 	{
 		return p.decks.Find(d => d.no == no);
@@ -192,7 +191,7 @@ public static partial class GameServer
 
 	static int Have(PlayerState p, int id)
 	{
-		return p.cards.TryGetValue(id, out int n) ? n : 0;
+		return Count(p.cards, id);
 	}
 
 	/// <summary>The most copies of a card a deck takes, and a player may craft to.</summary>
@@ -203,12 +202,19 @@ public static partial class GameServer
 
 	static int Exp(PlayerState p, int country)
 	{
-		return p.countryExp.TryGetValue(country, out int e) ? e : 0;
+		return Count(p.countryExp, country);
 	}
 
 	static int Level(PlayerState p, int country)
 	{
 		return Catalogue.LevelOf(Exp(p, country));
+	}
+
+	/// <summary>A country's level for the player, from the experience the battles gave (Catalogue.LevelOf).</summary>
+	static object CountryLevel(PlayerState p, int country)
+	{
+		int exp = Exp(p, country);
+		return new { level = Catalogue.LevelOf(exp), exp, exp_from = Catalogue.ExpFrom(exp), exp_next = Catalogue.ExpFrom(exp) + Catalogue.LevelExp };
 	}
 
 	static List<object> Pon(int country)
@@ -231,7 +237,7 @@ public static partial class GameServer
 		return new Dictionary<string, object> {
 			["deck_no"] = no, ["deck_type"] = d == null ? 1 : 3, ["country_id"] = country, ["name"] = d == null ? "" : d.name,
 			["card_num"] = cards.Count, ["pon"] = Pon(country),
-			["country"] = new { level = Level(p, country), exp = Exp(p, country), exp_from = (Level(p, country) - 1) * Catalogue.LevelExp, exp_next = Level(p, country) * Catalogue.LevelExp },
+			["country"] = CountryLevel(p, country),
 			["cost_list"] = cards.GroupBy(id => Catalogue.CardOf(id).cost).OrderBy(g => g.Key).Select(g => new { cost = g.Key, num = g.Count() }).ToList(),
 		};
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the room and friends part (room match by number, the random match's entry, the
+// Stand-in for the game's server: the room part (room match by number, the random match's entry, the
 // game that a full room starts).
 using System.Collections.Generic;
 using System.Linq;
@@ -28,10 +28,7 @@ public static partial class GameServer
 	static void RegisterRoom()
 	{
 		// A room match: a new room's number (five digits, as the client's keypad takes) and its Photon room's name.
-		Api("ROOM_MATCH_CREATE", call => {
-			MatchRoom r = Open(call.player, ++s_LastNo, 0);
-			return Ok(new { room_no = r.no, room_name = r.name });
-		});
+		Api("ROOM_MATCH_CREATE", call => RoomMatch(call.player));
 		// A number that no open room has answers 720, a room that has its second player 721.
 		Api("ROOM_MATCH_JOIN", call => {
 			MatchRoom r = Rooms().FirstOrDefault(o => o.no != 0 && o.no.ToString() == call["no"]);
@@ -74,6 +71,13 @@ public static partial class GameServer
 		Api("BATTLE_MATCHING_ROOM", call => Game(call, r => call.Int("mid1"), r => call.Int("mid2")));
 	}
 
+	// A room match's new room, made by the player: its number and name.
+	static Dictionary<string, object> RoomMatch(PlayerState p)
+	{
+		MatchRoom r = Open(p, ++s_LastNo, 0);
+		return Ok(new { room_no = r.no, room_name = r.name });
+	}
+
 	// A new room with its own game id, made by the player (who leaves any other).
 	static MatchRoom Open(PlayerState p, int no, int tp)
 	{
@@ -106,11 +110,5 @@ public static partial class GameServer
 		if (r == null || r.guest == null) return Ng(722, "no opponent");
 		Leave(r.host);
 		return Ok(new { gid = r.gid, r.tp, mid1 = mid1(r), mid2 = mid2(r), fst = s_Random.Next(1, 3) });
-	}
-
-	// The place in this month's ranking by regal points; 0 for a player with none.
-	static int MonthlyRanking(PlayerState p)
-	{
-		return p.rpPoint <= 0 ? 0 : s_Players.Count(o => o.rpPoint > p.rpPoint) + 1;
 	}
 }
