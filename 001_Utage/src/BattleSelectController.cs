@@ -179,7 +179,6 @@ public class BattleSelectController : MonoBehaviour
 		UserConfig.SetRoomMatchName(room_name);
 		// Marks this client as the joining side. LoadCreateRoom sets the parent type instead.
 		UserConfig.SetRoomMatchParentType(AppConfig.ROOM_MATCH_CHILD);
-		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
 		LoadTransition.Load(
 			"RoomMatch",
 			0.2f,
@@ -221,7 +220,6 @@ public class BattleSelectController : MonoBehaviour
 		UserConfig.SetRoomMatchNo(room_no);
 		UserConfig.SetRoomMatchName(room_name);
 		UserConfig.SetRoomMatchParentType(AppConfig.ROOM_MATCH_PARENT);
-		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
 		LoadTransition.Load(
 			"RoomMatch",
 			0.2f,

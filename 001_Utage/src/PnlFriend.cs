@@ -223,7 +223,6 @@ public class PnlFriend : PageBaseControl
 		UserConfig.SetRoomMatchNo(roomNo);
 		UserConfig.SetRoomMatchName(jsonData["data"]["room_name"].ToString());
 		UserConfig.SetRoomMatchParentType(parent ? AppConfig.ROOM_MATCH_PARENT : AppConfig.ROOM_MATCH_CHILD);
-		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
 		btnManager.SetUsedBtn(false);
 		LoadTransition.Load("RoomMatch", 0.2f, Color.black);
 	}

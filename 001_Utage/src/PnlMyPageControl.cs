@@ -1292,7 +1292,6 @@ public class PnlMyPageControl : PageBaseControl
 		UserConfig.SetRoomMatchNo( roomNo );
 		UserConfig.SetRoomMatchName( roomName );
 		UserConfig.SetRoomMatchParentType( AppConfig.ROOM_MATCH_PARENT );
-		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
 
 		// ルームマッチシーンへ
 		LoadTransition.Load("RoomMatch",0.2f);
@@ -1388,7 +1387,6 @@ public class PnlMyPageControl : PageBaseControl
 				UserConfig.SetRoomMatchNo( room_no );
 				UserConfig.SetRoomMatchName( room_name );
 				UserConfig.SetRoomMatchParentType( AppConfig.ROOM_MATCH_CHILD );
-				TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
 
 				// ルームマッチシーンへ
 				LoadTransition.Load("RoomMatch",0.2f);
