@@ -37,7 +37,6 @@ public class PnlRoomMatchControl : AppBaseControl
 	private bool isBattleBack;		// 対戦から戻った(Photon のルームに入ったまま)
 	private int playerPhase = PHASE_WAIT;
 	private int enemyPhase = PHASE_WAIT;
-	private string enemyName = string.Empty;
 
 	public override void Awake()
 	{
@@ -262,8 +261,7 @@ public class PnlRoomMatchControl : AppBaseControl
 	// 相手(null: いない)
 	void SetEnemy(string user_name)
 	{
-		enemyName = user_name ?? string.Empty;
-		lblEnemyName.text = enemyName;
+		lblEnemyName.text = user_name ?? string.Empty;
 		texEnemyAvatar.mainTexture = null;
 		texEnemyRank.mainTexture = null;
 		texEnemyDegree.mainTexture = null;
@@ -291,7 +289,7 @@ public class PnlRoomMatchControl : AppBaseControl
 			obj_.transform.parent = transform;
 			obj_.transform.localPosition = Vector3.zero;
 			obj_.transform.localScale = Vector3.one;
-			obj_.GetComponent<PnlFriendRequestDialog>().Init(this, enemyName, texEnemyAvatar.mainTexture, texEnemyRank.mainTexture, texEnemyDegree.mainTexture);
+			obj_.GetComponent<PnlFriendRequestDialog>().Init(this, lblEnemyName.text, texEnemyAvatar.mainTexture, texEnemyRank.mainTexture, texEnemyDegree.mainTexture);
 		}
 	}
 
