@@ -5,15 +5,11 @@ using UnityEngine;
 /// </summary>
 public class EnemyInfoControl : MonoBehaviour
 {
-	[SerializeField]
-	private UILabel lblEnemyName = null;
-
 	EnemyInfo enemyInfo;
 
 	public void SetEnemyInfo(EnemyInfo enemyInfo_)
 	{
 		enemyInfo = enemyInfo_;
 		gameObject.SetActive(enemyInfo != null);
-		if (enemyInfo != null) lblEnemyName.text = enemyInfo.name;
 	}
 }

@@ -143,6 +143,7 @@ public class StoryBtnCreator : MonoBehaviour
 
         // エネミー情報描画
         this.enemyInfoControl.SetEnemyInfo(enemyInfo);
+        if (enemyInfo != null) this.enemyName.text = enemyInfo.name;
 
         // ボタンを表示
         this.startButton.gameObject.SetActive(true);

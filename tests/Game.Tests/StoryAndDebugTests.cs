@@ -45,7 +45,7 @@ public class StoryAndDebugTests : IDisposable
 		Drive.Do("wait 2");
 		Assert.Equal(Catalogue.StoryChapters[0][1].title, GameObject.Find("btnStory(Clone)").transform.GetChild(0).GetComponent<UILabel>().text);
 		Drive.Do("tap btnStory(Clone)");
-		Assert.Equal(Catalogue.StoryChapters[0][1].enemy, Drive.Label("lblEnemyName"));
+		Assert.Equal(Catalogue.StoryChapters[0][1].enemy, Drive.Label("enemyName"));
 
 		Drive.Do("tap MainStoryControl.OnClickStart", "wait 2", "tap btnDeck(Clone)");
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
