@@ -4,5 +4,4 @@
 public class EnemyInfo
 {
 	public string name;
-	public int countryId;
 }
