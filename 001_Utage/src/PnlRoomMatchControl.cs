@@ -285,10 +285,7 @@ public class PnlRoomMatchControl : AppBaseControl
 		yield return StartCoroutine(LoadIcon(texEnemyDegree, degree_id, DownLoadManager.ASSETTYPE.DEGREE, DownLoadManager.SIZE.MAX));
 		if (friendRequest_)
 		{
-			GameObject obj_ = Instantiate(Resources.Load(FRIEND_REQUEST_DIALOG)) as GameObject;
-			obj_.transform.parent = transform;
-			obj_.transform.localPosition = Vector3.zero;
-			obj_.transform.localScale = Vector3.one;
+			GameObject obj_ = NGUITools.AddChild(gameObject, Resources.Load(FRIEND_REQUEST_DIALOG) as GameObject);
 			obj_.GetComponent<PnlFriendRequestDialog>().Init(this, lblEnemyName.text, texEnemyAvatar.mainTexture, texEnemyRank.mainTexture, texEnemyDegree.mainTexture);
 		}
 	}
