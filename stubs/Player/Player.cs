@@ -233,18 +233,16 @@ public static class Player
 	{
 		Type type = Scenes.Component(component);
 		if (type == null) return;
-		// A class that is no component: its public static method, as a button of a scene calls it.
-		bool isStatic = !typeof(Component).IsAssignableFrom(type);
-		Behaviour target = isStatic ? null : Active(type);
-		if (!isStatic && target == null) { Print("no active " + component); return; }
+		Behaviour target = Active(type);
+		if (target == null) { Print("no active " + component); return; }
 		string[] args = arg == null ? new string[0] : new[] { arg };
-		MethodInfo m = Handler(type, method, args.Length, isStatic);
+		MethodInfo m = Handler(type, method, args.Length);
 		// A handler without a parameter, given a name: the click of that object, its own component's handler when it
 		// holds one (an item of a list), else the active one's with the object as the button clicked (UIButton.current)
 		// or the trigger that calls it (UIEventTrigger.current).
 		UIButton button = null;
 		UIEventTrigger trigger = null;
-		if (m == null && arg != null && !isStatic && (m = Handler(type, method, 0, false)) != null)
+		if (m == null && arg != null && (m = Handler(type, method, 0)) != null)
 		{
 			GameObject named = Find(arg) ?? PlayerLoopRunner.Placeholder(arg);
 			Component own = Array.Find(named.GetComponents<Component>(), c => type.IsInstanceOfType(c));
@@ -252,7 +250,7 @@ public static class Player
 			else { button = named.GetComponent<UIButton>(); trigger = named.GetComponent<UIEventTrigger>(); }
 			args = new string[0];
 		}
-		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length, isStatic);
+		if (m == null && arg != null) m = Handler(type, method, (args = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Length);
 		if (m == null) { Print(component + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
 		// The parameters past those given keep their defaults, as the scene's button leaves them.
 		object[] values = Array.ConvertAll(m.GetParameters(), p => p.Position < args.Length ? Value(p.ParameterType, args[p.Position]) : p.DefaultValue);
@@ -263,10 +261,10 @@ public static class Player
 		finally { UIButton.current = null; UIEventTrigger.current = null; }
 	}
 
-	// A public handler (or static method) that takes count arguments, its optional parameters past them left out.
-	static MethodInfo Handler(Type type, string method, int count, bool isStatic)
+	// A public handler that takes count arguments, its optional parameters past them left out.
+	static MethodInfo Handler(Type type, string method, int count)
 	{
-		return Array.Find(type.GetMethods(BindingFlags.Public | (isStatic ? BindingFlags.Static : BindingFlags.Instance)),
+		return Array.Find(type.GetMethods(BindingFlags.Public | BindingFlags.Instance),
 			x => x.Name == method && x.GetParameters().Length >= count && x.GetParameters().Count(p => !p.IsOptional) <= count);
 	}
 
