@@ -144,10 +144,7 @@ public static class Player
 			else uiInput.value = rest ?? "";
 			break;
 		case "press" when name != null:
-			string text = line.Substring(verb.Length).Trim();
-			int mark = text.LastIndexOf('#'), nth = 1;
-			if (mark > 0 && int.TryParse(text.Substring(mark + 1), out nth)) text = text.Substring(0, mark);
-			else nth = 1;
+			string text = Nth(line.Substring(verb.Length).Trim(), out int nth);
 			if (!PlayerLoopRunner.GuiButtons.Any(b => b.Trim() == text)) Print("no button " + text);
 			else PlayerLoopRunner.PressButton(text, nth);
 			break;
@@ -161,14 +158,23 @@ public static class Player
 		return true;
 	}
 
+	// A NAME#N's name and N (1 when it names no N).
+	static string Nth(string name, out int n)
+	{
+		int mark = name.LastIndexOf('#');
+		if (mark > 0 && int.TryParse(name.Substring(mark + 1), out n)) return name.Substring(0, mark);
+		n = 1;
+		return name;
+	}
+
 	// An active object by its name, or by NAME#N the N-th of that name.
 	static GameObject Find(string name)
 	{
-		int mark = name.LastIndexOf('#');
-		if (mark < 0 || !int.TryParse(name.Substring(mark + 1), out int n)) return GameObject.Find(name);
+		string bare = Nth(name, out int n);
+		if (bare == name) return GameObject.Find(name);
 		var all = new List<GameObject>();
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
-			if (go.transform.parent == null) Collect(go.transform, name.Substring(0, mark), all);
+			if (go.transform.parent == null) Collect(go.transform, bare, all);
 		return n >= 1 && n <= all.Count ? all[n - 1] : null;
 	}
 
@@ -244,7 +250,7 @@ public static class Player
 		UIEventTrigger trigger = null;
 		if (m == null && arg != null && (m = Handler(type, method, 0)) != null)
 		{
-			GameObject named = Find(arg) ?? PlayerLoopRunner.Placeholder(arg);
+			var named = (GameObject)Value(typeof(GameObject), arg);
 			Component own = Array.Find(named.GetComponents<Component>(), c => type.IsInstanceOfType(c));
 			if (own is Behaviour item) target = item;
 			else { button = named.GetComponent<UIButton>(); trigger = named.GetComponent<UIEventTrigger>(); }
