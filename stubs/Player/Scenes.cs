@@ -78,20 +78,15 @@ public static class Scenes
 		["StoryAdv"] = () =>
 		{
 			StoryAdvControl adv = UnityEngine.Object.FindObjectOfType<StoryAdvControl>();
-			var anchors = (List<Transform>)typeof(StoryAdvControl).GetField("anchorTransformList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(adv);
-			foreach (string name in new[] { "Left", "Right", "Center" })
-			{
-				GameObject anchor = PlayerLoopRunner.Placeholder(name);
-				anchor.transform.SetParent(adv.transform, false);
-				anchors.Add(anchor.transform);
-			}
+			var anchors = (List<Transform>)Field(adv, "anchorTransformList").GetValue(adv);
+			foreach (string name in new[] { "Left", "Right", "Center" }) anchors.Add(PlayerLoopRunner.Placeholder(name, adv.gameObject).transform);
 		},
 		// The room screen's message dialog: in its window, closed at first, its buttons of set messages, each on its label
 		// (PnlMessageDialog.OnClickMessage).
 		["RoomMatch"] = () =>
 		{
 			PnlMessageDialog dialog = UnityEngine.Object.FindObjectOfType<PnlMessageDialog>();
-			var window = (Component)typeof(PnlMessageDialog).GetField("tweenDialog", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+			var window = (Component)Field(dialog, "tweenDialog").GetValue(dialog);
 			string[] messages = { "よろしくお願いします", "準備OKです", "少し待ってください" };
 			for (int i = 0; i < messages.Length; i++)
 				PlayerLoopRunner.Placeholder("Label", PlayerLoopRunner.Placeholder("BtnMessage" + (i + 1), window.gameObject)).AddComponent<UILabel>().text = messages[i];
@@ -123,7 +118,7 @@ public static class Scenes
 	// a blank placeholder, which would take any component the code probes it for. Its CollBase.
 	static CollBase Hold(Component panel, string name, int i, params Type[] components)
 	{
-		System.Reflection.FieldInfo f = panel.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		System.Reflection.FieldInfo f = Field(panel, name);
 		var array = f.GetValue(panel) as GameObject[];
 		GameObject placeholder = array != null ? array[i] : (GameObject)f.GetValue(panel);
 		var held = new GameObject(placeholder.name);
@@ -139,10 +134,16 @@ public static class Scenes
 	{
 		foreach (string name in slots)
 		{
-			var slot = (GameObject[])panel.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
+			var slot = (GameObject[])Field(panel, name).GetValue(panel);
 			foreach (GameObject placeholder in slot) UnityEngine.Object.DestroyImmediate(placeholder);
 			Array.Clear(slot, 0, slot.Length);
 		}
+	}
+
+	// A private serialized field of the scene's component (what the scene sets in it).
+	static System.Reflection.FieldInfo Field(Component c, string name)
+	{
+		return c.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 	}
 
 	// The debug panel's button template runs the panel's click handler.
