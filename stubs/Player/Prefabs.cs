@@ -107,8 +107,7 @@ public static class Prefabs
 			if (entry.Contains('@') && !entry.Contains('='))
 			{
 				string[] place = entry.Split('@'), xy = place[1].Split(',');
-				Transform child = prefab.transform.FindChild(place[0]) ?? PlayerLoopRunner.Placeholder(place[0], prefab).transform;
-				child.localPosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
+				Child(prefab, place[0]).transform.localPosition = new Vector3(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture), 0f);
 				continue;
 			}
 			GameObject target = prefab;
@@ -116,11 +115,7 @@ public static class Prefabs
 			int colon = name.IndexOf(':');
 			if (colon >= 0 || (name.Contains('/') && !name.Contains('=')))
 			{
-				foreach (string step in (colon >= 0 ? name.Substring(0, colon) : name).Split('/'))
-				{
-					Transform child = target.transform.FindChild(step);
-					target = child != null ? child.gameObject : PlayerLoopRunner.Placeholder(step, target);
-				}
+				target = Child(prefab, colon >= 0 ? name.Substring(0, colon) : name);
 				name = colon >= 0 ? name.Substring(colon + 1) : "";
 			}
 			int equals = name.IndexOf('=');
@@ -136,6 +131,17 @@ public static class Prefabs
 			else Grow(component, field, int.Parse(value));
 		}
 		if (Complete.Contains(path)) PlayerLoopRunner.Completed(prefab);
+	}
+
+	// The prefab's object at that path of child names, each made blank where the prefab has none.
+	static GameObject Child(GameObject target, string path)
+	{
+		foreach (string step in path.Split('/'))
+		{
+			Transform child = target.transform.FindChild(step);
+			target = child != null ? child.gameObject : PlayerLoopRunner.Placeholder(step, target);
+		}
+		return target;
 	}
 
 	// An array or List field grown to length: a blank object for each more GameObject or component, the first element
