@@ -51,7 +51,7 @@ namespace UnityEngine
 		/// <summary>The texts of the immediate-mode GUI's buttons that the last frame's OnGUI calls drew.</summary>
 		public static IReadOnlyList<string> GuiButtons { get { return GUI.s_Drawn; } }
 		/// <summary>A person's press of the n-th GUI button of that text: GUI.Button answers true for it in the next frame.</summary>
-		public static void PressButton(string text, int n = 1) { GUI.Press(text, n); }
+		public static void PressButton(string text, int n) { GUI.Press(text, n); }
 		public static void SetMouseButton(int button, bool pressed) { Input.SetMouseButton(button, pressed); }
 		/// <summary>A blank placeholder object in the scene, for one that the scene would hold and no placeholder does; with a
 		/// parent, its child (an asset's child when the parent is an asset, as a prefab's content).</summary>
