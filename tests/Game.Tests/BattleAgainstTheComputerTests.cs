@@ -13,48 +13,24 @@ public class BattleAgainstTheComputerTests : IDisposable
 	// A battle queues its sounds and effects: their downloads end before the game does.
 	public void Dispose()
 	{
-		Until(() => !MutexTool.IsAnyLock());
+		Drive.Until(() => !MutexTool.IsAnyLock());
 		Drive.Quit();
 	}
 
-	static PlayerState Me { get { return GameServer.Players.Find(p => p.mid == UserConfig.GetMID()); } }
-
-	// Runs game time until the condition holds, or two minutes have passed.
-	static bool Until(Func<bool> done)
-	{
-		for (int i = 0; i < 60 * 120 && !done(); i++) Player.Frame();
-		return done();
-	}
-
-	// A returning player, practice chosen before (the mode stays on the device), opens the battle settings from the
-	// Menu scene, picks the starter deck and the country, and is matched with the computer; the redraw keeps the hand.
+	// A returning player opens the battle settings in practice mode from the solo top, and picks the starter deck and
+	// the country.
 	static PlayerState ToPractice(string name, int country, Action<PlayerState> arrange = null)
 	{
-		Drive.NewDevice();
-		PlayerPrefs.SetInt("BATTLE_SETTING_MODE", UserConfig.BATTLE_MODE.PRACTICE);
-		PlayerState me = Drive.ReturningPlayer(name);
-		arrange?.Invoke(me);
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3", "tap MyPageController.OnClickGiftButton", "wait 3", "tap MenuControl.gotoPage BattleSetting", "wait 6",
-			"tap BtnPlayerDeck.OnClickPlayerDeck", "wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI",
-			"tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_" + country);
+		PlayerState me = Drive.OnMyPage(name, arrange);
+		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickPractice", "wait 8");
+		Drive.Practice(country);
 		return me;
-	}
-
-	static void Match()
-	{
-		Drive.Do("tap WgtPracticeCountrySelect.OnClickGotoMatching");
-		Assert.Equal("BattleMain_test", Drive.Until("BattleMain_test"));
-		Assert.True(Until(() => GameObject.Find("PnlMulligun(Clone)") != null && Me.battle.sides[0].hand.Count == GameServer.FirstHand));
-		Drive.Do("wait 20", "tap PnlMulligun.OnClick_OK");
 	}
 
 	// The player's turn comes: its reboot picks one more memory.
 	static void MyTurn()
 	{
-		Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<UIControl>().GetNowPhase() == TCGCommon.PHASE.REBOOT));
+		Assert.True(Drive.Until(() => UnityEngine.Object.FindObjectOfType<UIControl>().GetNowPhase() == TCGCommon.PHASE.REBOOT));
 		Drive.Do("wait 3", "tap PnlTopUI.OnClick_Reboot BtnMemory", "wait 5");
 	}
 
@@ -66,7 +42,7 @@ public class BattleAgainstTheComputerTests : IDisposable
 	{
 		int exceptions = Player.Exceptions;
 		PlayerState me = ToPractice("Goro", 3, p => p.seed = 2028);
-		Match();
+		Drive.Match();
 		Battle b = me.battle;
 		MyTurn();
 		Drive.Do("tap PnlSoulBurst_UI.OnClick_Pon", "tap PnlSoulBurst_Dialog.OnClickOk", "wait 5");
@@ -76,7 +52,7 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Single(b.sides[0].field);
 		Assert.Equal("0/1", Drive.Label("lblMemory0"));
 		Drive.Do("tap PnlTurn.OnClick_Phase");
-		Assert.True(Until(() => b.turn == 2));
+		Assert.True(Drive.Until(() => b.turn == 2));
 		Assert.NotEmpty(b.sides[1].field);
 
 		MyTurn();
@@ -106,7 +82,7 @@ public class BattleAgainstTheComputerTests : IDisposable
 	public void ASpellOnTheComputersUnitDamagesIt()
 	{
 		PlayerState me = ToPractice("Kuro", 3, p => { p.battles = 1; p.seed = 1; p.decks[0].cards.Insert(0, 110); });
-		Match();
+		Drive.Match();
 		Battle b = me.battle;
 		MyTurn();
 		Drive.Do("tap PnlTurn.OnClick_Phase");
@@ -129,7 +105,7 @@ public class BattleAgainstTheComputerTests : IDisposable
 	public void AnAbilityOnceATurnAndSpell114ThenAKillByAttack()
 	{
 		PlayerState me = ToPractice("Shiro", 3, p => { p.battles = 1; p.seed = 154; });
-		Match();
+		Drive.Match();
 		Battle b = me.battle;
 		MyTurn();
 		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 3", "tap PnlTurn.OnClick_Phase");
@@ -155,7 +131,7 @@ public class BattleAgainstTheComputerTests : IDisposable
 	public void TheMessengersSummonOffersTheTopCardsAndThePickComesToHand()
 	{
 		PlayerState me = ToPractice("Kinta", 3, p => p.seed = 9);
-		Match();
+		Drive.Match();
 		Battle b = me.battle;
 		MyTurn();
 		Drive.Do("drag HandCard(Clone)(Clone)#1 userFieldBase", "wait 5");
@@ -174,7 +150,7 @@ public class BattleAgainstTheComputerTests : IDisposable
 	public void AGameChangerIsSummoned()
 	{
 		PlayerState me = ToPractice("Goemon", 3, p => { p.seed = 1; p.decks[0].cards = Enumerable.Repeat(107, Catalogue.DeckSize).ToList(); });
-		Match();
+		Drive.Match();
 		Battle b = me.battle;
 		int exceptions = Player.Exceptions;
 		for (int i = 0; i < 3; i++) {
@@ -208,8 +184,8 @@ public class BattleAgainstTheComputerTests : IDisposable
 	{
 		ToPractice("Rokuro", 5);
 		Assert.Equal("MAGNA", Drive.Label("lblSelectEnemyCountry_Dialog"));
-		Match();
-		Battle b = Me.battle;
+		Drive.Match();
+		Battle b = Drive.Me.battle;
 		Assert.Equal(5, b.sides[1].country);
 		Assert.All(b.sides[1].deck.Concat(b.sides[1].hand), c => Assert.Equal(5, Catalogue.CardOf(b.cards[c]).country));
 		Assert.False(b.tutorial);
@@ -222,18 +198,15 @@ public class BattleAgainstTheComputerTests : IDisposable
 	{
 		Drive.NewDevice();
 		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton", "tap LoginControl.OnFinishedTweenDialog",
-			"tap LoginControl.OnClickCheckBox CheckBox1", "tap LoginControl.OnClickCheckBox CheckBox2",
-			"tap LoginControl.OnClickAgree", "type lblUserName Nanami", "tap LoginControl.OnClickOkAccountDialog");
+		Drive.NewUser("Nanami");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 5", "tap TutorialControl.OnClickStart", "wait 6");
-		Assert.Equal(TutorialControl.COMPLETE_STEP, Me.tutorialStatus);
+		Assert.Equal(TutorialControl.COMPLETE_STEP, Drive.Me.tutorialStatus);
 		Assert.Contains(Drive.Label("lblNaviCharaInfo0").Trim(), Catalogue.NaviLinesFor(2, 4).Select(l => l.text));
-		Drive.Do("tap BtnPlayerDeck.OnClickPlayerDeck", "wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI",
-			"tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_2");
-		Match();
-		Assert.True(Me.battle.tutorial);
-		Assert.All(Me.battle.sides[1].deck, c => Assert.True(Catalogue.CardOf(Me.battle.cards[c]).cost <= 2));
+		Drive.Practice(2);
+		Drive.Match();
+		Assert.True(Drive.Me.battle.tutorial);
+		Assert.All(Drive.Me.battle.sides[1].deck, c => Assert.True(Catalogue.CardOf(Drive.Me.battle.cards[c]).cost <= 2));
 		MyTurn();
 		Drive.Do("tap PnlCenterUI.OnClickOption", "tap PnlBattleMenu_Dialog.OnClick_GiveUp");
 		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
@@ -245,18 +218,15 @@ public class BattleAgainstTheComputerTests : IDisposable
 	[Fact]
 	public void TheResultShowsTheBattlesFiguresAndGoesBackToTheBattleSettings()
 	{
-		Drive.NewDevice();
-		PlayerPrefs.SetInt("BATTLE_SETTING_MODE", UserConfig.BATTLE_MODE.PRACTICE);
-		PlayerState me = Drive.ReturningPlayer("Hachiro");
-		me.rankPoint = 80;
-		Battle b = GameServer.NewBattle(me, me.decks[0], 3, false);
-		b.sides[1].hp = 0;
-		b.winner = 0;
-		Catalogue.Reward(me, b);
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Drive.Until("NewMenu");
-		Drive.Do("wait 3", "tap MyPageController.OnClickGiftButton", "wait 3", "tap MenuControl.gotoPage BattleResult", "wait 20");
+		PlayerState me = Drive.OnMyPage("Hachiro", o => {
+			PlayerPrefs.SetInt("BATTLE_SETTING_MODE", UserConfig.BATTLE_MODE.PRACTICE);
+			o.rankPoint = 80;
+			Battle b = GameServer.NewBattle(o, o.decks[0], 3, false);
+			b.sides[1].hp = 0;
+			b.winner = 0;
+			Catalogue.Reward(o, b);
+		});
+		Drive.Do("tap MyPageController.OnClickGiftButton", "wait 3", "tap MenuControl.gotoPage BattleResult", "wait 20");
 		Assert.Equal("50", Drive.Label("lblExpNum"));
 		Assert.Equal("110", Drive.Label("lblBpNum"));
 		Assert.Equal(Catalogue.RankName(me.rankId), Drive.Label("lblNowRank"));

@@ -209,10 +209,7 @@ public class CardsAndProfileTests : IDisposable
 		Drive.Quit();
 
 		// The same device's next start.
-		Drive.Start();
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton");
-		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
-		Drive.Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
+		Drive.ToMyPage();
 		Assert.Equal(0.3f, SoundManager.Instance.bgmVol);
 		Drive.Do("tap CommonMenuController.OnClickOptionButton", "wait 1");
 		Assert.Equal(0.3f, GameObject.Find("sliderBgm").GetComponent<UISlider>().value);

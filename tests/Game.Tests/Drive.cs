@@ -58,17 +58,34 @@ static class Drive
 		return p;
 	}
 
+	/// <summary>The player of the stand-in's that this device is logged in as.</summary>
+	public static PlayerState Me { get { return GameServer.Players.Find(p => p.mid == UserConfig.GetMID()); } }
+
+	/// <summary>A new user made from the title: the agreement, then the name.</summary>
+	public static void NewUser(string name)
+	{
+		Do("wait 6", "tap LoginControl.OnClickStartButton", "tap LoginControl.OnFinishedTweenDialog",
+			"tap LoginControl.OnClickCheckBox CheckBox1", "tap LoginControl.OnClickCheckBox CheckBox2",
+			"tap LoginControl.OnClickAgree", "type lblUserName " + name, "tap LoginControl.OnClickOkAccountDialog");
+	}
+
 	/// <summary>A returning player of a new device, arranged as given, on my page (its first guide passed).</summary>
 	public static PlayerState OnMyPage(string name, Action<PlayerState> arrange = null)
 	{
 		NewDevice();
 		PlayerState p = ReturningPlayer(name);
 		arrange?.Invoke(p);
+		ToMyPage();
+		return p;
+	}
+
+	/// <summary>Starts the game and goes from the title to my page (its first guide passed).</summary>
+	public static void ToMyPage()
+	{
 		Start();
 		Do("wait 6", "tap LoginControl.OnClickStartButton");
 		Xunit.Assert.Equal("NewMenu", Until("NewMenu"));
 		Do("wait 3", "tap PnlMyPageTutorial.OnClickNext");
-		return p;
 	}
 
 	/// <summary>Starts the game and runs it up to the title.</summary>
@@ -93,6 +110,29 @@ static class Drive
 	{
 		for (int i = 0; i < 60 * 60 && SceneManager.GetActiveScene().name != scene; i++) Player.Frame();
 		return SceneManager.GetActiveScene().name;
+	}
+
+	/// <summary>Runs game time until the condition holds, or two minutes have passed.</summary>
+	public static bool Until(Func<bool> done)
+	{
+		for (int i = 0; i < 60 * 120 && !done(); i++) Player.Frame();
+		return done();
+	}
+
+	/// <summary>On the battle settings in practice mode: the starter deck, then the computer's country.</summary>
+	public static void Practice(int country)
+	{
+		Do("tap BtnPlayerDeck.OnClickPlayerDeck", "wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI",
+			"tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_" + country);
+	}
+
+	/// <summary>Matched with the computer: the battle opens with the first hand, which the redraw keeps.</summary>
+	public static void Match()
+	{
+		Do("tap WgtPracticeCountrySelect.OnClickGotoMatching");
+		Xunit.Assert.Equal("BattleMain_test", Until("BattleMain_test"));
+		Xunit.Assert.True(Until(() => GameObject.Find("PnlMulligun(Clone)") != null && Me.battle.sides[0].hand.Count == GameServer.FirstHand));
+		Do("wait 20", "tap PnlMulligun.OnClick_OK");
 	}
 
 	public static string Label(string name)

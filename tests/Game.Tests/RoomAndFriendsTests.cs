@@ -130,7 +130,7 @@ public class RoomAndFriendsTests : IDisposable
 		ConnectControl one = BattleSide(me.mid, PhotonNetwork.player);
 		PhotonView.Sent.Clear();
 		Deliver(receiver, played);
-		for (int i = 0; i < 600 && !PhotonView.Sent.Any(r => r.Item2 == "ConnectRPC"); i++) Player.Frame();
+		Drive.Until(() => PhotonView.Sent.Any(r => r.Item2 == "ConnectRPC"));
 		Assert.Equal(card, other.field.Single().cdid);
 		Assert.Contains(Commands(one), c => c.GetCommond() == ConnectControl.COMMOND.SUMMON_UNIT && c.GetUSERID() == other.mid);
 		var answer = PhotonView.Sent.ToList();
@@ -139,7 +139,7 @@ public class RoomAndFriendsTests : IDisposable
 		ConnectControl.self = two;
 		UserConfig.SetMID((int)other.mid);
 		Deliver(receiver, answer);
-		for (int i = 0; i < 60 && two.GetCommondCount() == 0; i++) Player.Frame();
+		Drive.Until(() => two.GetCommondCount() > 0);
 		Assert.Equal(Commands(one).Select(c => c.GetCommond()), Commands(two).Select(c => c.GetCommond()));
 		Assert.True(two.GetConnectWait(ConnectControl.SYNCHRO_STATE.END));
 	}

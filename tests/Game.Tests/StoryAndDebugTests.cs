@@ -168,10 +168,10 @@ public class StoryAndDebugTests : IDisposable
 	{
 		int exceptions = Player.Exceptions;
 		PlayerState p = Drive.OnMyPage("Shiro", me => me.seed = 1);
-		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickPractice", "wait 8", "tap BtnPlayerDeck.OnClickPlayerDeck",
-			"wait 2", "tap WgtPracticeCountrySelect.OnFinishedTweenUI", "tap WgtPracticeCountrySelect.OnClickCountry BtnCountry_id_3",
-			"tap WgtPracticeCountrySelect.OnClickGotoMatching", "wait 40", "tap PnlMulligun.OnClick_OK", "wait 10",
-			"tap PnlCenterUI.OnHoverOut_UserInfo SprPlate_User", "wait 1");
+		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickPractice", "wait 8");
+		Drive.Practice(3);
+		Drive.Match();
+		Drive.Do("wait 10", "tap PnlCenterUI.OnHoverOut_UserInfo SprPlate_User", "wait 1");
 		Assert.Contains("カード追加", PlayerLoopRunner.GuiButtons);
 		Drive.Do("press DOWN#1", "press UP#4", "press UP#5", "press カード追加", "press 今のID::110", "wait 5");
 		long drawn = p.battle.sides[0].hand.Last();

@@ -15,13 +15,6 @@ public class TitleToMyPageTests : IDisposable
 		GameServer.Maintenance = null;
 	}
 
-	static void NewUser(string name)
-	{
-		Drive.Do("wait 6", "tap LoginControl.OnClickStartButton", "tap LoginControl.OnFinishedTweenDialog",
-			"tap LoginControl.OnClickCheckBox CheckBox1", "tap LoginControl.OnClickCheckBox CheckBox2",
-			"tap LoginControl.OnClickAgree", "type lblUserName " + name, "tap LoginControl.OnClickOkAccountDialog");
-	}
-
 	// A device the server doesn't know is a new user: agreement, name, UESR_CREATE, then the Loading scene and the
 	// Menu scene (its Tutorial page, as the tutorial isn't done). The next start logs the same player in.
 	[Fact]
@@ -30,9 +23,9 @@ public class TitleToMyPageTests : IDisposable
 		int exceptions = Player.Exceptions;
 		Drive.NewDevice();
 		Drive.Start();
-		NewUser("Hanako");
+		Drive.NewUser("Hanako");
 		Assert.Equal("Menu", Drive.Until("Menu"));
-		PlayerState made = GameServer.Players.Find(p => p.mid == UserConfig.GetMID());
+		PlayerState made = Drive.Me;
 		Assert.Equal("Hanako", made.nickname);
 		int players = GameServer.Players.Count;
 		Drive.Quit();
