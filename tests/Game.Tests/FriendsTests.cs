@@ -21,6 +21,14 @@ public class FriendsTests : IDisposable
 		return GameObject.Find("listGrid").GetComponentsInChildren<UILabel>().Where(l => l.name == "LblUserName").Select(l => l.text).ToArray();
 	}
 
+	// The friend page, from my page.
+	static void FriendPage()
+	{
+		Drive.Do("tap CommonMenuController.OnClickFriendButton");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Drive.Do("wait 2");
+	}
+
 	// An id that nobody has gets the server's message; a player found by id is sent a request, which the requests sent
 	// list; a request received is approved, and the friend's row opens the profile with the server's figures (points,
 	// monthly ranking, each country's level) until the friend is removed.
@@ -33,9 +41,8 @@ public class FriendsTests : IDisposable
 		jiro.rpPoint = 50;
 		jiro.countryExp[3] = 250;
 		PlayerState taro = Drive.OnMyPage("Taro", p => jiro.requests.Add(p));
-		Drive.Do("tap CommonMenuController.OnClickFriendButton");
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Drive.Do("wait 2", "type searchInput 99999", "tap PnlFriend.OnClickPage BtnSearch", "wait 1");
+		FriendPage();
+		Drive.Do("type searchInput 99999", "tap PnlFriend.OnClickPage BtnSearch", "wait 1");
 		Assert.Equal("ユーザーが見つかりませんでした。", Drive.Label("lblText"));
 
 		Drive.Do("tap CommonDialog.OnClickOk", "type searchInput " + hanako.mid, "tap PnlFriend.OnClickPage BtnSearch", "wait 1",
@@ -71,9 +78,8 @@ public class FriendsTests : IDisposable
 		PlayerState jiro = GameServer.NewPlayer("device-c", "Jiro");
 		jiro.tutorialStatus = 99;
 		PlayerState taro = Drive.OnMyPage("Taro", p => { p.friends.Add(jiro); jiro.friends.Add(p); });
-		Drive.Do("tap CommonMenuController.OnClickFriendButton");
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Drive.Do("wait 2", "tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
+		FriendPage();
+		Drive.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
 		Drive.Do("wait 1");
 		Assert.Equal(taro.room.no.ToString(), Drive.Label("lblRoomNo"));
@@ -81,9 +87,7 @@ public class FriendsTests : IDisposable
 
 		Drive.Quit();
 		Drive.OnMyPage("device of Jiro", p => { jiro.udid = p.udid; p.udid = null; });
-		Drive.Do("tap CommonMenuController.OnClickFriendButton");
-		Assert.Equal("Menu", Drive.Until("Menu"));
-		Drive.Do("wait 2");
+		FriendPage();
 		Assert.NotNull(GameObject.Find("BattleBadge"));
 		Drive.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));

@@ -17,6 +17,13 @@ public class ShopAndRewardsTests : IDisposable
 	}
 
 
+	// The shop's first pack's page.
+	static void PackPage()
+	{
+		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
+			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2");
+	}
+
 	// The shop's first pack, bought with NEURO: two packs, whose fourteen cards go into the player's cards and are
 	// listed once the opening is skipped.
 	[Fact]
@@ -24,8 +31,7 @@ public class ShopAndRewardsTests : IDisposable
 	{
 		PlayerState p = Drive.OnMyPage("Goro", o => o.neuro = 250);
 		int cards = p.cards.Values.Sum();
-		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
-			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2");
+		PackPage();
 		Assert.Equal("250", Drive.Label("lblNeuroNum"));
 		Drive.Do("tap PnlPack.OnClick_PackNEURO1", "tap PnlBuySelectDialog.OnClickRight", "tap PnlBuySelectDialog.OnClickOk", "tap PnlConfirmationDialog.OnClickBuy", "wait 5");
 		Assert.Equal(50, p.neuro);
@@ -73,8 +79,7 @@ public class ShopAndRewardsTests : IDisposable
 		int cards = p.cards.Values.Sum();
 		foreach (string[] buy in new[] { new[] { "tap PnlPack.OnClick_PackBuy02" }, new[] { "tap PnlPack.OnClick_PackBuy01", "tap PnlMoneySelectDialog.OnClick240" } })
 		{
-			Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
-				"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2");
+			PackPage();
 			Drive.Do(buy);
 			Drive.Do("tap PnlConfirmationDialog.OnClickBuy", "wait 2");
 			Assert.Equal("ネットへの接続ができません\n\nマイページへ戻ります", Drive.Label("lblText"));
@@ -92,8 +97,8 @@ public class ShopAndRewardsTests : IDisposable
 	{
 		PlayerState p = Drive.OnMyPage("Juro", o => o.neuro = 150);
 		int cards = p.cards.Values.Sum();
-		Drive.Do("tap CommonMenuController.OnClickShopButton", "wait 8", "tap PnlGungnir.OnClickLeftArrow", "tap PnlGungnir.OnClickLeftArrow",
-			"tap PnlGungnirPackItem.OnClick_PackButton", "wait 2", "tap PnlPack.OnClick_PackNEURO1", "tap PnlBuySelectDialog.OnClickRight",
+		PackPage();
+		Drive.Do("tap PnlPack.OnClick_PackNEURO1", "tap PnlBuySelectDialog.OnClickRight",
 			"tap PnlBuySelectDialog.OnClickRight", "tap PnlBuySelectDialog.OnClickOk");
 		Assert.Equal("1", Drive.Label("BuyCount"));
 		p.neuro = 50;
