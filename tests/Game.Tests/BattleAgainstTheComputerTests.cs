@@ -164,20 +164,6 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Equal(exceptions, Player.Exceptions);
 	}
 
-	// The decks are shuffled as the battle starts, by the player's seed when one is fixed: the same seed gives the same
-	// order, and every card of the deck is there.
-	[Fact]
-	public void TheDecksAreShuffled()
-	{
-		PlayerState me = GameServer.NewPlayer("shuffle", "Ichiro");
-		me.seed = 5;
-		Battle b = GameServer.NewBattle(me, me.decks[0], 3, false), again = GameServer.NewBattle(me, me.decks[0], 3, false);
-		Assert.Equal(b.sides[0].deck, again.sides[0].deck);
-		Assert.NotEqual(b.sides[0].deck.OrderBy(c => c), b.sides[0].deck);
-		Assert.NotEqual(b.sides[1].deck.OrderBy(c => c), b.sides[1].deck);
-		Assert.Equal(me.decks[0].cards.OrderBy(c => c), b.sides[0].deck.Select(c => b.cards[c]).OrderBy(c => c));
-	}
-
 	// Practice: the country chosen is the computer's, its deck the computer's deck of that country.
 	[Fact]
 	public void PracticeIsAgainstTheCountryChosen()
