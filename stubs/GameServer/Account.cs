@@ -88,8 +88,8 @@ public static partial class GameServer
 			Dictionary<string, object> answer = Ok();
 			answer["fromTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).ToString("yyyy/MM/dd");
 			answer["toTime"] = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddDays(-1).ToString("yyyy/MM/dd");
-			answer["bpRankingData"] = Ranking(call.player, p => p.rankPoint);
-			answer["rpRankingData"] = Ranking(call.player, p => p.rpPoint);
+			answer["bpRankingData"] = Ranking(call.player, p => p.rankPoint, null);
+			answer["rpRankingData"] = Ranking(call.player, p => p.rpPoint, MonthlyRanking);
 			answer["rpRewardList"] = RpRewardRows();
 			answer["borderList"] = Catalogue.Ranks.Select(r => new { r.rankId, r.fromPoint, r.toPoint }).ToList();
 			return answer;
@@ -99,12 +99,13 @@ public static partial class GameServer
 	/// <summary>What the other parts add to my page's figures (presents, missions, friends, login bonus).</summary>
 	public static readonly List<Action<PlayerState, Dictionary<string, object>>> MyPageInfo = new List<Action<PlayerState, Dictionary<string, object>>>();
 
-	// A ranking of every player by the points given, the asking player's own line beside it.
-	static object Ranking(PlayerState me, Func<PlayerState, int> points)
+	// A ranking of every player by the points given, the asking player's own line beside it; with a place rule, only
+	// the players it places.
+	static object Ranking(PlayerState me, Func<PlayerState, int> points, Func<PlayerState, int> place)
 	{
-		List<PlayerState> order = s_Players.OrderByDescending(points).ToList();
+		List<PlayerState> order = s_Players.OrderByDescending(points).Where(p => place == null || place(p) > 0).ToList();
 		Func<PlayerState, object> line = p => new {
-			memberId = p.mid, rank = order.IndexOf(p) + 1, rankPoint = points(p), rankId = p.rankId, titleId = int.TryParse(p.titleId, out int t) ? t : 0, p.nickname,
+			memberId = p.mid, rank = place != null ? place(p) : order.IndexOf(p) + 1, rankPoint = points(p), rankId = p.rankId, titleId = int.TryParse(p.titleId, out int t) ? t : 0, p.nickname,
 		};
 		return new { player = line(me), list = order.Take(100).Select(line).ToList() };
 	}

@@ -22,6 +22,7 @@ public class MatchRoom
 
 public static partial class GameServer
 {
+	const int RoomMatching = 10;	// TCGCommon.GAMETYPE.ROOM_MATCHING
 	static long s_LastGame;
 	static int s_LastNo = 10000;
 
@@ -43,9 +44,11 @@ public static partial class GameServer
 			return Ok(new { room_name = r.name });
 		});
 		// The matching's entry: the room the player made or joined, else a random match's room of the same type that waits
-		// for its second player, else a new one (make_rm 1: this player makes the Photon room and waits).
+		// for its second player, else a new one (make_rm 1: this player makes the Photon room and waits). A random match's
+		// entry (any type but the room match's) leaves the numbered room the player was left in.
 		Api("BATTLE_MATCHING_ENTRY", call => {
 			PlayerState p = call.player;
+			if (call.Int("tp") != RoomMatching && p.room != null && p.room.no != 0) Leave(p);
 			MatchRoom r = p.room ?? Rooms().FirstOrDefault(o => o.no == 0 && o.tp == call.Int("tp") && o.guest == null && o.host != p);
 			if (r == null) r = Open(p, 0, call.Int("tp"));
 			else if (r.host != p && r.guest == null) { r.guest = p; p.room = r; }

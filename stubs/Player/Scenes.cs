@@ -158,10 +158,11 @@ public static class Scenes
 		return new KeyValuePair<string, string[]>(name, controllers);
 	}
 
-	// A component class of the build by its name; null (and said so) when it is not in the build.
+	// A component class of the build by its name; null (and said so) when the build has none of that name.
 	public static Type Component(string name)
 	{
 		Type found = Type.GetType(name + ", Game") ?? Type.GetType(name + ", Stubs");
+		if (found != null && !typeof(Component).IsAssignableFrom(found)) found = null;
 		if (found == null)
 			foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
@@ -169,7 +170,7 @@ public static class Scenes
 				catch (System.Reflection.ReflectionTypeLoadException) { }
 				if (found != null) break;
 			}
-		if (found == null) Player.Print("[scene] " + name + " is not in the build; left out");
+		if (found == null) Player.Print("no component " + name + " in the build; left out");
 		return found;
 	}
 

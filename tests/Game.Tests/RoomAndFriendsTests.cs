@@ -179,12 +179,15 @@ public class RoomAndFriendsTests : IDisposable
 			typeof(PhotonRPC).GetMethod(rpc.Item2, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(receiver, rpc.Item3);
 	}
 
-	// A random match's entry with nobody else here: the player makes the room and waits; after the code's minute the
-	// wait times out, the entry is cancelled and the menu comes back.
+	// A random match's entry with nobody else here: the player makes the room and waits, though left in a room joined
+	// by its number (leaving the room screen tells the server nothing); after the code's minute the wait times out, the
+	// entry is cancelled and the menu comes back.
 	[Fact]
 	public void ARandomMatchWithNobodyElseTimesOutAndIsCancelled()
 	{
 		PlayerState p = Drive.OnMyPage("Hanako");
+		PlayerState other = GameServer.NewPlayer("another-device", "Jiro");
+		p.room = other.room = new MatchRoom { no = 54321, name = "room_of_jiro", host = other, guest = p };
 		Drive.Do("tap CommonMenuController.OnClickFriendButton");
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Drive.Do("wait 2", "tap PageBaseControl.gotoPage Room");

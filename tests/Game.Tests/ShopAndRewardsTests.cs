@@ -176,13 +176,14 @@ public class ShopAndRewardsTests : IDisposable
 	[Fact]
 	public void TheRankingShowsThePlayersRankAndTheMonthlyRewards()
 	{
-		Drive.OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 40; });
+		Drive.OnMyPage("Kyuro", o => { o.rankPoint = 250; o.rankId = Catalogue.RankOf(250); o.rpPoint = 0; });
 		Drive.Do("tap MyPageController.OnClickRankingButton", "wait 6");
 		Assert.Equal(AppConfig.RankTypeToName(Catalogue.RankOf(250)), Drive.Label("lblRankName"));
 		Assert.Equal("250", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtBpRankingList/lblRankPoint"));
 		Assert.Equal(Catalogue.RpRewards[0].num.ToString(), Drive.Label("lblItemNum"));
 		Drive.Do("tap PnlRankingControl.OnClickChangeRankingList", "wait 1");
 		Assert.StartsWith("集計期間：" + DateTime.Now.ToString("yyyy/MM/01"), Drive.Label("LblTimePeriod"));
-		Assert.Equal("40", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtRpRankingList/lblRankPoint"));
+		Assert.Equal("0", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtRpRankingList/lblRankPoint"));
+		Assert.Equal("-     ", Drive.Label("Controller/m_UIRoot/PnlRanking/wgtRpRankingList/lblRankingNum"));	// unplaced, as the profile has it
 	}
 }
