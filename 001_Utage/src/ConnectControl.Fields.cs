@@ -372,7 +372,7 @@ public partial class ConnectControl : AppBaseControl
 	}
 
 	//相手と同期する：RPCを送り、相手から同じRPCが届いたら（RECIVE）同期を終える（END）。Photonを使わない対戦はすぐ終わる
-	//相手がまだ待っていなかった（届いたRPCを待ち始めで消した）時のため、待つ間は一秒ごとに送り直す（Retly…Rpc、何度目か）
+	//相手がまだ待っていなかった（届いたRPCを待ち始めで消した）時のため、待つ間は一秒ごとに送り直す（Retly…Rpc）
 	//待っている間は GetMainConnectWaitCount が奇数になる
 	public IEnumerator MainConnectWaitCor(string rpcName_)
 	{
@@ -402,11 +402,7 @@ public partial class ConnectControl : AppBaseControl
 			if (Time.realtimeSinceStartup - sendTime_ >= 1f)
 			{
 				sendTime_ = Time.realtimeSinceStartup;
-				SaveRpc retly_ = new SaveRpc();
-				retly_.SetRpcName("Retly" + rpcName_.Replace("RPC", "Rpc"));
-				retly_.SetRpcCount(rpc_.GetRpcCount() + 1);
-				rpc_ = retly_;
-				photonControl.StartRpc(retly_);
+				SendRpc("Retly" + rpcName_.Replace("RPC", "Rpc"));
 			}
 			yield return null;
 		}

@@ -32,7 +32,6 @@ namespace BattleData
 		public int GetRpcCheck() { return rpcCheck; }
 		public void SetRpcCheck(int check_) { rpcCheck = check_; }
 		public int GetRpcCount() { return rpcCount; }
-		public void SetRpcCount(int count_) { rpcCount = count_; }
 		public int GetSynchroApiCount() { return synchroApiCount; }
 		public void SetSynchroApiCount(int count_) { synchroApiCount = count_; }
 		public int GetSynchroApiMax() { return synchroApiMax; }
