@@ -42,10 +42,8 @@ public class PnlDeckSelectControl : MonoBehaviour
 
 			var deckData = new BattleSettingDeckData();
 			deckData.deckID = int.Parse(deck["deck_no"].ToString());
-			deckData.deckType = deck_type;
 			deckData.countryID = int.Parse(deck["country_id"].ToString());
 			deckData.deckName = deck["name"].ToString();
-			deckData.cardNum = int.Parse(deck["card_num"].ToString());
 			deckData.Level = deck["country"]["level"].ToString();
 			deckData.expNow = float.Parse(deck["country"]["exp"].ToString());
 			deckData.expFrom = float.Parse(deck["country"]["exp_from"].ToString());
