@@ -127,7 +127,6 @@ public class PnlFriend : PageBaseControl
 		yield return post;
 		if (post.con.errorType != Connect.ErrorType.SUCCESS || jsonData == null)
 		{
-			jsonData = null;
 			ErrorSceneManager.GotoErrorScene();
 			yield break;
 		}
