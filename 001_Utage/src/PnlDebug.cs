@@ -67,7 +67,6 @@ public class PnlDebug : AppBaseControl {
     #region 継承メソッド
     public override void Awake()
     {
-        //シングルトン
         self = this;
     }
     #endregion
