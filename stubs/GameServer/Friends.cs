@@ -92,8 +92,8 @@ public static partial class GameServer
 	static List<object> Rows(PlayerState me, IEnumerable<PlayerState> players)
 	{
 		return players.Select(o => (object)new {
-			id = o.mid, name = o.nickname, o.avatarId, rankId = o.rankId.ToString(), degreeId = o.titleId, title = o.titleId,
-			rankName = Catalogue.RankName(o.rankId), friendStatus = !me.friends.Contains(o) ? 0 : Inviting(o, me) ? 2 : 1, status = 0, status_ward = "最終ログイン " + o.lastLogin,
+			id = o.mid, name = o.nickname, o.avatarId, rankId = o.rankId.ToString(), title = o.titleId,
+			rankName = Catalogue.RankName(o.rankId), friendStatus = !me.friends.Contains(o) ? 0 : Inviting(o, me) ? 2 : 1, status_ward = "最終ログイン " + o.lastLogin,
 		}).ToList();
 	}
 }
