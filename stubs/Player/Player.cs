@@ -145,7 +145,7 @@ public static class Player
 			break;
 		case "press" when name != null:
 			string text = Nth(line.Substring(verb.Length).Trim(), out int nth);
-			if (!PlayerLoopRunner.GuiButtons.Any(b => b.Trim() == text)) Print("no button " + text);
+			if (!PlayerLoopRunner.GuiButtons.Contains(text)) Print("no button " + text);
 			else PlayerLoopRunner.PressButton(text, nth);
 			break;
 		case "drag" when rest != null:
@@ -307,7 +307,7 @@ public static class Player
 				else ShowObject(go.transform, "  ", labels);
 			}
 		foreach (string label in labels) Print(label);
-		foreach (string button in PlayerLoopRunner.GuiButtons) Print("button " + button.Trim());
+		foreach (string button in PlayerLoopRunner.GuiButtons) Print("button " + button);
 	}
 
 	static void ShowObject(Transform t, string indent, List<string> labels)

@@ -25,7 +25,7 @@ namespace UnityEngine
 		static List<string> s_Drawing = new List<string>();
 		static string s_Press;
 		static int s_PressCount;
-		// The texts of the buttons that the last frame's OnGUI calls drew, in order.
+		// The texts of the buttons that the last frame's OnGUI calls drew (their blanks at the ends aside), in order.
 		internal static List<string> s_Drawn = new List<string>();
 
 		// The n-th button (from 1) of that text (its blanks at the ends aside) that the next frame draws is pressed.
@@ -41,8 +41,9 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text)
 		{
+			text = text.Trim();
 			s_Drawing.Add(text);
-			if (s_Press == null || text.Trim() != s_Press || --s_PressCount > 0) return false;
+			if (s_Press == null || text != s_Press || --s_PressCount > 0) return false;
 			s_Press = null;
 			return true;
 		}
