@@ -13,6 +13,8 @@
 //   drag NAME TARGET             presses that object, drags it up onto TARGET and lets go there, as a touch would: NGUI's
 //                                OnPress and OnDrag to the object, and the enter and exit of the touch's collider (the
 //                                battle's pointer, CollControl's tracker) with each object it passes over
+//                                (with no battle pointer, NGUI's drag with mouse button 0 held: OnDragStart, OnDrag's
+//                                moves, OnDragEnd)
 //   wait SECONDS                 runs that much game time more
 //   show                         prints the active scene, its active objects, the text of its visible labels and the GUI's
 //                                buttons
