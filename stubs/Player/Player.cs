@@ -13,6 +13,8 @@
 //   drag NAME TARGET             presses that object, drags it up onto TARGET and lets go there, as a touch would: NGUI's
 //                                OnPress and OnDrag to the object, and the enter and exit of the touch's collider (the
 //                                battle's pointer, CollControl's tracker) with each object it passes over
+//                                (with no battle pointer, NGUI's drag with mouse button 0 held: OnDragStart, OnDrag's
+//                                moves, OnDragEnd)
 //   wait SECONDS                 runs that much game time more
 //   show                         prints the active scene, its active objects, the text of its visible labels and the GUI's
 //                                buttons
@@ -145,7 +147,7 @@ public static class Player
 			break;
 		case "press" when name != null:
 			string text = Nth(line.Substring(verb.Length).Trim(), out int nth);
-			if (!PlayerLoopRunner.GuiButtons.Any(b => b.Trim() == text)) Print("no button " + text);
+			if (!PlayerLoopRunner.GuiButtons.Contains(text)) Print("no button " + text);
 			else PlayerLoopRunner.PressButton(text, nth);
 			break;
 		case "drag" when rest != null:
@@ -270,7 +272,7 @@ public static class Player
 	// A public handler that takes count arguments, its optional parameters past them left out.
 	static MethodInfo Handler(Type type, string method, int count)
 	{
-		return Array.Find(type.GetMethods(BindingFlags.Public | BindingFlags.Instance),
+		return Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
 			x => x.Name == method && x.GetParameters().Length >= count && x.GetParameters().Count(p => !p.IsOptional) <= count);
 	}
 
@@ -307,7 +309,7 @@ public static class Player
 				else ShowObject(go.transform, "  ", labels);
 			}
 		foreach (string label in labels) Print(label);
-		foreach (string button in PlayerLoopRunner.GuiButtons) Print("button " + button.Trim());
+		foreach (string button in PlayerLoopRunner.GuiButtons) Print("button " + button);
 	}
 
 	static void ShowObject(Transform t, string indent, List<string> labels)
