@@ -252,6 +252,7 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("1,234pt", Drive.Label("RankNum"));
 		Assert.Equal("50pt", Drive.Label("RPNum"));
 		Assert.Equal(GameServer.Players.Count(o => o.rpPoint > 50) + 1 + "位", Drive.Label("RPRank"));
+		Assert.Equal("Lv.1", Drive.Label("CountryLebel"));
 		Assert.Equal("Lv.3", Drive.Label("CountryLebel1"));
 
 		Drive.Do("tap FriendProfile.OnClickRemove", "tap PnlFriend.OnClickDialogOk", "wait 1");
