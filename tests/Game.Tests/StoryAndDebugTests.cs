@@ -79,6 +79,7 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal("StoryAdv", Drive.Until("StoryAdv"));
 		Drive.Do("wait 2", "tap AdvUiManager.OnInput");
 		Assert.Equal("Menu", Drive.Until("Menu"));
+		Assert.Equal("BattleSetting", AppConfig.gotoPageName);
 		Assert.Equal(2, UserConfig.GetBattleSettingMode());
 		Assert.True(StoryGlobal.isExistBPart);
 		Assert.Equal("BattleMain_test", Drive.Until("BattleMain_test"));
