@@ -150,7 +150,7 @@ public class StoryAndDebugTests : IDisposable
 	}
 
 	// My page's menu opens the options, whose debug button opens the debug panel with its buttons; its bit button adds
-	// 100000 bits.
+	// 100000 bits, which my page, opened again, shows.
 	[Fact]
 	public void TheOptionsDebugButtonOpensTheDebugPanelWhoseBitButtonCreatesBits()
 	{
@@ -159,6 +159,9 @@ public class StoryAndDebugTests : IDisposable
 		Assert.Equal("粉を生成します（100000）", Drive.Label("BtnCreateDust_100000"));
 		Drive.Do("tap BtnCreateDust_100000", "wait 1", "tap PnlDebug.OnClick_Back");
 		Assert.Equal(100000, p.powder);
+		Drive.Quit();
+		Drive.ToMyPage();
+		Assert.Equal("100,000", Drive.Label("BitLabel"));
 	}
 
 	// In a practice battle (from the solo top), the player's plate's debug opener shows the draw panel: its digit buttons
