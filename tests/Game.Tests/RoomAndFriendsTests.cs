@@ -260,8 +260,9 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Empty(jiro.friends);
 	}
 
-	// A friend's row invites to a room match: the room is made and its screen shows the number; on the friend's device
-	// the inviter's row has the battle badge, and taking the invitation joins that room by its number.
+	// A friend's row invites to a room match: the room is made and its screen shows the number; its exit leaves the
+	// Photon room for my page. On the friend's device the inviter's row has the battle badge, and taking the invitation
+	// joins that room by its number.
 	[Fact]
 	public void AFriendIsInvitedToARoomAndJoinsItByItsNumber()
 	{
@@ -274,6 +275,9 @@ public class RoomAndFriendsTests : IDisposable
 		Drive.Do("wait 1");
 		Assert.Equal(taro.room.no.ToString(), Drive.Label("lblRoomNo"));
 		Assert.Same(jiro, taro.invited);
+		Drive.Do("tap PnlRoomMatchControl.OnClickExit");
+		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
+		Assert.False(PhotonNetwork.connected);
 
 		Drive.Quit();
 		Drive.OnMyPage("device of Jiro", p => { jiro.udid = p.udid; p.udid = null; });
