@@ -164,6 +164,26 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Equal(exceptions, Player.Exceptions);
 	}
 
+	// In a practice battle (from the solo top), the player's plate's debug opener shows the draw panel: its digit buttons
+	// make the id of a card of the deck, which its send button draws (DEBUG_BATTLE_DRAW) into the hand; the next panel's
+	// memory buttons send DEBUG_BATTLE_STATUS, and the memory shows the two added.
+	[Fact]
+	public void TheBattlesDebugPanelsDrawACardIntoTheHandAndAddMemory()
+	{
+		int exceptions = Player.Exceptions;
+		PlayerState p = ToPractice("Shiro", 3, me => me.seed = 1);
+		Drive.Match();
+		Drive.Do("wait 10", "tap PnlCenterUI.OnHoverOut_UserInfo SprPlate_User", "wait 1");
+		Assert.Contains("カード追加", PlayerLoopRunner.GuiButtons);
+		Drive.Do("press DOWN#1", "press UP#4", "press UP#5", "press カード追加", "press 今のID::110", "wait 5");
+		long drawn = p.battle.sides[0].hand.Last();
+		Assert.Equal(110, p.battle.cards[drawn]);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<BattleHandCard>(), c => c.GetCdid() == drawn);
+		Drive.Do("press 変更", "press +#1", "press +#1", "press +#2", "press 以上のデータを送ります", "wait 5");
+		Assert.Equal("2/2", Drive.Label("lblMemory0"));
+		Assert.Equal(exceptions, Player.Exceptions);
+	}
+
 	// Practice: the country chosen is the computer's, its deck the computer's deck of that country.
 	[Fact]
 	public void PracticeIsAgainstTheCountryChosen()

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -162,28 +161,6 @@ public class StoryAndDebugTests : IDisposable
 		Drive.Quit();
 		Drive.ToMyPage();
 		Assert.Equal("100,000", Drive.Label("BitLabel"));
-	}
-
-	// In a practice battle (from the solo top), the player's plate's debug opener shows the draw panel: its digit buttons
-	// make the id of a card of the deck, which its send button draws (DEBUG_BATTLE_DRAW) into the hand; the next panel's
-	// memory buttons send DEBUG_BATTLE_STATUS, and the memory shows the two added.
-	[Fact]
-	public void TheBattlesDebugPanelsDrawACardIntoTheHandAndAddMemory()
-	{
-		int exceptions = Player.Exceptions;
-		PlayerState p = Drive.OnMyPage("Shiro", me => me.seed = 1);
-		Drive.Do("tap CommonMenuController.OnClickSoloButton", "tap SoloTopControl.OnClickPractice", "wait 8");
-		Drive.Practice(3);
-		Drive.Match();
-		Drive.Do("wait 10", "tap PnlCenterUI.OnHoverOut_UserInfo SprPlate_User", "wait 1");
-		Assert.Contains("カード追加", PlayerLoopRunner.GuiButtons);
-		Drive.Do("press DOWN#1", "press UP#4", "press UP#5", "press カード追加", "press 今のID::110", "wait 5");
-		long drawn = p.battle.sides[0].hand.Last();
-		Assert.Equal(110, p.battle.cards[drawn]);
-		Assert.Contains(UnityEngine.Object.FindObjectsOfType<BattleHandCard>(), c => c.GetCdid() == drawn);
-		Drive.Do("press 変更", "press +#1", "press +#1", "press +#2", "press 以上のデータを送ります", "wait 5");
-		Assert.Equal("2/2", Drive.Label("lblMemory0"));
-		Assert.Equal(exceptions, Player.Exceptions);
 	}
 
 	// The title's tutorial reset sends the player back to the tutorial (the Menu scene's Tutorial page); the skip
