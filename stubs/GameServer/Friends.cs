@@ -52,8 +52,9 @@ public static partial class GameServer
 		Api("FRIEND_INVITE", (call, p) => {
 			PlayerState o = Other(call);
 			if (o == null || !p.friends.Contains(o)) return Ng(733, "フレンドではありません。");
+			Dictionary<string, object> answer = RoomMatch(p);
 			p.invited = o;
-			return RoomMatch(p);
+			return answer;
 		});
 		Api("FRIEND_RECEIVE", (call, p) => {
 			PlayerState o = Other(call);

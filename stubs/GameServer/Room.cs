@@ -81,10 +81,11 @@ public static partial class GameServer
 		return Ok(new { room_no = r.no, room_name = r.name });
 	}
 
-	// A new room with its own game id, made by the player (who leaves any other).
+	// A new room with its own game id, made by the player (who leaves any other, and its invitation with it).
 	static MatchRoom Open(PlayerState p, int no, int tp)
 	{
 		Leave(p);
+		p.invited = null;
 		var r = new MatchRoom { no = no, gid = ++s_LastGame, tp = tp, host = p };
 		r.name = "room_" + r.gid;
 		p.room = r;
