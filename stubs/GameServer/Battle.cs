@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the battle part (battle settings, the battle against the computer, practice, tutorial, the result).
+// Stand-in for the game's server: the battle part (battle settings, the battle against the computer, practice, tutorial,
+// the battle of two players that a full room starts, each player's result).
 // The battle's rules are plain and computed from the requests and the two decks: each side draws from the top of its
 // deck, shuffled as the battle starts; a turn charges the memory to its maximum, draws a card, and (reboot) adds one memory or one
 // more card as the side chooses; a unit costs its cost in memory, goes into the row of units where the client put it
@@ -6,7 +7,7 @@
 // unit or player attacked; a unit at 0 hp is dusted, a player at 0 hp loses. Some units have an ability, once a turn, or
 // offer the top cards of the deck to choose from as they are summoned (Catalogue.Abilities, .Selections). The computer
 // plays the same rules: the units it can pay for, the spells it can aim, then an attack on the player with each unit
-// that can.
+// that can. In a battle of two players the room's master posts both sides' actions, each with its side (sd).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,15 +19,15 @@ public partial class PlayerState
 	public int seed;	// the seed of the decks' shuffle in the player's battles; 0: a new one each battle
 }
 
-/// <summary>One battle: its game id, the two sides (0 the player, 1 the computer) and whose turn it is.</summary>
+/// <summary>One battle: its game id, the two sides (0 mid1's, 1 mid2's; against the computer 0 the player, 1 the
+/// computer) and whose turn it is.</summary>
 public class Battle
 {
 	public long gid;
 	public int first;	// 1: side 0 (mid1) goes first, 2: side 1
-	public bool tutorial;
+	public bool tutorial, arena;	// arena: a battle of the players' arena decks, whose results their arena runs keep
 	public int turn, now;	// turns played, the side whose turn it is
 	public int winner = -1;	// the side that won, when over
-	public int rankBefore, pointBefore, expBefore;	// the player's figures before the battle, for its result
 	public Side[] sides = new Side[2];
 	public readonly Dictionary<long, int> cards = new Dictionary<long, int>();	// cdid -> card id
 
@@ -39,6 +40,8 @@ public class Side
 	public int index;
 	public long mid;
 	public string name;
+	public PlayerState player;	// null: the computer
+	public int rankBefore, pointBefore, expBefore;	// the player's figures before the battle, for its result
 	public int country, hp = GameServer.StartHp, memCur, memMax, pon = 1, ponUse;
 	public List<long> deck = new List<long>(), hand = new List<long>(), trash = new List<long>(), traps = new List<long>();
 	public List<long> offered = new List<long>();	// the cards offered to choose from, until one is chosen
@@ -159,9 +162,9 @@ public static partial class GameServer
 		}));
 		// The computer's next action (one command, not a list), which the client then posts as the computer's (sd 1).
 		Api("BATTLE_COM_ACTION", call => OnBattle(call, b => Answer(b, ComAction(b, b.sides[1]))));
+		// The side of the player who posts it gives up (the post names no side).
 		Api("BATTLE_GIVE_UP", call => OnBattle(call, b => {
-			Side s = b.Over ? b.sides[0] : SideOf(b, call);
-			if (!b.Over) End(b, b.Other(s));
+			if (!b.Over) End(b, b.Other(Own(b, call.player)));
 			return Answer(b, EndCommands(b));
 		}));
 		Api("BATTLE_RESULT", Result);
@@ -182,9 +185,16 @@ public static partial class GameServer
 		return then(b);
 	}
 
+	// The side a post acts for: sd 0 is mid1's, 1 mid2's, from either player.
 	static Side SideOf(Battle b, Call call)
 	{
 		return b.sides[call.Int("sd") == 1 ? 1 : 0];
+	}
+
+	/// <summary>The player's own side of the battle.</summary>
+	public static Side Own(Battle b, PlayerState p)
+	{
+		return b.sides.First(s => s.mid == p.mid);
 	}
 
 	// An action of the side whose turn it is; one the rules refuse answers error_cmd, which rolls it back.
@@ -211,13 +221,13 @@ public static partial class GameServer
 		return true;
 	}
 
-	// The top cards of the deck offered to the side: the player chooses one (BATTLE_SELECT_CARD), the computer takes the
+	// The top cards of the deck offered to the side: a player chooses one (BATTLE_SELECT_CARD), the computer takes the
 	// first at once.
 	static void Offer(Battle b, Side s, int count, List<object> cmd)
 	{
 		s.offered = s.deck.Take(count).ToList();
 		s.deck.RemoveRange(0, s.offered.Count);
-		if (s.index == 0) cmd.Add(new { type = "select_card_start", mid = s.mid, select_text = Catalogue.SelectText, hnd_cdid = s.offered });
+		if (s.player != null) cmd.Add(new { type = "select_card_start", mid = s.mid, select_text = Catalogue.SelectText, hnd_cdid = s.offered });
 		else {
 			cmd.Add(new { type = "draw", mid = s.mid, hnd_cdid = new[] { s.offered[0] } });
 			Choose(s, s.offered[0]);
@@ -367,8 +377,7 @@ public static partial class GameServer
 	static void End(Battle b, Side winner)
 	{
 		b.winner = winner.index;
-		PlayerState p = s_Players.FirstOrDefault(o => o.mid == b.sides[0].mid);
-		if (p != null) Catalogue.Reward(p, b);
+		foreach (Side s in b.sides) if (s.player != null) Catalogue.Reward(s.player, b);
 	}
 
 	// The end, as each side sees it: result 1 a win, 2 a loss.
@@ -404,7 +413,7 @@ public static partial class GameServer
 
 	static object InitOf(Battle b, Side s)
 	{
-		PlayerState p = s.index == 0 ? s_Players.FirstOrDefault(o => o.mid == s.mid) : null;
+		PlayerState p = s.player;
 		return new {
 			s.mid, s.name, country_id = s.country, rank_id = p?.rankId ?? 0, avatar_id = p == null ? 0 : int.Parse(p.avatarId), floor_mat_id = 1, sleeve_id = 1,
 			first = b.first == s.index + 1 ? 1 : 0, s.hp, pon_count = s.pon, pon_count_use = s.ponUse, memory = s.memCur, memory_max = s.memMax,
@@ -431,15 +440,47 @@ public static partial class GameServer
 	/// every other battle, from the first.</summary>
 	public static Battle NewBattle(PlayerState p, Deck deck, int comCountry, bool tutorial)
 	{
-		var b = new Battle {
-			gid = ++s_LastGame, first = p.battles % 2 == 0 ? 1 : 2, tutorial = tutorial,
+		var com = new Side { mid = Catalogue.ComMid + comCountry, name = Catalogue.ComName(comCountry), country = comCountry };
+		Random shuffle = Shuffle(p);
+		return NewBattle(++s_LastGame, new[] { Seat(p, deck), com }, new[] { deck.cards, Catalogue.ComDeck(comCountry, tutorial) },
+			new[] { shuffle, shuffle }, p.battles % 2 == 0 ? 1 : 2, tutorial);
+	}
+
+	// The game of two players (mid1's, mid2's), each with its battle deck (else its first), or its arena deck in an arena
+	// game; each deck shuffled by its player's seed; the side going first drawn.
+	static Battle Duel(long gid, PlayerState[] players, bool arena)
+	{
+		Deck[] decks = players.Select(p => arena && p.arena != null ? new Deck { country = p.arena.country, cards = p.arena.deck }
+			: DeckOf(p, p.battleDeckNo) ?? p.decks[0]).ToArray();
+		Battle b = NewBattle(gid, new[] { Seat(players[0], decks[0]), Seat(players[1], decks[1]) }, decks.Select(d => d.cards).ToArray(),
+			players.Select(Shuffle).ToArray(), s_Random.Next(1, 3), false);
+		b.arena = arena;
+		return b;
+	}
+
+	// The shuffle of the player's decks: by its seed when one is fixed.
+	static Random Shuffle(PlayerState p)
+	{
+		return p.seed != 0 ? new Random(p.seed) : new Random();
+	}
+
+	// The player's side with its deck, and its figures before the battle.
+	static Side Seat(PlayerState p, Deck deck)
+	{
+		return new Side {
+			mid = p.mid, name = p.nickname, country = deck.country, player = p,
 			rankBefore = p.rankId, pointBefore = p.rankPoint, expBefore = Exp(p, deck.country),
 		};
-		b.sides[0] = new Side { index = 0, mid = p.mid, name = p.nickname, country = deck.country };
-		b.sides[1] = new Side { index = 1, mid = Catalogue.ComMid + comCountry, name = Catalogue.ComName(comCountry), country = comCountry };
-		List<int>[] decks = { deck.cards, Catalogue.ComDeck(comCountry, tutorial) };
-		Random shuffle = p.seed != 0 ? new Random(p.seed) : new Random();
+	}
+
+	// A new battle of the two sides and their decks (card ids), each shuffled by its Random; the battle of each side's
+	// player.
+	static Battle NewBattle(long gid, Side[] sides, List<int>[] decks, Random[] shuffles, int first, bool tutorial)
+	{
+		var b = new Battle { gid = gid, first = first, tutorial = tutorial, sides = sides };
 		for (int i = 0; i < 2; i++) {
+			b.sides[i].index = i;
+			if (b.sides[i].player != null) b.sides[i].player.battle = b;
 			for (int j = 0; j < decks[i].Count; j++) {
 				long cdid = (i + 1) * 1000 + j + 1;
 				b.cards[cdid] = decks[i][j];
@@ -448,33 +489,33 @@ public static partial class GameServer
 			// A card game's shuffle: each place from the last takes a card from those up to it.
 			List<long> d = b.sides[i].deck;
 			for (int j = d.Count - 1; j > 0; j--) {
-				int k = shuffle.Next(j + 1);
+				int k = shuffles[i].Next(j + 1);
 				(d[j], d[k]) = (d[k], d[j]);
 			}
 		}
 		b.now = b.first - 1;
-		p.battle = b;
 		return b;
 	}
 
-	// The result of the player's last battle (BattleResultData's fields, strings where it reads strings): the page
-	// asks it in MsgPack with those fields at the top; in JSON they come as Connect's data.
+	// The result of the player's last battle, from its own side (BattleResultData's fields, strings where it reads
+	// strings): the page asks it in MsgPack with those fields at the top; in JSON they come as Connect's data.
 	static object Result(Call call)
 	{
 		PlayerState p = call.player;
 		Battle b = p.battle;
 		if (b == null || !b.Over) return Ng(2, "no battle result");
-		int country = b.sides[0].country, exp = Exp(p, country);
-		var band = Catalogue.Ranks.Find(r => r.rankId == b.rankBefore);
+		Side own = Own(b, p);
+		int country = own.country, exp = Exp(p, country);
+		var band = Catalogue.Ranks.Find(r => r.rankId == own.rankBefore);
 		var result = new Dictionary<string, object> {
-			["result"] = b.winner == 0 ? "1" : "2", ["btlType"] = "1", ["nickname"] = p.nickname, ["countryId"] = country.ToString(),
+			["result"] = b.winner == own.index ? "1" : "2", ["btlType"] = "1", ["nickname"] = p.nickname, ["countryId"] = country.ToString(),
 			["winsRank"] = p.winStreak.ToString(), ["maxCountryLevel"] = Catalogue.CountryLevelMax,
-			["beforeLevel"] = Catalogue.LevelOf(b.expBefore).ToString(), ["nowLevel"] = Catalogue.LevelOf(exp).ToString(),
-			["beforeExp"] = b.expBefore.ToString(), ["nowExp"] = exp.ToString(),
-			["expTableInfo"] = new[] { b.expBefore, exp }.Select(x => new { expFrom = Catalogue.ExpFrom(x).ToString(), expNext = (Catalogue.ExpFrom(x) + Catalogue.LevelExp).ToString() }).ToList(),
-			["beforeRank"] = b.rankBefore.ToString(), ["nowRank"] = p.rankId.ToString(),
-			["beforeRankName"] = Catalogue.RankName(b.rankBefore), ["nowRankName"] = Catalogue.RankName(p.rankId),
-			["beforePoint"] = b.pointBefore.ToString(), ["nowPoint"] = p.rankPoint.ToString(),
+			["beforeLevel"] = Catalogue.LevelOf(own.expBefore).ToString(), ["nowLevel"] = Catalogue.LevelOf(exp).ToString(),
+			["beforeExp"] = own.expBefore.ToString(), ["nowExp"] = exp.ToString(),
+			["expTableInfo"] = new[] { own.expBefore, exp }.Select(x => new { expFrom = Catalogue.ExpFrom(x).ToString(), expNext = (Catalogue.ExpFrom(x) + Catalogue.LevelExp).ToString() }).ToList(),
+			["beforeRank"] = own.rankBefore.ToString(), ["nowRank"] = p.rankId.ToString(),
+			["beforeRankName"] = Catalogue.RankName(own.rankBefore), ["nowRankName"] = Catalogue.RankName(p.rankId),
+			["beforePoint"] = own.pointBefore.ToString(), ["nowPoint"] = p.rankPoint.ToString(),
 			["minRankPoint"] = band.fromPoint.ToString(), ["maxRankPoint"] = (band.toPoint + 1).ToString(),
 			["beforeMonthlyRankingPoint"] = "-", ["nowMonthlyRankingPoint"] = "-",
 			["unlockCid"] = "0", ["eventParam"] = "0", ["eventMessage"] = "", ["getMissionReward"] = 0,

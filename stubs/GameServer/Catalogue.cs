@@ -382,18 +382,20 @@ public static partial class Catalogue
 		return RankNames[System.Math.Min(System.Math.Max(rankId, 1), RankNames.Length) - 1];
 	}
 
-	/// <summary>A battle's reward to the player: battle points (30 a win, 10 a loss), the deck's country experience (50 a
-	/// win, 20 a loss), and the counts.</summary>
+	/// <summary>A battle's reward to a player of it, by its own side: battle points (30 a win, 10 a loss), the deck's
+	/// country experience (50 a win, 20 a loss), the counts, and an arena battle's result in the arena run.</summary>
 	public static void Reward(PlayerState p, Battle b)
 	{
-		bool won = b.winner == 0;
+		Side own = GameServer.Own(b, p);
+		bool won = b.winner == own.index;
 		p.battles++;
 		p.wins += won ? 1 : 0;
 		p.winStreak = won ? p.winStreak + 1 : 0;
 		p.rankPoint += won ? 30 : 10;
 		p.rankId = RankOf(p.rankPoint);
-		int country = b.sides[0].country;
+		int country = own.country;
 		p.countryExp[country] = (p.countryExp.TryGetValue(country, out int e) ? e : 0) + (won ? 50 : 20);
+		if (b.arena && p.arena != null) p.arena.history.Add(won ? 1 : 2);
 	}
 
 	// ---- Story and debug (part 14): story sections.

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the room part (room match by number, the random match's entry, the
-// game that a full room starts).
+// game that a full room starts: a battle of its two players, Battle.cs).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -22,7 +22,7 @@ public class MatchRoom
 
 public static partial class GameServer
 {
-	const int RoomMatching = 10;	// TCGCommon.GAMETYPE.ROOM_MATCHING
+	const int ArenaGame = 3, RoomMatching = 10;	// TCGCommon.GAMETYPE.ARENA, .ROOM_MATCHING
 	static long s_LastGame;
 	static int s_LastNo = 10000;
 
@@ -69,9 +69,10 @@ public static partial class GameServer
 			if (r != null) Leave(r.host);
 			return Ok(new { gid = call.Int("gid") });
 		});
-		// The game of a full room (the master asks): its id, type, the two players and who goes first.
-		Api("BATTLE_MATCHING_SUCCESS", call => Game(call, r => r.host.mid, r => r.guest.mid));
-		Api("BATTLE_MATCHING_ROOM", call => Game(call, r => call.Int("mid1"), r => call.Int("mid2")));
+		// The game of a full room (the master asks): its id, type, the two players and who goes first. The room match's
+		// names its first player (mid1), the random match's is the room's maker.
+		Api("BATTLE_MATCHING_SUCCESS", call => Game(call, r => r.host));
+		Api("BATTLE_MATCHING_ROOM", call => Game(call, r => r.guest.mid == call.Int("mid1") ? r.guest : r.host));
 	}
 
 	// A room match's new room, made by the player: its number and name.
@@ -107,12 +108,15 @@ public static partial class GameServer
 		return s_Players.Where(p => p.room != null && p.room.host == p).Select(p => p.room);
 	}
 
-	// A full room's game (the room by its name): the room is done with once the game starts.
-	static object Game(Call call, System.Func<MatchRoom, int> mid1, System.Func<MatchRoom, int> mid2)
+	// A full room's game (the room by its name): one battle of its two players (mid1 the one named), the battle of both.
+	// The room is done with once the game starts.
+	static object Game(Call call, System.Func<MatchRoom, PlayerState> mid1)
 	{
 		MatchRoom r = Rooms().FirstOrDefault(o => o.name == call["rn"]);
 		if (r == null || r.guest == null) return Ng(722, "no opponent");
 		Leave(r.host);
-		return Ok(new { gid = r.gid, r.tp, mid1 = mid1(r), mid2 = mid2(r), fst = s_Random.Next(1, 3) });
+		PlayerState one = mid1(r);
+		Battle b = Duel(r.gid, new[] { one, one == r.host ? r.guest : r.host }, r.tp == ArenaGame);
+		return Ok(new { gid = b.gid, r.tp, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
 	}
 }
