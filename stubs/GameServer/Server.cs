@@ -80,7 +80,7 @@ public static partial class GameServer
 	}
 
 	// Each part's paths: core (assets, pages), account and my page, cards and decks, shop and rewards, battle,
-	// room, friends, story and debug.
+	// room, friends, story and debug, and the relay for the Photon stand-in's rooms.
 	static void Register()
 	{
 		RegisterCore();
@@ -91,6 +91,7 @@ public static partial class GameServer
 		RegisterRoom();
 		RegisterFriends();
 		RegisterStory();
+		RegisterRelay();
 	}
 
 	/// <summary>An API of ConnectConfig.ApiType by its name: the path is the name lower-cased, its first '_' a '/'. Unless
@@ -175,7 +176,7 @@ public static partial class GameServer
 			bytes = JsonSerializer.SerializeToUtf8Bytes(answer, answer.GetType(), s_Json);
 			what = "response_code " + (answer is Dictionary<string, object> d && d.TryGetValue("response_code", out object code) ? code : "-");
 		}
-		Log.WriteLine("[server] " + ctx.Request.Method + " " + call.path + (call.query.Count > 0 ? ctx.Request.QueryString.Value : "")
+		if (!call.quiet) Log.WriteLine("[server] " + ctx.Request.Method + " " + call.path + (call.query.Count > 0 ? ctx.Request.QueryString.Value : "")
 			+ string.Concat(call.form.Where(f => f.Key != "q").Select(f => " " + f.Key + "=" + f.Value)) + " -> " + what);
 		await ctx.Response.Body.WriteAsync(bytes, 0, bytes.Length);
 	}
@@ -269,6 +270,7 @@ public class Call
 	public readonly Dictionary<string, string> form = new Dictionary<string, string>();
 	public bool msgPack;
 	public PlayerState player;
+	public bool quiet;	// not printed
 
 	/// <summary>A form field, else a query value, else null.</summary>
 	public string this[string key]

@@ -1,11 +1,18 @@
-// Stand-in for Photon Unity Networking's PhotonNetwork (the room-match service's client).
-// Works as Photon's offline mode does: no server is reached. Connecting succeeds, rooms are
-// created, listed, joined and left in this process's memory, and each result reaches the
-// MonoBehaviours by the callback's method name (OnConnectedToMaster, OnJoinedRoom, ...) on the
-// next frame, as PUN delivers them from its network update.
+// Stand-in for Photon Unity Networking's PhotonNetwork (the room-match service's client). Photon's server is the
+// game server's stand-in, its relay (stubs/GameServer/Relay.cs), reached by HTTP under a host name of its own
+// (PhotonServerSettings.ServerAddress) through the http_proxy setting, as the Player reaches the game's server: the
+// rooms, their players, the objects instantiated in them and the RPCs are the relay's, shared by every device. Each
+// operation is a request; what the relay then holds for this device (its results, what the others did and sent)
+// comes back with the answers, and PhotonHandler asks for it once a frame and hands it on in that frame, held while
+// isMessageQueueRunning is false: a result reaches the MonoBehaviours by the callback's method name
+// (OnConnectedToMaster, OnJoinedRoom, ...), as PUN delivers them. With no relay to reach, connecting ends in
+// OnFailedToConnectToPhoton.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
 using UnityEngine;
 
 public enum PeerState
@@ -24,6 +31,12 @@ public enum PhotonTargets
 	Others
 }
 
+// Why connecting failed (OnFailedToConnectToPhoton's parameter).
+public enum DisconnectCause
+{
+	ExceptionOnConnect = 1023
+}
+
 public class TypedLobby
 {
 	public static readonly TypedLobby Default = new TypedLobby();
@@ -32,11 +45,13 @@ public class TypedLobby
 public class ServerSettings
 {
 	public string AppID = string.Empty;
+	// Where the relay is asked (the game server's stand-in, through the http_proxy setting).
+	public string ServerAddress = "http://photon.example/";
 }
 
 public class NetworkingPeer
 {
-	// No server is reached, so there is no address.
+	// The relay's address once connecting.
 	public string ServerAddress = string.Empty;
 }
 
@@ -55,13 +70,17 @@ public static class PhotonNetwork
 	public static readonly PhotonPlayer player = new PhotonPlayer();
 	public static Room room;
 
-	// The rooms of this process, by name.
-	static readonly Dictionary<string, Room> rooms = new Dictionary<string, Room>();
+	static readonly HttpClient http = new HttpClient();
+	// The objects instantiated in the room on this device (its own and the others').
 	static readonly List<GameObject> instantiated = new List<GameObject>();
-	static readonly Queue<Action> queue = new Queue<Action>();
+	// What is due, each with the frame of the device that sent it (null for this device's own results).
+	static readonly Queue<KeyValuePair<string, Action>> queue = new Queue<KeyValuePair<string, Action>>();
 	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static PhotonHandler handler;
+	static int peer;
 	static int lastView;
+	static PeerState beforeJoin;
+	static bool createOnly;
 
 	public static bool connected
 	{
@@ -100,6 +119,18 @@ public static class PhotonNetwork
 			return false;
 		}
 		connectionStateDetailed = PeerState.ConnectingToMasterserver;
+		networkingPeer.ServerAddress = PhotonServerSettings.ServerAddress;
+		JsonElement? answer = Ask("connect");
+		if (answer == null)
+		{
+			Enqueue(() =>
+			{
+				connectionStateDetailed = PeerState.PeerCreated;
+				SendMonoMessage("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
+			});
+			return true;
+		}
+		peer = answer.Value.GetProperty("peer").GetInt32();
 		Enqueue(() =>
 		{
 			connectionStateDetailed = PeerState.ConnectedToMaster;
@@ -140,9 +171,11 @@ public static class PhotonNetwork
 		return true;
 	}
 
+	// The relay's visible rooms, with the properties named for the lobby.
 	public static RoomInfo[] GetRoomList()
 	{
-		return rooms.Values.Where(r => r.isVisible).ToArray();
+		JsonElement? answer = peer == 0 ? null : Ask("rooms");
+		return answer == null ? new RoomInfo[0] : answer.Value.GetProperty("rooms").EnumerateArray().Select(Info).ToArray();
 	}
 
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
@@ -160,7 +193,7 @@ public static class PhotonNetwork
 		return StartJoin(roomName, roomOptions, true, true);
 	}
 
-	// Asks to create and/or join a room; the result arrives on the next frame.
+	// Asks the relay to create and/or join a room; the result comes with what the relay holds for this device.
 	static bool StartJoin(string roomName, RoomOptions options, bool create, bool join)
 	{
 		if (connectionStateDetailed != PeerState.ConnectedToMaster && connectionStateDetailed != PeerState.JoinedLobby)
@@ -168,65 +201,35 @@ public static class PhotonNetwork
 			Debug.LogWarning("Cannot join a room in state " + connectionStateDetailed);
 			return false;
 		}
-		PeerState before = connectionStateDetailed;
+		beforeJoin = connectionStateDetailed;
+		createOnly = create && !join;
 		connectionStateDetailed = PeerState.Joining;
-		Enqueue(() =>
+		options = options ?? new RoomOptions();
+		var props = new List<object>();
+		foreach (string key in options.customRoomPropertiesForLobby ?? new string[0])
 		{
-			Room r;
-			rooms.TryGetValue(roomName, out r);
-			if (r == null && create)
+			if (options.customRoomProperties != null && options.customRoomProperties.TryGetValue(key, out object value))
 			{
-				r = new Room(roomName, options ?? new RoomOptions());
-				rooms[roomName] = r;
-				Enter(r);
-				SendMonoMessage("OnCreatedRoom");
-				SendMonoMessage("OnJoinedRoom");
-				return;
+				props.Add(key);
+				props.Add(value);
 			}
-			string error = r == null ? (join ? "Game does not exist" : null)
-				: !join ? "A game with the specified id already exist."
-				: !r.isOpen ? "Game closed"
-				: r.maxPlayers > 0 && r.players.Count >= r.maxPlayers ? "Game full" : null;
-			if (error != null)
-			{
-				connectionStateDetailed = before;
-				short code = (short)(r == null ? 32758 : !join ? 32766 : !r.isOpen ? 32764 : 32765);
-				SendMonoMessage(create && !join ? "OnPhotonCreateRoomFailed" : "OnPhotonJoinRoomFailed", new object[] { code, error });
-				return;
-			}
-			Enter(r);
-			SendMonoMessage("OnJoinedRoom");
-		});
+		}
+		Ask("join", "name", roomName, "create", create ? "1" : "0", "join", join ? "1" : "0", "open", options.isOpen ? "1" : "0",
+			"visible", options.isVisible ? "1" : "0", "max", options.maxPlayers.ToString(), "cleanup", options.cleanupCacheOnLeave ? "1" : "0",
+			"props", Pack(props.ToArray()));
 		return true;
 	}
 
-	static void Enter(Room r)
-	{
-		player.ID = ++r.lastActorNumber;
-		r.players.Add(player);
-		if (r.master == null)
-		{
-			r.master = player;
-		}
-		room = r;
-		connectionStateDetailed = PeerState.Joined;
-	}
-
-	// Takes the local player out of its room; an empty room is gone.
+	// Takes the local player out of its room at once; the relay tells the others.
 	static void Exit()
 	{
 		if (room == null)
 		{
 			return;
 		}
-		room.players.Remove(player);
-		room.master = room.players.FirstOrDefault();
-		if (room.players.Count == 0)
-		{
-			rooms.Remove(room.name);
-		}
 		room = null;
 		player.ID = -1;
+		queue.Clear();
 	}
 
 	public static bool LeaveRoom()
@@ -235,6 +238,7 @@ public static class PhotonNetwork
 		{
 			return false;
 		}
+		Ask("leave");
 		Exit();
 		Enqueue(() =>
 		{
@@ -250,9 +254,21 @@ public static class PhotonNetwork
 		{
 			return;
 		}
-		Exit();
+		if (peer == 0 || Ask("disconnect") != null)
+		{
+			queue.Clear();
+			Drop("OnDisconnectedFromPhoton");
+		}
+	}
+
+	// The connection is gone: the callback named follows.
+	static void Drop(string callback)
+	{
+		room = null;
+		player.ID = -1;
+		peer = 0;
 		connectionStateDetailed = PeerState.PeerCreated;
-		Enqueue(() => SendMonoMessage("OnDisconnectedFromPhoton"));
+		Enqueue(() => SendMonoMessage(callback));
 	}
 
 	public static bool SetMasterClient(PhotonPlayer masterClientPlayer)
@@ -262,6 +278,7 @@ public static class PhotonNetwork
 			return false;
 		}
 		room.master = masterClientPlayer;
+		Ask("master", "actor", masterClientPlayer.ID.ToString());
 		return true;
 	}
 
@@ -269,7 +286,8 @@ public static class PhotonNetwork
 	{
 	}
 
-	// Loads the prefab from Resources and gives the copy a PhotonView owned by the local player.
+	// Loads the prefab from Resources and gives the copy a PhotonView owned by the local player; every device of the
+	// room makes its copy (one that joins later too, while the room keeps it).
 	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
 	{
 		if (room == null)
@@ -277,6 +295,17 @@ public static class PhotonNetwork
 			Debug.LogError("PhotonNetwork.Instantiate: not in a room");
 			return null;
 		}
+		int viewID = player.ID * 1000 + ++lastView;
+		GameObject obj = Make(prefabName, position, rotation, viewID, player.ID);
+		if (obj != null)
+		{
+			Send("instantiate", "prefab", prefabName, "view", viewID.ToString(), "owner", player.ID.ToString());
+		}
+		return obj;
+	}
+
+	static GameObject Make(string prefabName, Vector3 position, Quaternion rotation, int viewID, int owner)
+	{
 		GameObject prefab = Resources.Load<GameObject>(prefabName);
 		if (prefab == null)
 		{
@@ -289,19 +318,33 @@ public static class PhotonNetwork
 		{
 			view = obj.AddComponent<PhotonView>();
 		}
-		view.ownerId = player.ID;
-		view.viewID = player.ID * 1000 + ++lastView;
+		view.ownerId = owner;
+		view.viewID = viewID;
 		instantiated.Add(obj);
 		return obj;
 	}
 
 	public static void Destroy(GameObject targetGo)
 	{
+		PhotonView view = targetGo == null ? null : targetGo.GetComponent<PhotonView>();
+		if (view != null && inRoom)
+		{
+			Send("destroy", "view", view.viewID.ToString());
+		}
 		instantiated.Remove(targetGo);
 		UnityEngine.Object.Destroy(targetGo);
 	}
 
 	public static void DestroyAll()
+	{
+		if (inRoom)
+		{
+			Send("destroyall");
+		}
+		DestroyInstantiated();
+	}
+
+	static void DestroyInstantiated()
 	{
 		foreach (GameObject obj in instantiated)
 		{
@@ -313,7 +356,172 @@ public static class PhotonNetwork
 		instantiated.Clear();
 	}
 
-	static void Enqueue(Action action)
+	// An RPC to the other devices of the room: run there on the view of the same id, in the order sent.
+	internal static void SendRpc(PhotonView view, string methodName, object[] parameters)
+	{
+		Send("rpc", "view", view.viewID.ToString(), "method", methodName, "args", Pack(parameters));
+	}
+
+	// What this device sends to the others of its room, in this frame.
+	static void Send(string ev, params string[] fields)
+	{
+		Ask("send", new[] { "ev", ev, "frame", Time.frameCount.ToString() }.Concat(fields).ToArray());
+	}
+
+	// One request to the relay (an operation and its fields); what the relay holds for this device comes back with the
+	// answer and waits in the queue. Null when the relay cannot be reached, which ends a connection.
+	static JsonElement? Ask(string op, params string[] fields)
+	{
+		var form = new Dictionary<string, string> { ["peer"] = peer.ToString() };
+		for (int i = 0; i + 1 < fields.Length; i += 2)
+		{
+			form[fields[i]] = fields[i + 1];
+		}
+		JsonElement answer;
+		try
+		{
+			var request = new HttpRequestMessage(HttpMethod.Post, networkingPeer.ServerAddress + "relay/" + op) { Content = new FormUrlEncodedContent(form) };
+			using (HttpResponseMessage response = http.Send(request))
+			{
+				response.EnsureSuccessStatusCode();
+				answer = JsonDocument.Parse(response.Content.ReadAsStream()).RootElement;
+			}
+		}
+		catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException || e is JsonException)
+		{
+			Debug.LogWarning("Photon relay " + networkingPeer.ServerAddress + " (" + op + "): " + e.Message);
+			if (op != "connect")
+			{
+				Drop("OnDisconnectedFromPhoton");
+			}
+			return null;
+		}
+		foreach (JsonElement ev in answer.GetProperty("events").EnumerateArray())
+		{
+			Enqueue(() => Receive(ev), ev.TryGetProperty("frame", out JsonElement frame) ? ev.GetProperty("from").GetString() + ":" + frame.GetString() : null);
+		}
+		return answer;
+	}
+
+	// What the relay sent this device: the result of its join, or what the room's others did.
+	static void Receive(JsonElement ev)
+	{
+		string kind = ev.GetProperty("ev").GetString();
+		if (kind == "failed")
+		{
+			connectionStateDetailed = beforeJoin;
+			SendMonoMessage(createOnly ? "OnPhotonCreateRoomFailed" : "OnPhotonJoinRoomFailed",
+				new object[] { (short)ev.GetProperty("code").GetInt32(), ev.GetProperty("msg").GetString() });
+			return;
+		}
+		if (kind == "joined")
+		{
+			room = Info(ev.GetProperty("room"));
+			player.ID = ev.GetProperty("actor").GetInt32();
+			foreach (JsonElement actor in ev.GetProperty("actors").EnumerateArray())
+			{
+				room.players.Add(actor.GetInt32() == player.ID ? player : new PhotonPlayer { ID = actor.GetInt32() });
+			}
+			room.master = Actor(ev.GetProperty("master").GetInt32());
+			connectionStateDetailed = PeerState.Joined;
+			if (ev.GetProperty("created").GetBoolean())
+			{
+				SendMonoMessage("OnCreatedRoom");
+			}
+			SendMonoMessage("OnJoinedRoom");
+			return;
+		}
+		if (room == null)
+		{
+			return;
+		}
+		PhotonView view = kind == "destroy" || kind == "rpc" ? View(int.Parse(ev.GetProperty("view").GetString())) : null;
+		switch (kind)
+		{
+		case "enter":
+			PhotonPlayer entered = new PhotonPlayer { ID = ev.GetProperty("actor").GetInt32() };
+			room.players.Add(entered);
+			SendMonoMessage("OnPhotonPlayerConnected", entered);
+			break;
+		case "leave":
+			PhotonPlayer left = Actor(ev.GetProperty("actor").GetInt32());
+			room.players.Remove(left);
+			PhotonPlayer master = Actor(ev.GetProperty("master").GetInt32());
+			if (master != room.master)
+			{
+				room.master = master;
+				SendMonoMessage("OnMasterClientSwitched", master);
+			}
+			SendMonoMessage("OnPhotonPlayerDisconnected", left);
+			break;
+		case "master":
+			room.master = Actor(int.Parse(ev.GetProperty("actor").GetString()));
+			SendMonoMessage("OnMasterClientSwitched", room.master);
+			break;
+		case "instantiate":
+			Make(ev.GetProperty("prefab").GetString(), Vector3.zero, Quaternion.identity, int.Parse(ev.GetProperty("view").GetString()),
+				int.Parse(ev.GetProperty("owner").GetString()));
+			break;
+		case "destroy":
+			if (view != null)
+			{
+				instantiated.Remove(view.gameObject);
+				UnityEngine.Object.Destroy(view.gameObject);
+			}
+			break;
+		case "destroyall":
+			DestroyInstantiated();
+			break;
+		case "rpc":
+			if (view == null)
+			{
+				Debug.LogWarning("Received RPC " + ev.GetProperty("method").GetString() + " for view " + ev.GetProperty("view").GetString() + ", which does not exist here");
+				break;
+			}
+			view.Run(ev.GetProperty("method").GetString(), Unpack(ev.GetProperty("args").GetString()));
+			break;
+		}
+	}
+
+	static PhotonPlayer Actor(int id)
+	{
+		return room.players.FirstOrDefault(p => p.ID == id);
+	}
+
+	static PhotonView View(int viewID)
+	{
+		return UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == viewID);
+	}
+
+	// A room as the relay lists it: its name, options and the properties named for the lobby.
+	static Room Info(JsonElement r)
+	{
+		var options = new RoomOptions { isOpen = r.GetProperty("open").GetBoolean(), isVisible = r.GetProperty("visible").GetBoolean(),
+			maxPlayers = (byte)r.GetProperty("max").GetInt32(), cleanupCacheOnLeave = r.GetProperty("cleanup").GetBoolean(),
+			customRoomProperties = new ExitGames.Client.Photon.Hashtable() };
+		object[] props = Unpack(r.GetProperty("props").GetString());
+		for (int i = 0; i + 1 < props.Length; i += 2)
+		{
+			options.customRoomProperties[props[i]] = props[i + 1];
+		}
+		options.customRoomPropertiesForLobby = options.customRoomProperties.Keys.Select(k => k.ToString()).ToArray();
+		return new Room(r.GetProperty("name").GetString(), options);
+	}
+
+	// Values as they travel, each with its type (int, long, string, byte[], ...), so that they arrive as they were sent.
+	static string Pack(object[] values)
+	{
+		return JsonSerializer.Serialize(Array.ConvertAll(values, v => v == null ? null
+			: new[] { v.GetType().FullName, v is byte[] bytes ? Convert.ToBase64String(bytes) : Convert.ToString(v, CultureInfo.InvariantCulture) }));
+	}
+
+	static object[] Unpack(string packed)
+	{
+		return Array.ConvertAll(JsonSerializer.Deserialize<string[][]>(packed), v => v == null ? null
+			: v[0] == typeof(byte[]).FullName ? Convert.FromBase64String(v[1]) : Convert.ChangeType(v[1], Type.GetType(v[0]), CultureInfo.InvariantCulture));
+	}
+
+	static void Enqueue(Action action, string sent = null)
 	{
 		if (handler == null)
 		{
@@ -321,15 +529,22 @@ public static class PhotonNetwork
 			UnityEngine.Object.DontDestroyOnLoad(obj);
 			handler = obj.AddComponent<PhotonHandler>();
 		}
-		queue.Enqueue(action);
+		queue.Enqueue(new KeyValuePair<string, Action>(sent, action));
 	}
 
-	// Runs the results that are due; PhotonHandler calls it once a frame.
+	// Takes what the relay holds and runs what is due, PhotonHandler once a frame: what another device sent in one of
+	// its frames arrives in one frame here, what it sent in its next frame in the next.
 	internal static void Dispatch()
 	{
-		for (int n = queue.Count; n > 0 && isMessageQueueRunning; n--)
+		if (isMessageQueueRunning && peer != 0)
 		{
-			queue.Dequeue()();
+			Ask("poll");
+		}
+		string sent = null;
+		for (int n = queue.Count; n > 0 && isMessageQueueRunning && (sent == null || queue.Peek().Key == sent); n--)
+		{
+			sent = queue.Peek().Key;
+			queue.Dequeue().Value();
 		}
 	}
 

@@ -1,9 +1,7 @@
 // Stand-in for Photon Unity Networking's PhotonView, PhotonPlayer and PunRPC (the room-match service's client).
-// An RPC to All runs the view's [PunRPC] methods on this client; the other players of a room are
-// not in this process, so what is sent to them (to All or Others) is kept in Sent, in order, and
-// reaches no one here.
+// An RPC runs the view's [PunRPC] methods on the view of the same id on each other device of the room, through the
+// relay (PhotonNetwork), in the order sent, and, to All, on this device at once as well.
 using System;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -24,8 +22,8 @@ public class PhotonView : MonoBehaviour
 	// The view's id in the room: its owner's actor number times 1000 plus a number of its own.
 	public int viewID;
 
-	// What this client has sent to the other players of its room: the view, the method and its
-	// arguments.
+	// What this device has sent to the others of its room, in order: the view, the method and its arguments (for the
+	// test that plays both sides of a room battle on one device).
 	public static readonly System.Collections.Generic.List<Tuple<PhotonView, string, object[]>> Sent =
 		new System.Collections.Generic.List<Tuple<PhotonView, string, object[]>>();
 
@@ -42,10 +40,16 @@ public class PhotonView : MonoBehaviour
 			return;
 		}
 		Sent.Add(Tuple.Create(this, methodName, parameters));
-		if (target != PhotonTargets.All)
+		PhotonNetwork.SendRpc(this, methodName, parameters);
+		if (target == PhotonTargets.All)
 		{
-			return;
+			Run(methodName, parameters);
 		}
+	}
+
+	// Runs the view's [PunRPC] methods of that name that take as many arguments.
+	internal void Run(string methodName, object[] parameters)
+	{
 		bool found = false;
 		foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
 		{
@@ -61,7 +65,7 @@ public class PhotonView : MonoBehaviour
 		}
 		if (!found)
 		{
-			Debug.LogError("PhotonView with ID " + ownerId + " has no [PunRPC] method " + methodName);
+			Debug.LogError("PhotonView with ID " + viewID + " has no [PunRPC] method " + methodName);
 		}
 	}
 }

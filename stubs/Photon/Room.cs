@@ -1,5 +1,6 @@
 // Stand-in for Photon Unity Networking's RoomInfo, Room and RoomOptions, and Photon's ExitGames Hashtable.
-// A room lives in this process's memory with the options it was created with.
+// A room is the relay's (stubs/GameServer/Relay.cs); this device keeps its options, as the relay gives them, its
+// players and its master.
 using System.Collections.Generic;
 
 namespace ExitGames.Client.Photon

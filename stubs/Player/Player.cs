@@ -351,6 +351,8 @@ public static class Player
 		{
 			object Get(string property) { return e.Value?.GetType().GetProperty(property)?.GetValue(e.Value); }
 			var request = Get("Request") as System.Net.Http.HttpRequestMessage;
+			// The Photon stand-in's requests to its relay (a poll each frame) are not the game's.
+			if ((request ?? (Get("Response") as System.Net.Http.HttpResponseMessage)?.RequestMessage)?.RequestUri?.AbsolutePath.StartsWith("/relay/") == true) return;
 			string what = "[web] " + request?.Method + " " + request?.RequestUri;
 			if (e.Key == "System.Net.Http.Request") s_Web.Enqueue(what);
 			else if (e.Key == "System.Net.Http.Exception" && Get("Exception") is Exception ex) s_Web.Enqueue(what + " -> failed: " + ex.Message);

@@ -77,6 +77,11 @@ public static class Prefabs
 		// The room screen (part 15): each player's Photon object, the friend request after a battle.
 		["Prefabs/SceneRoomMatch/PhotonRoomMatchObj"] = new[] { "PhotonView", "PhotonRoomMatchRPC" },
 		["Prefabs/SceneRoomMatch/PnlFriendRequestDialog"] = new[] { "PnlFriendRequestDialog" },
+		// The random and room match's Photon objects (PnlRoomMathing.GetPhotonObj), the room object with the RPCs of the
+		// match and the battle, kept into the battle's scene (PhotonControl.GetPhotonObj) with the synchronised objects
+		// placed under it.
+		["Prefabs/SceneRoom/PhotonObj"] = new[] { "PhotonView", "PhotonRPC", "DontDestoryOnLoad.dontDestoryOnLoad=true" },
+		["Prefabs/SceneRoom/PhotonSynchroObj"] = new[] { "PhotonView", "DontDestoryOnLoad.dontDestoryOnLoad=true" },
 
 		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
 		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },
@@ -98,7 +103,8 @@ public static class Prefabs
 	// object (made blank where the prefab has none; a path alone makes the child), "Component.field=N" an array or List
 	// field of the component that holds N elements in the prefab (more than the one a placeholder's gets),
 	// "Component.field=@path" a field that refers to the prefab at that Resources path, "Component.field=^" an
-	// object in a parent of its own, and "child@x,y" where a child object is placed.
+	// object in a parent of its own, "Component.field=true" a ticked check box, and "child@x,y" where a child object is
+	// placed.
 	public static void Build(string path, GameObject prefab)
 	{
 		if (!Table.TryGetValue(path, out string[] components)) return;
@@ -127,6 +133,7 @@ public static class Prefabs
 			FieldInfo field = type.GetField(name.Substring(dot + 1, equals - dot - 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			string value = name.Substring(equals + 1);
 			if (value.StartsWith("@")) Refer(component, field, value.Substring(1));
+			else if (value == "true") field.SetValue(component, true);
 			else if (value == "^") Home(component, field.GetValue(component) is GameObject go ? go.transform : (Component)field.GetValue(component));
 			else Grow(component, field, int.Parse(value));
 		}

@@ -93,7 +93,14 @@ static class Drive
 	{
 		s_Base = s_Base ?? UserConfig.html_base;
 		UserConfig.html_base = Server;
+		Relay();
 		Player.Boot();
+	}
+
+	/// <summary>Points the Photon stand-in at the stand-in's relay, as the proxy setting does a device's.</summary>
+	public static void Relay()
+	{
+		PhotonNetwork.PhotonServerSettings.ServerAddress = Server;
 	}
 
 	/// <summary>The Player's commands, each a person's second after the one before.</summary>
@@ -155,5 +162,65 @@ static class Drive
 			while (t != MutexTool.Type.MAX && MutexTool.IsLock(t)) MutexTool.Release(t);
 		typeof(LoadTransition).GetField("isLoadTransition", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		UserConfig.html_base = s_Base;
+	}
+}
+
+/// <summary>
+/// Another device: the Player (Player.dll beside the tests) in a process of its own, with its own files, reaching the
+/// stand-in through the proxy setting, as a returning player of the stand-in's, past the tutorial, on the title; fed
+/// the Player's commands on its standard input, its lines read back.
+/// </summary>
+sealed class Device : IDisposable
+{
+	readonly System.Diagnostics.Process m_Process;
+	readonly System.Collections.Concurrent.BlockingCollection<string> m_Lines = new System.Collections.Concurrent.BlockingCollection<string>();
+
+	public readonly PlayerState Me;
+
+	public Device(string name)
+	{
+		string files = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + "-" + name);
+		if (Directory.Exists(files)) Directory.Delete(files, true);
+		Directory.CreateDirectory(files);
+		File.WriteAllText(Path.Combine(files, "device-id"), Guid.NewGuid().ToString("N"));
+		Me = GameServer.NewPlayer(File.ReadAllText(Path.Combine(files, "device-id")), name);
+		Me.tutorialStatus = 99;
+		var start = new System.Diagnostics.ProcessStartInfo("dotnet", "Player.dll") {
+			WorkingDirectory = AppContext.BaseDirectory, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+		};
+		start.Environment["http_proxy"] = Drive.Server;
+		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = files;
+		m_Process = System.Diagnostics.Process.Start(start);
+		m_Process.OutputDataReceived += (o, e) => { if (e.Data != null) m_Lines.Add(e.Data); };
+		m_Process.ErrorDataReceived += (o, e) => { };
+		m_Process.BeginOutputReadLine();
+		m_Process.BeginErrorReadLine();
+	}
+
+	/// <summary>Carries out the commands (each a person's second after the one before), and gives the lines printed.</summary>
+	public string[] Do(params string[] commands)
+	{
+		foreach (string command in commands) m_Process.StandardInput.WriteLine(command);
+		// The Player prints each command as it starts it: the one after the last marks the end.
+		m_Process.StandardInput.WriteLine("wait 0");
+		m_Process.StandardInput.Flush();
+		var lines = new System.Collections.Generic.List<string>();
+		for (string line; m_Lines.TryTake(out line, TimeSpan.FromMinutes(1)) && line != "> wait 0";) lines.Add(line);
+		return lines.ToArray();
+	}
+
+	/// <summary>The text of the label of that name that the last show printed.</summary>
+	public static string Label(string[] lines, string name)
+	{
+		string label = Array.FindLast(lines, l => l.StartsWith("label " + name + ": "));
+		return label == null ? null : label.Substring(("label " + name + ": ").Length);
+	}
+
+	public void Dispose()
+	{
+		m_Process.StandardInput.WriteLine("quit");
+		m_Process.StandardInput.Close();
+		if (!m_Process.WaitForExit(10000)) m_Process.Kill();
+		m_Process.Dispose();
 	}
 }

@@ -21,13 +21,17 @@ public class RoomAndFriendsTests : IDisposable
 
 
 	// A room made from the battle page: the room screen makes the Photon room that the stand-in named and shows the
-	// room's number, the player and the messages sent; the opponent's data, delivered as Photon does, shows the
-	// opponent, who is sent this player's data back; both ready, the maker starts the battle: the "Room" scene's room
-	// match of the two players, never a battle against the computer.
+	// room's number, the player and the messages sent; the opponent, on another device, joins it by its number: each
+	// screen shows the other (this player's data sent back to the one who came in), the opponent's ready shows here;
+	// both ready, the maker starts the battle: both devices go to the "Room" scene's room match of the two players,
+	// never a battle against the computer.
 	[Fact]
 	public void AMadeRoomShowsItsNumberThePlayersAndMessagesAndStartsTheRoomMatch()
 	{
-		PlayerState other = GameServer.NewPlayer("another-device", "Jiro");
+		using var device = new Device("Jiro");
+		PlayerState other = device.Me;
+		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10", "tap CommonMenuController.OnClickBattleButton", "wait 2",
+			"tap BattleSelectController.OnClickRoomButton", "tap BattleSelectController.OnClickRoomMatch BtnRoomJoin");
 		PlayerState p = Drive.OnMyPage("Hanako");
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
 			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
@@ -40,26 +44,24 @@ public class RoomAndFriendsTests : IDisposable
 			"tap PnlMessageDialog.OnClickMessage BtnMessage2");
 		Assert.Equal("準備OKです", Drive.Label("lblMessage"));
 
-		p.room.guest = other;
-		other.room = p.room;
-		PhotonView view = PnlRoomMatchControl.self.photonObjList[0].GetComponent<PhotonView>();
-		PhotonView.Sent.Clear();
-		view.RPC("SendUserDataRPC", PhotonTargets.All, other.mid, "1", 1, "1", "Jiro", 2001, 0);
-		view.RPC("SendChangePhaseRPC", PhotonTargets.All, 1);
+		device.Do(p.room.no.ToString().Select(digit => "tap PnlRoomMatchInput.OnClickNumBer BtnNumber_" + digit)
+			.Concat(new[] { "tap PnlRoomMatchInput.OnClickOK", "wait 2" }).ToArray());
+		Assert.Same(p.room, other.room);
+		Drive.Do("wait 1");
+		Assert.Equal("Hanako", Device.Label(device.Do("wait 1", "tap PnlRoomMatchControl.OnClickReady", "wait 1", "show"), "lblEnemyName"));
 		Drive.Do("wait 2");
 		Assert.Equal("Jiro", Drive.Label("lblEnemyName"));
 		Assert.Equal("準備OK", Drive.Label("lblEnemyPhase"));
-		object[] back = PhotonView.Sent.Last(s => s.Item2 == "SendUserDataRPC").Item3;
-		Assert.Equal(new object[] { p.mid, 1 }, new[] { back[0], back[6] });
 		Drive.Do("tap PnlRoomMatchControl.OnClickReady", "tap PnlRoomMatchControl.OnClickStart");
 		Assert.Equal("Room", Drive.Until("Room"));
+		Assert.Contains("[scene] Room", device.Do("wait 2"));
 		Assert.Equal(TCGCommon.GAMETYPE.ROOM_MATCHING, TCGCommon.connectData.GetGame_Id());
 		Assert.Equal(new long[] { p.mid, other.mid }, new[] { TCGCommon.connectData.GetMID01(), TCGCommon.connectData.GetMID02() });
 	}
 
 	// A number that no room has gets the code's message; another player's room number lets this player in, and the
-	// room screen, finding no such Photon room here (the other device is not in this process), says so and goes back to
-	// my page.
+	// room screen, finding no such Photon room (the other player's device never made it), says so and goes back to my
+	// page.
 	[Fact]
 	public void AWrongNumberIsRefusedAndAnotherPlayersRoomIsJoined()
 	{
@@ -306,6 +308,7 @@ public class BattleRpcTests : IDisposable
 	[Fact]
 	public void TheBattlesRpcsReachConnectControl()
 	{
+		Drive.Relay();
 		PhotonNetwork.ConnectUsingSettings("1.0");
 		for (int i = 0; i < 3; i++) PlayerLoopRunner.RunFrame(Player.Step);
 		PhotonNetwork.CreateRoom("battle", new RoomOptions(), null);
