@@ -21,7 +21,8 @@
 //   quit
 // A NAME (or TEXT) may end in #N: the N-th active object (or button) of that name (from 1), in the order show lists them.
 // Each command is carried out after one second of game time since the one before (a person's pace). It prints
-// each scene change and each web request; the game's errors and exceptions always, its other log with --log.
+// each scene change and each web request (not the Photon stand-in's requests to its relay); the game's errors and
+// exceptions always, its other log with --log.
 // The Unity stand-in's Debug writes to the console: plain lines to standard output, "[Error]" and the like to
 // standard error; the Player keeps standard output for its own lines and passes the game's on with --log only.
 using System;
