@@ -372,7 +372,7 @@ public partial class ConnectControl : AppBaseControl
 	}
 
 	//相手と同期する：RPCを送り、相手から同じRPCが届いたら（RECIVE）同期を終える（END）。Photonを使わない対戦はすぐ終わる
-	//相手がまだ待っていなかった（届いたRPCを待ち始めで消した）時のため、待つ間は一秒ごとに送り直す（Retly…Rpc）
+	//相手が先に着いて送ったRPC（待ち始める前に届いたRECIVE）はそのまま受け取り済みとする。待つ間は一秒ごとに送り直す（Retly…Rpc）
 	//待っている間は GetMainConnectWaitCount が奇数になる
 	public IEnumerator MainConnectWaitCor(string rpcName_)
 	{
@@ -383,9 +383,9 @@ public partial class ConnectControl : AppBaseControl
 		mainConnectWaitCount++;
 		switch (rpcName_)
 		{
-			case "PhaseRPC": phaseWait = SYNCHRO_STATE.WAIT; break;
-			case "TurnChangeRPC": turnChangeWait = SYNCHRO_STATE.WAIT; break;
-			case "GameStartRPC": startWait = SYNCHRO_STATE.WAIT; break;
+			case "PhaseRPC": if (phaseWait != SYNCHRO_STATE.RECIVE) phaseWait = SYNCHRO_STATE.WAIT; break;
+			case "TurnChangeRPC": if (turnChangeWait != SYNCHRO_STATE.RECIVE) turnChangeWait = SYNCHRO_STATE.WAIT; break;
+			case "GameStartRPC": if (startWait != SYNCHRO_STATE.RECIVE) startWait = SYNCHRO_STATE.WAIT; break;
 		}
 		SaveRpc rpc_ = new SaveRpc();
 		rpc_.SetRpcName(rpcName_);

@@ -73,9 +73,10 @@ public class PhotonRPC : MonoBehaviour
 	[PunRPC] private void GameStartRPC() { Battle.SetStartWait( SYNCHRO_STATE.RECIVE ); }
 	[PunRPC] private void GameEndRPC() { Battle.SetGameEndWait( SYNCHRO_STATE.RECIVE ); }
 	[PunRPC] private void ConnectRPC( int api, string mid ) { Battle.SetConenctWait( SYNCHRO_STATE.RECIVE ); }
-	[PunRPC] private void RetlyPhaseRpc( int count ) { PhaseRPC(); }
-	[PunRPC] private void RetlyTurnChangeRpc( int count ) { TurnChangeRPC(); }
-	[PunRPC] private void RetlyGameStartRpc( int count ) { GameStartRPC(); }
+	// 送り直しは待っている側にだけ効く(同期を済ませた側に遅れて届いたものを次の同期の合図にしない)
+	[PunRPC] private void RetlyPhaseRpc( int count ) { if( Battle.GetPhaseWait( SYNCHRO_STATE.WAIT ) ) PhaseRPC(); }
+	[PunRPC] private void RetlyTurnChangeRpc( int count ) { if( Battle.GetTurnChangeWait( SYNCHRO_STATE.WAIT ) ) TurnChangeRPC(); }
+	[PunRPC] private void RetlyGameStartRpc( int count ) { if( Battle.GetStartWait( SYNCHRO_STATE.WAIT ) ) GameStartRPC(); }
 
 	// 行動の列: 相手の行動(APIと送り主)を積む、通信を始める(やり直す)
 	[PunRPC] private void UpdataMainCor( int api, string mid ) { Battle.UpdataMainCor( new ApiData( (ConnectConfig.ApiType)api, long.Parse( mid ) ), new ReciveData(), false ); }

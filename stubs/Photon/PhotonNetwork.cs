@@ -3,9 +3,9 @@
 // (PhotonServerSettings.ServerAddress) through the http_proxy setting, as the Player reaches the game's server: the
 // rooms, their players, the objects instantiated in them and the RPCs are the relay's, shared by every device. Each
 // operation is a request; what the relay then holds for this device (its results, what the others did and sent)
-// comes back with the answers, and PhotonHandler asks for it once a frame and hands it on in that frame, held while
-// isMessageQueueRunning is false: a result reaches the MonoBehaviours by the callback's method name
-// (OnConnectedToMaster, OnJoinedRoom, ...), as PUN delivers them. With no relay to reach, connecting ends in
+// comes back with the answers, and PhotonHandler asks for it once a frame and hands it on (what another device sent,
+// as many frames apart as it sent it), held while isMessageQueueRunning is false: a result reaches the MonoBehaviours
+// by the callback's method name (OnConnectedToMaster, OnJoinedRoom, ...), as PUN delivers them. With no relay to reach, connecting ends in
 // OnFailedToConnectToPhoton.
 using System;
 using System.Collections.Generic;
@@ -77,6 +77,8 @@ public static class PhotonNetwork
 	static readonly Queue<KeyValuePair<string, Action>> queue = new Queue<KeyValuePair<string, Action>>();
 	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static PhotonHandler handler;
+	// Frames still to pass before the next of what another device sent is due.
+	static int gap;
 	static int peer;
 	static int lastView;
 	static PeerState beforeJoin;
@@ -533,18 +535,27 @@ public static class PhotonNetwork
 	}
 
 	// Takes what the relay holds and runs what is due, PhotonHandler once a frame: what another device sent in one of
-	// its frames arrives in one frame here, what it sent in its next frame in the next.
+	// its frames arrives in one frame here, what it sent n frames later n frames later (the same time passes on both).
 	internal static void Dispatch()
 	{
 		if (isMessageQueueRunning && peer != 0)
 		{
 			Ask("poll");
 		}
+		if (gap > 0 && --gap > 0)
+		{
+			return;
+		}
 		string sent = null;
 		for (int n = queue.Count; n > 0 && isMessageQueueRunning && (sent == null || queue.Peek().Key == sent); n--)
 		{
 			sent = queue.Peek().Key;
 			queue.Dequeue().Value();
+		}
+		string next = queue.Count > 0 ? queue.Peek().Key : null;
+		if (sent != null && next != null && next.Split(':')[0] == sent.Split(':')[0])
+		{
+			gap = int.Parse(next.Split(':')[1]) - int.Parse(sent.Split(':')[1]);
 		}
 	}
 

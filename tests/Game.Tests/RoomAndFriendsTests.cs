@@ -206,6 +206,37 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Null(p.room);
 	}
 
+	// Two players' random matches (free mode) meet in one room, the first one's: both devices open the battle of the
+	// server's one game (the game id this device has), its first hand to keep or redraw, each with the other's name on
+	// the enemy's plate.
+	[Fact]
+	public void TwoRandomMatchesMeetAndBothOpenTheBattle()
+	{
+		string[] match = { "tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickPvpButton", "wait 2",
+			"tap BtnPlayerDeck.OnClickPlayerDeck", "wait 2", "tap WgtPVPBattleModeSelect.OnFinishedTweenUI", "tap WgtPVPBattleModeSelect.OnClickFreeMode",
+			"tap WgtPVPBattleModeSelect.OnFinishedTweenUI", "tap WgtPVPBattleModeSelect.OnClickGotoMatching" };
+		using var device = new Device("Jiro");
+		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10");
+		PlayerState p = Drive.OnMyPage("Hanako");
+		Drive.Do(match);
+		Assert.Equal("Room", Drive.Until("Room"));
+		device.Do(match);
+		string[] other = new string[0];
+		for (int i = 0; i < 40 && !(GameObject.Find("PnlMulligun(Clone)") != null && other.Any(l => l.Trim() == "PnlMulligun(Clone)")); i++) {
+			Drive.Do("wait 1");
+			other = device.Do("wait 1", "show");
+		}
+		Assert.Equal("BattleMain_test", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.NotNull(GameObject.Find("PnlMulligun(Clone)"));
+		Assert.Contains("scene BattleMain_test", other);
+		Assert.Contains(other, l => l.Trim() == "PnlMulligun(Clone)");
+		Assert.Same(p.battle, device.Me.battle);
+		Assert.Equal(p.battle.gid, TCGCommon.connectData.GetGameData().GetGID());
+		Drive.Do("tap PnlCenterUI.OnHoverOver_UserInfo SprPlate_Enemy", "wait 2");
+		Assert.Equal("Jiro", Drive.Label("enemyInfo5"));
+		Assert.Equal("Hanako", Device.Label(device.Do("tap PnlCenterUI.OnHoverOver_UserInfo SprPlate_Enemy", "wait 2", "show"), "enemyInfo5"));
+	}
+
 	// The names on the rows of the page's list.
 	static string[] Rows()
 	{
@@ -304,7 +335,8 @@ public class BattleRpcTests : IDisposable
 	}
 
 	// The battle's RPCs, as Photon delivers them on the room object's view: the other player's action is queued with
-	// what it relayed, the master's answer becomes this side's, and the waits that ConnectControl polls are received.
+	// what it relayed, the master's answer becomes this side's, and the waits that ConnectControl polls are received (a
+	// sync's resend by a side that waits for it).
 	[Fact]
 	public void TheBattlesRpcsReachConnectControl()
 	{
@@ -328,6 +360,7 @@ public class BattleRpcTests : IDisposable
 
 		view.RPC("SendDataRPC_Byte", PhotonTargets.All, TCGCommon.ConvertByte("{\"data\":{}}"));
 		Assert.Equal("{\"data\":{}}", control.GetConnectStr());
+		control.SetTurnChangeWait(ConnectControl.SYNCHRO_STATE.WAIT);
 		view.RPC("RetlyTurnChangeRpc", PhotonTargets.All, 1);
 		Assert.True(control.GetTurnChangeWait(ConnectControl.SYNCHRO_STATE.RECIVE));
 		view.RPC("GameEndRPC", PhotonTargets.All);
