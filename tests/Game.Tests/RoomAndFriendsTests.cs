@@ -293,34 +293,37 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Empty(jiro.friends);
 	}
 
-	// A friend's row invites to a room match: the room is made and its screen shows the number; its exit leaves the
-	// Photon room for my page. On the friend's device the inviter's row has the battle badge, and taking the invitation
-	// joins that room by its number.
+	// A friend's row invites to a room match: the room is made and its screen shows the number. On the friend's device
+	// the inviter's row has the battle badge, and taking the invitation joins that room by its number: both on the one
+	// room screen, each with the other's name, the friend as the room's child (no kick). The exit leaves the Photon room
+	// for my page.
 	[Fact]
 	public void AFriendIsInvitedToARoomAndJoinsItByItsNumber()
 	{
-		PlayerState jiro = GameServer.NewPlayer("device-c", "Jiro");
-		jiro.tutorialStatus = 99;
+		using var device = new Device("Jiro");
+		PlayerState jiro = device.Me;
 		PlayerState taro = Drive.OnMyPage("Taro", p => { p.friends.Add(jiro); jiro.friends.Add(p); });
+		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10");
 		FriendPage();
 		Drive.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
 		Drive.Do("wait 1");
 		Assert.Equal(taro.room.no.ToString(), Drive.Label("lblRoomNo"));
 		Assert.Same(jiro, taro.invited);
+
+		Assert.Contains(device.Do("tap CommonMenuController.OnClickFriendButton", "wait 3", "show"), l => l.Trim() == "BattleBadge");
+		Assert.Contains("[scene] RoomMatch", device.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk", "wait 3"));
+		Assert.Same(taro.room, jiro.room);
+		Drive.Do("wait 1");
+		Assert.Equal("Jiro", Drive.Label("lblEnemyName"));
+		string[] lines = device.Do("wait 1", "show");
+		Assert.Equal(taro.room.no.ToString(), Device.Label(lines, "lblRoomNo"));
+		Assert.Equal("Taro", Device.Label(lines, "lblEnemyName"));
+		Assert.DoesNotContain(lines, l => l.Trim() == "btnKick");
+		Assert.NotNull(GameObject.Find("btnKick"));
 		Drive.Do("tap PnlRoomMatchControl.OnClickExit");
 		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
 		Assert.False(PhotonNetwork.connected);
-
-		Drive.Quit();
-		Drive.OnMyPage("device of Jiro", p => { jiro.udid = p.udid; p.udid = null; });
-		FriendPage();
-		Assert.NotNull(GameObject.Find("BattleBadge"));
-		Drive.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
-		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
-		Assert.Same(taro.room, jiro.room);
-		Assert.Equal(taro.room.no.ToString(), UserConfig.GetRoomMatchNo());
-		Assert.Equal(AppConfig.ROOM_MATCH_CHILD, UserConfig.GetRoomMatchParentType());
 	}
 }
 
