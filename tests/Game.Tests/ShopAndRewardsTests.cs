@@ -45,10 +45,14 @@ public class ShopAndRewardsTests : IDisposable
 	}
 
 	// The arena: entry for NEURO draws a country; its cards, one picked a step, make the deck of thirty; the battle's
-	// start hands on to the room scene.
+	// start hands on to the room scene, where another player's arena entry (on another device, its deck made) meets it:
+	// both devices open the battle of the server's arena game, each side's deck its player's arena deck.
 	[Fact]
 	public void TheArenaIsEnteredTheDeckPickedAndTheBattleStarted()
 	{
+		using var device = new Device("Shiro");
+		List<int> cards = Catalogue.Cards.FindAll(c => c.country == 3).Select(c => c.id).ToList();
+		device.Me.arena = new ArenaRun { country = 3, steps = Catalogue.ArenaDeck, deck = Enumerable.Range(0, Catalogue.ArenaDeck).Select(i => cards[i % cards.Count]).ToList() };
 		PlayerState p = Drive.OnMyPage("Rokuro", o => o.neuro = 200);
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 3", "tap BattleSelectController.OnClickBuildButton", "wait 8",
 			"tap PnlArenaTop.OnClickGotoAdmission BtnPlayNeuro", "wait 4",
@@ -68,6 +72,21 @@ public class ShopAndRewardsTests : IDisposable
 		Drive.Do("tap PnlArenaEditDeck.OnClickGotoBattle");
 		Assert.Equal("Room", Drive.Until("Room"));
 		Assert.Equal(TCGCommon.GAMETYPE.ARENA, TCGCommon.connectData.GetGame_Id());
+
+		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10", "tap CommonMenuController.OnClickBattleButton", "wait 3",
+			"tap BattleSelectController.OnClickBuildButton", "wait 8", "tap PnlArenaEditDeck.OnClickGotoBattle");
+		string[] other = new string[0];
+		for (int i = 0; i < 40 && !(GameObject.Find("PnlMulligun(Clone)") != null && other.Any(l => l.Trim() == "PnlMulligun(Clone)")); i++) {
+			Drive.Do("wait 1");
+			other = device.Do("wait 1", "show");
+		}
+		Assert.NotNull(GameObject.Find("PnlMulligun(Clone)"));
+		Assert.Contains(other, l => l.Trim() == "PnlMulligun(Clone)");
+		Battle b = p.battle;
+		Assert.Same(b, device.Me.battle);
+		Assert.True(b.arena);
+		foreach (Side side in b.sides)
+			Assert.Equal(side.player.arena.deck.OrderBy(id => id), b.cards.Where(c => c.Key / 1000 == side.index + 1).Select(c => c.Value).OrderBy(id => id));
 	}
 
 	// Paid packs (eight, or one through the money dialog) go to the device's store, which is not here: the purchase is
