@@ -67,13 +67,13 @@ public class PhotonRPC : MonoBehaviour
 	private static ConnectControl Battle { get { return ConnectControl.self; } }
 	private static ConnectErrorData ErrorData { get { return ConnectControl.self.GetConnectErrorData(); } }
 
-	// 相手の同期の合図: ConnectControl が待つ同期を受け取り済み(RECIVE)にする. 再送は最初のものと同じ
+	// 相手の同期の合図: ConnectControl が待つ同期を受け取り済み(RECIVE)にする
 	[PunRPC] private void PhaseRPC() { Battle.SetPhaseWait( SYNCHRO_STATE.RECIVE ); }
 	[PunRPC] private void TurnChangeRPC() { Battle.SetTurnChangeWait( SYNCHRO_STATE.RECIVE ); }
 	[PunRPC] private void GameStartRPC() { Battle.SetStartWait( SYNCHRO_STATE.RECIVE ); }
 	[PunRPC] private void GameEndRPC() { Battle.SetGameEndWait( SYNCHRO_STATE.RECIVE ); }
 	[PunRPC] private void ConnectRPC( int api, string mid ) { Battle.SetConenctWait( SYNCHRO_STATE.RECIVE ); }
-	// 送り直しは待っている側にだけ効く(同期を済ませた側に遅れて届いたものを次の同期の合図にしない)
+	// 再送は待っている側にだけ最初のものと同じく効く(同期を済ませた側に遅れて届いたものを次の同期の合図にしない)
 	[PunRPC] private void RetlyPhaseRpc( int count ) { if( Battle.GetPhaseWait( SYNCHRO_STATE.WAIT ) ) PhaseRPC(); }
 	[PunRPC] private void RetlyTurnChangeRpc( int count ) { if( Battle.GetTurnChangeWait( SYNCHRO_STATE.WAIT ) ) TurnChangeRPC(); }
 	[PunRPC] private void RetlyGameStartRpc( int count ) { if( Battle.GetStartWait( SYNCHRO_STATE.WAIT ) ) GameStartRPC(); }
