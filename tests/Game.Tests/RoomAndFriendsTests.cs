@@ -206,6 +206,37 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Null(p.room);
 	}
 
+	// Two players' random matches (free mode) meet in one room, the first one's: both devices open the battle of the
+	// server's one game (the game id this device has), its first hand to keep or redraw, each with the other's name on
+	// the enemy's plate.
+	[Fact]
+	public void TwoRandomMatchesMeetAndBothOpenTheBattle()
+	{
+		string[] match = { "tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickPvpButton", "wait 2",
+			"tap BtnPlayerDeck.OnClickPlayerDeck", "wait 2", "tap WgtPVPBattleModeSelect.OnFinishedTweenUI", "tap WgtPVPBattleModeSelect.OnClickFreeMode",
+			"tap WgtPVPBattleModeSelect.OnFinishedTweenUI", "tap WgtPVPBattleModeSelect.OnClickGotoMatching" };
+		using var device = new Device("Jiro");
+		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10");
+		PlayerState p = Drive.OnMyPage("Hanako");
+		Drive.Do(match);
+		Assert.Equal("Room", Drive.Until("Room"));
+		device.Do(match);
+		string[] other = new string[0];
+		for (int i = 0; i < 40 && !(GameObject.Find("PnlMulligun(Clone)") != null && other.Any(l => l.Trim() == "PnlMulligun(Clone)")); i++) {
+			Drive.Do("wait 1");
+			other = device.Do("wait 1", "show");
+		}
+		Assert.Equal("BattleMain_test", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+		Assert.NotNull(GameObject.Find("PnlMulligun(Clone)"));
+		Assert.Contains("scene BattleMain_test", other);
+		Assert.Contains(other, l => l.Trim() == "PnlMulligun(Clone)");
+		Assert.Same(p.battle, device.Me.battle);
+		Assert.Equal(p.battle.gid, TCGCommon.connectData.GetGameData().GetGID());
+		Drive.Do("tap PnlCenterUI.OnHoverOver_UserInfo SprPlate_Enemy", "wait 2");
+		Assert.Equal("Jiro", Drive.Label("enemyInfo5"));
+		Assert.Equal("Hanako", Device.Label(device.Do("tap PnlCenterUI.OnHoverOver_UserInfo SprPlate_Enemy", "wait 2", "show"), "enemyInfo5"));
+	}
+
 	// The names on the rows of the page's list.
 	static string[] Rows()
 	{
@@ -262,34 +293,37 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Empty(jiro.friends);
 	}
 
-	// A friend's row invites to a room match: the room is made and its screen shows the number; its exit leaves the
-	// Photon room for my page. On the friend's device the inviter's row has the battle badge, and taking the invitation
-	// joins that room by its number.
+	// A friend's row invites to a room match: the room is made and its screen shows the number. On the friend's device
+	// the inviter's row has the battle badge, and taking the invitation joins that room by its number: both on the one
+	// room screen, each with the other's name, the friend as the room's child (no kick). The exit leaves the Photon room
+	// for my page.
 	[Fact]
 	public void AFriendIsInvitedToARoomAndJoinsItByItsNumber()
 	{
-		PlayerState jiro = GameServer.NewPlayer("device-c", "Jiro");
-		jiro.tutorialStatus = 99;
+		using var device = new Device("Jiro");
+		PlayerState jiro = device.Me;
 		PlayerState taro = Drive.OnMyPage("Taro", p => { p.friends.Add(jiro); jiro.friends.Add(p); });
+		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10");
 		FriendPage();
 		Drive.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
 		Drive.Do("wait 1");
 		Assert.Equal(taro.room.no.ToString(), Drive.Label("lblRoomNo"));
 		Assert.Same(jiro, taro.invited);
+
+		Assert.Contains(device.Do("tap CommonMenuController.OnClickFriendButton", "wait 3", "show"), l => l.Trim() == "BattleBadge");
+		Assert.Contains("[scene] RoomMatch", device.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk", "wait 3"));
+		Assert.Same(taro.room, jiro.room);
+		Drive.Do("wait 1");
+		Assert.Equal("Jiro", Drive.Label("lblEnemyName"));
+		string[] lines = device.Do("wait 1", "show");
+		Assert.Equal(taro.room.no.ToString(), Device.Label(lines, "lblRoomNo"));
+		Assert.Equal("Taro", Device.Label(lines, "lblEnemyName"));
+		Assert.DoesNotContain(lines, l => l.Trim() == "btnKick");
+		Assert.NotNull(GameObject.Find("btnKick"));
 		Drive.Do("tap PnlRoomMatchControl.OnClickExit");
 		Assert.Equal("NewMenu", Drive.Until("NewMenu"));
 		Assert.False(PhotonNetwork.connected);
-
-		Drive.Quit();
-		Drive.OnMyPage("device of Jiro", p => { jiro.udid = p.udid; p.udid = null; });
-		FriendPage();
-		Assert.NotNull(GameObject.Find("BattleBadge"));
-		Drive.Do("tap FriendListItem.OnClickBattle FriendListItem(Clone)", "tap PnlFriend.OnClickDialogOk");
-		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
-		Assert.Same(taro.room, jiro.room);
-		Assert.Equal(taro.room.no.ToString(), UserConfig.GetRoomMatchNo());
-		Assert.Equal(AppConfig.ROOM_MATCH_CHILD, UserConfig.GetRoomMatchParentType());
 	}
 }
 
@@ -304,7 +338,8 @@ public class BattleRpcTests : IDisposable
 	}
 
 	// The battle's RPCs, as Photon delivers them on the room object's view: the other player's action is queued with
-	// what it relayed, the master's answer becomes this side's, and the waits that ConnectControl polls are received.
+	// what it relayed, the master's answer becomes this side's, and the waits that ConnectControl polls are received (a
+	// sync's resend by a side that waits for it).
 	[Fact]
 	public void TheBattlesRpcsReachConnectControl()
 	{
@@ -328,6 +363,7 @@ public class BattleRpcTests : IDisposable
 
 		view.RPC("SendDataRPC_Byte", PhotonTargets.All, TCGCommon.ConvertByte("{\"data\":{}}"));
 		Assert.Equal("{\"data\":{}}", control.GetConnectStr());
+		control.SetTurnChangeWait(ConnectControl.SYNCHRO_STATE.WAIT);
 		view.RPC("RetlyTurnChangeRpc", PhotonTargets.All, 1);
 		Assert.True(control.GetTurnChangeWait(ConnectControl.SYNCHRO_STATE.RECIVE));
 		view.RPC("GameEndRPC", PhotonTargets.All);
