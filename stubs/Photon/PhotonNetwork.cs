@@ -3,10 +3,10 @@
 // (PhotonServerSettings.ServerAddress) through the http_proxy setting, as the Player reaches the game's server: the
 // rooms, their players, the objects instantiated in them and the RPCs are the relay's, shared by every device. Each
 // operation is a request; what the relay then holds for this device (its results, what the others did and sent)
-// comes back with the answers, and PhotonHandler asks for it once a frame and hands it on in that frame, held while
-// isMessageQueueRunning is false: a result reaches the MonoBehaviours by the callback's method name
-// (OnConnectedToMaster, OnJoinedRoom, ...), as PUN delivers them. With no relay to reach, connecting ends in
-// OnFailedToConnectToPhoton.
+// comes back with the answers, and PhotonHandler asks for it once a frame and hands it on in that frame (what another
+// device sent frames apart, as many frames apart), held while isMessageQueueRunning is false: a result reaches the
+// MonoBehaviours by the callback's method name (OnConnectedToMaster, OnJoinedRoom, ...), as PUN delivers them. With no
+// relay to reach, connecting ends in OnFailedToConnectToPhoton.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -78,6 +78,8 @@ public static class PhotonNetwork
 	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static PhotonHandler handler;
 	static int peer;
+	// The frames to wait before the next frame's worth of what another device sent is due.
+	static int held;
 	static int lastView;
 	static PeerState beforeJoin;
 	static bool createOnly;
@@ -533,12 +535,18 @@ public static class PhotonNetwork
 	}
 
 	// Takes what the relay holds and runs what is due, PhotonHandler once a frame: what another device sent in one of
-	// its frames arrives in one frame here, what it sent in its next frame in the next.
+	// its frames arrives in one frame here, what it sent in a later frame as many frames later (as over a network of
+	// even delay, though this device ran no frames meanwhile).
 	internal static void Dispatch()
 	{
 		if (isMessageQueueRunning && peer != 0)
 		{
 			Ask("poll");
+		}
+		if (isMessageQueueRunning && held > 0 && queue.Count > 0 && queue.Peek().Key != null)
+		{
+			held--;
+			return;
 		}
 		string sent = null;
 		for (int n = queue.Count; n > 0 && isMessageQueueRunning && (sent == null || queue.Peek().Key == sent); n--)
@@ -546,6 +554,8 @@ public static class PhotonNetwork
 			sent = queue.Peek().Key;
 			queue.Dequeue().Value();
 		}
+		string[] was = sent?.Split(':'), next = queue.Count > 0 ? queue.Peek().Key?.Split(':') : null;
+		held = was != null && next != null && was[0] == next[0] ? int.Parse(next[1]) - int.Parse(was[1]) - 1 : 0;
 	}
 
 	// Calls the named method, where defined, on every MonoBehaviour of the scene, as PUN does.
