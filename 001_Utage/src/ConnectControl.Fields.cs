@@ -134,9 +134,14 @@ public partial class ConnectControl : AppBaseControl
 	}
 
 	//通信エラーの見張りはバトルの間ずっと動く。バトルを読み込む間止めてあった Photon の受信（PnlRoomMathing）を再開する
+	//Photon の対戦では、ルームから持ってきた同期オブジェクトを PhotonControl が受け持つ（終わりに消すもの）
 	void Start()
 	{
 		PhotonNetwork.isMessageQueueRunning = true;
+		if (PhotonNetwork.inRoom)
+		{
+			photonControl.Init();
+		}
 		StartErrorConnect();
 	}
 
@@ -190,14 +195,16 @@ public partial class ConnectControl : AppBaseControl
 	public int GetMainConnectWaitCount() { return mainConnectWaitCount; }
 	public bool GetCheckDialogF() { return checkDialogF; }
 
+	//待ち始める（WAIT）前に届いていた相手のRPC（RECIVE）は残す：相手が先に着いても、待ち始めてから届いても同じ
+	static SYNCHRO_STATE Wait(SYNCHRO_STATE now_, SYNCHRO_STATE state_) { return state_ == SYNCHRO_STATE.WAIT && now_ == SYNCHRO_STATE.RECIVE ? now_ : state_; }
 	public bool GetConnectWait(SYNCHRO_STATE state_) { return connectWait == state_; }
 	public void SetConenctWait(SYNCHRO_STATE state_) { connectWait = state_; }
 	public bool GetRpcWait(SYNCHRO_STATE state_) { return rpcWait == state_; }
-	public void SetRpcWait(SYNCHRO_STATE state_) { rpcWait = state_; }
+	public void SetRpcWait(SYNCHRO_STATE state_) { rpcWait = Wait(rpcWait, state_); }
 	public bool GetPhaseWait(SYNCHRO_STATE state_) { return phaseWait == state_; }
-	public void SetPhaseWait(SYNCHRO_STATE state_, bool send_ = true) { phaseWait = state_; }
+	public void SetPhaseWait(SYNCHRO_STATE state_, bool send_ = true) { phaseWait = Wait(phaseWait, state_); }
 	public bool GetTurnChangeWait(SYNCHRO_STATE state_) { return turnChangeWait == state_; }
-	public void SetTurnChangeWait(SYNCHRO_STATE state_) { turnChangeWait = state_; }
+	public void SetTurnChangeWait(SYNCHRO_STATE state_) { turnChangeWait = Wait(turnChangeWait, state_); }
 	public bool GetErrorWait(SYNCHRO_STATE state_) { return errorWait == state_; }
 	public void SetErrorWait(SYNCHRO_STATE state_, string debug_) { errorWait = state_; DebugGUI2(debug_, true); }
 	public bool GetErrorConfrimationWait(SYNCHRO_STATE state_) { return errorConfrimationWait == state_; }
@@ -205,7 +212,7 @@ public partial class ConnectControl : AppBaseControl
 	public bool GetStartWait(SYNCHRO_STATE state_) { return startWait == state_; }
 	public void SetStartWait(SYNCHRO_STATE state_) { startWait = state_; }
 	public bool GetGameEndWait(SYNCHRO_STATE state_) { return gameEndWait == state_; }
-	public void SetGameEndWait(SYNCHRO_STATE state_) { gameEndWait = state_; }
+	public void SetGameEndWait(SYNCHRO_STATE state_) { gameEndWait = Wait(gameEndWait, state_); }
 
 	//------< 通信の流れ >------
 	//相手とRPCで同期する対戦か
@@ -372,7 +379,7 @@ public partial class ConnectControl : AppBaseControl
 	}
 
 	//相手と同期する：RPCを送り、相手から同じRPCが届いたら（RECIVE）同期を終える（END）。Photonを使わない対戦はすぐ終わる
-	//相手がまだ待っていなかった（届いたRPCを待ち始めで消した）時のため、待つ間は一秒ごとに送り直す（Retly…Rpc）
+	//先に届いていた相手のRPCは残す（Wait）。Photonは送ったものを順に必ず届けるので送り直さない
 	//待っている間は GetMainConnectWaitCount が奇数になる
 	public IEnumerator MainConnectWaitCor(string rpcName_)
 	{
@@ -383,26 +390,20 @@ public partial class ConnectControl : AppBaseControl
 		mainConnectWaitCount++;
 		switch (rpcName_)
 		{
-			case "PhaseRPC": phaseWait = SYNCHRO_STATE.WAIT; break;
-			case "TurnChangeRPC": turnChangeWait = SYNCHRO_STATE.WAIT; break;
-			case "GameStartRPC": startWait = SYNCHRO_STATE.WAIT; break;
+			case "PhaseRPC": phaseWait = Wait(phaseWait, SYNCHRO_STATE.WAIT); break;
+			case "TurnChangeRPC": turnChangeWait = Wait(turnChangeWait, SYNCHRO_STATE.WAIT); break;
+			case "GameStartRPC": startWait = Wait(startWait, SYNCHRO_STATE.WAIT); break;
 		}
 		SaveRpc rpc_ = new SaveRpc();
 		rpc_.SetRpcName(rpcName_);
 		rpc_.SetTurnMID(GetMiD());
 		photonControl.StartRpc(rpc_);
-		float sendTime_ = Time.realtimeSinceStartup;
 		while (true)
 		{
 			SYNCHRO_STATE state_ = rpcName_ == "PhaseRPC" ? phaseWait : (rpcName_ == "TurnChangeRPC" ? turnChangeWait : startWait);
 			if (state_ != SYNCHRO_STATE.WAIT)
 			{
 				break;
-			}
-			if (Time.realtimeSinceStartup - sendTime_ >= 1f)
-			{
-				sendTime_ = Time.realtimeSinceStartup;
-				SendRpc("Retly" + rpcName_.Replace("RPC", "Rpc"));
 			}
 			yield return null;
 		}

@@ -95,7 +95,8 @@ namespace BattleData
 		//通信エラーで戻す手番
 		public long GetErrorMID() { return errorMID; }
 		public void SetErrorMid() { errorMID = nowMID; }
-		public void ChangeErrorMID() { nowMID = errorMID; }
+		//手番が移った（ChangeNowMID・次の手番）：戻す手番も今の手番にする
+		public void ChangeErrorMID() { errorMID = nowMID; }
 
 		//------< 時間 >------
 		public double GetBaseTime() { return baseTime; }
