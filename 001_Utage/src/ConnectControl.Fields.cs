@@ -314,7 +314,8 @@ public partial class ConnectControl : AppBaseControl
 	}
 
 	//API一つ分の通信。相手とRPCで同期する対戦では、マスターがサーバーに送り（相手の行動はそのRPCを待ってから）、
-	//もう一方は行動をRPCで渡して結果を待つ。同期しない対戦はすぐにサーバーに送る
+	//もう一方は行動をRPCで渡して結果を待つ。同期しない対戦はすぐにサーバーに送る。ただしギブアップ（gidだけを送り、
+	//サーバーは送った人をギブアップした側とする）はギブアップした側が送る
 	//送らない側は応答を待つ（connectWait）。先に届いていた応答は消さない
 	void StartConnect(ConnectConfig.ApiType api_)
 	{
@@ -324,7 +325,7 @@ public partial class ConnectControl : AppBaseControl
 			connectStr = string.Empty;
 		}
 		bool rpcF_ = GetRpcF();
-		bool apiF_ = !rpcF_ || PhotonNetwork.isMasterClient;
+		bool apiF_ = !rpcF_ || (api_ == ConnectConfig.ApiType.BATTLE_GIVE_UP ? GetApiList(0).GetMid() == GetMiD() : PhotonNetwork.isMasterClient);
 		SetConenctWait(apiF_ ? SYNCHRO_STATE.END : SYNCHRO_STATE.WAIT);
 		SetConnectState(rpcF_ ? CONNECT.RPC_START : CONNECT.API_START);
 		connectCor = StartCoroutine(ConnectCor(apiF_));
