@@ -22,11 +22,6 @@ public class PhotonView : MonoBehaviour
 	// The view's id in the room: its owner's actor number times 1000 plus a number of its own.
 	public int viewID;
 
-	// What this device has sent to the others of its room, in order: the view, the method and its arguments (for the
-	// test that plays both sides of a room battle on one device).
-	public static readonly System.Collections.Generic.List<Tuple<PhotonView, string, object[]>> Sent =
-		new System.Collections.Generic.List<Tuple<PhotonView, string, object[]>>();
-
 	public bool isMine
 	{
 		get { return ownerId == PhotonNetwork.player.ID || (ownerId == 0 && PhotonNetwork.isMasterClient); }
@@ -39,7 +34,6 @@ public class PhotonView : MonoBehaviour
 			Debug.LogWarning("RPC " + methodName + " not sent: not in a room");
 			return;
 		}
-		Sent.Add(Tuple.Create(this, methodName, parameters));
 		PhotonNetwork.SendRpc(this, methodName, parameters);
 		if (target == PhotonTargets.All)
 		{

@@ -23,6 +23,7 @@ public class RoomAndFriendsTests : IDisposable
 	// A room made from the battle page: the room screen makes the Photon room that the stand-in named and shows the
 	// room's number, the player and the messages sent; the opponent, on another device, joins it by its number: each
 	// screen shows the other (this player's data sent back to the one who came in), the opponent's ready shows here;
+	// the maker's kick sends the opponent back to my page and takes its name off this screen, and it joins again;
 	// both ready, the maker starts the battle: both devices go to the "Room" scene's room match of the two players,
 	// never a battle against the computer.
 	[Fact]
@@ -52,9 +53,20 @@ public class RoomAndFriendsTests : IDisposable
 		Drive.Do("wait 2");
 		Assert.Equal("Jiro", Drive.Label("lblEnemyName"));
 		Assert.Equal("準備OK", Drive.Label("lblEnemyPhase"));
+		Drive.Do("tap PnlRoomMatchControl.OnClickKick");
+		Assert.Contains("[scene] NewMenu", device.Do("wait 2"));
+		Drive.Do("wait 1");
+		Assert.Equal("", Drive.Label("lblEnemyName"));
+
+		device.Do(new[] { "tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
+			"tap BattleSelectController.OnClickRoomMatch BtnRoomJoin" }.Concat(p.room.no.ToString().Select(digit => "tap PnlRoomMatchInput.OnClickNumBer BtnNumber_" + digit))
+			.Concat(new[] { "tap PnlRoomMatchInput.OnClickOK", "wait 3", "tap PnlRoomMatchControl.OnClickReady" }).ToArray());
+		Drive.Do("wait 5");
+		Assert.Equal("Jiro", Drive.Label("lblEnemyName"));
+		Assert.Equal("準備OK", Drive.Label("lblEnemyPhase"));
 		Drive.Do("tap PnlRoomMatchControl.OnClickReady", "tap PnlRoomMatchControl.OnClickStart");
 		Assert.Equal("Room", Drive.Until("Room"));
-		Assert.Contains("[scene] Room", device.Do("wait 2"));
+		Assert.Contains("[scene] Room", device.Do("wait 8"));
 		Assert.Equal(TCGCommon.GAMETYPE.ROOM_MATCHING, TCGCommon.connectData.GetGame_Id());
 		Assert.Equal(new long[] { p.mid, other.mid }, new[] { TCGCommon.connectData.GetMID01(), TCGCommon.connectData.GetMID02() });
 	}
@@ -89,97 +101,87 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("", UserConfig.GetRoomMatchNo());
 	}
 
-	// An action played on one side of a room match reaches the other as Photon delivers it: the side that plays it (2P,
-	// not the room's master) has the other queue it and start its connection, then sends what it played; the master,
-	// given those, posts it to the server, whose battle plays it, and sends the answer back; given the answer, the
-	// first side plays it as well. (Two devices: this one as each side in turn, the other's part on the server the
-	// battle's second side.)
+	// A room battle of two devices, as Photon relays it between them: this one (the room's maker, its master, which
+	// posts every action to the server) and the other's (2P, which relays its actions to the master). Each side plays a
+	// unit on its turn: the server's one battle plays it on that side, and the other device shows it on its enemy row;
+	// a turn end gives the other its turn. 2P gives up (posting it itself, as the give-up names no side): the server
+	// charges its side, each device's result screen shows its own result, a win here and a loss there, and both go
+	// back to the room screen, as a room match does.
 	[Fact]
 	public void ARoomBattlesActionIsRelayedToTheOtherSide()
 	{
-		PlayerState me = Drive.OnMyPage("Hanako");
-		Battle game = GameServer.NewBattle(me, me.decks[0], 3, false);
-		Side other = game.sides[1];
-		long card = other.deck.First(c => Catalogue.CardOf(game.cards[c]).type == 1);
-		other.deck.Remove(card);
-		other.hand.Add(card);
-		other.memCur = GameServer.MemoryLimit;
-		game.now = 1;
-		var data = new BattleData.GAMEDATA();
-		data.SetGID(game.gid);
-		data.SetMID01(me.mid);
-		data.SetMID02(other.mid);
-		TCGCommon.connectData.SetGameData(data);
-		TCGCommon.connectData.SetGameID(TCGCommon.GAMETYPE.ROOM_MATCHING, false);
-		PhotonNetwork.ConnectUsingSettings("1.0");
-		Drive.Do("wait 1");
-		PhotonNetwork.CreateRoom("battle", new RoomOptions(), null);
-		Drive.Do("wait 1");
-		var remote = new PhotonPlayer { ID = 2 };
-		((System.Collections.Generic.List<PhotonPlayer>)RoomField("players").GetValue(PhotonNetwork.room)).Add(remote);
-		PhotonRPC receiver = new GameObject("PhotonObj(Clone)").AddComponent<PhotonRPC>();
-		receiver.gameObject.AddComponent<PhotonView>();
+		using var device = new Device("Jiro");
+		PlayerState other = device.Me;
+		other.decks[0].cards = Enumerable.Repeat(101, Catalogue.DeckSize).ToList();
+		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10", "tap CommonMenuController.OnClickBattleButton", "wait 2",
+			"tap BattleSelectController.OnClickRoomButton", "tap BattleSelectController.OnClickRoomMatch BtnRoomJoin");
+		PlayerState me = Drive.OnMyPage("Hanako", p => p.decks[0].cards = Enumerable.Repeat(101, Catalogue.DeckSize).ToList());
+		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
+			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
+		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
+		Drive.Do("wait 2");
+		device.Do(me.room.no.ToString().Select(digit => "tap PnlRoomMatchInput.OnClickNumBer BtnNumber_" + digit)
+			.Concat(new[] { "tap PnlRoomMatchInput.OnClickOK", "wait 3", "tap PnlRoomMatchControl.OnClickReady" }).ToArray());
+		Drive.Do("wait 2", "tap PnlRoomMatchControl.OnClickReady", "tap PnlRoomMatchControl.OnClickStart");
+		Assert.True(Both(device, () => GameObject.Find("PnlMulligun(Clone)") != null && other.battle == me.battle
+			&& me.battle.sides.All(s => s.hand.Count == GameServer.FirstHand)));
+		Both(device, () => false, null, 10);
+		Drive.Do("tap PnlMulligun.OnClick_OK");
+		device.Do("tap PnlMulligun.OnClick_OK");
 
-		ConnectControl two = BattleSide(other.mid, remote);
-		PhotonView.Sent.Clear();
-		var summon = new BattleData.ReciveData { summon = new BattleData.ReciveData.SUMMON(card, 2, 0, 0, 0, 0) };
-		two.UpdataMainCor(new BattleData.ApiData(ConnectConfig.ApiType.BATTLE_SUMMON_UNIT, other.mid), summon);
-		two.StartMainCor();
-		var played = PhotonView.Sent.ToList();
-		Assert.Equal(new[] { "UpdataMainCor", "StartMainCor", "SendSummonRPC" }, played.Select(r => r.Item2));
-		Assert.Equal(new object[] { (int)ConnectConfig.ApiType.BATTLE_SUMMON_UNIT, other.mid.ToString() }, played[0].Item3);
-		Assert.Equal(new object[] { card, 2, 0L, 0, 0, 0 }, played[2].Item3);
+		Battle b = me.battle;
+		Side first = b.sides[b.now];
+		foreach (Side s in new[] { first, b.Other(first) }) {
+			bool here = s.mid == me.mid;
+			Action<string> play = command => { if (here) Drive.Do(command); else device.Do(command); };
+			Assert.True(Both(device, () => b.now == s.index && s.hand.Count > GameServer.FirstHand));
+			Assert.True(Both(device, () => s.memCur > 0, () => play("tap PnlTopUI.OnClick_Reboot BtnMemory")));
+			Both(device, () => false, null, 3);
+			play("drag HandCard(Clone)(Clone)#1 userFieldBase");
+			Assert.True(Both(device, () => s.field.Count > 0));
+			long unit = s.field.Single().cdid;
+			Assert.Equal(101, b.cards[unit]);
+			if (here) Assert.True(Both(device, () => EnemyRow(device.Do("show")) == 1));
+			else Assert.True(Both(device, () => UnityEngine.Object.FindObjectsOfType<BattleFieldCard>()
+				.Any(c => c.GetCdid() == unit && c.transform.parent.name == "wgtField1")));
+			if (s == first) play("tap PnlTurn.OnClick_Phase");
+		}
 
-		ConnectControl one = BattleSide(me.mid, PhotonNetwork.player);
-		PhotonView.Sent.Clear();
-		Deliver(receiver, played);
-		Drive.Until(() => PhotonView.Sent.Any(r => r.Item2 == "ConnectRPC"));
-		Assert.Equal(card, other.field.Single().cdid);
-		Assert.Contains(Commands(one), c => c.GetCommond() == ConnectControl.COMMOND.SUMMON_UNIT && c.GetUSERID() == other.mid);
-		var answer = PhotonView.Sent.ToList();
-		Assert.Equal(new[] { "SendDataRPC_Byte", "ConnectRPC" }, answer.Select(r => r.Item2));
-
-		ConnectControl.self = two;
-		UserConfig.SetMID((int)other.mid);
-		Deliver(receiver, answer);
-		Drive.Until(() => two.GetCommondCount() > 0);
-		Assert.Equal(Commands(one).Select(c => c.GetCommond()), Commands(two).Select(c => c.GetCommond()));
-		Assert.True(two.GetConnectWait(ConnectControl.SYNCHRO_STATE.END));
+		device.Do("tap PnlCenterUI.OnClickOption", "tap PnlBattleMenu_Dialog.OnClick_GiveUp");
+		bool won = false, lost = false;
+		Assert.True(Both(device, () => (won |= GameObject.Find("holder_1") != null && GameObject.Find("holder_2") == null)
+			& (lost |= Result(device.Do("show")) == "holder_2")));
+		Assert.Equal(GameServer.Own(b, me).index, b.winner);
+		Assert.True(Both(device, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RoomMatch"
+			&& device.Do("show").Contains("scene RoomMatch")));
 	}
 
-	static System.Collections.Generic.IEnumerable<BattleData.CommondData> Commands(ConnectControl side)
+	// The result that a device's show lists on the battle's result screen: holder_1 a win, holder_2 a loss.
+	static string Result(string[] lines)
 	{
-		return Enumerable.Range(0, side.GetCommondCount()).Select(i => side.GetCommondList(i)).ToList();
+		return lines.Select(l => l.Trim()).FirstOrDefault(l => l == "holder_1" || l == "holder_2");
 	}
 
-	static System.Reflection.FieldInfo RoomField(string name)
+	// Both devices' game time, a second each in turn (after the acting device's command, while not done), until the
+	// condition holds, or a minute of turns has passed (or the turns given).
+	static bool Both(Device device, Func<bool> done, Action act = null, int turns = 30)
 	{
-		return typeof(Room).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		for (int i = 0; i < turns && !done(); i++) {
+			act?.Invoke();
+			Drive.Do("wait 1");
+			device.Do("wait 1");
+		}
+		return done();
 	}
 
-	// One side of the battle: its player, the room's master, its ConnectControl (its UIControl not started: no battle
-	// screen is here).
-	static ConnectControl BattleSide(long mid, PhotonPlayer master)
+	// The units that a device's show lists on its enemy row (wgtField1).
+	static int EnemyRow(string[] lines)
 	{
-		UserConfig.SetMID((int)mid);
-		RoomField("master").SetValue(PhotonNetwork.room, master);
-		var go = new GameObject("ConnectControl");
-		go.SetActive(false);
-		ConnectControl control = go.AddComponent<ConnectControl>();
-		var ui = new GameObject("UIControl");
-		ui.SetActive(false);
-		var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-		typeof(ConnectControl).GetField("uiControl", flags).SetValue(control, ui.AddComponent<UIControl>());
-		typeof(ConnectControl).GetField("photonControl", flags).SetValue(control, go.AddComponent<PhotonControl>());
-		go.SetActive(true);
-		return control;
-	}
-
-	// What one side sent, delivered to the other's receivers in order, as Photon does.
-	static void Deliver(PhotonRPC receiver, System.Collections.Generic.List<Tuple<PhotonView, string, object[]>> sent)
-	{
-		foreach (var rpc in sent)
-			typeof(PhotonRPC).GetMethod(rpc.Item2, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(receiver, rpc.Item3);
+		int row = Array.FindLastIndex(lines, l => l.Trim() == "wgtField1");
+		int count = 0;
+		for (int i = row + 1; row >= 0 && i < lines.Length && lines[i].StartsWith(lines[row].Replace("wgtField1", "  ")); i++)
+			if (lines[i].Trim() == "FieldCard(Clone)(Clone)") count++;
+		return count;
 	}
 
 	// A random match's entry with nobody else here: the player makes the room and waits, though left in a room joined
