@@ -109,14 +109,15 @@ public static partial class GameServer
 	}
 
 	// A full room's game (the room by its name): one battle of its two players (mid1 the one named), the battle of both.
-	// The room is done with once the game starts.
+	// A random match's room is done with once the game starts; a room match's stays for the next, with a new game id.
 	static object Game(Call call, System.Func<MatchRoom, PlayerState> mid1)
 	{
 		MatchRoom r = Rooms().FirstOrDefault(o => o.name == call["rn"]);
 		if (r == null || r.guest == null) return Ng(722, "no opponent");
-		Leave(r.host);
 		PlayerState one = mid1(r);
 		Battle b = Duel(r.gid, new[] { one, one == r.host ? r.guest : r.host }, r.tp == ArenaGame);
+		if (r.no == 0) Leave(r.host);
+		else r.gid = ++s_LastGame;
 		return Ok(new { gid = b.gid, r.tp, mid1 = b.sides[0].mid, mid2 = b.sides[1].mid, fst = b.first });
 	}
 }
