@@ -209,6 +209,18 @@ sealed class Device : IDisposable
 		return lines.ToArray();
 	}
 
+	/// <summary>Both devices' game time, a second each in turn (after the acting device's command, while not done), until
+	/// the condition holds, or a minute of turns has passed (or the turns given).</summary>
+	public bool Both(Func<bool> done, Action act = null, int turns = 30)
+	{
+		for (int i = 0; i < turns && !done(); i++) {
+			act?.Invoke();
+			Drive.Do("wait 1");
+			Do("wait 1");
+		}
+		return done();
+	}
+
 	/// <summary>The text of the label of that name that the last show printed.</summary>
 	public static string Label(string[] lines, string name)
 	{

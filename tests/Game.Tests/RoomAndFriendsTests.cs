@@ -123,9 +123,9 @@ public class RoomAndFriendsTests : IDisposable
 		device.Do(me.room.no.ToString().Select(digit => "tap PnlRoomMatchInput.OnClickNumBer BtnNumber_" + digit)
 			.Concat(new[] { "tap PnlRoomMatchInput.OnClickOK", "wait 3", "tap PnlRoomMatchControl.OnClickReady" }).ToArray());
 		Drive.Do("wait 2", "tap PnlRoomMatchControl.OnClickReady", "tap PnlRoomMatchControl.OnClickStart");
-		Assert.True(Both(device, () => GameObject.Find("PnlMulligun(Clone)") != null && other.battle == me.battle
+		Assert.True(device.Both(() => GameObject.Find("PnlMulligun(Clone)") != null && other.battle == me.battle
 			&& me.battle.sides.All(s => s.hand.Count == GameServer.FirstHand)));
-		Both(device, () => false, null, 10);
+		device.Both(() => false, null, 10);
 		Drive.Do("tap PnlMulligun.OnClick_OK");
 		device.Do("tap PnlMulligun.OnClick_OK");
 
@@ -134,25 +134,25 @@ public class RoomAndFriendsTests : IDisposable
 		foreach (Side s in new[] { first, b.Other(first) }) {
 			bool here = s.mid == me.mid;
 			Action<string> play = command => { if (here) Drive.Do(command); else device.Do(command); };
-			Assert.True(Both(device, () => b.now == s.index && s.hand.Count > GameServer.FirstHand));
-			Assert.True(Both(device, () => s.memCur > 0, () => play("tap PnlTopUI.OnClick_Reboot BtnMemory")));
-			Both(device, () => false, null, 3);
+			Assert.True(device.Both(() => b.now == s.index && s.hand.Count > GameServer.FirstHand));
+			Assert.True(device.Both(() => s.memCur > 0, () => play("tap PnlTopUI.OnClick_Reboot BtnMemory")));
+			device.Both(() => false, null, 3);
 			play("drag HandCard(Clone)(Clone)#1 userFieldBase");
-			Assert.True(Both(device, () => s.field.Count > 0));
+			Assert.True(device.Both(() => s.field.Count > 0));
 			long unit = s.field.Single().cdid;
 			Assert.Equal(101, b.cards[unit]);
-			if (here) Assert.True(Both(device, () => EnemyRow(device.Do("show")) == 1));
-			else Assert.True(Both(device, () => UnityEngine.Object.FindObjectsOfType<BattleFieldCard>()
+			if (here) Assert.True(device.Both(() => EnemyRow(device.Do("show")) == 1));
+			else Assert.True(device.Both(() => UnityEngine.Object.FindObjectsOfType<BattleFieldCard>()
 				.Any(c => c.GetCdid() == unit && c.transform.parent.name == "wgtField1")));
 			if (s == first) play("tap PnlTurn.OnClick_Phase");
 		}
 
 		device.Do("tap PnlCenterUI.OnClickOption", "tap PnlBattleMenu_Dialog.OnClick_GiveUp");
 		bool won = false, lost = false;
-		Assert.True(Both(device, () => (won |= GameObject.Find("holder_1") != null && GameObject.Find("holder_2") == null)
+		Assert.True(device.Both(() => (won |= GameObject.Find("holder_1") != null && GameObject.Find("holder_2") == null)
 			& (lost |= Result(device.Do("show")) == "holder_2")));
 		Assert.Equal(GameServer.Own(b, me).index, b.winner);
-		Assert.True(Both(device, () => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RoomMatch"
+		Assert.True(device.Both(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RoomMatch"
 			&& device.Do("show").Contains("scene RoomMatch")));
 	}
 
@@ -160,18 +160,6 @@ public class RoomAndFriendsTests : IDisposable
 	static string Result(string[] lines)
 	{
 		return lines.Select(l => l.Trim()).FirstOrDefault(l => l == "holder_1" || l == "holder_2");
-	}
-
-	// Both devices' game time, a second each in turn (after the acting device's command, while not done), until the
-	// condition holds, or a minute of turns has passed (or the turns given).
-	static bool Both(Device device, Func<bool> done, Action act = null, int turns = 30)
-	{
-		for (int i = 0; i < turns && !done(); i++) {
-			act?.Invoke();
-			Drive.Do("wait 1");
-			device.Do("wait 1");
-		}
-		return done();
 	}
 
 	// The units that a device's show lists on its enemy row (wgtField1).
@@ -224,10 +212,7 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal("Room", Drive.Until("Room"));
 		device.Do(match);
 		string[] other = new string[0];
-		for (int i = 0; i < 40 && !(GameObject.Find("PnlMulligun(Clone)") != null && other.Any(l => l.Trim() == "PnlMulligun(Clone)")); i++) {
-			Drive.Do("wait 1");
-			other = device.Do("wait 1", "show");
-		}
+		device.Both(() => GameObject.Find("PnlMulligun(Clone)") != null && (other = device.Do("show")).Any(l => l.Trim() == "PnlMulligun(Clone)"), null, 40);
 		Assert.Equal("BattleMain_test", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		Assert.NotNull(GameObject.Find("PnlMulligun(Clone)"));
 		Assert.Contains("scene BattleMain_test", other);

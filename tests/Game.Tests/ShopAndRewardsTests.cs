@@ -76,10 +76,7 @@ public class ShopAndRewardsTests : IDisposable
 		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10", "tap CommonMenuController.OnClickBattleButton", "wait 3",
 			"tap BattleSelectController.OnClickBuildButton", "wait 8", "tap PnlArenaEditDeck.OnClickGotoBattle");
 		string[] other = new string[0];
-		for (int i = 0; i < 40 && !(GameObject.Find("PnlMulligun(Clone)") != null && other.Any(l => l.Trim() == "PnlMulligun(Clone)")); i++) {
-			Drive.Do("wait 1");
-			other = device.Do("wait 1", "show");
-		}
+		device.Both(() => GameObject.Find("PnlMulligun(Clone)") != null && (other = device.Do("show")).Any(l => l.Trim() == "PnlMulligun(Clone)"), null, 40);
 		Assert.NotNull(GameObject.Find("PnlMulligun(Clone)"));
 		Assert.Contains(other, l => l.Trim() == "PnlMulligun(Clone)");
 		Battle b = p.battle;
