@@ -53,7 +53,6 @@ public class Room : RoomInfo
 {
 	internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
 	internal PhotonPlayer master;
-	internal int lastActorNumber;
 
 	public Room(string name, RoomOptions options) : base(name, options)
 	{
