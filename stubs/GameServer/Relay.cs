@@ -21,7 +21,6 @@ public static partial class GameServer
 	class RelayRoom
 	{
 		public string name;
-		public string props;	// the properties listed in the lobby, as the Photon stand-in packs them
 		public bool open, visible, cleanup;
 		public int max, master, lastActor;
 		public readonly List<Peer> peers = new List<Peer>();
@@ -41,7 +40,7 @@ public static partial class GameServer
 		});
 		// A poll that takes nothing is not printed.
 		Relay("poll", (call, p) => { call.quiet = p.inbox.Count == 0; return null; });
-		Relay("rooms", (call, p) => new Dictionary<string, object> { ["rooms"] = s_RelayRooms.Values.Where(r => r.visible).Select(Info).ToList() });
+		Relay("rooms", (call, p) => new Dictionary<string, object> { ["rooms"] = s_RelayRooms.Values.Where(r => r.visible).Select(r => r.name).ToList() });
 		Relay("join", Join);
 		Relay("leave", (call, p) => { Exit(p); return null; });
 		Relay("disconnect", (call, p) => { Exit(p); s_Peers.Remove(p.id); return null; });
@@ -87,11 +86,6 @@ public static partial class GameServer
 		foreach (Peer o in peers) o.inbox.Add(ev);
 	}
 
-	static object Info(RelayRoom r)
-	{
-		return new { r.name, r.open, r.visible, r.max, r.cleanup, r.props };
-	}
-
 	// PUN's create (create=1), join (join=1) or both, and its failures with their codes and messages.
 	static Dictionary<string, object> Join(Call call, Peer p)
 	{
@@ -100,7 +94,7 @@ public static partial class GameServer
 		bool made = r == null && create;
 		if (made) {
 			r = s_RelayRooms[call["name"]] = new RelayRoom { name = call["name"], open = call["open"] == "1", visible = call["visible"] == "1",
-				max = call.Int("max"), cleanup = call["cleanup"] == "1", props = call["props"] };
+				max = call.Int("max"), cleanup = call["cleanup"] == "1" };
 		}
 		string error = made ? null : r == null ? "Game does not exist" : !join ? "A game with the specified id already exist."
 			: !r.open ? "Game closed" : r.max > 0 && r.peers.Count >= r.max ? "Game full" : null;
@@ -113,7 +107,7 @@ public static partial class GameServer
 		r.peers.Add(p);
 		if (r.master == 0) r.master = p.actor;
 		Tell(r.peers.Where(o => o != p), new { ev = "enter", p.actor });
-		p.inbox.Add(new { ev = "joined", created = made, room = Info(r), p.actor, actors = r.peers.Select(o => o.actor).ToList(), r.master });
+		p.inbox.Add(new { ev = "joined", created = made, room = r.name, p.actor, actors = r.peers.Select(o => o.actor).ToList(), r.master });
 		p.inbox.AddRange(r.cache);
 		return null;
 	}

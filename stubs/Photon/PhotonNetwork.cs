@@ -173,11 +173,11 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	// The relay's visible rooms, with the properties named for the lobby.
+	// The relay's visible rooms.
 	public static RoomInfo[] GetRoomList()
 	{
 		JsonElement? answer = peer == 0 ? null : Ask("rooms");
-		return answer == null ? new RoomInfo[0] : answer.Value.GetProperty("rooms").EnumerateArray().Select(Info).ToArray();
+		return answer == null ? new RoomInfo[0] : answer.Value.GetProperty("rooms").EnumerateArray().Select(r => new RoomInfo(r.GetString())).ToArray();
 	}
 
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
@@ -207,18 +207,8 @@ public static class PhotonNetwork
 		createOnly = create && !join;
 		connectionStateDetailed = PeerState.Joining;
 		options = options ?? new RoomOptions();
-		var props = new List<object>();
-		foreach (string key in options.customRoomPropertiesForLobby ?? new string[0])
-		{
-			if (options.customRoomProperties != null && options.customRoomProperties.TryGetValue(key, out object value))
-			{
-				props.Add(key);
-				props.Add(value);
-			}
-		}
 		Ask("join", "name", roomName, "create", create ? "1" : "0", "join", join ? "1" : "0", "open", options.isOpen ? "1" : "0",
-			"visible", options.isVisible ? "1" : "0", "max", options.maxPlayers.ToString(), "cleanup", options.cleanupCacheOnLeave ? "1" : "0",
-			"props", Pack(props.ToArray()));
+			"visible", options.isVisible ? "1" : "0", "max", options.maxPlayers.ToString(), "cleanup", options.cleanupCacheOnLeave ? "1" : "0");
 		return true;
 	}
 
@@ -418,7 +408,7 @@ public static class PhotonNetwork
 		}
 		if (kind == "joined")
 		{
-			room = Info(ev.GetProperty("room"));
+			room = new Room(ev.GetProperty("room").GetString());
 			player.ID = ev.GetProperty("actor").GetInt32();
 			foreach (JsonElement actor in ev.GetProperty("actors").EnumerateArray())
 			{
@@ -493,21 +483,6 @@ public static class PhotonNetwork
 	static PhotonView View(int viewID)
 	{
 		return UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == viewID);
-	}
-
-	// A room as the relay lists it: its name, options and the properties named for the lobby.
-	static Room Info(JsonElement r)
-	{
-		var options = new RoomOptions { isOpen = r.GetProperty("open").GetBoolean(), isVisible = r.GetProperty("visible").GetBoolean(),
-			maxPlayers = (byte)r.GetProperty("max").GetInt32(), cleanupCacheOnLeave = r.GetProperty("cleanup").GetBoolean(),
-			customRoomProperties = new ExitGames.Client.Photon.Hashtable() };
-		object[] props = Unpack(r.GetProperty("props").GetString());
-		for (int i = 0; i + 1 < props.Length; i += 2)
-		{
-			options.customRoomProperties[props[i]] = props[i + 1];
-		}
-		options.customRoomPropertiesForLobby = options.customRoomProperties.Keys.Select(k => k.ToString()).ToArray();
-		return new Room(r.GetProperty("name").GetString(), options);
 	}
 
 	// Values as they travel, each with its type (int, long, string, byte[], ...), so that they arrive as they were sent.
