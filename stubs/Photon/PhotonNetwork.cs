@@ -249,18 +249,18 @@ public static class PhotonNetwork
 		if (peer == 0 || Ask("disconnect") != null)
 		{
 			queue.Clear();
-			Drop("OnDisconnectedFromPhoton");
+			Drop();
 		}
 	}
 
-	// The connection is gone: the callback named follows.
-	static void Drop(string callback)
+	// The connection is gone: OnDisconnectedFromPhoton follows.
+	static void Drop()
 	{
 		room = null;
 		player.ID = -1;
 		peer = 0;
 		connectionStateDetailed = PeerState.PeerCreated;
-		Enqueue(() => SendMonoMessage(callback));
+		Enqueue(() => SendMonoMessage("OnDisconnectedFromPhoton"));
 	}
 
 	public static bool SetMasterClient(PhotonPlayer masterClientPlayer)
@@ -384,7 +384,7 @@ public static class PhotonNetwork
 			Debug.LogWarning("Photon relay " + networkingPeer.ServerAddress + " (" + op + "): " + e.Message);
 			if (op != "connect")
 			{
-				Drop("OnDisconnectedFromPhoton");
+				Drop();
 			}
 			return null;
 		}
