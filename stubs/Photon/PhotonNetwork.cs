@@ -213,17 +213,6 @@ public static class PhotonNetwork
 	}
 
 	// Takes the local player out of its room at once; the relay tells the others.
-	static void Exit()
-	{
-		if (room == null)
-		{
-			return;
-		}
-		room = null;
-		player.ID = -1;
-		queue.Clear();
-	}
-
 	public static bool LeaveRoom()
 	{
 		if (room == null)
@@ -231,7 +220,9 @@ public static class PhotonNetwork
 			return false;
 		}
 		Ask("leave");
-		Exit();
+		room = null;
+		player.ID = -1;
+		queue.Clear();
 		Enqueue(() =>
 		{
 			SendMonoMessage("OnLeftRoom");
