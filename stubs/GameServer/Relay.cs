@@ -119,7 +119,6 @@ public static partial class GameServer
 		RelayRoom r = p.room;
 		if (r == null) return;
 		p.room = null;
-		p.inbox.Clear();
 		r.peers.Remove(p);
 		if (r.peers.Count == 0) {
 			s_RelayRooms.Remove(r.name);
