@@ -173,11 +173,11 @@ public static class PhotonNetwork
 		return true;
 	}
 
-	// The relay's visible rooms, with the properties named for the lobby.
+	// The relay's visible rooms.
 	public static RoomInfo[] GetRoomList()
 	{
 		JsonElement? answer = peer == 0 ? null : Ask("rooms");
-		return answer == null ? new RoomInfo[0] : answer.Value.GetProperty("rooms").EnumerateArray().Select(Info).ToArray();
+		return answer == null ? new RoomInfo[0] : answer.Value.GetProperty("rooms").EnumerateArray().Select(r => new RoomInfo(r.GetString())).ToArray();
 	}
 
 	public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
@@ -207,33 +207,12 @@ public static class PhotonNetwork
 		createOnly = create && !join;
 		connectionStateDetailed = PeerState.Joining;
 		options = options ?? new RoomOptions();
-		var props = new List<object>();
-		foreach (string key in options.customRoomPropertiesForLobby ?? new string[0])
-		{
-			if (options.customRoomProperties != null && options.customRoomProperties.TryGetValue(key, out object value))
-			{
-				props.Add(key);
-				props.Add(value);
-			}
-		}
 		Ask("join", "name", roomName, "create", create ? "1" : "0", "join", join ? "1" : "0", "open", options.isOpen ? "1" : "0",
-			"visible", options.isVisible ? "1" : "0", "max", options.maxPlayers.ToString(), "cleanup", options.cleanupCacheOnLeave ? "1" : "0",
-			"props", Pack(props.ToArray()));
+			"visible", options.isVisible ? "1" : "0", "max", options.maxPlayers.ToString(), "cleanup", options.cleanupCacheOnLeave ? "1" : "0");
 		return true;
 	}
 
 	// Takes the local player out of its room at once; the relay tells the others.
-	static void Exit()
-	{
-		if (room == null)
-		{
-			return;
-		}
-		room = null;
-		player.ID = -1;
-		queue.Clear();
-	}
-
 	public static bool LeaveRoom()
 	{
 		if (room == null)
@@ -241,7 +220,9 @@ public static class PhotonNetwork
 			return false;
 		}
 		Ask("leave");
-		Exit();
+		room = null;
+		player.ID = -1;
+		queue.Clear();
 		Enqueue(() =>
 		{
 			SendMonoMessage("OnLeftRoom");
@@ -259,18 +240,18 @@ public static class PhotonNetwork
 		if (peer == 0 || Ask("disconnect") != null)
 		{
 			queue.Clear();
-			Drop("OnDisconnectedFromPhoton");
+			Drop();
 		}
 	}
 
-	// The connection is gone: the callback named follows.
-	static void Drop(string callback)
+	// The connection is gone: OnDisconnectedFromPhoton follows.
+	static void Drop()
 	{
 		room = null;
 		player.ID = -1;
 		peer = 0;
 		connectionStateDetailed = PeerState.PeerCreated;
-		Enqueue(() => SendMonoMessage(callback));
+		Enqueue(() => SendMonoMessage("OnDisconnectedFromPhoton"));
 	}
 
 	public static bool SetMasterClient(PhotonPlayer masterClientPlayer)
@@ -394,7 +375,7 @@ public static class PhotonNetwork
 			Debug.LogWarning("Photon relay " + networkingPeer.ServerAddress + " (" + op + "): " + e.Message);
 			if (op != "connect")
 			{
-				Drop("OnDisconnectedFromPhoton");
+				Drop();
 			}
 			return null;
 		}
@@ -418,7 +399,7 @@ public static class PhotonNetwork
 		}
 		if (kind == "joined")
 		{
-			room = Info(ev.GetProperty("room"));
+			room = new Room(ev.GetProperty("room").GetString());
 			player.ID = ev.GetProperty("actor").GetInt32();
 			foreach (JsonElement actor in ev.GetProperty("actors").EnumerateArray())
 			{
@@ -493,21 +474,6 @@ public static class PhotonNetwork
 	static PhotonView View(int viewID)
 	{
 		return UnityEngine.Object.FindObjectsOfType<PhotonView>().FirstOrDefault(v => v.viewID == viewID);
-	}
-
-	// A room as the relay lists it: its name, options and the properties named for the lobby.
-	static Room Info(JsonElement r)
-	{
-		var options = new RoomOptions { isOpen = r.GetProperty("open").GetBoolean(), isVisible = r.GetProperty("visible").GetBoolean(),
-			maxPlayers = (byte)r.GetProperty("max").GetInt32(), cleanupCacheOnLeave = r.GetProperty("cleanup").GetBoolean(),
-			customRoomProperties = new ExitGames.Client.Photon.Hashtable() };
-		object[] props = Unpack(r.GetProperty("props").GetString());
-		for (int i = 0; i + 1 < props.Length; i += 2)
-		{
-			options.customRoomProperties[props[i]] = props[i + 1];
-		}
-		options.customRoomPropertiesForLobby = options.customRoomProperties.Keys.Select(k => k.ToString()).ToArray();
-		return new Room(r.GetProperty("name").GetString(), options);
 	}
 
 	// Values as they travel, each with its type (int, long, string, byte[], ...), so that they arrive as they were sent.
