@@ -55,6 +55,7 @@ public class PnlRoomMatchControl : AppBaseControl
 		SetEnemy(null);
 		SetPhase(PHASE_WAIT);
 
+		PhotonNetwork.isMessageQueueRunning = true;	// 対戦から戻る間止めてあった Photon の受信(UIControl.Game_End)を再開する
 		isBattleBack = PhotonNetwork.inRoom;
 		if (isBattleBack)
 		{

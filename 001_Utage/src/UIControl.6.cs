@@ -75,9 +75,11 @@ public partial class UIControl : MonoBehaviour {
 
 			//フォトンを終了する
 			bool disconnectF_ = (TCGCommon.connectData.GetGame_Id(false) == GAMETYPE.ROOM_MATCHING) ? false : true;
-			// Room matching keeps the Photon connection so the player can return to the room.
-			// Synchro and Photon objects are torn down in every case.
+			// Room matching keeps the Photon connection so the player can return to the room, holding what the
+			// other side sends (unless it has left) until the room screen is up. Synchro and Photon objects are torn
+			// down in every case.
 			yield return StartCoroutine(DisConnectRoom(disconnectF_));
+			PhotonNetwork.isMessageQueueRunning = disconnectF_ || playerCountF_;
 
 			// The head of the command list must be EndData at this point.
 			BattleData.EndData data_ = ConnectControl.self.GetCommondList(0) as BattleData.EndData;

@@ -106,7 +106,7 @@ public class RoomAndFriendsTests : IDisposable
 	// unit on its turn: the server's one battle plays it on that side, and the other device shows it on its enemy row;
 	// a turn end gives the other its turn. 2P gives up (posting it itself, as the give-up names no side): the server
 	// charges its side, each device's result screen shows its own result, a win here and a loss there, and both go
-	// back to the room screen, as a room match does.
+	// back to the room screen, as a room match does, each showing the other's name.
 	[Fact]
 	public void ARoomBattlesActionIsRelayedToTheOtherSide()
 	{
@@ -154,6 +154,7 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Equal(GameServer.Own(b, me).index, b.winner);
 		Assert.True(device.Both(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "RoomMatch"
 			&& device.Do("show").Contains("scene RoomMatch")));
+		Assert.True(device.Both(() => Drive.Label("lblEnemyName") == "Jiro" && Device.Label(device.Do("show"), "lblEnemyName") == "Hanako"));
 	}
 
 	// The result that a device's show lists on the battle's result screen: holder_1 a win, holder_2 a loss.
