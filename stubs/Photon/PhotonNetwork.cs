@@ -544,11 +544,16 @@ public static class PhotonNetwork
 	}
 }
 
-// Pumps PhotonNetwork's queue once a frame.
+// Pumps PhotonNetwork's queue once a frame, and disconnects as the app quits (the relay takes the device out of its room).
 public class PhotonHandler : MonoBehaviour
 {
 	void Update()
 	{
 		PhotonNetwork.Dispatch();
+	}
+
+	void OnApplicationQuit()
+	{
+		PhotonNetwork.Disconnect();
 	}
 }

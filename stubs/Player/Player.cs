@@ -18,7 +18,7 @@
 //   wait SECONDS                 runs that much game time more
 //   show                         prints the active scene, its active objects, the text of its visible labels and the GUI's
 //                                buttons
-//   quit
+//   quit                         (or the end of the input) gives the scenes' objects OnApplicationQuit and ends
 // A NAME (or TEXT) may end in #N: the N-th active object (or button) of that name (from 1), in the order show lists them.
 // Each command is carried out after one second of game time since the one before (a person's pace). It prints
 // each scene change and each web request (not the Photon stand-in's requests to its relay); the game's errors and
@@ -65,6 +65,7 @@ public static class Player
 			if (!Execute(line) || PlayerLoopRunner.QuitRequested) break;
 		}
 		Flush();
+		Quit();
 		if (PlayerLoopRunner.QuitRequested) Print("[quit] the game quit (Application.Quit)");
 		return 0;
 	}
@@ -95,6 +96,13 @@ public static class Player
 		// The game turns its log off (UserConfig); the player still shows its errors and exceptions.
 		Debug.logger.logEnabled = true;
 		Flush();
+	}
+
+	/// <summary>The game quits: the scenes' active objects (those kept across scenes too) get OnApplicationQuit, as the
+	/// engine gives them.</summary>
+	public static void Quit()
+	{
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static void Run(float seconds)

@@ -148,11 +148,12 @@ static class Drive
 		return go == null ? null : go.GetComponent<UILabel>().text;
 	}
 
-	/// <summary>Ends the game once what it started is done (requests, downloads, a scene change): no scene object keeps
-	/// running, and no lock is left held, for the next test.</summary>
+	/// <summary>Ends the game once what it started is done (requests, downloads, a scene change), through the Player's quit
+	/// (Photon leaves its room): no scene object keeps running, and no lock is left held, for the next test.</summary>
 	public static void Quit()
 	{
 		for (int i = 0; i < 60 * 60 && (i < 60 || MutexTool.IsAnyLock() || LoadTransition.IsLoadTransition); i++) Player.Frame();
+		Player.Quit();
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 			if (go.transform.parent == null) UnityEngine.Object.Destroy(go);
 		PlayerLoopRunner.RunFrame(Player.Step);
@@ -161,6 +162,9 @@ static class Drive
 		foreach (MutexTool.Type t in Enum.GetValues(typeof(MutexTool.Type)))
 			while (t != MutexTool.Type.MAX && MutexTool.IsLock(t)) MutexTool.Release(t);
 		typeof(LoadTransition).GetField("isLoadTransition", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		// Photon's callbacks still due (its OnDisconnectedFromPhoton of the quit) go with it too.
+		object due = typeof(PhotonNetwork).GetField("queue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		due.GetType().GetMethod("Clear").Invoke(due, null);
 		UserConfig.html_base = s_Base;
 	}
 }
