@@ -232,8 +232,13 @@ sealed class Device : IDisposable
 		return label == null ? null : label.Substring(("label " + name + ": ").Length);
 	}
 
+	bool m_Quit;
+
+	/// <summary>The Player quits (once, though disposed again).</summary>
 	public void Dispose()
 	{
+		if (m_Quit) return;
+		m_Quit = true;
 		m_Process.StandardInput.WriteLine("quit");
 		m_Process.StandardInput.Close();
 		if (!m_Process.WaitForExit(10000)) m_Process.Kill();

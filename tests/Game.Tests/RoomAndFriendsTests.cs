@@ -198,7 +198,7 @@ public class RoomAndFriendsTests : IDisposable
 
 	// Two players' random matches (free mode) meet in one room, the first one's: both devices open the battle of the
 	// server's one game (the game id this device has), its first hand to keep or redraw, each with the other's name on
-	// the enemy's plate.
+	// the enemy's plate; the other device quits mid-battle.
 	[Fact]
 	public void TwoRandomMatchesMeetAndBothOpenTheBattle()
 	{
@@ -222,6 +222,27 @@ public class RoomAndFriendsTests : IDisposable
 		Drive.Do("tap PnlCenterUI.OnHoverOver_UserInfo SprPlate_Enemy", "wait 2");
 		Assert.Equal("Jiro", Drive.Label("enemyInfo5"));
 		Assert.Equal("Hanako", Device.Label(device.Do("tap PnlCenterUI.OnHoverOver_UserInfo SprPlate_Enemy", "wait 2", "show"), "enemyInfo5"));
+
+		// Both keep their hands (the other, if first, ends its turn); at this player's turn the other's Player quits, and so
+		// leaves the room: this side, alone in it, shows the code's caution while it waits for the other's return, then
+		// ends the battle as for an opponent who has gone, on the screen that the code sends it to (the error screen).
+		device.Both(() => false, null, 10);
+		Drive.Do("tap PnlMulligun.OnClick_OK");
+		device.Do("tap PnlMulligun.OnClick_OK");
+		Battle b = p.battle;
+		Side mine = GameServer.Own(b, p);
+		Assert.True(device.Both(() => b.sides[b.now].hand.Count > GameServer.FirstHand));
+		if (b.now != mine.index) {
+			Assert.True(device.Both(() => b.Other(mine).memCur > 0, () => device.Do("tap PnlTopUI.OnClick_Reboot BtnMemory")));
+			device.Do("wait 3", "tap PnlTurn.OnClick_Phase");
+		}
+		Assert.True(device.Both(() => b.now == mine.index && mine.hand.Count > GameServer.FirstHand));
+		device.Dispose();
+		Drive.Do("wait 10");
+		Assert.Single(PhotonNetwork.playerList);
+		Assert.Equal("通信が不安定になっています", Drive.Label("mainObj1"));
+		Drive.Do("wait 50");
+		Assert.Equal("Error", Drive.Until("Error"));
 	}
 
 	// The names on the rows of the page's list.
