@@ -136,11 +136,11 @@ public partial class UIControl : MonoBehaviour
 		return 0;
 	}
 
-	//接続が切れた：エラーとしてバトルを終える
+	//接続が切れた（中断中のタイムアウト）：サーバーに切断を知らせ、その答えのコマンドでバトルを終える
 	public void DisConnect(ConnectControl.ERROR_CONNECT state_)
 	{
 		SetDebugName("DisConnect::" + state_);
-		SwichPhase(TCGCommon.PHASE.END, true);
+		ConnectControl.self.DisConnect();
 	}
 
 	public Camera GetCamera2D(LAYER layer_) { return camera2D[(int)layer_]; }

@@ -167,6 +167,11 @@ public static partial class GameServer
 			if (!b.Over) End(b, b.Other(Own(b, call.player)));
 			return Answer(b, EndCommands(b));
 		}));
+		// The player who posts it has been alone in the room past the wait: its side wins (unless the game is over).
+		Api("BATTLE_DISCONNECT", call => OnBattle(call, b => {
+			if (!b.Over) End(b, Own(b, call.player));
+			return Answer(b, EndCommands(b));
+		}));
 		Api("BATTLE_RESULT", Result);
 	}
 

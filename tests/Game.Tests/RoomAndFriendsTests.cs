@@ -199,7 +199,7 @@ public class RoomAndFriendsTests : IDisposable
 
 	// Two players' random matches (free mode) meet in one room, the first one's: both devices open the battle of the
 	// server's one game (the game id this device has), its first hand to keep or redraw, each with the other's name on
-	// the enemy's plate; the other device quits mid-battle.
+	// the enemy's plate; the other device quits mid-battle, and this one wins.
 	[Fact]
 	public void TwoRandomMatchesMeetAndBothOpenTheBattle()
 	{
@@ -226,7 +226,7 @@ public class RoomAndFriendsTests : IDisposable
 
 		// Both keep their hands (the other, if first, ends its turn); at this player's turn the other's Player quits, and so
 		// leaves the room: this side, alone in it, shows the code's caution while it waits for the other's return, then
-		// ends the battle as for an opponent who has gone, on the screen that the code sends it to (the error screen).
+		// tells the server that the opponent has gone, which gives it the win, and the result page comes.
 		device.Both(() => false, null, 10);
 		Drive.Do("tap PnlMulligun.OnClick_OK");
 		device.Do("tap PnlMulligun.OnClick_OK");
@@ -243,7 +243,8 @@ public class RoomAndFriendsTests : IDisposable
 		Assert.Single(PhotonNetwork.playerList);
 		Assert.Equal("通信が不安定になっています", Drive.Label("mainObj1"));
 		Drive.Do("wait 50");
-		Assert.Equal("Error", Drive.Until("Error"));
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Assert.Equal(mine.index, b.winner);
 	}
 
 	// The names on the rows of the page's list.
