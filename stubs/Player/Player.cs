@@ -281,7 +281,7 @@ public static class Player
 	// A public handler that takes count arguments, its optional parameters past them left out.
 	static MethodInfo Handler(Type type, string method, int count)
 	{
-		return Array.Find(type.GetMethods(BindingFlags.Public | BindingFlags.Instance),
+		return Array.Find(type.GetMethods(BindingFlags.Instance | BindingFlags.Public),
 			x => x.Name == method && x.GetParameters().Length >= count && x.GetParameters().Count(p => !p.IsOptional) <= count);
 	}
 
