@@ -158,7 +158,9 @@ public static partial class GameServer
 			if (b.now != s.index || b.Over) return Answer(b, new List<object> { new { type = "error_cmd", mid = s.mid } });
 			b.now = 1 - b.now;
 			b.turn++;
-			return Answer(b, new List<object> { new { type = "turn_end", mid = s.mid, next_mid = b.sides[b.now].mid } });
+			List<object> cmd = Settled(b);
+			cmd.Add(new { type = "turn_end", mid = s.mid, next_mid = b.sides[b.now].mid });
+			return Answer(b, cmd);
 		}));
 		// The computer's next action (one command, not a list), which the client then posts as the computer's (sd 1).
 		Api("BATTLE_COM_ACTION", call => OnBattle(call, b => Answer(b, ComAction(b, b.sides[1]))));
@@ -388,7 +390,15 @@ public static partial class GameServer
 	// The end, as each side sees it: result 1 a win, 2 a loss.
 	static List<object> EndCommands(Battle b)
 	{
-		return b.sides.Select(s => (object)new { type = "game_end", mid = s.mid, result = s.index == b.winner ? 1 : 2 }).ToList();
+		return Settled(b).Concat(b.sides.Select(s => (object)new { type = "game_end", mid = s.mid, result = s.index == b.winner ? 1 : 2 })).ToList();
+	}
+
+	// A choice still open when the turn or the game ends (the client lets either come while the cards are offered, and
+	// its selection waits for a select_card): the side takes the first card offered, as its pick would.
+	static List<object> Settled(Battle b)
+	{
+		return b.sides.Where(s => s.offered.Count > 0)
+			.Select(s => (object)new { type = "select_card", mid = s.mid, hnd_cdid = new[] { s.offered[0] }, dst_cdid = Choose(s, s.offered[0]) }).ToList();
 	}
 
 	static object Draw(Battle b, Side s, int count)

@@ -103,8 +103,9 @@ public class RoomAndFriendsTests : IDisposable
 
 	// A room battle of two devices, as Photon relays it between them: this one (the room's maker, its master, which
 	// posts every action to the server) and the other's (2P, which relays its actions to the master). Each side plays a
-	// unit on its turn: the server's one battle plays it on that side, and the other device shows it on its enemy row;
-	// a turn end gives the other its turn. 2P gives up (posting it itself, as the give-up names no side): the server
+	// unit on its turn (a messenger, whose cards it leaves unpicked): the server's one battle plays it on that side, and
+	// the other device shows it on its enemy row; its turn end gives the other its turn, and both devices go on to the
+	// next turn after each side's. 2P gives up (posting it itself, as the give-up names no side): the server
 	// charges its side, each device's result screen shows its own result, a win here and a loss there, and both go
 	// back to the room screen, as a room match does, each showing the other's name.
 	[Fact]
@@ -112,10 +113,10 @@ public class RoomAndFriendsTests : IDisposable
 	{
 		using var device = new Device("Jiro");
 		PlayerState other = device.Me;
-		other.decks[0].cards = Enumerable.Repeat(101, Catalogue.DeckSize).ToList();
+		other.decks[0].cards = Enumerable.Repeat(111, Catalogue.DeckSize).ToList();
 		device.Do("wait 6", "tap LoginControl.OnClickStartButton", "wait 10", "tap CommonMenuController.OnClickBattleButton", "wait 2",
 			"tap BattleSelectController.OnClickRoomButton", "tap BattleSelectController.OnClickRoomMatch BtnRoomJoin");
-		PlayerState me = Drive.OnMyPage("Hanako", p => p.decks[0].cards = Enumerable.Repeat(101, Catalogue.DeckSize).ToList());
+		PlayerState me = Drive.OnMyPage("Hanako", p => p.decks[0].cards = Enumerable.Repeat(111, Catalogue.DeckSize).ToList());
 		Drive.Do("tap CommonMenuController.OnClickBattleButton", "wait 2", "tap BattleSelectController.OnClickRoomButton",
 			"tap BattleSelectController.OnClickRoomMatch BtnRoomCrate");
 		Assert.Equal("RoomMatch", Drive.Until("RoomMatch"));
@@ -140,12 +141,14 @@ public class RoomAndFriendsTests : IDisposable
 			play("drag HandCard(Clone)(Clone)#1 userFieldBase");
 			Assert.True(device.Both(() => s.field.Count > 0));
 			long unit = s.field.Single().cdid;
-			Assert.Equal(101, b.cards[unit]);
+			Assert.Equal(111, b.cards[unit]);
 			if (here) Assert.True(device.Both(() => EnemyRow(device.Do("show")) == 1));
 			else Assert.True(device.Both(() => UnityEngine.Object.FindObjectsOfType<BattleFieldCard>()
 				.Any(c => c.GetCdid() == unit && c.transform.parent.name == "wgtField1")));
-			if (s == first) play("tap PnlTurn.OnClick_Phase");
+			play("tap PnlTurn.OnClick_Phase");
 		}
+		int hand = first.hand.Count;
+		Assert.True(device.Both(() => first.hand.Count > hand));
 
 		device.Do("tap PnlCenterUI.OnClickOption", "tap PnlBattleMenu_Dialog.OnClick_GiveUp");
 		bool won = false, lost = false;
