@@ -96,7 +96,7 @@ namespace BattleData
 		public long GetErrorMID() { return errorMID; }
 		public void SetErrorMid() { errorMID = nowMID; }
 		//手番が移った（ChangeNowMID・次の手番）：戻す手番も今の手番にする
-		public void ChangeErrorMID() { errorMID = nowMID; }
+		public void ChangeErrorMID() { SetErrorMid(); }
 
 		//------< 時間 >------
 		public double GetBaseTime() { return baseTime; }
