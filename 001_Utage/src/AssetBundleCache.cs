@@ -458,6 +458,7 @@ public class AssetBundleCache : MonoBehaviour
 			catch (Exception e) {
 				Debug.LogError("Error: "+name+" "+ver+" "+e.Message);
 				stat = STAT.ERROR;
+				return;
 				}
 
 			if( !AssetBundleCache.dict_version.ContainsKey(name) ) {
@@ -586,15 +587,20 @@ public class AssetBundleCache : MonoBehaviour
 						}
 						else {
 							string _name = Path.GetFileName(zip_ent.FileName);
-							ver = Common.getAssetBundleVersion(zip_ent.FileName)+"";
+							string _ver = Common.getAssetBundleVersion(zip_ent.FileName)+"";
 							LoadingControl.error = "isCache start";
-							bool _cache = AssetBundleCache.isCache(_name,ver);
+							bool _cache = AssetBundleCache.isCache(_name,_ver);
 							LoadingControl.error = "isCache done";
 							if( !_cache ) {
 								zip_buf = new byte[zip_ent.UncompressedSize];
 								LoadingControl.error = "zs.Read start";
 								try {
-									zs.Read(zip_buf,0,zip_buf.Length);
+									int _off = 0;
+									while( _off < zip_buf.Length ) {
+										int _n = zs.Read(zip_buf,_off,zip_buf.Length-_off);
+										if( _n <= 0 ) { throw new EndOfStreamException(); }
+										_off += _n;
+									}
 									LoadingControl.error = "zs.Read done";
 									stat = STAT.UNZIP_WRITE;
 									return true;
@@ -608,23 +614,24 @@ public class AssetBundleCache : MonoBehaviour
 					case STAT.UNZIP_WRITE:
 						{
 							string _name = Path.GetFileName(zip_ent.FileName);
-							ver = Common.getAssetBundleVersion(zip_ent.FileName)+"";
+							string _ver = Common.getAssetBundleVersion(zip_ent.FileName)+"";
 							LoadingControl.error = "lock_file start";
 							AssetBundleCache.lock_file(_name);
 							LoadingControl.error = "lock_file done, _writeCache start";
-							_writeCache(_name,zip_buf,ver);
+							_writeCache(_name,zip_buf,_ver);
 							LoadingControl.error = "_writeCache done";
 							if( stat == STAT.DONE ) {
 								LoadingControl.error = "unlock_file start";
 								AssetBundleCache.unlock_file(_name);
 								LoadingControl.error = "unlock_file done";
+								stat = STAT.UNZIP_UNCOMP;
 							}
-							stat = STAT.UNZIP_UNCOMP;
 							return true;
 						}
 					case STAT.PURGE:
 						_purgeCache();
 						if( stat == STAT.DONE ) {
+							AssetBundleCache.unlock_file(Path.GetFileName(zip_ent.FileName));
 							stat = STAT.UNZIP_UNCOMP;
 						}
 						break;
