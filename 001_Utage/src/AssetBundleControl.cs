@@ -630,7 +630,8 @@ public class AssetBundleControl : MonoBehaviour
 								}
 							}
 						}
-					} else {
+					}
+					if (!bOK) {
 						DebugControl.AddDebugString("DownloadAssetBundle cache error");
 						container.errorType = ErrorTypeID.Error;
 
