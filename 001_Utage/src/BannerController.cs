@@ -115,7 +115,16 @@ public class BannerController : MonoBehaviour
 	{
 		Count = 0;
 		CenterIndex = 0;
+		foreach (var banner in BannerDictionary.Values)
+		{
+			GameObject.Destroy(banner);
+		}
 		BannerDictionary.Clear();
+		foreach (var dot in DotDictionary.Values)
+		{
+			GameObject.Destroy(dot.gameObject);
+		}
+		DotDictionary.Clear();
 		ScrollView.enabled = true;
 		TwoBannerModeFlag = false;
 	}
