@@ -442,7 +442,6 @@ public class BattleDetialCard : BattleBaseCard
                         if ( !string.IsNullOrEmpty(paymentMethodOfCostString) )
                         {
                             setString_ = paymentMethodOfCostString;
-                            keyWordCount_++;
                         }
                         break;
                 }
@@ -539,7 +538,6 @@ public class BattleDetialCard : BattleBaseCard
                         if ( !string.IsNullOrEmpty(paymentMethodOfCostString) )
                         {
                             keySetString_ = paymentMethodOfCostString;
-                            keyWordCount_++;
                         }
                         break;
                     }
