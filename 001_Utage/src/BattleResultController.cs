@@ -628,9 +628,9 @@ public class BattleResultController : MonoBehaviour
                     ExpBarSprite.transform.localScale = new Vector3(1, 0, 1);
                     fromLevelExp = 0;
 
-                    expLength = int.Parse(battleResultData.expTableInfo[0].expNext) - int.Parse(battleResultData.beforeExp);
+                    expLength = int.Parse(battleResultData.expTableInfo[nextExpArrayCnt].expNext) - int.Parse(battleResultData.expTableInfo[nextExpArrayCnt].expFrom);
 
-                    nextLevelExp = (int.Parse(battleResultData.expTableInfo[0].expNext) - int.Parse(battleResultData.expTableInfo[0].expNext));
+                    nextLevelExp = (int.Parse(battleResultData.expTableInfo[nextExpArrayCnt].expNext) - (int)oldExp);
 
                     LevelLabel.text = level.ToString();
                     ExpBarSprite.transform.localScale = new Vector3(1, (float)fromLevelExp / (float)expLength, 1);
