@@ -490,7 +490,7 @@ public class Connect : MonoBehaviour
 						if (Common.maintenanceMode != MaintenanceStatus.Normal) {
 							stat = STAT.RELEASE;
 							return true;
-						} else if (con.isDispErrorDialog) {
+						} else if (con.isDispErrorDialog && con.errorType != ErrorTypeID.None) {
 							stat = STAT.DIALOG;
 							return true;
 						} else if (con.errorType != ErrorTypeID.None) {
@@ -1120,6 +1120,7 @@ public class Connect : MonoBehaviour
 
 					case STAT.INIT:
 						Debug.Log("Load: " + url);
+						elapsedTime = 0.0f;
 						www = new WWW (url);
 						stat = STAT.RUN;
 						break;
