@@ -469,6 +469,7 @@ public partial class ConnectControl : AppBaseControl
 			attackCommond = new BattleData.DamageData(COMMOND.DAMAGE_USER, def_pid, damage);
 			attackCommond.SetApiData(GetApiList());
 			attackCommond.SetReciveData(GetReciveList());
+			attackCommond.SetLastF(true);
 			AddCommondList(attackCommond);
 			break;
 		case 2:
