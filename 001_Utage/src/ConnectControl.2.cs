@@ -388,7 +388,7 @@ public partial class ConnectControl : AppBaseControl {
                             SetErrorConfrimationWait(SYNCHRO_STATE.END, "Last_Confrimation::TURN::ONCE");
                             connecrErrorData_ = GetConnectErrorData();
                             SetErrorConfrimationWait(SYNCHRO_STATE.WAIT, "Last_Confrimation::TURN::ONCE_END");
-                            BattleData.ApiData apiData_ = GetApiList(errorData_.GetApiCount());
+                            BattleData.ApiData apiData_ = GetApiList(connecrErrorData_.GetApiCount());
                             BattleData.SaveRpc rpc_ = new BattleData.SaveRpc();
                             rpc_.SetRpcName("ConnectConfrimation_ApiRPC");
                             rpc_.SetApiType((int)apiData_.GetApi());
