@@ -819,7 +819,7 @@ public partial class ConnectControl : AppBaseControl
     }
     public void SetBaseTime()
     {
-        bool connect_ = uiControl.ConnectRpc() == 2 && uiControl.ConnectRpc() == 3;
+        bool connect_ = uiControl.ConnectRpc() == 2 || uiControl.ConnectRpc() == 3;
         double time_ = connect_ ? PhotonNetwork.time : Time.realtimeSinceStartup;
         gameData.SetBaseTime(time_);
     }

@@ -75,7 +75,6 @@ public static class PhotonNetwork
 	static readonly List<GameObject> instantiated = new List<GameObject>();
 	// What is due, each with the frame of the device that sent it (null for this device's own results).
 	static readonly Queue<KeyValuePair<string, Action>> queue = new Queue<KeyValuePair<string, Action>>();
-	static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 	static PhotonHandler handler;
 	static int peer;
 	// The frames to wait before the next frame's worth of what another device sent is due.
@@ -109,9 +108,10 @@ public static class PhotonNetwork
 		get { return room == null ? new PhotonPlayer[0] : room.players.ToArray(); }
 	}
 
+	// The server's clock in seconds: here the device's own, which runs at the pace of its frames.
 	public static double time
 	{
-		get { return clock.Elapsed.TotalSeconds; }
+		get { return Time.realtimeSinceStartup; }
 	}
 
 	public static bool ConnectUsingSettings(string gameVersion)
