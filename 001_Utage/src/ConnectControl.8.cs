@@ -412,7 +412,7 @@ public partial class ConnectControl : AppBaseControl
     /// </summary>
     public double GetTimeSubstract()
     {
-        bool connectStream = (uiControl.ConnectRpc() == 2 && uiControl.ConnectRpc() == 3);//photon網かをチェック
+        bool connectStream = (uiControl.ConnectRpc() == 2 || uiControl.ConnectRpc() == 3);//photon網かをチェック
 
         double nowTime = (connectStream) ? PhotonNetwork.time : Time.realtimeSinceStartup;//ストリームによって時間の取得サーバーを変更する
         double subtractTime = 0;//非稼働分を入れるための変数
@@ -922,6 +922,7 @@ public partial class ConnectControl : AppBaseControl
                 break;
 
             case 1://特定値から
+                count = saveDamageList.Count;
                 for (int i = 0; i < saveDamageList.Count; i++)
                 {
                     if(saveDamageList[i].GetCdid() == saveData_.GetCdid() && saveDamageList[i].GetECdid() == saveData_.GetECdid())
@@ -942,10 +943,11 @@ public partial class ConnectControl : AppBaseControl
                 {
                     if (saveDamageList[i].GetCdid() == saveData_.GetCdid())
                     {
-                        int rCount = count - foreachCount;//減算ごとのカウント
+                        int rCount = i;//減算ごとのカウント
                         if (saveDamageList.Count > rCount)
                         {
                             saveDamageList.RemoveAt(rCount);
+                            i--;
                         }
                         foreachCount++;
                     }
@@ -996,6 +998,8 @@ public partial class ConnectControl : AppBaseControl
                             break;
                     }
                 }
+                // A CDID left at 0 (ability, card pick, charge) takes the first entry.
+                count = cdid_ == 0 ? 0 : saveCostList.Count;
                 for (int i = 0; i < saveCostList.Count; i++)
                 {
                     if (saveCostList[i].GetCdid() == cdid_)
