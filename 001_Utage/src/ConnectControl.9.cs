@@ -349,7 +349,11 @@ public partial class ConnectControl : AppBaseControl
     {
         bool isF = false;
         // Only the attack of the first command is checked.
-        BattleData.ReciveData.ATTACK attack =  self.GetCommondList ().GetReciveData ().attack;
+        BattleData.CommondData commond = self.GetCommondList ();
+        if( commond == null ){
+            return isF;
+        }
+        BattleData.ReciveData.ATTACK attack =  commond.GetReciveData ().attack;
         if( attack.GetCdid() == cdid_ )
         {
             isF = true;
