@@ -895,13 +895,13 @@ public partial class ConnectControl : AppBaseControl
 		//プライオリティリストに追加
 		AddCommondList(memory_stack);
 		
-		// Both counters are increased by mx and cur for every command type, with the sign taken as
-		// passed. Example: break (2, -1) raises the maximum by 2 and lowers memory by 1.
+		// Both counters are increased by mx and cur, except that a subtract lowers memory by cur. A
+		// cur of -1 stands for mx: break (2, -1) raises both by 2.
 		pcData[iUser].SetInt(BattleData.PCDATA.INTGER.MEMORY_MAX,
 		                     pcData[iUser].GetInt(BattleData.PCDATA.INTGER.MEMORY_MAX) + mx);
 		
 		pcData[iUser].SetInt(BattleData.PCDATA.INTGER.MEMORY,
-		                     pcData[iUser].GetInt(BattleData.PCDATA.INTGER.MEMORY) + cur);
+		                     pcData[iUser].GetInt(BattleData.PCDATA.INTGER.MEMORY) + (cmd_ == COMMOND.MEMORY_SUBTRACT ? -cur : cur));
 		
 		StartDebugCor ();
 	}
