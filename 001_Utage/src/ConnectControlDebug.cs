@@ -532,7 +532,7 @@ public partial class ConnectControl {
 
         long miD = GetMiD();
 
-        long def = 0;
+        long def = 1000336;
         long attackCdid = user_ ? debugAttackCdid : debugDamageCdid;
         long damageCdid = !user_ ? debugAttackCdid : debugDamageCdid;
         long USERID = (user_) ? miD : def;
