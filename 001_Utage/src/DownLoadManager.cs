@@ -137,7 +137,6 @@ public class DownLoadManager : MonoBehaviour
                             {
                                 Debug.LogError(ex);
                                 DebugControl.AddDebugString("Download EXCEPTION: " + ex);
-                                loadResCoroutine = null;
                                 _error = true;
                                 _ResetDic();
                             }
@@ -167,7 +166,6 @@ public class DownLoadManager : MonoBehaviour
                                         {
                                             Debug.LogError(ex);
                                             DebugControl.AddDebugString("Download EXCEPTION: " + ex);
-                                            loadResCoroutine = null;
                                             _error = true;
                                             _ResetDic();
                                         }
@@ -182,8 +180,8 @@ public class DownLoadManager : MonoBehaviour
                             downloadContainer = container;
 
                             if (GetAssetType(k_) != ASSETTYPE.SE //サウンドデータの場合には再生終了時にアンロードするのでここでの読み込みはしない
-                                || GetAssetType(k_) != ASSETTYPE.BGM
-                                || GetAssetType(k_) != ASSETTYPE.VOICE
+                                && GetAssetType(k_) != ASSETTYPE.BGM
+                                && GetAssetType(k_) != ASSETTYPE.VOICE
                                 )
                             {
                                 assetBundleControl.AddUnloadList(downloadContainer);
@@ -199,7 +197,6 @@ public class DownLoadManager : MonoBehaviour
                         case AssetBundleCallbackStatus.ERROR:
                             DebugControl.AddDebugString("Download ERROR: " + container.url);
                             Debug.Log("アセット読み込みエラー");
-                            loadResCoroutine = null;
                             _error = true;
                             _ResetDic();
                             break;
@@ -941,8 +938,8 @@ public class DownLoadManager : MonoBehaviour
         Debug.Log("キャッシュに残しているアセットデータを削除するURL：" + saveContainer.url);
         string assetName = (string)saveContainer.userObject;
         if (GetAssetType(assetName) != ASSETTYPE.SE
-            || GetAssetType(assetName) != ASSETTYPE.BGM
-            || GetAssetType(assetName) != ASSETTYPE.VOICE
+            && GetAssetType(assetName) != ASSETTYPE.BGM
+            && GetAssetType(assetName) != ASSETTYPE.VOICE
             )
         {
             assetBundleControl.AddUnloadList(saveContainer);
