@@ -72,9 +72,9 @@ public class Eff_At_GC_032 : EffectBase
         // The hit is signalled at the start of the second phase, after 0.5 seconds by default.
         SetIsEvent(true);
 
-        // Unlike the first phase, this passes limitTimes[1], not the phase's start time, as the
+        // Like the first phase, this passes the phase's start time, limitTimes[0], as the
         // second argument.
-        yield return StartCoroutine(UpdateLimitPosCor(limitTime_, limitTimes[1]));
+        yield return StartCoroutine(UpdateLimitPosCor(limitTime_, limitTimes[0]));
 
 
     }
