@@ -238,7 +238,10 @@ public class EffectAccess : MonoBehaviour
 			yield return null;
 		}
 
-		gameObject.SetActive(false);
+		if (state != STATE.LOAD)
+		{
+			gameObject.SetActive(false);
+		}
 		yield break;
 	}
 
