@@ -2510,8 +2510,8 @@ public class EffectControl : MonoBehaviour {
                 // The time is not clamped here. At half time 1 - 2^-5 = 0.96875, so the output is
                 // start_ + 0.96875 × end_.
                 float out_data = end_ * (-(Mathf.Pow(2, -10 * (nowTime_ / endTime_))) + 1) + start_;
-                // At or past endTime_ this returns end_ itself, without start_ added.
-                output = (nowTime_ >= endTime_) ? end_ : out_data;
+                // At or past endTime_ this returns start_ + end_ exactly.
+                output = (nowTime_ >= endTime_) ? start_ + end_ : out_data;
                 break;
 
         }
