@@ -10,8 +10,8 @@ public class EffectParticle_Option : MonoBehaviour
 
     void Start()
     {
-        // Loops a fixed 10 slots, so the array must hold at least 10; empty slots are skipped.
-        for (int i = 0; i < 10; i++)
+        // Loops over every slot in the array; empty slots are skipped.
+        for (int i = 0; i < render.Length; i++)
         {
             if (render[i] != null)
             {
