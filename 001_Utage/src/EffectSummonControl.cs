@@ -2150,9 +2150,8 @@ public class EffectSummonControl : MonoBehaviour {
 			float nowTime_ = Time.realtimeSinceStartup - startTime_;
 			float moveRate_ = EffectControl.self.GetEasing(EffectControl.EASING.Quadratic_OUT,0.0f,1.0f,nowTime_,limitTime_);
 			float endY_ = 720.0f * moveRate_;
-			Quaternion startQua_ = Quaternion.Euler(new Vector3(0,0,0));
 			Quaternion endQua_ = Quaternion.Euler(new Vector3(0,endY_,0));
-			effectObj.transform.localRotation = Quaternion.Lerp(startQua_,endQua_,moveRate_);
+			effectObj.transform.localRotation = endQua_;
 			// The flag makes DrawUpdate run once, on the first frame past 90°, which is when the
 			// eased rate exceeds 0.125.
 			if(isChangeTexF_ == false && endY_ > 90f){
