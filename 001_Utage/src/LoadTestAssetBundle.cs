@@ -109,6 +109,7 @@ public class LoadTestAssetBundle : MonoBehaviour {
 		yield return www;
 
 		if (www.error != null) {
+			execLoadAssetBundle = false;
 			throw new UnityException("WWW download had an error:" + www.error);
 		}
 
