@@ -520,9 +520,10 @@ public class LoginControl : AppBaseControl
 		// The Contains check comes first because indexing a missing key on a JsonData object
 		// throws. Count > 0 rejects an empty data value.
 		if(((IDictionary)jd).Contains("data") && jd["data"] != null && jd["data"].Count > 0) {
-			uuid	= jd["data"]["uuid"].ToString();
-			sid		= jd["data"]["sid"].ToString();
-			mid		= jd["data"]["mid"].ToString();
+			IDictionary dataDict = jd["data"];
+			uuid	= dataDict.Contains("uuid") ? jd["data"]["uuid"].ToString() : null;
+			sid		= dataDict.Contains("sid") ? jd["data"]["sid"].ToString() : null;
+			mid		= dataDict.Contains("mid") ? jd["data"]["mid"].ToString() : null;
 		}
 		
 		if (uuid != null && sid != null && mid != null) {
