@@ -748,6 +748,7 @@ public class MenuControl : AppBaseControl
             dialog.buttonNumType = CommonDialogData.BUTTON_NUM_TYPE.ONE;
             GetCommonDialogManager().CreateCommonDialog(dialog, AppConfig.DIALOG_TYPE.COMMON);
             dialog = null;
+            PnlLoadingShort.self.LoadEnd();
             yield break;
         }            
 
