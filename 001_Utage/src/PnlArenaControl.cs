@@ -724,6 +724,7 @@ public class PnlArenaControl : PageBaseControl{
         
         string status;
         if( post.con.errorType != WaitForPost.ERROR_TYPE.NONE){
+            ErrorSceneManager.GotoErrorScene();
             yield break;
         }
         status = this.jsonData["status"].ToString();
