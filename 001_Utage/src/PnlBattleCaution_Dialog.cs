@@ -344,8 +344,9 @@ public class PnlBattleCaution_Dialog : MonoBehaviour
 	}
 
 	/// <summary>
-	/// WINDOW_IN only rewrites the text if the status changed. Changing status also restarts the
-	/// running fade-in timer. Repeating the same status while the warning is shown does nothing.
+	/// WINDOW_IN only rewrites the text and position if the status changed or the warning was not
+	/// open. Changing status also restarts the running fade-in timer. Repeating the same status
+	/// while the warning is open does nothing.
 	/// </summary>
 	public void SwitchCor( STATE state_, MAINSTATUS status_, Vector3 wPos )
 	{
@@ -353,7 +354,7 @@ public class PnlBattleCaution_Dialog : MonoBehaviour
 		{
 		case STATE.WINDOW_IN:
 
-			if( status != status_ )
+			if( status != status_ || state != state_ )
 			{
 				SwitchStatus(status_);
 				UpdateObj(wPos);
