@@ -125,6 +125,8 @@ public class PnlBattleHelp_Dialog : MonoBehaviour
 
 		//------------
 		
+		// A close cut short by this open leaves its items; they go before the new ones are made.
+		DeleteHeadLine();
 		CreateHeadLine();
 		yield return new WaitForSeconds(0.2f);
 		
@@ -190,6 +192,8 @@ public class PnlBattleHelp_Dialog : MonoBehaviour
 	
 		//----------------------------------------------
 		// 終了処理.
+		if( GetWindow() == WINDOW.IN )
+		{ yield break; }
 		gameObject.SetActive(false);
 		// Items are rebuilt on every open, so they are destroyed on close and again on destroy.
 		DeleteHeadLine();
