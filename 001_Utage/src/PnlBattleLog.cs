@@ -183,7 +183,7 @@ public class PnlBattleLog : MonoBehaviour {
 		SwitchStatus(STATUS.LOG_OUT);
 		while(true) {
 			// Stops if the window was reopened before it finished closing.
-			if((int)GetStatus() == (int)STATUS.WINDOW_IN) { break; }
+			if((int)GetStatus() == (int)STATUS.WINDOW_IN) { yield break; }
 			float nowTime_ = Time.realtimeSinceStartup - startTime_;
 			rate_ = Mathf.Min(nowTime_/limitTime_, 1f);
 			spr[(int)SPR.BG].alpha = (1f - rate_) * mask_;
