@@ -295,6 +295,7 @@ public class PnlBattleNaviWindow : MonoBehaviour
                       // Must come before Window_In starts, because its SetParts reads naviText.
                       SwitchNaviType(naviText_);
 
+                      StopAllCoroutines();
                       StartCoroutine(Window_In());
                   }
                 }
@@ -678,6 +679,7 @@ public class PnlBattleNaviWindow : MonoBehaviour
             {
                 // Restarting the clock gives the newly requested line its full display time.
                 startTime_ = Time.realtimeSinceStartup;
+                checkText_ = naviText;
                 SetParts();
             }
 
