@@ -165,7 +165,7 @@ public class PnlBattleOption_Dialog : MonoBehaviour
 
 			if( this.GetWindow(  ) == WINDOW.IN )
 			{
-				break;
+				yield break;
 			}
 
 			if( rate_ >= 1.0f )
