@@ -344,7 +344,9 @@ public partial class PnlBottomUI : MonoBehaviour {
 			state_ = (state_ == 0) ? 1 : 0;
 			field_ = (state_ == 0) ? userField : enemyField;
 			// ひかれているカード数は0から始めます
-			chaseIndex_ = Mathf.Max (GetFieldCard (state_) - 1, 0);
+			chaseIndex_ = Mathf.Max (Mathf.Min (7, GetFieldCard (state_)) - 1, 0);
+			startX = fieldCardStartX_ [chaseIndex_];
+			nextPosX = startX * -2.0f;
 			posX = startX * chaseIndex_ + leftNum * nextPosX;
 			move = new Vector3 (posX, 0.0f, 0.0f);
 
