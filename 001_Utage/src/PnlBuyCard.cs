@@ -251,10 +251,10 @@ public class PnlBuyCard : MonoBehaviour {
 		disposeF = false;
 		upF = false;
 		quadMat.SetFloat ("_LineFloat", 0.0f);
-		TweenPosition tweenPos_ = quadPack[0].GetComponent<TweenPosition>();
+		TweenPosition tweenPos_ = MainPack.GetComponent<TweenPosition>();
 		tweenPos_.enabled = true;
 		tweenPos_.from = texPack.transform.localPosition;
-		tweenPos_.to = new Vector3(0.0f, 0.0f, quadPack[0].transform.localPosition.z);
+		tweenPos_.to = new Vector3(0.0f, 0.0f, MainPack.transform.localPosition.z);
 		// isAcceler halves every duration taken from baseDuration.
 		tweenPos_.duration = isAcceler ? btnBase.baseDuration/2.0f : btnBase.baseDuration;
 		tweenPos_.ResetToBeginning();
