@@ -445,7 +445,7 @@ public class PnlBuyCardSkipDialog : MonoBehaviour
 			page = -1;
 
 		//ページ送りがなかった場合はカード画像の制作を行わない
-		if (SetPageNoether(page)) return;
+		if (SetPageNoether(page) || page == 0) return;
 
 		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.OK);
 
@@ -657,8 +657,8 @@ public class PnlBuyCardSkipDialog : MonoBehaviour
 
 		TweenScale ts = DetaileObject.GetComponent<TweenScale>();
 		ts.from = Vector3.one;
-		Vector3 _v = new Vector3(DetaileBg.height / cardBaseSize * 0.95f,
-			DetaileBg.height / cardBaseSize * 0.95f, 0);
+		Vector3 _v = new Vector3((float)DetaileBg.height / cardBaseSize * 0.95f,
+			(float)DetaileBg.height / cardBaseSize * 0.95f, 0);
 		ts.to = _v;
 
 		ts.enabled = true;
