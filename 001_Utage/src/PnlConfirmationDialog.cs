@@ -163,7 +163,10 @@ public class PnlConfirmationDialog : MonoBehaviour
 
 			// Real-money dialogs stay open until the store callback. Buy destroys them.
 			if (Type == (int)BuyType.NEURO || Type == (int)BuyType.Ticket)
+			{
+				AndroidBackButtonMgr.self.Pop();
 				Destroy(gameObject);
+			}
 		}
 	}
 
