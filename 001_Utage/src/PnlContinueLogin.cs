@@ -216,6 +216,7 @@ public class PnlContinueLogin : MonoBehaviour
         if (getItemID > loginItemList.Count - 1) {
             // 例外でログボを表示させない
             Debug.LogError("ログボが想定外のデータになっている。 getItemID: " + getItemID + ", loginItemList.Count: " + loginItemList.Count);
+            if (PnlLoadingShort.self) { PnlLoadingShort.self.LoadEnd(); }
             btnManager.SetUsedBtn(false);
             if (this.gameObject != null) {
                 this.gameObject.SetActive(false);
