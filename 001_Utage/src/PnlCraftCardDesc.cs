@@ -462,6 +462,9 @@ public class PnlCraftCardDesc : MonoBehaviour
 		//ブレイクエンドなら説明ダイアログを閉じる
 		if (useMode == USE_MODE.BREAK) {
 
+			// Matches the Push made when the dialog opened.
+			AndroidBackButtonMgr.self.Pop();
+
 			SoundManager.Instance.PlayBGM(defaultBgmClip, -1f, 1f, 0f);
 
 			this.pnlDescCard = null;
