@@ -168,7 +168,7 @@ public class PnlDegreeSelectDialog : MonoBehaviour
             );
 
             //使っているIDを見つけたら値を入れておく
-            if (selectDegreeID == degreeID.ToString())
+            if (degreeID == int.Parse(selectDegreeID))
             {
                 SelectTex.mainTexture = Data[iconCnt].texIcon;
                 selectDegreeData = Data[iconCnt];
@@ -449,8 +449,8 @@ public class PnlDegreeSelectDialog : MonoBehaviour
         switch (stat)
         {
             case ConnectStatus.INIT:
-                // Sends the batch offset as DLNum*12; for example, DLNum 2 sends off=24.
-                container.post.Add("off", (DLNum*12).ToString());
+                // Sends the batch offset as DLNum*objMax; for example, with limit 20, DLNum 2 sends off=40.
+                container.post.Add("off", (DLNum*objMax).ToString());
 
                 break;
             case ConnectStatus.VALIDATE:
