@@ -508,6 +508,7 @@ public class PnlEditDeckCardDesc : MonoBehaviour
         dialogCavar.SetActive(false);
         UpdateCardStatus();
         if( useMode == USE_MODE.BREAK){
+            AndroidBackButtonMgr.self.Pop();
             Destroy(gameObject);
             pnlDescCard = null;
         }
