@@ -1855,7 +1855,11 @@ public class PnlEditDeckCardSelect : MonoBehaviour
 				autoCardData.createBitNum = int.Parse (holder_jsonData ["data"] [cnt] ["create_num"].ToString ());
 				autoCardData.dustBitNum = int.Parse (holder_jsonData ["data"] [cnt] ["kona_num"].ToString ());
 				autoCardData.useOtherDeckCardNum = int.Parse (holder_jsonData ["data"] [cnt] ["dcard_deck_num"].ToString ());
-				autoCardData.voiceName = holder_jsonData ["data"] [cnt] ["voice"].ToString ();
+				if (holder_jsonData ["data"] [cnt] ["voice"] == null) {
+					autoCardData.voiceName = "-";
+				} else {
+					autoCardData.voiceName = holder_jsonData ["data"] [cnt] ["voice"].ToString ();
+				}
 				autoCardData.ver = holder_jsonData ["data"] [cnt] ["ver"].ToString ();
 
 				if (holder_jsonData ["data"] [cnt].Contains ("keyword_txt") && holder_jsonData ["data"] [cnt] ["keyword_txt"] != null) {
