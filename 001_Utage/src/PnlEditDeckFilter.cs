@@ -1000,6 +1000,7 @@ public class PnlEditDeckFilter : MonoBehaviour
 			SoundManager.Instance.PlaySE(SoundConfig.SE_Type.OK);
 
 			// The dialog closes even when nothing changed.
+			AndroidBackButtonMgr.self.Pop();
 			filterDialog.gameObject.SetActive(false);
 
 			// The sprite baseline that Cancel restores is only refreshed here when a change is
