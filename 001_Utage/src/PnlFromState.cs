@@ -128,6 +128,7 @@ public class PnlFromState : MonoBehaviour
 			wgtFromState.transform.localRotation = Quaternion.identity;
 			wgtFromState.transform.localScale = Vector3.one;
 		}
+		list.Remove(wgtFromState);
 		list.Insert(0, wgtFromState);
 		wgtFromState.Init(this.uiControl, base.GetComponent<PnlFromState>(), this.cardData);
 		return wgtFromState;
@@ -142,7 +143,7 @@ public class PnlFromState : MonoBehaviour
 	{
 		// A result of 0 means either the first entry matched or nothing matched.
 		int result = 0;
-		ConnectControl.STATUS status = ConnectControl.STATUS.PLAYER;
+		ConnectControl.STATUS status = (cData_.GetBattleCardData().GetUserID() != ConnectControl.self.GetMiD()) ? ConnectControl.STATUS.ENEMY : ConnectControl.STATUS.PLAYER;
 		List<WgtFromState> list = null;
 		switch (status)
 		{
