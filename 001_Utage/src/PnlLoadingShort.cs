@@ -81,6 +81,7 @@ public class PnlLoadingShort : MonoBehaviour
         // never become visible.
         TweenAlpha.Begin(alphaObg, 0.0f, 0.001f);
 
+        SetAction(ACTION.LOAD_START);
         // Started by name so the string-based StopCoroutine("Load") can stop the spinner.
         StartCoroutine("Load_Start");
     }
