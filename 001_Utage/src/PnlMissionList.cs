@@ -547,6 +547,12 @@ public class PnlMissionList : MonoBehaviour
 		SetTweenAlphaOut (wgtWin);
 		yield return new WaitForSeconds (0.4f);
 
+		wgtWin.SetActive (false);
+		wgtColl.SetActive (false);
+
+		//データを削除
+		_delAllItem ();
+
 		yield break;
 	}
 
