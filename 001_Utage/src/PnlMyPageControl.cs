@@ -1371,6 +1371,10 @@ public class PnlMyPageControl : PageBaseControl
 				dialog.buttonNumType = CommonDialogData.BUTTON_NUM_TYPE.ONE;
 				GetCommonDialogManager().CreateCommonDialog(dialog, AppConfig.DIALOG_TYPE.COMMON);
 			}
+			else
+			{
+				ErrorSceneManager.GotoErrorScene(null);
+			}
 		}
 		else//OK　ルームがあった
 		{
