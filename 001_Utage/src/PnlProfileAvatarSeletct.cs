@@ -106,7 +106,7 @@ public class PnlProfileAvatarSeletct : MonoBehaviour
 		yield return post;
 		
 		// Ceiling division. For example, 25 avatars at 12 per page gives 36/12 = 3 pages.
-		pageMax = ((data.Count + objMax) - 1) / objMax;
+		pageMax = objMax > 0 ? ((data.Count + objMax) - 1) / objMax : 1;
 		Debug.Log(data.Count);
 		Debug.Log(pageMax);
 		lblPageNum.text = "Page " + pageNum + "/" + pageMax;
