@@ -1277,6 +1277,7 @@ using LitJson;
                     ErrorSceneManager.GotoErrorScene(null);
                     DownLoadManager.ResetDic();
                     SetPhotonType(PHOTONTYPE.END_EXIT_PHOTON);
+                    return;
                 }
                 if (post != null)
                 {
