@@ -1336,7 +1336,7 @@ public class PnlTopUI : MonoBehaviour
             // 終了判定
             if (rate_ >= 1f)
             {
-                obj_[(int)USERINFO.SPR_DECK_FRAME].SetActive(false);
+                obj_[(int)USERINFO.SPR_STATUS_FRAME].SetActive(false);
                 break;
             }
             // A new open request stops the close here without finishing it.
