@@ -99,6 +99,7 @@ public class PnlTrap : MonoBehaviour {
 			// Order matters here. The object must be active before StartCoroutine is called. State
 			// must already be IN before FrameStart starts, because FrameStart ends on its first
 			// frame if it still sees OUT from the previous play.
+			StopAllCoroutines();
 			PartInit();
 			SwitchTrapState(state_);
 			gameObject.SetActive(true);
