@@ -1051,7 +1051,7 @@ public class ShopButton : BtnBase
                     {
                         effe = CardEffectObj[0];
                     }
-                    else if (a >= (5) || a < 9)
+                    else if (a >= (5) && a < 9)
                     {
                         effe = CardEffectObj[1];
                     }
