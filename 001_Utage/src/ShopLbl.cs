@@ -253,6 +253,7 @@ public class ShopLbl : MonoBehaviour
             switch (update_Type)
             {
                 case LBLUPDATETYPE.NONE:
+                default:
                     count_ = saveText.Length;
                     break;
                 case LBLUPDATETYPE.ACTION:
