@@ -93,15 +93,17 @@ public class ShopTab : MonoBehaviour
         tabTweenpos.from = tab_Pos[(int)TABPOS.START];
         tabTweenpos.to = tab_Pos[(int)TABPOS.END];
         tabTweenpos.duration = baseDuration;
-        // ResetToBeginning restarts the tween from its from value, so the tab replays the slide on
-        // each Init.
+        // ResetToBeginning rewinds the tween to its from value and PlayForward runs it, so the tab
+        // replays the slide on each Init.
         tabTweenpos.ResetToBeginning();
+        tabTweenpos.PlayForward();
 
         //だんだん透明になりたまる用意する
         tabTweenAlpha.from = tab_Alpha[(int)TABPOS.START];
         tabTweenAlpha.to = tab_Alpha[(int)TABPOS.END];
         tabTweenAlpha.duration = baseDuration;
         tabTweenAlpha.ResetToBeginning();
+        tabTweenAlpha.PlayForward();
     }
 
 

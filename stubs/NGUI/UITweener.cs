@@ -77,6 +77,8 @@ public abstract class UITweener : MonoBehaviour
 		Update();
 	}
 
+	public void PlayForward() { Play(true); }
+
 	/// <summary>Goes back to the start (from when playing forward, to when in reverse); the delay runs again.</summary>
 	public void ResetToBeginning()
 	{
