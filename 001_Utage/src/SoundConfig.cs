@@ -1517,7 +1517,7 @@ public class SoundConfig
 			"BGM_LOSE_loop"
 		},
 		{
-			BGM_Type.BGM_PRACTICE_INTRO,
+			BGM_Type.BGM_PRACTICE_LOOP,
 			"BGM_Practice_loop"
 		},
 		{
