@@ -760,8 +760,8 @@ public class TCGCommon {
                 // nowTime_ is not clamped here. At endTime_ the formula alone gives start_ + end_
                 // * 1023/1024, and halfway it gives 1 - 1/32 = 0.96875 of end_.
                 float t6 = end_ * (-Mathf.Pow(2, -10 * nowTime_ / endTime_) + 1) + start_;
-                // From endTime_ on, this case returns end_ itself in place of the formula.
-                ans = nowTime_ >= endTime_ ? end_ : t6;
+                // From endTime_ on, this case returns start_ + end_ in place of the formula.
+                ans = nowTime_ >= endTime_ ? start_ + end_ : t6;
                 break;
 
             default:
