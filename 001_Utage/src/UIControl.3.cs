@@ -306,7 +306,7 @@ public partial class UIControl : MonoBehaviour
             bool error_ = (GetNowPhase() == PHASE.END) ? true : false;
             if (error_)
             {
-                nowCount_ = 0;
+                nowCount_ = 3;
             }
 
             switch (nowCount_)
@@ -347,7 +347,7 @@ public partial class UIControl : MonoBehaviour
                     bool isTopUI_ = topUI_.GetCorEnd();
                     bool isCenterUI_ = centerUI_.GetCorEnd();
 
-                    nowCount_ = 3;
+                    if (isTopUI_ && isCenterUI_) { nowCount_ = 3; }
                     break;
                 case 3:
                     endF_ = true;
