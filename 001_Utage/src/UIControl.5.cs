@@ -1067,7 +1067,7 @@ public partial class UIControl : MonoBehaviour
         while(true)
         {
             bool error_ = (GetNowPhase() == TCGCommon.PHASE.END) ? true : false;
-            if(error_) nowCount_ = 2;
+            if(error_ && nowCount_ < 2) nowCount_ = 2;
 
             switch(nowCount_)
             {
@@ -1115,8 +1115,7 @@ public partial class UIControl : MonoBehaviour
 
                         isTurnEnd = true;
                         // Step 3 is set inside the one-time block. The step change makes the loop
-                        // go round again without yielding, so while the phase is not END, steps 2
-                        // and 3 run in the same frame.
+                        // go round again without yielding, so steps 2 and 3 run in the same frame.
                         nowCount_ = 3;
                         initF_ = true;
                     }
