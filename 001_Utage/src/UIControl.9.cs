@@ -328,6 +328,7 @@ public partial class UIControl : MonoBehaviour
                 {
                     case CollControl.COLLTYPE.UNIT_ENEMY:
                     case CollControl.COLLTYPE.USER_ENEMY:
+                    case CollControl.COLLTYPE.USER_ENEMY_GURDIAN_FRIEND:
                     case CollControl.COLLTYPE.UNIT_ENEMY_GURDIAN_FRIEND:
                     case CollControl.COLLTYPE.UNIT_ENEMY_HIDDON:
                         ret = true;
