@@ -40,7 +40,7 @@ public class WWWmutex
 			a += " " + it.Key +": "+it.Value;
 		}
 		Debug.LogWarning("<color=yellow>"+a+"</color>");
-		return false;
+		return ret;
 	}
 	/// <summary>
 	/// A null name returns the sum over all names.
