@@ -168,10 +168,14 @@ public class WgtCardList : MonoBehaviour
         if (allCount != 0)
         {
             // The server limit replaces the per-page count only when it is present; otherwise the
-            // value from the previous load is kept.
+            // value from the previous load is kept, or the slot count if none was loaded yet.
             if (((IDictionary)dataList[0]["data"]).Contains("limit"))
             {
                 displimit = int.Parse(dataList[0]["data"]["limit"].ToString());
+            }
+            else if (displimit == 0)
+            {
+                displimit = DECK_SET_LIMIT;
             }
         }
         else
