@@ -51,6 +51,9 @@ public class WgtConLoginItemGetEffect : MonoBehaviour
 		}
 
 		tweenObjArray[0].tweenFactor	= 1.0f;
+		if (Input.GetMouseButtonDown(0)){
+			yield return null;
+		}
 
 		//--------------
 		tweenObjArray[1].gameObject.SetActive(true);
@@ -68,6 +71,9 @@ public class WgtConLoginItemGetEffect : MonoBehaviour
 		}
 
 		tweenObjArray[1].tweenFactor	= 1.0f;
+		if (Input.GetMouseButtonDown(0)){
+			yield return null;
+		}
 
 		//--------------
 		int waveCnt = 0;
@@ -97,6 +103,9 @@ public class WgtConLoginItemGetEffect : MonoBehaviour
 		}
 
 		tweenObjArray[2].tweenFactor	= 1.0f;
+		if (Input.GetMouseButtonDown(0)){
+			yield return null;
+		}
 
 		//--------------
 		tweenObjArray[3].gameObject.SetActive(true);
@@ -113,6 +122,9 @@ public class WgtConLoginItemGetEffect : MonoBehaviour
 		}
 
 		tweenObjArray[3].tweenFactor	= 1.0f;
+		if (Input.GetMouseButtonDown(0)){
+			yield return null;
+		}
 
 		SoundManager.Instance.PlaySE(SoundConfig.SE_Type.CREATE);
 
