@@ -127,6 +127,8 @@ public class WgtDegree : MonoBehaviour
         degreeSelectDialog.Start_ = Input.mousePosition.x;
         // Marks the drag so that the click fired on release is not taken as a selection.
         degreeSelectDialog.DragF = true;
+        // A drag is not a long press, so the hold timer stops here.
+        flagT = false;
     }
 
     //スワイプ（タッチ）を離した座標の取得
