@@ -2087,7 +2087,14 @@ public class WgtEditDeckCardSelect : MonoBehaviour
 				autoCardData.createBitNum = int.Parse(holder_jsonData["data"][i]["create_num"].ToString());
 				autoCardData.dustBitNum = int.Parse(holder_jsonData["data"][i]["kona_num"].ToString());
 				autoCardData.useOtherDeckCardNum = int.Parse(holder_jsonData["data"][i]["dcard_deck_num"].ToString());
-				autoCardData.voiceName = holder_jsonData["data"][i]["voice"].ToString();
+				if (holder_jsonData["data"][i]["voice"] == null)
+				{
+					autoCardData.voiceName = "-";
+				}
+				else
+				{
+					autoCardData.voiceName = holder_jsonData["data"][i]["voice"].ToString();
+				}
                 if (holder_jsonData["data"][i].Contains("keyword_txt") && holder_jsonData["data"][i]["keyword_txt"] != null)
 				{
 					autoCardData.keywordText = holder_jsonData["data"][i]["keyword_txt"].ToString();
