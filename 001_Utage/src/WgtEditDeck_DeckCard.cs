@@ -249,11 +249,11 @@ public class WgtEditDeck_DeckCard : MonoBehaviour
 		CardNumTextUpdate();
 	}
 
-	IEnumerator GridDeckReposition()
+	IEnumerator GridDeckReposition(UIGrid grid)
 	{
-		// Waits a frame so the grid lays out without this card.
+		// Runs on the grid, so it outlives this card; waits a frame so the grid lays out without it.
 		yield return null;
-		GetComponentInParent<UIGrid>().Reposition();
+		grid.Reposition();
 	}
 
 	/// <summary>
@@ -306,7 +306,8 @@ public class WgtEditDeck_DeckCard : MonoBehaviour
 		{ 
 			if(gameObject.activeSelf)
 			{
-				StartCoroutine("GridDeckReposition");
+				UIGrid grid = GetComponentInParent<UIGrid>();
+				grid.StartCoroutine(GridDeckReposition(grid));
 			}
 			else
 			{
