@@ -44,13 +44,13 @@ public class WgtMission : MonoBehaviour
 		if (!string.IsNullOrEmpty(data.limit))
 		{
 			// The limit must match "yyyy-MM-dd HH:mm:ss" exactly or ParseExact throws, and it is
-			// compared with local time. Only the hour part is shown, so 1 day 2 h 5 min reads as
-			// 2時間5分. Under an hour shows in yellow.
+			// compared with local time. Whole days are counted as hours, so 1 day 2 h 5 min reads as
+			// 26時間5分. Under an hour shows in yellow.
 			var limit = DateTime.ParseExact(data.limit, "yyyy-MM-dd HH:mm:ss", null);
 			var rest = limit - DateTime.Now;
-			var hours = rest.Hours > 0 ? rest.Hours.ToString() + "時間" : string.Empty;
+			var hours = (int)rest.TotalHours > 0 ? ((int)rest.TotalHours).ToString() + "時間" : string.Empty;
 			lblLimit.text = string.Format("残り時間：{0}{1}分", hours, rest.Minutes);
-			lblLimit.color = rest.Hours > 0 ? Color.white : Color.yellow;
+			lblLimit.color = (int)rest.TotalHours > 0 ? Color.white : Color.yellow;
 		}
 		
 		ChangeButton();
