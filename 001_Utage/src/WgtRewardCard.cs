@@ -39,6 +39,7 @@ public class WgtRewardCard : MonoBehaviour
 		// Name and count on one label, e.g. "Name  ×  1,200".
 		this.lblItemName.text = data.itemName + "  ×  " + string.Format("{0:#,##0}", data.itemNum);
 		this.texItemIcon.mainTexture = data.texIcon;
+		this.texAfterCard = data.texUnderSideCard;
 		// Kept for OnClickCard; the default of -1 disables tapping.
 		this.cardID = data.cardID;
 	}
