@@ -49,6 +49,11 @@ public class ConnectTests : IDisposable
 					paths.Add(ctx.Request.Url.AbsolutePath);
 					answer = answers.Count > 0 ? answers.Dequeue() : new KeyValuePair<int, string>(404, "");
 				}
+				if (answer.Key == 0) {
+					// An answer that stalls: the request is left unanswered for five seconds.
+					new Thread(() => { Thread.Sleep(5000); try { ctx.Response.Abort(); } catch (Exception) { } }) { IsBackground = true }.Start();
+					continue;
+				}
 				byte[] body = Encoding.UTF8.GetBytes(answer.Value);
 				ctx.Response.StatusCode = answer.Key;
 				ctx.Response.OutputStream.Write(body, 0, body.Length);
@@ -174,6 +179,21 @@ public class ConnectTests : IDisposable
 		Assert.True(post.isError);
 		Assert.Single(paths);
 		Assert.Contains(ConnectStatus.ERROR, seen);
+	}
+
+	// A load that stalls past its time-out is sent again, and the new attempt gets its own time.
+	[Fact]
+	public void StalledLoadIsSentAgainAndThenSucceeds()
+	{
+		Answer(0, "");
+		Answer(200, "abc");
+
+		var load = new Connect.WaitForLoadUrl(UserConfig.html_base + "a", 10.0f);
+		RunUntil(() => !load.keepWaiting);
+
+		Assert.False(load.isError, load.error);
+		Assert.Equal("abc", Encoding.UTF8.GetString(load.bytes));
+		Assert.Equal(2, paths.Count);
 	}
 
 	class BackTarget : MonoBehaviour
