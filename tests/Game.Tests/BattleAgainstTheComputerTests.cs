@@ -164,16 +164,20 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Equal(exceptions, Player.Exceptions);
 	}
 
-	// In a practice battle (from the solo top), the player's plate's debug opener shows the draw panel: its digit buttons
-	// make the id of a card of the deck, which its send button draws (DEBUG_BATTLE_DRAW) into the hand; the next panel's
-	// memory buttons send DEBUG_BATTLE_STATUS, and the memory shows the two added.
+	// In a practice battle (from the solo top), the player's plate shows its status frame while hovered and hides it when
+	// left, and its debug opener shows the draw panel: its digit buttons make the id of a card of the deck, which its send
+	// button draws (DEBUG_BATTLE_DRAW) into the hand; the next panel's memory buttons send DEBUG_BATTLE_STATUS, and the
+	// memory shows the two added.
 	[Fact]
 	public void TheBattlesDebugPanelsDrawACardIntoTheHandAndAddMemory()
 	{
 		int exceptions = Player.Exceptions;
 		PlayerState p = ToPractice("Shiro", 3, me => me.seed = 1);
 		Drive.Match();
-		Drive.Do("wait 10", "tap PnlCenterUI.OnHoverOut_UserInfo SprPlate_User", "wait 1");
+		Drive.Do("wait 10", "tap PnlCenterUI.OnHoverOver_UserInfo SprPlate_User", "wait 1");
+		Assert.NotNull(GameObject.Find("userInfo3"));
+		Drive.Do("tap PnlCenterUI.OnHoverOut_UserInfo SprPlate_User", "wait 1");
+		Assert.Null(GameObject.Find("userInfo3"));
 		Assert.Contains("カード追加", PlayerLoopRunner.GuiButtons);
 		Drive.Do("press DOWN#1", "press UP#4", "press UP#5", "press カード追加", "press 今のID::110", "wait 5");
 		long drawn = p.battle.sides[0].hand.Last();
