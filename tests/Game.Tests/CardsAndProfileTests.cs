@@ -194,6 +194,17 @@ public class CardsAndProfileTests : IDisposable
 		Assert.Equal("2", p.titleId);
 	}
 
+	// A player who holds no avatar opens the avatar dialog on its one empty page.
+	[Fact]
+	public void TheAvatarDialogOpensForAPlayerWithNoAvatar()
+	{
+		Drive.OnMyPage("Saburo", p => p.avatars.Clear());
+		Drive.Do("tap MyPageController.OnClickProfile");
+		Assert.Equal("Menu", Drive.Until("Menu"));
+		Drive.Do("wait 4", "tap PnlProfileControl.OnClickOpenAvaterDialog", "wait 2");
+		Assert.Equal("Page 1/1", Drive.Label("lblPageNum"));
+	}
+
 	// The option dialog keeps the volumes, which the next start applies; the transfer password must be given twice alike.
 	[Fact]
 	public void TheVolumesAreKeptForTheNextStartAndTheTransferPasswordIsRecorded()
