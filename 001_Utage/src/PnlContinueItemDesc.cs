@@ -107,14 +107,16 @@ public class PnlContinueItemDesc : MonoBehaviour
                 case AppConfig.CON_LOG_ITEM_GET_TYPE.GOLD:
                     plateBrightObj[SP_PLATE_EFFECT].SetActive(true);
                     timer = 0.5f;
-                    // Each wait can be cut short by a press. After a break the next waits start in
-                    // the same frame, where GetMouseButtonDown is still true, so one press skips
-                    // every remaining wait.
+                    // Each wait can be cut short by a press. After a break a frame passes before the
+                    // next wait, so one press skips only the current one.
                     while (timer > 0.0f) {
                         timer -= Time.deltaTime;
                         if (Input.GetMouseButtonDown(0)) {
                             break;
                         }
+                        yield return null;
+                    }
+                    if (Input.GetMouseButtonDown(0)) {
                         yield return null;
                     }
 
@@ -131,6 +133,9 @@ public class PnlContinueItemDesc : MonoBehaviour
                         if (Input.GetMouseButtonDown(0)) {
                             break;
                         }
+                        yield return null;
+                    }
+                    if (Input.GetMouseButtonDown(0)) {
                         yield return null;
                     }
                     break;
