@@ -187,6 +187,20 @@ public class ShopAndRewardsTests : IDisposable
 		Assert.NotNull(GameObject.Find("PnlShop"));
 	}
 
+	// An event mission runs to the month's end: its time left counts the whole days in its hours.
+	[Fact]
+	public void AnEventMissionsTimeLeftCountsItsDaysInHours()
+	{
+		Drive.OnMyPage("Juichiro");
+		Drive.Do("tap MyPageController.OnClickMissionButton", "wait 6");
+		GameObject.Find("toggleButton2").GetComponent<UIToggle>().value = true;
+		Drive.Do("tap PnlMissionControl.OnChangeTab toggleButton2", "wait 3");
+		string label = Drive.Label("lblLimit");
+		int hours = (int)(new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(1).AddSeconds(-1) - DateTime.Now).TotalHours;
+		Assert.StartsWith("残り時間：", label);
+		Assert.InRange(int.Parse(label.Substring(5, label.IndexOf("時間", 5) - 5)), hours, hours + 1);
+	}
+
 	// The ranking: the player's rank and points in the battle point list (a rank table that names every rank has come
 	// up), the monthly rewards, the monthly list's period and points, each list with its own labels.
 	[Fact]
