@@ -165,10 +165,15 @@ public class PnlCardList : MonoBehaviour
 
         if (allCount != 0)
         {
-            // If limit is absent, displimit keeps its value from the previous load.
+            // If limit is absent, displimit keeps its value from the previous load, or the slot
+            // count if none was loaded yet.
             if (((IDictionary)dataList[0]["data"]).Contains("limit"))
             {
                 displimit = int.Parse(dataList[0]["data"]["limit"].ToString());
+            }
+            else if (displimit == 0)
+            {
+                displimit = DISP_CARD_MAX;
             }
         }
         else
