@@ -175,7 +175,7 @@ public static partial class Catalogue
 		"A new card pack is in the shop.",
 	};
 
-	// ---- Cards and decks (part 10): what else its pages need (avatars, degrees, ...).
+	// ---- Cards and decks: what else its pages need (avatars, degrees, ...).
 
 	/// <summary>The deck slots a player has, the cards of a full deck, the most a deck holds while edited.</summary>
 	public const int DeckSlots = 6, DeckSize = 40, DeckMax = 60;
@@ -225,7 +225,7 @@ public static partial class Catalogue
 
 	public static readonly int[] StarterDegrees = { 1, 2 };
 
-	// ---- Shop and rewards (part 11): shop items and packs, presents, login bonus, missions, arena.
+	// ---- Shop and rewards: shop items and packs, presents, login bonus, missions, arena.
 
 	/// <summary>The card packs (the shop shows three): number, name and the countries whose cards they hold.</summary>
 	public static readonly List<(int no, string name, int[] countries)> Packs = new List<(int, string, int[])>
@@ -317,7 +317,7 @@ public static partial class Catalogue
 		new Item(3, 1, 1, "ビルドチケット"),
 	};
 
-	// ---- Battle (part 12): computer decks, practice, tutorial, rewards.
+	// ---- Battle: computer decks, practice, tutorial, rewards.
 
 	/// <summary>The computer's member ids: this plus its country (no player's id comes near).</summary>
 	public const int ComMid = 900000000;
@@ -398,7 +398,7 @@ public static partial class Catalogue
 		if (b.arena && p.arena != null) p.arena.history.Add(won ? 1 : 2);
 	}
 
-	// ---- Story and debug (part 14): story sections.
+	// ---- Story and debug: story sections.
 
 	public class StorySection
 	{

@@ -18,7 +18,7 @@ public static class Prefabs
 		["Prefabs/SceneMenu/MyPage"] = new[] { "PnlMyPageControl", "giftNumber/lblNum:UILabel", "giftNumber/lblPlus:UILabel",
 			"friendNumber/lblNum:UILabel", "friendNumber/lblPlus:UILabel" },
 
-		// Cards and decks (part 10).
+		// Cards and decks.
 		["Prefabs/SceneMenu/EditDeck"] = new[] { "PnlEditDeckControl", "EditDeckFrick" },
 		// The profile page, with its avatar and degree dialogs (their windows found by path).
 		["Prefabs/SceneMenu/Profile"] = new[] { "PnlProfileControl", "PnlAvaterSelectDialog:PnlProfileAvatarSeletct",
@@ -35,7 +35,7 @@ public static class Prefabs
 		// A rank of the rank list: a tier and its grade on two labels, or one name.
 		["Prefabs/SceneMenu/Common/RankList/WgtRank"] = new[] { "wgtProfileRank", "rankType0/lblTier:UILabel", "rankType0/lblGrade:UILabel", "rankType1/lblName:UILabel" },
 
-		// Shop and rewards (part 11).
+		// Shop and rewards.
 		// The shop's pages and dialogs (three packs, their art and the opening's screens), the missions' tabs and badges,
 		// the ranking.
 		["Prefabs/SceneMenu/Shop"] = new[] { "PnlShopControl", "PnlShopControl.PackTex=3", "PnlShopControl.TitleTex=3" },
@@ -60,7 +60,7 @@ public static class Prefabs
 		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_SR_BG"] = new[] { "ParticleSystem" },
 		["Prefabs/SceneMenu/Arena/CountryEffect/Card_Effect_GC_BG"] = new[] { "ParticleSystem" },
 
-		// Battle (part 12).
+		// Battle.
 		["Prefabs/SceneMenu/BattleSetting"] = new[] { "PnlBattleSettingControl" },
 		["Prefabs/SceneMenu/BattleResult"] = new[] { "PnlBattleResultControl" },
 		["Prefabs/SceneBattle/Effect/BattleEffectDamage"] = new[] { "lblDamage:" },
@@ -68,13 +68,13 @@ public static class Prefabs
 		["Prefabs/SceneBattle/new/BottomObj/FieldCard"] = new[] { "BattleFieldCard", "CollBase", "BoxCollider", "UIWidget" },
 		["Prefabs/SceneBattle/new/BottomObj/TrapCard"] = new[] { "BattleTrapCard", "CollBase", "BoxCollider", "UIWidget" },
 
-		// Room and friends (part 13): the friend's profile has a level label and a flag for each of the five countries.
+		// Room and friends: the friend's profile has a level label and a flag for each of the five countries.
 		["Prefabs/Menu/BattleSelect"] = new[] { "BattleSelectController" },
 		["Prefabs/SceneMenu/Friend"] = new[] { "PnlFriend", "friendProfile:FriendProfile.CountryLebel=5", "friendProfile:FriendProfile.CountryFlag=5",
 			"PnlFriend.dialogButtons=7", "PnlFriend.friendListItem=@Prefabs/SceneMenu/Friend/FriendListItem" },
-		// Friends (part 16): a row of the friend page's lists.
+		// Friends: a row of the friend page's lists.
 		["Prefabs/SceneMenu/Friend/FriendListItem"] = new[] { "FriendListItem" },
-		// The room screen (part 15): each player's Photon object, the friend request after a battle.
+		// The room screen: each player's Photon object, the friend request after a battle.
 		["Prefabs/SceneRoomMatch/PhotonRoomMatchObj"] = new[] { "PhotonView", "PhotonRoomMatchRPC" },
 		["Prefabs/SceneRoomMatch/PnlFriendRequestDialog"] = new[] { "PnlFriendRequestDialog" },
 		// The random and room match's Photon objects (PnlRoomMathing.GetPhotonObj), the room object with the RPCs of the
@@ -83,7 +83,7 @@ public static class Prefabs
 		["Prefabs/SceneRoom/PhotonObj"] = new[] { "PhotonView", "PhotonRPC", "DontDestoryOnLoad.dontDestoryOnLoad=true" },
 		["Prefabs/SceneRoom/PhotonSynchroObj"] = new[] { "PhotonView", "DontDestoryOnLoad.dontDestoryOnLoad=true" },
 
-		// Story and debug (part 14): the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
+		// Story and debug: the live broadcast's panel (NicoNicoControl.LoadNicoPanel).
 		["Prefabs/Niconico/PnlNicoNico"] = new[] { "PnlNiconico" },
 		["Prefabs/Niconico/NiconicoPanelNew"] = new[] { "PnlNiconico" },
 	};
@@ -92,10 +92,10 @@ public static class Prefabs
 	/// it (a dialog it adds later) is not found.</summary>
 	public static readonly HashSet<string> Complete = new HashSet<string>
 	{
-		// Cards and decks (part 10).
+		// Cards and decks.
 		"Prefabs/SceneMenu/EditDeck/EditDeck/PnlCardSelect",
 		"Prefabs/SceneMenu/EditDeck/CardList/PnlCardList",
-		// Battle (part 12): the cards (the code tells a hand card from a field card by asking for their components).
+		// Battle: the cards (the code tells a hand card from a field card by asking for their components).
 		"Prefabs/SceneBattle/new/CenterObj/HandCard", "Prefabs/SceneBattle/new/BottomObj/FieldCard", "Prefabs/SceneBattle/new/BottomObj/TrapCard",
 	};
 
