@@ -37,7 +37,7 @@ public class ConnectContainerBase
 	/// </summary>
 	protected void setNextDelay()
 	{
-		delay = (float)(retryMax - isRetry);
+		delay = retryMax - isRetry;
 	}
 
 	/// <summary>
