@@ -500,8 +500,7 @@ public class BattleBaseCard : MonoBehaviour {
     /// </summary>
     /// <returns>文章</returns>
     public string[] GetToken() {
-        string[] ret = basecardData.GetTokenText();
-        return ret;
+        return basecardData.GetTokenText();
     }
 
 
@@ -561,9 +560,7 @@ public class BattleBaseCard : MonoBehaviour {
     }
 
     public int GetAtk_St() {
-        int atk_St = basecardData.GetAtkSt();
-        int retAtk_St = atk_St;
-        return retAtk_St;
+        return basecardData.GetAtkSt();
     }
 
     //x-点数以上ならダメージにボーナス 

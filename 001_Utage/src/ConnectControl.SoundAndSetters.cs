@@ -937,13 +937,11 @@ public partial class ConnectControl : AppBaseControl
 
     public BattleData.GAMEDATA GetGameData()
     {
-        BattleData.GAMEDATA temp = gameData;
-        return temp;
+        return gameData;
     }
     public bool GetGameDataInitF()
     {
-        bool temp = gameData.GetInitF();
-        return temp;
+        return gameData.GetInitF();
     }
     /// <summary>
     /// Returns a new empty CARDDATA for an unknown id instead of throwing.

@@ -797,8 +797,7 @@ public class DebugControl : MonoBehaviour
     /// </summary>
     public int GetStatusApi(STATUS_API status_)
     {
-        int iteraInt = statusApi[(int)status_];
-        return iteraInt;
+        return statusApi[(int)status_];
     }
 
     /// <summary>

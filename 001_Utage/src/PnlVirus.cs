@@ -131,8 +131,7 @@ public class PnlVirus : MonoBehaviour {
 	/// Also true before the first IN, since cor starts null.
 	/// </summary>
 	public bool GetEndCor() {
-		bool ret_ = cor == null;
-		return ret_;
+		return cor == null;
 	}
 	/********************
 	*	枠

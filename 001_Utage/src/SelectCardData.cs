@@ -19,12 +19,10 @@ public class SelectCardData: BattleData.CommondData {
 		tCdid		= GetResCdid();
 	}
 	public long[] GetHandCdid() {
-		long[] ret_ = data.hnd_cdid;
-		return ret_;
+		return data.hnd_cdid;
 	}
 	public long[] GetDustCdid() {
-		long[] ret_ = data.dst_cdid;
-		return ret_;
+		return data.dst_cdid;
 	}
 	/// <summary>
 	/// Joins hand IDs then discard IDs, e.g. {1,2} and {3} give {1,2,3}; a null array throws.
