@@ -455,17 +455,17 @@ public partial class ConnectControl : AppBaseControl
                                 BattleData.BATTLECARDDATA user_ = card.GetBattleCardData();
                                 ConnectControl.STATUS status = user_.GetUserID() == GetMiD() ? ConnectControl.STATUS.PLAYER : ConnectControl.STATUS.ENEMY;
                                 BattleData.BATTLECARDDATA user = card.GetBattleCardData();
-                                // ownStatus is the side opposite the summoned card's owner,
-                                // whatever its name says; status is the owner's side.
-                                ConnectControl.STATUS ownStatus = user.GetUserID() == GetMiD() ? ConnectControl.STATUS.ENEMY : ConnectControl.STATUS.PLAYER;
+                                // opponentStatus is the side opposite the summoned card's owner;
+                                // status is the owner's side.
+                                ConnectControl.STATUS opponentStatus = user.GetUserID() == GetMiD() ? ConnectControl.STATUS.ENEMY : ConnectControl.STATUS.PLAYER;
                                 // Finds the summoned card by its card id on its owner's side. A
                                 // null result skips the guardian check.
                                 BattleFieldCard summon = field.GetCommondCard_Field ((int)status, card.GetId(), true);
                                 if (summon != null && summon.GetKeyWord(TCGCommon.CARDKEYWORD.GUARDIAN) == true)
                                 {
-                                    for (int i = 0; i < field.GetFieldCard((int)ownStatus); i++)
+                                    for (int i = 0; i < field.GetFieldCard((int)opponentStatus); i++)
                                     {
-                                        BattleFieldCard battleFieldCard = field.GetBattleFieldCard (ownStatus, i);
+                                        BattleFieldCard battleFieldCard = field.GetBattleFieldCard (opponentStatus, i);
                                         if (battleFieldCard != null)
                                         {
                                             long fidMid = GetVoiceMiD (battleFieldCard.GetCdid());
@@ -502,13 +502,13 @@ public partial class ConnectControl : AppBaseControl
                     BattleData.BATTLECARDDATA user = card.GetBattleCardData();
                     ConnectControl.STATUS status = user.GetUserID() == GetMiD() ? ConnectControl.STATUS.PLAYER : ConnectControl.STATUS.ENEMY;
                     BattleData.BATTLECARDDATA us = card.GetBattleCardData();
-                    ConnectControl.STATUS ownStatus = us.GetUserID() == GetMiD() ? ConnectControl.STATUS.ENEMY : ConnectControl.STATUS.PLAYER;
+                    ConnectControl.STATUS opponentStatus = us.GetUserID() == GetMiD() ? ConnectControl.STATUS.ENEMY : ConnectControl.STATUS.PLAYER;
                     BattleFieldCard summon = field.GetCommondCard_Field ((int)status, card.GetId(), true);
                     if (summon != null && summon.GetKeyWord(TCGCommon.CARDKEYWORD.GUARDIAN) == true)
                     {
-                        for (int i = 0; i < field.GetFieldCard((int)ownStatus); i++)
+                        for (int i = 0; i < field.GetFieldCard((int)opponentStatus); i++)
                         {
-                            BattleFieldCard battleFieldCard = field.GetBattleFieldCard (ownStatus, i);
+                            BattleFieldCard battleFieldCard = field.GetBattleFieldCard (opponentStatus, i);
                             if (battleFieldCard != null)
                             {
                                 long fidMid = GetVoiceMiD (battleFieldCard.GetCdid());
