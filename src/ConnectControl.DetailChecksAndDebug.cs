@@ -150,7 +150,8 @@ public partial class ConnectControl : AppBaseControl{
 						case 1: break ;	//何も起こらない
 						case 2: //ステータス系がかぶつていたら新しく実装
 							addF		= true ;
-							indexList.Add(i) ;						//更新するリストを指定
+							// Stored as its position after the deletions below: those listed so far all lie before i.
+							indexList.Add(i - delIndexList.Count) ;						//更新するリストを指定
 							break ;
 						case 3: //使用したときのステータス変更はそこにある数値を固定で入れなおす
 							delIndexList.Add(i) ;						//リストから削除

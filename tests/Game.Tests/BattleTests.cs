@@ -90,6 +90,27 @@ public class BattleTests : System.IDisposable
 		Assert.Equal(1, control_.GetTurnCount());
 	}
 
+	// A card's HP bonus, then a power change, then a change of power and HP: the new change
+	// replaces the older one and marks the HP bonus as changed over, so it leaves the card's detail.
+	[Fact]
+	public void AChangeMarksTheBonusItChangesAfterDroppingTheOlderChange()
+	{
+		ConnectControl control_ = Answer(ConnectConfig.ApiType.BATTLE_TURN_END,
+			"{\"data\":{\"cmd\":[" +
+			"{\"type\":\"status_add\",\"mid\":7,\"cdid\":11,\"hp\":6,\"hp_b\":4,\"hp_bns\":2,\"cause_mid\":7,\"cause_cdid\":40}," +
+			"{\"type\":\"status_change\",\"mid\":7,\"cdid\":11,\"st_pow\":1,\"cause_mid\":7,\"cause_cdid\":41}," +
+			"{\"type\":\"status_change\",\"mid\":7,\"cdid\":11,\"st_pow\":2,\"st_hp\":2,\"cause_mid\":7,\"cause_cdid\":42}]}}");
+		control_.AddDetialData(11);
+		foreach (var save_ in new[] { DetialData.SAVESTATUS.ADD, DetialData.SAVESTATUS.CHANGE, DetialData.SAVESTATUS.CHANGE })
+		{
+			control_.SetDetialData(TCGCommon.CARDDETIAL.STATUS, save_);
+			control_.DeleteCommondList();
+		}
+
+		Assert.Equal(2, control_.GetDetialList(11).Count);
+		Assert.Single(control_.GetDetialStatusList(11, 7, BATTLECARDDATA.PLACESTATE.HAND));
+	}
+
 	// BattleFieldCard feeds status commands to its card data; the labels show the current value
 	// and colour it by comparing it with the printed value.
 	[Fact]
