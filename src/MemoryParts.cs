@@ -99,6 +99,11 @@ public class MemoryParts : MonoBehaviour
 
         while (true)
         {
+            if (state != STATE.IN)
+            {
+                break;
+            }
+
             var nowTime_ = Time.realtimeSinceStartup - startTime_;
 
             if (once_ == false)
@@ -136,11 +141,6 @@ public class MemoryParts : MonoBehaviour
                 startTime_ = Time.realtimeSinceStartup;
             }
 
-            if (state != STATE.IN)
-            {
-                break;
-            }
-
             yield return null;
         }
 
@@ -162,6 +162,11 @@ public class MemoryParts : MonoBehaviour
 
         while (true)
         {
+            if (state != STATE.OUT)
+            {
+                break;
+            }
+
             var nowTime_ = Time.realtimeSinceStartup - startTime_;
             rate_ = Mathf.Min(1f, nowTime_ / limitTime_);
 
@@ -220,11 +225,6 @@ public class MemoryParts : MonoBehaviour
                 startTime_ = Time.realtimeSinceStartup;
             }
 
-            if (state != STATE.OUT)
-            {
-                break;
-            }
-
             yield return null;
         }
 
@@ -239,13 +239,13 @@ public class MemoryParts : MonoBehaviour
 
         while (true)
         {
-            sprMain.alpha = 1f;
-            sprFlash.alpha = 1f;
-
             if (state != STATE.IN_MAX)
             {
                 break;
             }
+
+            sprMain.alpha = 1f;
+            sprFlash.alpha = 1f;
 
             yield return null;
         }
