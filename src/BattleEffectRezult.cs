@@ -359,6 +359,7 @@ public class BattleEffectRezult : MonoBehaviour {
 
 		yield return new WaitForSeconds (0.4f);
 
+		base_Lbl.alpha = 1.0f;
 		base_Lbl.gameObject.SetActive(true);
 
 		// Replaces the top back-key entry with OnClick_End, so the back key leaves through the
@@ -486,6 +487,7 @@ public class BattleEffectRezult : MonoBehaviour {
 
 		yield return new WaitForSeconds (0.4f);
 
+		base_Lbl.alpha = 1.0f;
 		base_Lbl.gameObject.SetActive(true);
 
 		AndroidBackButtonMgr.self.Pop ();

@@ -36,7 +36,8 @@ public class BattleAgainstTheComputerTests : IDisposable
 
 	// Battle settings, the computer's match, the first draw and redraw, the phases, the power option, a summon (a drag
 	// onto the field), the computer's turn, an attack on the computer, then the client's own refusals: a second attack
-	// by the same unit and a summon past the memory send nothing; giving up ends the battle lost.
+	// by the same unit and a summon past the memory send nothing; giving up ends the battle lost, the result's sequence
+	// ending on its tap prompt shown.
 	[Fact]
 	public void ABattleAgainstTheComputerIsPlayedAndGivenUp()
 	{
@@ -71,6 +72,8 @@ public class BattleAgainstTheComputerTests : IDisposable
 		Assert.Equal(hand, b.sides[0].hand.Count);
 
 		Drive.Do("tap PnlCenterUI.OnClickOption", "tap PnlBattleMenu_Dialog.OnClick_GiveUp");
+		Assert.True(Drive.Until(() => UnityEngine.Object.FindObjectOfType<BattleEffectRezult>() is BattleEffectRezult r && r.GetCorEnd()));
+		Assert.Equal(1f, UnityEngine.Object.FindObjectsOfType<UILabel>().Single(l => l.text == "TAP SCREEN").alpha);
 		Assert.Equal("Menu", Drive.Until("Menu"));
 		Assert.Equal(1, b.winner);
 		Assert.Equal(exceptions, Player.Exceptions);
