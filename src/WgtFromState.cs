@@ -109,6 +109,7 @@ public class WgtFromState : BattleBaseCard {
 			{
 				case TEXTURE.ICON:
 					BattleData.TEXDATA texData = ConnectControl.self.GetTexData(cdata.GetMID());
+					tex.mainTexture = texData.GetTexture(BattleData.TEXDATA.TEX.HAND);
 					break;
 			}
 		}
