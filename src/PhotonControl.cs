@@ -795,8 +795,8 @@ public class PhotonControl : MonoBehaviour
 	}
 
 	/// <summary>
-	/// GameObject.Find returns the first match. Renaming the owner-1 object takes it out of later
-	/// searches, and its new name is the one Init treats as the 1P object.
+	/// GameObject.Find returns the first match. Renaming each object filed takes it out of later
+	/// searches, and its new name is the one Init looks for.
 	/// </summary>
 	[ContextMenu("TEST")]
 	private	void	GetErrorSynchroObj()
@@ -810,6 +810,7 @@ public class PhotonControl : MonoBehaviour
 				PhotonView	photonViews_	=	childObj.GetComponent<PhotonView> ();
 				if (photonViews_ != null)
 				{
+					childObj.name = "PhotonSynchroObj";
 					// With no master client, the object found goes into the current slot without
 					// an owner check.
 					if (PhotonNetwork.masterClient == null)
@@ -820,7 +821,6 @@ public class PhotonControl : MonoBehaviour
 					{
 						if (photonViews_.ownerId == 1)
 						{
-							childObj.name = "PhotonSynchroObj";
 							synchroObj [0]	=	childObj;
 						}
 						else

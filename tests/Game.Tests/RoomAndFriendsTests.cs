@@ -392,4 +392,23 @@ public class BattleRpcTests : IDisposable
 		UnityEngine.Object.DestroyImmediate(control.gameObject);
 		UnityEngine.Object.DestroyImmediate(room);
 	}
+
+	// Slots left empty are filled from the room's synchronised objects, as a search finds them: the other player's
+	// first, then player 1's. Each is filed once, player 1's in slot 0.
+	[Fact]
+	public void EmptySynchroSlotsAreFilledWithBothObjects()
+	{
+		Drive.Relay();
+		PhotonNetwork.ConnectUsingSettings("1.0");
+		for (int i = 0; i < 3; i++) PlayerLoopRunner.RunFrame(Player.Step);
+		PhotonNetwork.CreateRoom("battle", new RoomOptions(), null);
+		for (int i = 0; i < 3; i++) PlayerLoopRunner.RunFrame(Player.Step);
+		GameObject other = new GameObject("PhotonSynchroObj(Clone)"), first = new GameObject("PhotonSynchroObj(Clone)");
+		other.AddComponent<PhotonView>().ownerId = 2;
+		first.AddComponent<PhotonView>().ownerId = 1;
+		PhotonControl control = new GameObject("Photon").AddComponent<PhotonControl>();
+		Assert.Same(first, control.GetSynchroObj(0));
+		Assert.Same(other, control.GetSynchroObj(1));
+		foreach (GameObject o in new[] { other, first, control.gameObject }) UnityEngine.Object.DestroyImmediate(o);
+	}
 }
