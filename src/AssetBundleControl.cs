@@ -614,9 +614,9 @@ public class AssetBundleControl : MonoBehaviour
 									// DLされたAssetBundleを登録する.
 									container.assetBundle = asset;
 									hash = System.IO.Path.GetFileName(url);
-									// Dictionary.Add throws if this file name is already a key, so
-									// the same file must not be loaded twice before it is cleared.
-									assetBundles.Add(hash, asset);
+									// The same file queued twice before it was loaded is stored again
+									// under its file name, the last one loaded kept.
+									assetBundles[hash] = asset;
 
 									// プログレスのコールバックを呼ぶ
 									if (progressCallback != null) {

@@ -88,6 +88,20 @@ public class TitleToMyPageTests : IDisposable
 		Assert.Equal("Loading", Drive.Until("Loading"));
 	}
 
+	// A bundle asked for twice before its first download ends (as two screens may): both callers get it.
+	[Fact]
+	public void ABundleAskedTwiceAtOnceReachesBothCallers()
+	{
+		Drive.OnMyPage("Goro");
+		AssetBundleControl control = GameObject.Find("Singleton").GetComponentInChildren<AssetBundleControl>();
+		string url = UserConfig.html_base + "res/assetbundles/card/" + UserConfig.assetBundle + "cd_d_s_101.unitydata";
+		int done = 0;
+		AssetBundleCallback count = (AssetBundleCallbackStatus stat, ref AssetBundleContainer c) => { if (stat == AssetBundleCallbackStatus.DONE && c.assetBundle != null) done++; };
+		control.RegisterDownloadQueue(url, 0, count);
+		control.RegisterDownloadQueue(url, 0, count);
+		Assert.True(Drive.Until(() => done == 2));
+	}
+
 	// My page shows the player's name and figures and the navi character's line; its buttons switch to the old
 	// menu's pages and the home button comes back.
 	[Fact]
