@@ -870,22 +870,22 @@ public class BattleResultController : MonoBehaviour
         StopAllCoroutines();
 
         // 経験値のパーセントを求める
+        // The band of the final level is the table's last entry (index 0 is the level before the battle).
+        int iExpBar = battleResultData.expTableInfo.Count - 1;
         float expPer;
-        if (int.Parse(battleResultData.expTableInfo[0].expNext) > 0)
+        if (int.Parse(battleResultData.expTableInfo[iExpBar].expNext) > 0)
         {
             // Fill for the final experience within the band, e.g. nowExp 1400 in a 1000 to 1500
             // band gives 0.8.
             expPer = (float)(int.Parse(battleResultData.nowExp)
-                    - int.Parse(battleResultData.expTableInfo[0].expFrom))
-                    / (float)(int.Parse(battleResultData.expTableInfo[0].expNext)
-                    - int.Parse(battleResultData.expTableInfo[0].expFrom));
+                    - int.Parse(battleResultData.expTableInfo[iExpBar].expFrom))
+                    / (float)(int.Parse(battleResultData.expTableInfo[iExpBar].expNext)
+                    - int.Parse(battleResultData.expTableInfo[iExpBar].expFrom));
         }
         else
         {
-            expPer = (float)(int.Parse(battleResultData.nowExp)
-                            - int.Parse(battleResultData.expTableInfo[0].expNext))
-                            / (float)(int.Parse(battleResultData.expTableInfo[0].expNext)
-                            - int.Parse(battleResultData.expTableInfo[0].expNext));
+            // No next level (the max level): the bar is full.
+            expPer = 1f;
         }
 
         // The icon is replaced only if the new rank texture was loaded, otherwise the old icon
@@ -902,7 +902,7 @@ public class BattleResultController : MonoBehaviour
         ExpBarSprite.transform.localScale = new Vector3(1, expPer, 1);
 
         // 次のレベルまでの経験値を表示
-        NextLevelExpLabel.text = String.Format("{0:#,##0}", int.Parse(battleResultData.expTableInfo[0].expNext) - int.Parse(battleResultData.nowExp));
+        NextLevelExpLabel.text = String.Format("{0:#,##0}", int.Parse(battleResultData.expTableInfo[iExpBar].expNext) - int.Parse(battleResultData.nowExp));
 
         // 現在の経験値を表示
         ExpLabel.text = String.Format("{0:#,##0}", int.Parse(battleResultData.nowExp));
