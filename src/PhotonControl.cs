@@ -39,8 +39,7 @@ public class PhotonControl : MonoBehaviour
 
 	private	GameObject				photonObj	=	null;	//	ルームオブジェクト
 	/// <summary>
-	/// Slot 0 holds this player's synchronised object and slot 1 the opponent's, whichever side is
-	/// 1P.
+	/// Slot 0 holds 1P's synchronised object and slot 1 2P's, on both devices.
 	/// </summary>
 	private	GameObject[]			synchroObj	=	new GameObject[2];	//	同期オブジェクト
 	private	PhotonView				photonView;			//	ルームオブジェクト
@@ -74,8 +73,8 @@ public class PhotonControl : MonoBehaviour
 		string	obj_	=	"PhotonSynchroObj";
 		foreach (Transform child in photonObj.transform)
 		{
-			// 1P takes the child named "PhotonSynchroObj" as its own, while 2P files that same
-			// child as the opponent's, so both sides agree on which object is whose.
+			// Each device's own child is named "PhotonSynchroObj": 1P files it in slot 0 and 2P in
+			// slot 1, so both sides agree on which object is whose.
 			if (ConnectControl.self.GetUser_1P ())
 			{
 				if (child.name	==	obj_)
