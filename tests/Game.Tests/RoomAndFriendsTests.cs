@@ -350,16 +350,22 @@ public class BattleRpcTests : IDisposable
 		PlayerLoopRunner.RunFrame(Player.Step);
 	}
 
-	// The battle's RPCs, as Photon delivers them on the room object's view: the other player's action is queued with
-	// what it relayed, the master's answer becomes this side's, and the waits that ConnectControl polls are received.
-	[Fact]
-	public void TheBattlesRpcsReachConnectControl()
+	// This device alone makes a room on the relay, as a battle's device has one.
+	static void MakeARoom()
 	{
 		Drive.Relay();
 		PhotonNetwork.ConnectUsingSettings("1.0");
 		for (int i = 0; i < 3; i++) PlayerLoopRunner.RunFrame(Player.Step);
 		PhotonNetwork.CreateRoom("battle", new RoomOptions(), null);
 		for (int i = 0; i < 3; i++) PlayerLoopRunner.RunFrame(Player.Step);
+	}
+
+	// The battle's RPCs, as Photon delivers them on the room object's view: the other player's action is queued with
+	// what it relayed, the master's answer becomes this side's, and the waits that ConnectControl polls are received.
+	[Fact]
+	public void TheBattlesRpcsReachConnectControl()
+	{
+		MakeARoom();
 		ConnectControl control = new GameObject("Battle").AddComponent<ConnectControl>();
 		var room = new GameObject("PhotonObj(Clone)");
 		PhotonView view = room.AddComponent<PhotonView>();
@@ -398,11 +404,7 @@ public class BattleRpcTests : IDisposable
 	[Fact]
 	public void EmptySynchroSlotsAreFilledWithBothObjects()
 	{
-		Drive.Relay();
-		PhotonNetwork.ConnectUsingSettings("1.0");
-		for (int i = 0; i < 3; i++) PlayerLoopRunner.RunFrame(Player.Step);
-		PhotonNetwork.CreateRoom("battle", new RoomOptions(), null);
-		for (int i = 0; i < 3; i++) PlayerLoopRunner.RunFrame(Player.Step);
+		MakeARoom();
 		GameObject other = new GameObject("PhotonSynchroObj(Clone)"), first = new GameObject("PhotonSynchroObj(Clone)");
 		other.AddComponent<PhotonView>().ownerId = 2;
 		first.AddComponent<PhotonView>().ownerId = 1;
